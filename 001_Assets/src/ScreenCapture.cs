@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class ScreenCapture:MonoBehaviour {
+
+	public string path;
+
+	void Update()
+	{
+		
+	}
+	
+	
+}

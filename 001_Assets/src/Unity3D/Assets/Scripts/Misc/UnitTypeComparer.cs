@@ -1,0 +1,18 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class UnitTypeComparer : IEqualityComparer<UnitBase.UnitType>
+{
+	public static readonly UnitTypeComparer Instance = new UnitTypeComparer();
+		
+	public bool Equals(UnitBase.UnitType x, UnitBase.UnitType y)
+	{
+		return x == y;
+	}
+	
+	public int GetHashCode(UnitBase.UnitType obj)
+	{
+		return (int) obj;
+	}
+}
