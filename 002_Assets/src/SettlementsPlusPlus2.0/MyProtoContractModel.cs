@@ -1,37 +1,36 @@
 #pragma warning disable 1591
-namespace MyProtoBuffer {
     public sealed partial class MyProtoBuffer : global::ProtoBuf.Meta.TypeModel {
-        private static global::MyProtoBuffer.RequestTopList Read(global::MyProtoBuffer.RequestTopList obj, global::ProtoBuf.ProtoReader reader) {
+        private static global::RequestTopList Read(global::RequestTopList obj, global::ProtoBuf.ProtoReader reader) {
             int num;
             while ((num = reader.ReadFieldHeader()) > 0) {
                 switch (num) {
                     case 1: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.RequestTopList(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::RequestTopList(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.isAlliance = reader.ReadBoolean();
                         break;
                     }
                     case 2: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.RequestTopList(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::RequestTopList(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         string tmp = reader.ReadString();
                         if (tmp != null) obj.localizationId = tmp;
                         break;
                     }
                     case 3: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.RequestTopList(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::RequestTopList(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.timestamp = global::ProtoBuf.BclHelpers.ReadDateTime(reader);
                         break;
                     }
                     default:
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.RequestTopList(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::RequestTopList(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         reader.SkipField();
                         break;
                 }
             }
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.RequestTopList(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::RequestTopList(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
             return obj;
         }
-        private static void Write(global::MyProtoBuffer.ResearchUnitAction obj, global::ProtoBuf.ProtoWriter writer) {
-            if ((object)obj.GetType() != typeof(global::MyProtoBuffer.ResearchUnitAction)) ThrowUnexpectedSubtype(typeof(global::MyProtoBuffer.ResearchUnitAction), obj.GetType());
+        private static void Write(global::ResearchUnitAction obj, global::ProtoBuf.ProtoWriter writer) {
+            if ((object)obj.GetType() != typeof(global::ResearchUnitAction)) ThrowUnexpectedSubtype(typeof(global::ResearchUnitAction), obj.GetType());
             int tmp3 = obj.unitType;
             if (tmp3 != (int)0) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp3, writer); }
             byte tmp4 = obj.researchType;
@@ -39,138 +38,138 @@ namespace MyProtoBuffer {
             System.DateTime tmp5 = obj.timestamp;
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.BclHelpers.WriteDateTime(tmp5, writer);
         }
-        private static global::MyProtoBuffer.ResearchUnitAction Read(global::MyProtoBuffer.ResearchUnitAction obj, global::ProtoBuf.ProtoReader reader) {
+        private static global::ResearchUnitAction Read(global::ResearchUnitAction obj, global::ProtoBuf.ProtoReader reader) {
             int num;
             while ((num = reader.ReadFieldHeader()) > 0) {
                 switch (num) {
                     case 1: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.ResearchUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::ResearchUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.unitType = reader.ReadInt32();
                         break;
                     }
                     case 2: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.ResearchUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::ResearchUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.researchType = reader.ReadByte();
                         break;
                     }
                     case 3: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.ResearchUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::ResearchUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.timestamp = global::ProtoBuf.BclHelpers.ReadDateTime(reader);
                         break;
                     }
                     default:
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.ResearchUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::ResearchUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         reader.SkipField();
                         break;
                 }
             }
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.ResearchUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::ResearchUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
             return obj;
         }
-        private static void Write(global::MyProtoBuffer.SaveAsAction obj, global::ProtoBuf.ProtoWriter writer) {
-            if ((object)obj.GetType() != typeof(global::MyProtoBuffer.SaveAsAction)) ThrowUnexpectedSubtype(typeof(global::MyProtoBuffer.SaveAsAction), obj.GetType());
+        private static void Write(global::SaveAsAction obj, global::ProtoBuf.ProtoWriter writer) {
+            if ((object)obj.GetType() != typeof(global::SaveAsAction)) ThrowUnexpectedSubtype(typeof(global::SaveAsAction), obj.GetType());
             string tmp6 = obj.saveName;
             if (tmp6 != null) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(tmp6, writer); }
         }
-        private static global::MyProtoBuffer.SaveAsAction Read(global::MyProtoBuffer.SaveAsAction obj, global::ProtoBuf.ProtoReader reader) {
+        private static global::SaveAsAction Read(global::SaveAsAction obj, global::ProtoBuf.ProtoReader reader) {
             int num;
             while ((num = reader.ReadFieldHeader()) > 0) {
                 switch (num) {
                     case 1: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SaveAsAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SaveAsAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         string tmp = reader.ReadString();
                         if (tmp != null) obj.saveName = tmp;
                         break;
                     }
                     default:
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.SaveAsAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::SaveAsAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         reader.SkipField();
                         break;
                 }
             }
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.SaveAsAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::SaveAsAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
             return obj;
         }
-        private static void Write(global::MyProtoBuffer.SearchAllianceAction obj, global::ProtoBuf.ProtoWriter writer) {
-            if ((object)obj.GetType() != typeof(global::MyProtoBuffer.SearchAllianceAction)) ThrowUnexpectedSubtype(typeof(global::MyProtoBuffer.SearchAllianceAction), obj.GetType());
+        private static void Write(global::SearchAllianceAction obj, global::ProtoBuf.ProtoWriter writer) {
+            if ((object)obj.GetType() != typeof(global::SearchAllianceAction)) ThrowUnexpectedSubtype(typeof(global::SearchAllianceAction), obj.GetType());
             string tmp7 = obj.searchString;
             if (tmp7 != null) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(tmp7, writer); }
         }
-        private static global::MyProtoBuffer.SearchAllianceAction Read(global::MyProtoBuffer.SearchAllianceAction obj, global::ProtoBuf.ProtoReader reader) {
+        private static global::SearchAllianceAction Read(global::SearchAllianceAction obj, global::ProtoBuf.ProtoReader reader) {
             int num;
             while ((num = reader.ReadFieldHeader()) > 0) {
                 switch (num) {
                     case 1: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SearchAllianceAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SearchAllianceAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         string tmp = reader.ReadString();
                         if (tmp != null) obj.searchString = tmp;
                         break;
                     }
                     default:
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.SearchAllianceAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::SearchAllianceAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         reader.SkipField();
                         break;
                 }
             }
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.SearchAllianceAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::SearchAllianceAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
             return obj;
         }
-        private static void Write(global::MyProtoBuffer.SendString obj, global::ProtoBuf.ProtoWriter writer) {
-            if ((object)obj.GetType() != typeof(global::MyProtoBuffer.SendString)) ThrowUnexpectedSubtype(typeof(global::MyProtoBuffer.SendString), obj.GetType());
+        private static void Write(global::SendString obj, global::ProtoBuf.ProtoWriter writer) {
+            if ((object)obj.GetType() != typeof(global::SendString)) ThrowUnexpectedSubtype(typeof(global::SendString), obj.GetType());
             string tmp8 = obj.name;
             if (tmp8 != null) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.ProtoWriter.WriteString(tmp8, writer); }
         }
-        private static global::MyProtoBuffer.SendString Read(global::MyProtoBuffer.SendString obj, global::ProtoBuf.ProtoReader reader) {
+        private static global::SendString Read(global::SendString obj, global::ProtoBuf.ProtoReader reader) {
             int num;
             while ((num = reader.ReadFieldHeader()) > 0) {
                 switch (num) {
                     case 1: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SendString(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SendString(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         string tmp = reader.ReadString();
                         if (tmp != null) obj.name = tmp;
                         break;
                     }
                     default:
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.SendString(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::SendString(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         reader.SkipField();
                         break;
                 }
             }
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.SendString(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::SendString(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
             return obj;
         }
-        private static void Write(global::MyProtoBuffer.SetReserveUnitAction obj, global::ProtoBuf.ProtoWriter writer) {
-            if ((object)obj.GetType() != typeof(global::MyProtoBuffer.SetReserveUnitAction)) ThrowUnexpectedSubtype(typeof(global::MyProtoBuffer.SetReserveUnitAction), obj.GetType());
+        private static void Write(global::SetReserveUnitAction obj, global::ProtoBuf.ProtoWriter writer) {
+            if ((object)obj.GetType() != typeof(global::SetReserveUnitAction)) ThrowUnexpectedSubtype(typeof(global::SetReserveUnitAction), obj.GetType());
             int tmp3 = obj.buildingId;
             if (tmp3 != (int)0) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp3, writer); }
             int tmp4 = obj.unitType;
             if (tmp4 != (int)0) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp4, writer); }
         }
-        private static global::MyProtoBuffer.SetReserveUnitAction Read(global::MyProtoBuffer.SetReserveUnitAction obj, global::ProtoBuf.ProtoReader reader) {
+        private static global::SetReserveUnitAction Read(global::SetReserveUnitAction obj, global::ProtoBuf.ProtoReader reader) {
             int num;
             while ((num = reader.ReadFieldHeader()) > 0) {
                 switch (num) {
                     case 1: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SetReserveUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SetReserveUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.buildingId = reader.ReadInt32();
                         break;
                     }
                     case 2: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SetReserveUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SetReserveUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.unitType = reader.ReadInt32();
                         break;
                     }
                     default:
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.SetReserveUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::SetReserveUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         reader.SkipField();
                         break;
                 }
             }
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.SetReserveUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::SetReserveUnitAction(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
             return obj;
         }
-        private static void Write(global::MyProtoBuffer.SpecialOfferMessage obj, global::ProtoBuf.ProtoWriter writer) {
-            if ((object)obj.GetType() != typeof(global::MyProtoBuffer.SpecialOfferMessage)) ThrowUnexpectedSubtype(typeof(global::MyProtoBuffer.SpecialOfferMessage), obj.GetType());
+        private static void Write(global::SpecialOfferMessage obj, global::ProtoBuf.ProtoWriter writer) {
+            if ((object)obj.GetType() != typeof(global::SpecialOfferMessage)) ThrowUnexpectedSubtype(typeof(global::SpecialOfferMessage), obj.GetType());
             int tmp3 = obj.hoursValid;
             if (tmp3 != (int)0) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmp3, writer); }
             int tmp4 = obj.offerId;
@@ -178,36 +177,36 @@ namespace MyProtoBuffer {
             System.DateTime tmp5 = obj.offerStartTime;
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.BclHelpers.WriteDateTime(tmp5, writer);
         }
-        private static global::MyProtoBuffer.SpecialOfferMessage Read(global::MyProtoBuffer.SpecialOfferMessage obj, global::ProtoBuf.ProtoReader reader) {
+        private static global::SpecialOfferMessage Read(global::SpecialOfferMessage obj, global::ProtoBuf.ProtoReader reader) {
             int num;
             while ((num = reader.ReadFieldHeader()) > 0) {
                 switch (num) {
                     case 1: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SpecialOfferMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SpecialOfferMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.hoursValid = reader.ReadInt32();
                         break;
                     }
                     case 2: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SpecialOfferMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SpecialOfferMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.offerId = reader.ReadInt32();
                         break;
                     }
                     case 3: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SpecialOfferMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SpecialOfferMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.offerStartTime = global::ProtoBuf.BclHelpers.ReadDateTime(reader);
                         break;
                     }
                     default:
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.SpecialOfferMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::SpecialOfferMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         reader.SkipField();
                         break;
                 }
             }
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.SpecialOfferMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::SpecialOfferMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
             return obj;
         }
-        private static void Write(global::MyProtoBuffer.SyncConnection obj, global::ProtoBuf.ProtoWriter writer) {
-            if ((object)obj.GetType() != typeof(global::MyProtoBuffer.SyncConnection)) ThrowUnexpectedSubtype(typeof(global::MyProtoBuffer.SyncConnection), obj.GetType());
+        private static void Write(global::SyncConnection obj, global::ProtoBuf.ProtoWriter writer) {
+            if ((object)obj.GetType() != typeof(global::SyncConnection)) ThrowUnexpectedSubtype(typeof(global::SyncConnection), obj.GetType());
             int tmpd = obj.syncData;
             if (tmpd != (int)0) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmpd, writer); }
             System.DateTime tmpe = obj.currentTime;
@@ -229,43 +228,43 @@ namespace MyProtoBuffer {
             System.DateTime tmpl = obj.lastActivityTime;
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.BclHelpers.WriteDateTime(tmpl, writer);
         }
-        private static global::MyProtoBuffer.SyncConnection Read(global::MyProtoBuffer.SyncConnection obj, global::ProtoBuf.ProtoReader reader) {
+        private static global::SyncConnection Read(global::SyncConnection obj, global::ProtoBuf.ProtoReader reader) {
             int num;
             while ((num = reader.ReadFieldHeader()) > 0) {
                 switch (num) {
                     case 1: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.syncData = reader.ReadInt32();
                         break;
                     }
                     case 2: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.currentTime = global::ProtoBuf.BclHelpers.ReadDateTime(reader);
                         break;
                     }
                     case 3: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.coins = reader.ReadInt32();
                         break;
                     }
                     case 4: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.supplies = reader.ReadInt32();
                         break;
                     }
                     case 5: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.medals = reader.ReadInt32();
                         break;
                     }
                     case 6: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.totalUnitsAmount = reader.ReadInt32();
                         break;
                     }
                     case 7: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
-                        global::MyProtoBuffer.SyncConnection tmp = obj; int[] ieee7 = tmp.messageReceipts; int[] newArr;
+                        if ((object)obj == null) { obj = new global::SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        global::SyncConnection tmp = obj; int[] ieee7 = tmp.messageReceipts; int[] newArr;
             global::System.Collections.Generic.List<int> list = new global::System.Collections.Generic.List<int>();
             int i2;
             if (reader.WireType != ProtoBuf.WireType.String) {
@@ -287,74 +286,74 @@ namespace MyProtoBuffer {
                         break;
                     }
                     case 8: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.lastActivityTime = global::ProtoBuf.BclHelpers.ReadDateTime(reader);
                         break;
                     }
                     default:
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         reader.SkipField();
                         break;
                 }
             }
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::SyncConnection(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
             return obj;
         }
-        private static void Write(global::MyProtoBuffer.TerrainChangeMessage obj, global::ProtoBuf.ProtoWriter writer) {
-            if ((object)obj.GetType() != typeof(global::MyProtoBuffer.TerrainChangeMessage)) ThrowUnexpectedSubtype(typeof(global::MyProtoBuffer.TerrainChangeMessage), obj.GetType());
+        private static void Write(global::TerrainChangeMessage obj, global::ProtoBuf.ProtoWriter writer) {
+            if ((object)obj.GetType() != typeof(global::TerrainChangeMessage)) ThrowUnexpectedSubtype(typeof(global::TerrainChangeMessage), obj.GetType());
             int tmpm = obj.id;
             if (tmpm != (int)0) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmpm, writer); }
         }
-        private static global::MyProtoBuffer.TerrainChangeMessage Read(global::MyProtoBuffer.TerrainChangeMessage obj, global::ProtoBuf.ProtoReader reader) {
+        private static global::TerrainChangeMessage Read(global::TerrainChangeMessage obj, global::ProtoBuf.ProtoReader reader) {
             int num;
             while ((num = reader.ReadFieldHeader()) > 0) {
                 switch (num) {
                     case 1: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.TerrainChangeMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::TerrainChangeMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.id = reader.ReadInt32();
                         break;
                     }
                     default:
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.TerrainChangeMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::TerrainChangeMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         reader.SkipField();
                         break;
                 }
             }
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.TerrainChangeMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::TerrainChangeMessage(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
             return obj;
         }
-        private static void Write(global::MyProtoBuffer.TeslaTowerChargeLeft obj, global::ProtoBuf.ProtoWriter writer) {
-            if ((object)obj.GetType() != typeof(global::MyProtoBuffer.TeslaTowerChargeLeft)) ThrowUnexpectedSubtype(typeof(global::MyProtoBuffer.TeslaTowerChargeLeft), obj.GetType());
+        private static void Write(global::TeslaTowerChargeLeft obj, global::ProtoBuf.ProtoWriter writer) {
+            if ((object)obj.GetType() != typeof(global::TeslaTowerChargeLeft)) ThrowUnexpectedSubtype(typeof(global::TeslaTowerChargeLeft), obj.GetType());
             int tmpn = obj.buildingId;
             if (tmpn != (int)0) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmpn, writer); }
             int tmpo = obj.chargeLeft;
             if (tmpo != (int)0) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer); global::ProtoBuf.ProtoWriter.WriteInt32(tmpo, writer); }
         }
-        private static global::MyProtoBuffer.TeslaTowerChargeLeft Read(global::MyProtoBuffer.TeslaTowerChargeLeft obj, global::ProtoBuf.ProtoReader reader) {
+        private static global::TeslaTowerChargeLeft Read(global::TeslaTowerChargeLeft obj, global::ProtoBuf.ProtoReader reader) {
             int num;
             while ((num = reader.ReadFieldHeader()) > 0) {
                 switch (num) {
                     case 1: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.TeslaTowerChargeLeft(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::TeslaTowerChargeLeft(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.buildingId = reader.ReadInt32();
                         break;
                     }
                     case 2: {
-                        if ((object)obj == null) { obj = new global::MyProtoBuffer.TeslaTowerChargeLeft(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+                        if ((object)obj == null) { obj = new global::TeslaTowerChargeLeft(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         obj.chargeLeft = reader.ReadInt32();
                         break;
                     }
                     default:
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.TeslaTowerChargeLeft(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::TeslaTowerChargeLeft(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
                         reader.SkipField();
                         break;
                 }
             }
-            if ((object)obj == null) { obj = new global::MyProtoBuffer.TeslaTowerChargeLeft(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
+            if ((object)obj == null) { obj = new global::TeslaTowerChargeLeft(); global::ProtoBuf.ProtoReader.NoteObject(obj, reader); }
             return obj;
         }
-        private static void Write(global::MyProtoBuffer.TopListAction obj, global::ProtoBuf.ProtoWriter writer) {
-            if ((object)obj.GetType() != typeof(global::MyProtoBuffer.TopListAction)) ThrowUnexpectedSubtype(typeof(global::MyProtoBuffer.TopListAction), obj.GetType());
+        private static void Write(global::TopListAction obj, global::ProtoBuf.ProtoWriter writer) {
+            if ((object)obj.GetType() != typeof(global::TopListAction)) ThrowUnexpectedSubtype(typeof(global::TopListAction), obj.GetType());
             string[] tmpp = obj.names;
             if (tmpp != null) {
                 foreach (string tmpq in tmpp) {
@@ -418,5 +417,4 @@ namespace MyProtoBuffer {
         }
     
     }
-}
 #pragma warning restore 1591

@@ -56,7 +56,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken idsToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             idValues.Add(reader.ReadInt64());
                         }
                         ProtoReader.EndSubItem(idsToken, reader);
@@ -95,7 +95,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken statusesToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             intValues.Add(reader.ReadInt32());
                         }
                         ProtoReader.EndSubItem(statusesToken, reader);
@@ -134,7 +134,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken battleRanksToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             intValues.Add(reader.ReadInt32());
                         }
                         ProtoReader.EndSubItem(battleRanksToken, reader);
@@ -173,7 +173,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken levelsToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             intValues.Add(reader.ReadInt32());
                         }
                         ProtoReader.EndSubItem(levelsToken, reader);
@@ -212,7 +212,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken warMastersToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             boolValues.Add(reader.ReadBoolean());
                         }
                         ProtoReader.EndSubItem(warMastersToken, reader);
@@ -251,7 +251,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken unitsDonatedToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             intValues.Add(reader.ReadInt32());
                         }
                         ProtoReader.EndSubItem(unitsDonatedToken, reader);
@@ -291,7 +291,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken unitsReceivedToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             intValues.Add(reader.ReadInt32());
                         }
                         ProtoReader.EndSubItem(unitsReceivedToken, reader);
@@ -348,7 +348,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
         bool noIds = ids == null;
         if (!noIds) {
             foreach (long id in ids) {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
                 ProtoWriter.WriteInt64((long)id, writer);
             }
         }
@@ -356,7 +356,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
         bool noStatuses = statuses == null;
         if (!noStatuses) {
             foreach (int status in statuses) {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
                 ProtoWriter.WriteInt32((int)status, writer);
             }
         }
@@ -364,7 +364,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
         bool noBattleRanks = battleRanks == null;
         if (!noBattleRanks) {
             foreach (int battleRank in battleRanks) {
-                ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
                 ProtoWriter.WriteInt32((int)battleRank, writer);
             }
         }
@@ -372,7 +372,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
         bool noLevels = levels == null;
         if (!noLevels) {
             foreach (int level in levels) {
-                ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(level, writer);
             }
         }
@@ -380,7 +380,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
         bool noWarMasters = warMasters == null;
         if (!noWarMasters) {
             foreach (bool warMaster in warMasters) {
-                ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
                 ProtoWriter.WriteBoolean(warMaster, writer);
             }
         }
@@ -388,7 +388,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
         bool noUnitsDonated = unitsDonated == null;
         if (!noUnitsDonated) {
             foreach (int donated in unitsDonated) {
-                ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
                 ProtoWriter.WriteInt32((int)donated, writer);
             }
         }
@@ -396,7 +396,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
         bool noUnitsReceived = unitsReceived == null;
         if (!noUnitsReceived) {
             foreach (int received in unitsReceived) {
-                ProtoWriter.WriteFieldHeader(8, WireType.Varint, writer);
+                ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
                 ProtoWriter.WriteInt32((int)received, writer);
             }
         }
@@ -461,7 +461,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken idsToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             idValues.Add(reader.ReadInt64());
                         }
                         ProtoReader.EndSubItem(idsToken, reader);
@@ -500,7 +500,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken statusesToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             intValues.Add(reader.ReadInt32());
                         }
                         ProtoReader.EndSubItem(statusesToken, reader);
@@ -539,7 +539,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken battleRanksToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             intValues.Add(reader.ReadInt32());
                         }
                         ProtoReader.EndSubItem(battleRanksToken, reader);
@@ -578,7 +578,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken levelsToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             intValues.Add(reader.ReadInt32());
                         }
                         ProtoReader.EndSubItem(levelsToken, reader);
@@ -617,7 +617,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken warMastersToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             boolValues.Add(reader.ReadBoolean());
                         }
                         ProtoReader.EndSubItem(warMastersToken, reader);
@@ -656,7 +656,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken unitsDonatedToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             intValues.Add(reader.ReadInt32());
                         }
                         ProtoReader.EndSubItem(unitsDonatedToken, reader);
@@ -696,7 +696,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
                     }
                     else {
                         SubItemToken unitsReceivedToken = ProtoReader.StartSubItem(reader);
-                        while (ProtoReader.HasSubValue(WireType.Varint, reader)) {
+                        while (ProtoReader.HasSubValue(WireType.Variant, reader)) {
                             intValues.Add(reader.ReadInt32());
                         }
                         ProtoReader.EndSubItem(unitsReceivedToken, reader);
@@ -771,20 +771,20 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
         byte slot = obj.slot;// ID = 1
         bool hasSlot = slot > 0;
         if (hasSlot) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
             ProtoWriter.WriteByte(slot, writer);
         }
 
         byte unitType = obj.unitType;// ID = 2
         bool hasUnitType = unitType > 0;
         if (hasUnitType) {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteByte(unitType, writer);
         }
 
         bool adding = obj.adding == true;// ID = 3
         if (adding) {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
             ProtoWriter.WriteBoolean(true, writer);
         }
 
@@ -897,7 +897,7 @@ public sealed partial class MyProtoBuffer : ProtoBuf.Meta.TypeModel {
         int giftMedals = obj.giftMedalsForLatest;
         bool hasGiftMedals = giftMedals != 0;
         if (hasGiftMedals) {
-            ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
             ProtoWriter.WriteInt32(giftMedals, writer);
         }
 

@@ -1,5 +1,3 @@
-namespace ProtoBuf.Meta
-{
 	public sealed partial class MyProtoBuffer : global::ProtoBuf.Meta.TypeModel
 	{
 		private static global::Container Read(global::Container instance, global::ProtoBuf.ProtoReader source)
@@ -954,4 +952,3 @@ namespace ProtoBuf.Meta
 			}
 		}
 	}
-}

@@ -1,0 +1,20 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class AllianceUsers {
+	[ProtoMember(1)]
+	public string[] names;
+	[ProtoMember(2)]
+	public long[] ids;
+	[ProtoMember(3)]
+	public int[] statuses;
+	[ProtoMember(4)]
+	public int[] battleRanks;
+	[ProtoMember(5)]
+	public int[] levels;
+	[ProtoMember(6)]
+	public bool[] warMasters;
+
+	public AllianceUsers() {
+	}
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class BaseLayoutRandomSeedsMessage {
+	[ProtoMember(1)]
+	public int[] randomSeeds;
+
+	public BaseLayoutRandomSeedsMessage() {
+	}
+}

@@ -1,0 +1,7 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class CSVFilesSync {
+	public CSVFilesSync() {
+	}
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class GiftBagMessage {
+	[ProtoMember(1)]
+	public byte[] giftBag;
+
+	public GiftBagMessage() {
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using ProtoBuf;
+
+[ProtoContract]
+public class InAppPurchaseMessageGooglePlay {
+	[ProtoMember(1)]
+	public string itemID;
+	[ProtoMember(2)]
+	public string purchaseData;
+	[ProtoMember(4)]
+	public string signature;
+	[ProtoMember(5)]
+	public DateTime timestamp;
+	[ProtoMember(6)]
+	public bool success;
+	[ProtoMember(7)]
+	public bool verificationServerConnectionFailed;
+	[ProtoMember(8)]
+	public bool isSpecialOfferPurchase;
+
+	public InAppPurchaseMessageGooglePlay() {
+	}
+
+	public InAppPurchaseMessageGooglePlay(string itemID, string purchaseData, string signature, DateTime timestamp, bool isSpecialOfferPurchase) {
+		this.itemID = itemID;
+		this.purchaseData = purchaseData;
+		this.signature = signature;
+		this.timestamp = timestamp;
+		this.isSpecialOfferPurchase = isSpecialOfferPurchase;
+	}
+}

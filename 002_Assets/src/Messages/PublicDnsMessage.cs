@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class PublicDnsMessage {
+	[ProtoMember(1)]
+	public string publicDns;
+
+	public PublicDnsMessage() {
+	}
+}

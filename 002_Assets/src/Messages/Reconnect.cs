@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class Reconnect {
+	[ProtoMember(1)]
+	public string userName;
+
+	public Reconnect() {
+	}
+}

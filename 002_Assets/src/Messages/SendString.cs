@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class SendString {
+	[ProtoMember(1)]
+	public string name;
+
+	public SendString() {
+	}
+}

@@ -1,0 +1,17 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class TeslaTowerChargeLeft {
+	[ProtoMember(1)]
+	public int buildingId;
+	[ProtoMember(2)]
+	public int chargeLeft;
+
+	public TeslaTowerChargeLeft() {
+	}
+
+	public TeslaTowerChargeLeft(int buildingId, int chargeLeft) {
+		this.buildingId = buildingId;
+		this.chargeLeft = chargeLeft;
+	}
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class UserList {
+	[ProtoMember(1)]
+	public string users;
+
+	public UserList() {
+	}
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class WarInfo {
+	[ProtoMember(1)]
+	public int warId;
+
+	public WarInfo() {
+	}
+}
