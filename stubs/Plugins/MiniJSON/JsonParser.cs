@@ -1,0 +1,100 @@
+// Stand-in of the MiniJSON-style JsonParser plug-in: JSON text to and from Hashtable, ArrayList, string, double, bool and null, over the framework's JSON reader.
+using System.Collections;
+using System.Globalization;
+using System.Text;
+using System.Text.Json;
+
+public static class JsonParser
+{
+	// null when the text is no JSON.
+	public static object jsonDecode(string json)
+	{
+		if (string.IsNullOrEmpty(json)) return null;
+		try
+		{
+			using (JsonDocument doc = JsonDocument.Parse(json))
+				return Decode(doc.RootElement);
+		}
+		catch (JsonException)
+		{
+			return null;
+		}
+	}
+
+	public static string jsonEncode(object json)
+	{
+		StringBuilder sb = new StringBuilder();
+		Encode(json, sb);
+		return sb.ToString();
+	}
+
+	static object Decode(JsonElement e)
+	{
+		switch (e.ValueKind)
+		{
+			case JsonValueKind.Object:
+				Hashtable table = new Hashtable();
+				foreach (JsonProperty p in e.EnumerateObject()) table[p.Name] = Decode(p.Value);
+				return table;
+			case JsonValueKind.Array:
+				ArrayList list = new ArrayList();
+				foreach (JsonElement item in e.EnumerateArray()) list.Add(Decode(item));
+				return list;
+			case JsonValueKind.String: return e.GetString();
+			case JsonValueKind.Number: return e.GetDouble();
+			case JsonValueKind.True: return true;
+			case JsonValueKind.False: return false;
+			default: return null;
+		}
+	}
+
+	static void Encode(object value, StringBuilder sb)
+	{
+		if (value == null)
+		{
+			sb.Append("null");
+		}
+		else if (value is string || value is char)
+		{
+			sb.Append(JsonSerializer.Serialize(value.ToString()));
+		}
+		else if (value is bool)
+		{
+			sb.Append((bool)value ? "true" : "false");
+		}
+		else if (value is IDictionary)
+		{
+			sb.Append('{');
+			bool first = true;
+			foreach (DictionaryEntry entry in (IDictionary)value)
+			{
+				if (!first) sb.Append(',');
+				first = false;
+				sb.Append(JsonSerializer.Serialize(entry.Key.ToString()));
+				sb.Append(':');
+				Encode(entry.Value, sb);
+			}
+			sb.Append('}');
+		}
+		else if (value is IEnumerable)
+		{
+			sb.Append('[');
+			bool first = true;
+			foreach (object item in (IEnumerable)value)
+			{
+				if (!first) sb.Append(',');
+				first = false;
+				Encode(item, sb);
+			}
+			sb.Append(']');
+		}
+		else if (value is System.IConvertible)
+		{
+			sb.Append(System.Convert.ToDouble(value, CultureInfo.InvariantCulture).ToString("R", CultureInfo.InvariantCulture));
+		}
+		else
+		{
+			sb.Append(JsonSerializer.Serialize(value.ToString()));
+		}
+	}
+}

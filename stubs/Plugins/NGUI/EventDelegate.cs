@@ -1,0 +1,34 @@
+// Stand-in of NGUI's EventDelegate: a callback kept in a list that a widget or tween runs when its event happens.
+using System.Collections.Generic;
+
+public class EventDelegate
+{
+	public delegate void Callback();
+
+	Callback mCallback;
+
+	public EventDelegate(Callback call)
+	{
+		mCallback = call;
+	}
+
+	public void Execute()
+	{
+		if (mCallback != null) mCallback();
+	}
+
+	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+	{
+		EventDelegate del = new EventDelegate(callback);
+		list.Add(del);
+		return del;
+	}
+
+	// Runs each callback of the list; a callback may change the list meanwhile.
+	public static void Execute(List<EventDelegate> list)
+	{
+		if (list == null) return;
+		foreach (EventDelegate del in list.ToArray())
+			del.Execute();
+	}
+}

@@ -1,0 +1,28 @@
+// Stand-in of NGUI's TweenPosition: moves its object's local position from one point to another.
+using UnityEngine;
+
+public class TweenPosition : UITweener
+{
+	public Vector3 from;
+	public Vector3 to;
+
+	public Vector3 value
+	{
+		get { return transform.localPosition; }
+		set { transform.localPosition = value; }
+	}
+
+	protected override void OnUpdate(float factor, bool isFinished)
+	{
+		value = from * (1f - factor) + to * factor;
+	}
+
+	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+	{
+		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
+		comp.from = comp.value;
+		comp.to = pos;
+		comp.EndNowIfNoDuration();
+		return comp;
+	}
+}

@@ -1,0 +1,60 @@
+// Stand-in of NGUI's UIButton: a button that can be switched off and shows its normal sprite and disabled colour on its target sprite.
+using UnityEngine;
+
+public class UIButton : MonoBehaviour
+{
+	// The sprite that shows the button's state; the first sprite on the button or below it when not set.
+	public GameObject tweenTarget;
+	public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+
+	[SerializeField] string mNormalSprite = "";
+	[SerializeField] bool mEnabled = true;
+	Color mDefaultColor = Color.white;
+	bool mColorKept;
+
+	public string normalSprite
+	{
+		get { return mNormalSprite; }
+		set
+		{
+			mNormalSprite = value;
+			UISprite sprite = TargetSprite();
+			if (sprite != null && mEnabled) sprite.spriteName = value;
+		}
+	}
+
+	// A switched-off button takes no clicks and is shown in its disabled colour.
+	public bool isEnabled
+	{
+		get { return enabled && mEnabled; }
+		set
+		{
+			if (mEnabled == value) return;
+			mEnabled = value;
+			UIWidget widget = TargetWidget();
+			if (widget == null) return;
+			if (!value)
+			{
+				mDefaultColor = widget.color;
+				mColorKept = true;
+				widget.color = disabledColor;
+			}
+			else if (mColorKept)
+			{
+				widget.color = mDefaultColor;
+			}
+		}
+	}
+
+	UIWidget TargetWidget()
+	{
+		if (tweenTarget != null) return tweenTarget.GetComponent<UIWidget>();
+		return GetComponentInChildren<UIWidget>();
+	}
+
+	UISprite TargetSprite()
+	{
+		if (tweenTarget != null) return tweenTarget.GetComponent<UISprite>();
+		return GetComponentInChildren<UISprite>();
+	}
+}
