@@ -9,8 +9,8 @@ public class UIButton : MonoBehaviour
 
 	[SerializeField] string mNormalSprite = "";
 	[SerializeField] bool mEnabled = true;
-	Color mDefaultColor = Color.white;
-	bool mColorKept;
+	[SerializeField] Color mDefaultColor = Color.white;
+	[SerializeField] bool mColorKept;
 
 	public string normalSprite
 	{
@@ -31,6 +31,8 @@ public class UIButton : MonoBehaviour
 		{
 			if (mEnabled == value) return;
 			mEnabled = value;
+			Collider col = GetComponent<Collider>();
+			if (col != null) col.enabled = value;
 			UIWidget widget = TargetWidget();
 			if (widget == null) return;
 			if (!value)

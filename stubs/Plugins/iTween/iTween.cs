@@ -93,6 +93,12 @@ public class iTween : MonoBehaviour
 
 	void Update()
 	{
+		// A copy made by Instantiate has no arguments of its own.
+		if (args == null)
+		{
+			Destroy(this);
+			return;
+		}
 		if (!started)
 		{
 			if (delay > 0f)
