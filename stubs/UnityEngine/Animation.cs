@@ -1,9 +1,11 @@
 // Stand-in of the Unity engine: Animation; nothing moves, it keeps which clip plays.
+using System;
+
 namespace UnityEngine
 {
 	public sealed class Animation : Behaviour
 	{
-		string playing;
+		[NonSerialized] string playing;
 
 		public bool isPlaying { get { return playing != null; } }
 		public bool IsPlaying(string name) { return playing == name; }

@@ -1,4 +1,6 @@
 // Stand-in of the Unity engine: audio; nothing is heard, sources keep their settings and whether they play.
+using System;
+
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
@@ -8,7 +10,7 @@ namespace UnityEngine
 
 	public sealed class AudioSource : Behaviour
 	{
-		bool playing;
+		[NonSerialized] bool playing;
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;

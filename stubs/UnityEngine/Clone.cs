@@ -86,7 +86,7 @@ namespace UnityEngine
 			return dst;
 		}
 
-		// Copies the fields Unity serializes (all fields of the engine's own components), mapping references
+		// Copies the fields Unity serializes (the engine's own components: all but their run state), mapping references
 		// to objects of the copied hierarchy onto their copies.
 		static void CopyFields(object src, object dst, Type type, Dictionary<object, object> map)
 		{
@@ -95,7 +95,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(Flags))
 				{
 					if (f.IsStatic || f.IsLiteral) continue;
-					if (!all && !Serialized(f)) continue;
+					if (all ? f.IsDefined(typeof(NonSerializedAttribute), false) : !Serialized(f)) continue;
 					f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
 				}
 			Behaviour b = src as Behaviour;

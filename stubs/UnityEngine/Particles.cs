@@ -1,10 +1,12 @@
 // Stand-in of the Unity engine: ParticleSystem; nothing is drawn, it keeps its settings and whether it plays.
+using System;
+
 namespace UnityEngine
 {
 	public sealed class ParticleSystem : Component
 	{
-		bool playing;
-		float playStart;
+		[NonSerialized] bool playing;
+		[NonSerialized] float playStart;
 
 		public float duration { get; set; } = 5f;
 		public bool loop { get; set; } = true;

@@ -1,4 +1,5 @@
 // Stand-in of the Unity engine: renderers, materials, shaders and meshes; nothing is drawn, they keep what is set on them.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +8,7 @@ namespace UnityEngine
 	{
 		bool m_enabled = true;
 		Material m_sharedMaterial;
-		bool ownsMaterial;
+		[NonSerialized] bool ownsMaterial;
 
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 		public Material sharedMaterial { get { return m_sharedMaterial; } set { m_sharedMaterial = value; ownsMaterial = false; } }
