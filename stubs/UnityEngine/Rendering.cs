@@ -81,10 +81,16 @@ namespace UnityEngine
 
 	public sealed class Mesh : Object
 	{
-		public Vector3[] vertices { get; set; } = new Vector3[0];
-		public Vector2[] uv { get; set; } = new Vector2[0];
-		public int[] triangles { get; set; } = new int[0];
-		public Color[] colors { get; set; } = new Color[0];
+		Vector3[] m_vertices = new Vector3[0];
+		Vector2[] m_uv = new Vector2[0];
+		int[] m_triangles = new int[0];
+		Color[] m_colors = new Color[0];
+
+		// As in Unity, each get and set copies the array.
+		public Vector3[] vertices { get { return (Vector3[])m_vertices.Clone(); } set { m_vertices = (Vector3[])value.Clone(); } }
+		public Vector2[] uv { get { return (Vector2[])m_uv.Clone(); } set { m_uv = (Vector2[])value.Clone(); } }
+		public int[] triangles { get { return (int[])m_triangles.Clone(); } set { m_triangles = (int[])value.Clone(); } }
+		public Color[] colors { get { return (Color[])m_colors.Clone(); } set { m_colors = (Color[])value.Clone(); } }
 	}
 
 	public sealed class MeshFilter : Component
