@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		internal bool awoken, started, enableCalled;
 
-		public bool useGUILayout { get; set; }
+		public bool useGUILayout { get; set; } = true;
 
 		public static void print(object message) { Debug.Log(message); }
 

@@ -13,39 +13,39 @@ namespace UnityEngine
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			string key = systemTypeInstance.FullName + ":" + path;
 			Object asset;
-			if (loaded.TryGetValue(key, out asset) && asset != null) return asset;
 			Func<Object> build;
 			if (builders.TryGetValue(path, out build))
 			{
-				Engine.buildingPrefab++;
-				try
+				if (!loaded.TryGetValue(path, out asset) || asset == null)
 				{
-					asset = build();
+					Engine.buildingPrefab++;
+					try
+					{
+						asset = build();
+					}
+					finally
+					{
+						Engine.buildingPrefab--;
+					}
+					loaded[path] = asset;
 				}
-				finally
-				{
-					Engine.buildingPrefab--;
-				}
-				if (asset != null && !systemTypeInstance.IsInstanceOfType(asset)) asset = null;
+				return asset != null && systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
 			}
-			else
+			Type type = systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance;
+			if (type.IsAbstract || type.IsSubclassOf(typeof(Component))) return null;
+			string key = type.FullName + ":" + path;
+			if (loaded.TryGetValue(key, out asset) && asset != null) return asset;
+			Engine.buildingPrefab++;
+			try
 			{
-				Type type = systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance;
-				if (type.IsAbstract || type.IsSubclassOf(typeof(Component))) return null;
-				Engine.buildingPrefab++;
-				try
-				{
-					asset = (Object)Activator.CreateInstance(type, true);
-				}
-				finally
-				{
-					Engine.buildingPrefab--;
-				}
-				int slash = path.LastIndexOf('/');
-				asset.name = path.Substring(slash + 1);
+				asset = (Object)Activator.CreateInstance(type, true);
 			}
+			finally
+			{
+				Engine.buildingPrefab--;
+			}
+			asset.name = path.Substring(path.LastIndexOf('/') + 1);
 			loaded[key] = asset;
 			return asset;
 		}
