@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ProtoBuf;
-using Lorvavik.DataTypes;
-using MyProtoBuffer;
-using Lorvavik.Controllers;
-using Lorvavik.Utils;
+using static MyProtoBuffer;
 
 public partial class GVar
 {

@@ -1,0 +1,4 @@
+/// <summary>
+/// Called when the counter of an achievement changes
+/// </summary>
+public delegate void AchievementIncreaseHandler(AchievementType at);

@@ -1,0 +1,106 @@
+using System;
+
+/// <summary>
+/// One achievement: three levels, each with a counter limit and a medal and experience reward (rows of the achievements CSV)
+/// </summary>
+public class AchievementItem
+{
+	private readonly int[] limits;
+	private readonly int[] medalRewards;
+	private readonly int[] xpRewards;
+
+	private int counter;
+	private int levelsClaimed;
+
+	public AchievementItem(CSVArrayElement levelOne, CSVArrayElement levelTwo, CSVArrayElement levelThree)
+	{
+		CSVArrayElement[] levels = new CSVArrayElement[] { levelOne, levelTwo, levelThree };
+		limits = new int[levels.Length];
+		medalRewards = new int[levels.Length];
+		xpRewards = new int[levels.Length];
+
+		for (int i = 0; i < levels.Length; i++)
+		{
+			limits[i] = StringHelper.GetInt(levels[i].GetWithId("Limit"));
+			medalRewards[i] = StringHelper.GetInt(levels[i].GetWithId("Medal reward"));
+			xpRewards[i] = StringHelper.GetInt(levels[i].GetWithId("XP reward"));
+		}
+	}
+
+	/// <summary>
+	/// The level (1-3) that is worked on now: the first one not claimed yet, or the last one when all are claimed.
+	/// </summary>
+	public int GetCurrentLevel()
+	{
+		return Math.Min(levelsClaimed + 1, limits.Length);
+	}
+
+	public int GetLevelsClaimed()
+	{
+		return levelsClaimed;
+	}
+
+	public int GetCurrentCounter()
+	{
+		return counter;
+	}
+
+	public int GetCurrentUnclaimedLevelLimit()
+	{
+		return limits[GetCurrentLevel() - 1];
+	}
+
+	public int GetCurrentUncollectedMedalReward()
+	{
+		return medalRewards[GetCurrentLevel() - 1];
+	}
+
+	public int GetCurrentUncollectedXpReward()
+	{
+		return xpRewards[GetCurrentLevel() - 1];
+	}
+
+	public int GetLevelCount()
+	{
+		return limits.Length;
+	}
+
+	public bool IsMaxLevelReached()
+	{
+		return levelsClaimed >= limits.Length;
+	}
+
+	public bool IsPossibleToClaim()
+	{
+		return !IsMaxLevelReached() && counter >= GetCurrentUnclaimedLevelLimit();
+	}
+
+	public void AddToCounter(int amount)
+	{
+		counter += amount;
+	}
+
+	public bool SetCounterIfHigher(int amount)
+	{
+		if (amount > counter)
+		{
+			counter = amount;
+			return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Marks the current level claimed; false when it cannot be claimed yet.
+	/// </summary>
+	public bool Claim()
+	{
+		if (!IsPossibleToClaim())
+		{
+			return false;
+		}
+
+		levelsClaimed++;
+		return true;
+	}
+}
