@@ -273,9 +273,9 @@ public static class NetClient
             Buffer.BlockCopy(data, sizeof(uint), messageBytes, 0, messageLength);
 
             var container = new Container();
-            using (var ms = new MemoryStream(messageBytes))
+            using (var containerStream = new MemoryStream(messageBytes))
             {
-                protoBuffer.Deserialize(ms, container, typeof(Container));
+                protoBuffer.Deserialize(containerStream, container, typeof(Container));
                 for (int i = 0; i < container.name.Length; ++i)
                 {
                     if (container.name[i].Equals("CSVDataUpdate"))
@@ -509,7 +509,7 @@ public static class NetClient
                                         GVar.Instance.tooLongInactive = true;
                                     }
                                 }
-                                if (msg.message.CompareTo("PERSONALBREAK") == 0)
+                                else if (msg.message.CompareTo("PERSONALBREAK") == 0)
                                 {
                                     if (!GVar.Instance.personalBreakJustActivated) 
                                     {

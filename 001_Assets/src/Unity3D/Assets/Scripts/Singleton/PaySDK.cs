@@ -250,7 +250,7 @@ public class PaySDK : MonoBehaviour
 		}
 	}
 	
-	public static string sendMsgToSvr(int Msg_Id, string data)
+	public static string sendMsgToSvr(int Msg_Id, string data = "")
 	{
 		string ret = string.Empty;
 		

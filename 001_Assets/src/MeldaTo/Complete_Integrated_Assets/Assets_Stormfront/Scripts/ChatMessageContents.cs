@@ -1,0 +1,4 @@
+// One chat message as the chat menu shows it.
+public class ChatMessageContents
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class ChatSubMenu : MonoBehaviour
+{
+	// The alliance chat messages shown in the menu; emptied when the player leaves the alliance.
+	public static List<ChatMessageContents> allianceChatMessageContents = new List<ChatMessageContents>();
+}

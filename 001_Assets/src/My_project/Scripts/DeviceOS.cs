@@ -1,0 +1,5 @@
+public enum DeviceOS
+{
+	iOS,
+	Android,
+}
