@@ -1,0 +1,195 @@
+// Stand-in of the game's server: the players and their saves, kept in the data folder (accounts.txt and <id>.save).
+// A save is what the game's SaveSystem makes (GetCryptedArray); a new player's save is a new game made by GVar.InitNewGame,
+// and the player's changes are applied to the save with the game's own GVar, Base and HqMap, one at a time.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+public class Account
+{
+	public long id;
+	public long additionalId;
+	public string name;
+	public byte[] save;
+	public Session session;
+	public int coins = -1;
+	public int supplies = -1;
+	public int medals = -1;
+
+	public UserInfo GetUserInfo()
+	{
+		UserInfo info = new UserInfo();
+		info.id = id;
+		info.name = name;
+		return info;
+	}
+}
+
+public static class Accounts
+{
+	static readonly object gameLock = new object();
+	static readonly Random random = new Random();
+	static readonly Dictionary<long, Account> accounts = new Dictionary<long, Account>();
+	static string folder;
+	static long nextId = 1;
+
+	public static void Open(string dataFolder)
+	{
+		folder = Path.GetFullPath(dataFolder);
+		Directory.CreateDirectory(folder);
+		UnityEngine.Host.SetDataPath(Path.Combine(folder, "game"));
+		string list = Path.Combine(folder, "accounts.txt");
+		if (!File.Exists(list))
+			return;
+		foreach (string line in File.ReadAllLines(list))
+		{
+			string[] parts = line.Split(new char[] { '\t' }, 3);
+			if (parts.Length < 3)
+				continue;
+			Account account = new Account();
+			account.id = long.Parse(parts[0]);
+			account.additionalId = long.Parse(parts[1]);
+			account.name = parts[2];
+			string savePath = Path.Combine(folder, account.id + ".save");
+			account.save = File.Exists(savePath) ? File.ReadAllBytes(savePath) : null;
+			accounts[account.id] = account;
+			nextId = Math.Max(nextId, account.id + 1);
+		}
+	}
+
+	public static Account Find(long id)
+	{
+		lock (accounts)
+		{
+			Account account;
+			return accounts.TryGetValue(id, out account) ? account : null;
+		}
+	}
+
+	public static Account Find(string name)
+	{
+		lock (accounts)
+		{
+			foreach (Account account in accounts.Values)
+				if (account.name == name)
+					return account;
+			return null;
+		}
+	}
+
+	public static Account GetOrCreate(string name)
+	{
+		lock (accounts)
+		{
+			return Find(name) ?? Create(name);
+		}
+	}
+
+	public static Account Create(string name)
+	{
+		Account account = new Account();
+		lock (accounts)
+		{
+			account.id = nextId++;
+			account.additionalId = 1 + (long)(random.NextDouble() * int.MaxValue);
+			account.name = string.IsNullOrEmpty(name) ? "player" + account.id : name;
+			accounts[account.id] = account;
+		}
+		lock (gameLock)
+		{
+			GVar.Clean();
+			GVar.Instance.Init();
+			GVar.Instance.LoadCsvAndForceInit(null);
+			GVar.Instance.InitNewGame();
+			GVar.Instance.user.userID = account.id;
+			GVar.Instance.user.name = account.name;
+			account.save = GVar.Instance.saveSystem.GetCryptedArray(false);
+		}
+		Store(account);
+		Console.WriteLine("New player " + account.id + ": " + account.name);
+		return account;
+	}
+
+	public static void Rename(Account account, string name)
+	{
+		account.name = name;
+		Change(account, g => g.user.name = name);
+	}
+
+	public static void StoreResources(Account account, int coins, int supplies, int medals)
+	{
+		if (coins == account.coins && supplies == account.supplies && medals == account.medals)
+			return;
+		account.coins = coins;
+		account.supplies = supplies;
+		account.medals = medals;
+		Change(account, g =>
+		{
+			g.user.coins = coins;
+			g.user.supplies = supplies;
+			g.user.medals = medals;
+		});
+	}
+
+	// As TouchClicker.PlaceNewBuilding does on the client.
+	public static void NewBuilding(Account account, NewBuildingAction action)
+	{
+		Change(account, g =>
+		{
+			Base.BuildingType type = (Base.BuildingType)action.buildingType;
+			Vector2i position = new Vector2i(action.x, action.y);
+			g.GetCurrentBase().AddBuilding(type);
+			int id = g.GetCurrentBase().GetIdOfLatestAddedBuilding();
+			g.playerMap.GetCurrentMap().SetBuilding(position, g.GetBuildingSize(type), id);
+			g.GetCurrentBase().SetBuildingPos(id, position);
+		});
+	}
+
+	// As HqMap.MoveBuilding and the base do on the client.
+	public static void Move(Account account, MoveAction action)
+	{
+		if (action.moveType != "building")
+			return;
+		Change(account, g =>
+		{
+			g.playerMap.GetCurrentMap().MoveBuilding(action.x, action.y, action.id, true);
+			g.GetCurrentBase().SetBuildingPos(action.id, new Vector2i(action.x, action.y));
+		});
+	}
+
+	// Loads the player's save into the game's GVar, applies the change and keeps the save that comes out.
+	static void Change(Account account, Action<GVar> change)
+	{
+		lock (gameLock)
+		{
+			try
+			{
+				GVar.Clean();
+				GVar.Instance.Init();
+				GVar.Instance.LoadCsvAndForceInit(null);
+				GVar.Instance.saveSystem.Load(account.save, false);
+				change(GVar.Instance);
+				account.save = GVar.Instance.saveSystem.GetCryptedArray(false);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("Could not apply a change to " + account.name + "'s save: " + e.Message);
+				return;
+			}
+		}
+		Store(account);
+	}
+
+	static void Store(Account account)
+	{
+		lock (accounts)
+		{
+			if (account.save != null)
+				File.WriteAllBytes(Path.Combine(folder, account.id + ".save"), account.save);
+			List<string> lines = new List<string>();
+			foreach (Account a in accounts.Values)
+				lines.Add(a.id + "\t" + a.additionalId + "\t" + a.name);
+			File.WriteAllLines(Path.Combine(folder, "accounts.txt"), lines);
+		}
+	}
+}

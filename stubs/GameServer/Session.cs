@@ -1,0 +1,282 @@
+// Stand-in of the game's server: one client connection.
+// The server speaks first; then each frame the client sends is answered by one frame: the answers to its messages and,
+// last, a "sync" with the receipts (order numbers) of every message received that the client has not echoed back yet.
+// With nothing to answer, the server waits one beat before its sync, so the connection ticks about once a second.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+
+public class Session
+{
+	const string versionNumber = "2.3.0.0";
+	static readonly TimeSpan beat = TimeSpan.FromSeconds(1);
+	static readonly TimeSpan inactivityLimit = TimeSpan.FromMinutes(10);
+
+	readonly TcpClient client;
+	readonly NetworkStream stream;
+	readonly MyProtoBuffer protoBuffer = new MyProtoBuffer();
+	Account account;
+	// Order numbers already applied and receipts not yet echoed back by the client: kept over a reconnect.
+	HashSet<int> applied = new HashSet<int>();
+	List<int> receipts = new List<int>();
+	int serverOrderNumber = 0;
+	bool closing = false;
+
+	public Session(TcpClient client)
+	{
+		this.client = client;
+		stream = client.GetStream();
+	}
+
+	public void Run()
+	{
+		Console.WriteLine("Client connected");
+		try
+		{
+			Send(new List<string>(), new List<byte[]>());
+			while (!closing)
+			{
+				Container container = ReadFrame();
+				if (container == null)
+					break;
+				List<string> names = new List<string>();
+				List<byte[]> datas = new List<byte[]>();
+				Handle(container, names, datas);
+				if (closing)
+					break;
+				if (names.Count == 0)
+					System.Threading.Thread.Sleep(beat);
+				Send(names, datas);
+			}
+		}
+		catch (Exception e)
+		{
+			if (!(e is IOException || e is SocketException || e is ObjectDisposedException))
+				Console.WriteLine("Session error: " + e);
+		}
+		client.Close();
+		Console.WriteLine("Client disconnected" + (account != null ? ": " + account.name : string.Empty));
+	}
+
+	#region Frames
+
+	Container ReadFrame()
+	{
+		byte[] head = ReadExactly(4);
+		if (head == null)
+			return null;
+		int length = BitConverter.ToInt32(head, 0);
+		if (length < 0 || length > 1024 * 1024)
+			throw new IOException("Invalid frame length: " + length);
+		byte[] body = ReadExactly(length);
+		// NetClient sends its MemoryStream's whole buffer: the frame is followed by zeros up to the buffer's size.
+		if (body == null || ReadExactly(SentBufferSize(length) - 4 - length) == null)
+			return null;
+		return (Container)Deserialize(body, new Container(), typeof(Container));
+	}
+
+	// The size of the buffer of a MemoryStream into which NetClient wrote the length and a container of this length.
+	static int SentBufferSize(int length)
+	{
+		MemoryStream ms = new MemoryStream();
+		BinaryWriter writer = new BinaryWriter(ms);
+		writer.Write(length);
+		writer.Write(new byte[length]);
+		return ms.GetBuffer().Length;
+	}
+
+	byte[] ReadExactly(int count)
+	{
+		byte[] buffer = new byte[count];
+		int done = 0;
+		while (done < count)
+		{
+			int read = stream.Read(buffer, done, count - done);
+			if (read <= 0)
+				return null;
+			done += read;
+		}
+		return buffer;
+	}
+
+	// One frame: the answers, then the sync (NetClient stops reading a container at a sync while the game is not playing).
+	void Send(List<string> names, List<byte[]> datas)
+	{
+		SyncConnection sync = new SyncConnection();
+		sync.messageReceipts = receipts.ToArray();
+		sync.currentTime = DateTime.UtcNow;
+		sync.lastActivityTime = DateTime.UtcNow;
+		names.Add("sync");
+		datas.Add(Serialize(sync));
+
+		int[] orderNumbers = new int[names.Count];
+		for (int i = 0; i < orderNumbers.Length; i++)
+			orderNumbers[i] = serverOrderNumber++;
+		byte[] container = Serialize(new Container(names.ToArray(), datas.ToArray(), orderNumbers));
+		byte[] frame = new byte[4 + container.Length];
+		BitConverter.GetBytes(container.Length).CopyTo(frame, 0);
+		container.CopyTo(frame, 4);
+		stream.Write(frame, 0, frame.Length);
+		if (names.Count > 1)
+			Console.WriteLine("Sent: " + string.Join(", ", names));
+	}
+
+	byte[] Serialize(object message)
+	{
+		MemoryStream ms = new MemoryStream();
+		protoBuffer.Serialize(ms, message);
+		return ms.ToArray();
+	}
+
+	object Deserialize(byte[] data, object message, Type type)
+	{
+		return protoBuffer.Deserialize(new MemoryStream(data ?? new byte[0]), message, type);
+	}
+
+	T Read<T>(byte[] data) where T : new()
+	{
+		return (T)Deserialize(data, new T(), typeof(T));
+	}
+
+	#endregion
+
+	#region Messages
+
+	void Handle(Container container, List<string> names, List<byte[]> datas)
+	{
+		if (container.name == null)
+			return;
+		for (int i = 0; i < container.name.Length; i++)
+		{
+			string name = container.name[i];
+			byte[] data = container.data != null && i < container.data.Length ? container.data[i] : null;
+			int orderNumber = container.orderNumber != null && i < container.orderNumber.Length ? container.orderNumber[i] : 0;
+
+			// Sent on a new connection outside the numbered messages (its order number is always 0).
+			if (name == "ReconnectWithId")
+			{
+				Reconnect(Read<ReconnectWithId>(data).userId);
+				continue;
+			}
+			if (!receipts.Contains(orderNumber))
+				receipts.Add(orderNumber);
+			if (name != "sync" && !applied.Add(orderNumber))
+				continue; // sent again: the client had no receipt for it yet
+			if (name != "sync")
+				Console.WriteLine("Received: " + name);
+
+			switch (name)
+			{
+				case "sync":
+					Sync(Read<SyncConnection>(data), names, datas);
+					break;
+				case "load":
+					Load(Read<ProtoSaveFile>(data), names, datas);
+					break;
+				case "LoadWithUserId":
+					LoadWithUserId(Read<ProtoSaveFileWithUserId>(data), names, datas);
+					break;
+				case "UserInfo":
+					if (account != null)
+					{
+						names.Add("UserInfo");
+						datas.Add(Serialize(account.GetUserInfo()));
+					}
+					break;
+				case "CSVDataUpdate":
+					CSVDataUpdateV2 update = ShippedData.GetUpdate(Read<CSVDataUpdate>(data).csvDataMD5);
+					if (update != null)
+					{
+						names.Add("CSVDataUpdate");
+						datas.Add(Serialize(update));
+					}
+					break;
+				case "EnterNameAction":
+					if (account != null)
+						Accounts.Rename(account, Read<EnterNameAction>(data).name);
+					break;
+				case "NewBuildingBuilt":
+					if (account != null)
+						Accounts.NewBuilding(account, Read<NewBuildingAction>(data));
+					break;
+				case "MoveAction":
+					if (account != null)
+						Accounts.Move(account, Read<MoveAction>(data));
+					break;
+				case "Command":
+					if (Read<Command>(data).name == "Close")
+						closing = true;
+					break;
+			}
+		}
+	}
+
+	void Sync(SyncConnection sync, List<string> names, List<byte[]> datas)
+	{
+		if (sync.messageReceipts != null)
+			receipts.RemoveAll(r => Array.IndexOf(sync.messageReceipts, r) >= 0);
+		if (account == null)
+			return;
+		Accounts.StoreResources(account, sync.coins, sync.supplies, sync.medals);
+		if (sync.lastActivityTime != DateTime.MinValue && sync.currentTime - sync.lastActivityTime > inactivityLimit)
+		{
+			OutOfSyncMessage kick = new OutOfSyncMessage();
+			kick.message = "KICKOUT";
+			kick.timestamp = DateTime.UtcNow;
+			names.Add("OutOfSyncMessage");
+			datas.Add(Serialize(kick));
+		}
+	}
+
+	// "load" of one's own base (saveFileUser is the player) or of another player's base.
+	void Load(ProtoSaveFile request, List<string> names, List<byte[]> datas)
+	{
+		ProtoSaveFile answer;
+		if (request.saveFileUser == null || request.saveFileUser == request.user)
+		{
+			account = Accounts.GetOrCreate(request.user);
+			account.session = this;
+			answer = new ProtoSaveFile(account.name, account.name, account.save, versionNumber, DateTime.UtcNow);
+		}
+		else
+		{
+			Account other = Accounts.Find(request.saveFileUser);
+			if (other != null)
+				answer = new ProtoSaveFile(request.user, other.name, other.save, versionNumber, DateTime.UtcNow);
+			else
+				answer = new ProtoSaveFile(request.user, "no_possible_enemies", null, versionNumber, DateTime.UtcNow);
+		}
+		names.Add("load");
+		datas.Add(Serialize(answer));
+	}
+
+	// A new player (user id 0, or an id and additional id that do not match) gets a new account and a new game.
+	void LoadWithUserId(ProtoSaveFileWithUserId request, List<string> names, List<byte[]> datas)
+	{
+		Account found = Accounts.Find(request.userId);
+		if (found == null || found.additionalId != request.additionalId)
+			found = Accounts.Create(request.userName);
+		account = found;
+		account.session = this;
+		names.Add("LoadWithUserId");
+		datas.Add(Serialize(new ProtoSaveFileWithUserId(account.id, account.name, account.save, versionNumber, DateTime.UtcNow, account.additionalId)));
+	}
+
+	// The same player again on a new connection: carry on with the old connection's order numbers and receipts.
+	void Reconnect(long userId)
+	{
+		Account found = Accounts.Find(userId);
+		if (found == null)
+			return;
+		if (found.session != null && found.session != this)
+		{
+			applied.UnionWith(found.session.applied);
+			receipts.AddRange(found.session.receipts.FindAll(r => !receipts.Contains(r)));
+		}
+		account = found;
+		account.session = this;
+	}
+
+	#endregion
+}
