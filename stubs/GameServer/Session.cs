@@ -22,6 +22,7 @@ public class Session
 	List<int> receipts = new List<int>();
 	int serverOrderNumber = 0;
 	bool closing = false;
+	bool kickedOut = false;
 
 	public Session(TcpClient client)
 	{
@@ -48,6 +49,8 @@ public class Session
 				if (names.Count == 0)
 					System.Threading.Thread.Sleep(beat);
 				Send(names, datas);
+				if (kickedOut)
+					break;
 			}
 		}
 		catch (Exception e)
@@ -226,6 +229,7 @@ public class Session
 			kick.timestamp = DateTime.UtcNow;
 			names.Add("OutOfSyncMessage");
 			datas.Add(Serialize(kick));
+			kickedOut = true;
 		}
 	}
 
