@@ -10,7 +10,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
-public static class Program
+public static class GameServer
 {
 	public static int port = 10001;
 	public static string dataFolder = "server-data";

@@ -1,0 +1,120 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+// The start (J1, J2): the Player's own scenes and commands, and the game-server stand-in run as its own program.
+[Collection("Engine")]
+public class StartTests : IDisposable {
+	readonly string folder = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
+	Process server;
+
+	public StartTests() {
+		Host.Reset();
+		Host.SetDataPath(Path.Combine(folder, "client"));
+		Scenes.RegisterAll();
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+	}
+
+	public void Dispose() {
+		NetClient.Reset();
+		Host.Reset();
+		if (server != null && !server.HasExited) {
+			server.Kill();
+			server.WaitForExit();
+		}
+		try { Directory.Delete(folder, true); } catch (IOException) { }
+	}
+
+	static string StoredName() {
+		using (BinaryReader reader = new BinaryReader(File.OpenRead(Path.Combine(Application.persistentDataPath, "userinfo")))) {
+			return reader.ReadString();
+		}
+	}
+
+	// The stand-in at NetClient's port, with its own data folder; waits until it listens.
+	void StartServer() {
+		ProcessStartInfo start = new ProcessStartInfo("dotnet");
+		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
+		start.ArgumentList.Add("--data");
+		start.ArgumentList.Add(Path.Combine(folder, "server"));
+		start.RedirectStandardOutput = true;
+		server = Process.Start(start);
+		server.OutputDataReceived += (s, e) => { };
+		server.BeginOutputReadLine();
+		for (int i = 0; i < 100; i++) {
+			try {
+				using (new TcpClient("127.0.0.1", 10001)) {
+					return;
+				}
+			}
+			catch (SocketException) {
+				System.Threading.Thread.Sleep(100);
+			}
+		}
+		throw new TimeoutException("The game server did not start");
+	}
+
+	// Play on server: the next scene, then NetClient's connect and "load" until the server's save is applied.
+	void PlayOnServer() {
+		Program.Run("click Play on server");
+		Host.RunFrames(10);
+		Assert.Equal(SceneHelper.GetNameOfNextSceneToLoad(), Application.loadedLevelName);
+		Assert.True(NetClient.Connect(false));
+		NetClient.LoadSaveFile(GVar.Instance.userToLoadFromServer, GVar.Instance.userToLoadFromServer, false);
+		for (int i = 0; i < 100 && !GVar.Instance.netLoaded; i++)
+			Program.RunRealSeconds(0.1f);
+	}
+
+	[Fact]
+	public void StartMenuStoresTheTypedNameAndShowsTheServer() {
+		Assert.Equal("Server address: game-server.example", GameObject.Find("ServerAddress").GetComponent<UILabel>().text);
+
+		Program.Run("type NameInput alice");
+
+		Assert.Equal("alice", StoredName());
+		Assert.Equal("alice", GVar.Instance.userToLoadFromServer);
+	}
+
+	[Fact]
+	public void StartMenuRefusesAnEmptyName() {
+		Program.Run("type NameInput bob");
+		Program.Run("type NameInput \"\"");
+
+		Assert.Equal("bob", StoredName());
+		Assert.Equal("bob", GVar.Instance.userToLoadFromServer);
+	}
+
+	[Fact]
+	public void PlayOnServerLoadsTheSaveOfTheServer() {
+		StartServer();
+		Program.Run("type NameInput carol");
+
+		PlayOnServer();
+
+		Assert.True(GVar.Instance.netLoaded);
+		Assert.True(GVar.Instance.ownBaseLoadedFromNet);
+		Assert.True(GVar.Instance.user.userID > 0);
+		Assert.Equal("carol", GVar.Instance.user.name);
+		Assert.Contains(GVar.Instance.playerBase.baseBuildings, b => b.buildingType == Base.BuildingType.ConstructionYard);
+	}
+
+	[Fact]
+	public void ServerKicksOutAPlayerAwayTooLong() {
+		StartServer();
+		Program.Run("type NameInput dave");
+		PlayOnServer();
+
+		GVar.Instance.isPlaying = true;
+		UserActiveCheck.lastActivityTime = GVar.Instance.timestamp.AddHours(-1);
+		for (int i = 0; i < 50 && !GVar.Instance.tooLongInactive; i++)
+			Program.RunRealSeconds(0.1f);
+
+		Assert.True(GVar.Instance.tooLongInactive);
+		Assert.False(NetClient.outOfSyncMessageReceived);
+		Assert.False(NetClient.IsConnected());
+	}
+}
