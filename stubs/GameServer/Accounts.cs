@@ -97,13 +97,20 @@ public static class Accounts
 		}
 		lock (gameLock)
 		{
-			GVar.Clean();
-			GVar.Instance.Init();
-			GVar.Instance.LoadCsvAndForceInit(null);
-			GVar.Instance.InitNewGame();
-			GVar.Instance.user.userID = account.id;
-			GVar.Instance.user.name = account.name;
-			account.save = GVar.Instance.saveSystem.GetCryptedArray(false);
+			try
+			{
+				GVar.Clean();
+				GVar.Instance.Init();
+				GVar.Instance.LoadCsvAndForceInit(null);
+				GVar.Instance.InitNewGame();
+				GVar.Instance.user.userID = account.id;
+				GVar.Instance.user.name = account.name;
+				account.save = GVar.Instance.saveSystem.GetCryptedArray(false);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("Could not make a new game for " + account.name + ": " + e);
+			}
 		}
 		Store(account);
 		Console.WriteLine("New player " + account.id + ": " + account.name);
