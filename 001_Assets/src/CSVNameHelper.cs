@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// Turns the names written in the CSV tables into the game's types, and names the file each table is kept in
+/// Turns the names written in the CSV tables into the game's types
 /// </summary>
 public static class CSVNameHelper
 {
@@ -30,17 +30,9 @@ public static class CSVNameHelper
 		return ParseEnum(inputString, BattleCardBase.CardType.NONE);
 	}
 
-	public static DestroyableBase.DestroyableType ParseDestroyableTypeFromString(string inputString, DestroyableBase.DestroyableType defaultValue)
+	public static bool TryParseDestroyableTypeFromString(string inputString, out DestroyableBase.DestroyableType destroyableType)
 	{
-		return ParseEnum(inputString, defaultValue);
-	}
-
-	/// <summary>
-	/// Name of the file a downloaded CSV table is kept in (under Application.persistentDataPath)
-	/// </summary>
-	public static string GetFileName(CSVType csvType)
-	{
-		return csvType.ToString() + ".csv";
+		return Enum.TryParse<DestroyableBase.DestroyableType>(RemoveSpaces(inputString), true, out destroyableType) && Enum.IsDefined(typeof(DestroyableBase.DestroyableType), destroyableType);
 	}
 
 	private static T ParseEnum<T>(string inputString, T defaultValue) where T : struct

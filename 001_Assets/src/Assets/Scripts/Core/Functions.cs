@@ -213,7 +213,7 @@ public static class Functions {
 	}
 	
 	public static void AddAreaFadeScript(GameObject building, bool showAtStart) {
-		if (GVar.Instance.playerMap.GetCurrentMapMode() == Base.MapMode.SinglePlayerBuild) {
+		if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq) {
 			Transform area = building.transform.FindChild("Area");
 			if (area != null) {
 				area.gameObject.AddComponent<AreaFade>();

@@ -146,9 +146,9 @@ public class AchievementAgent
 		return count;
 	}
 
-	public int CountOverallProgress()
+	public byte CountOverallProgress()
 	{
-		int count = 0;
+		byte count = 0;
 		foreach (AchievementItem ai in achievementDictionary.Values)
 		{
 			count += ai.GetLevelsClaimed();
@@ -156,9 +156,9 @@ public class AchievementAgent
 		return count;
 	}
 
-	public int CountAllLevels()
+	public byte CountAllLevels()
 	{
-		int count = 0;
+		byte count = 0;
 		foreach (AchievementItem ai in achievementDictionary.Values)
 		{
 			count += ai.GetLevelCount();

@@ -10,7 +10,7 @@ public class AchievementItem
 	private readonly int[] xpRewards;
 
 	private int counter;
-	private int levelsClaimed;
+	private byte levelsClaimed;
 
 	public AchievementItem(CSVArrayElement levelOne, CSVArrayElement levelTwo, CSVArrayElement levelThree)
 	{
@@ -30,12 +30,12 @@ public class AchievementItem
 	/// <summary>
 	/// The level (1-3) that is worked on now: the first one not claimed yet, or the last one when all are claimed.
 	/// </summary>
-	public int GetCurrentLevel()
+	public byte GetCurrentLevel()
 	{
-		return Math.Min(levelsClaimed + 1, limits.Length);
+		return (byte)Math.Min(levelsClaimed + 1, limits.Length);
 	}
 
-	public int GetLevelsClaimed()
+	public byte GetLevelsClaimed()
 	{
 		return levelsClaimed;
 	}
@@ -60,9 +60,9 @@ public class AchievementItem
 		return xpRewards[GetCurrentLevel() - 1];
 	}
 
-	public int GetLevelCount()
+	public byte GetLevelCount()
 	{
-		return limits.Length;
+		return (byte)limits.Length;
 	}
 
 	public bool IsMaxLevelReached()
