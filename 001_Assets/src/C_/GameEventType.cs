@@ -1,0 +1,12 @@
+/// <summary>
+/// Kinds of events of a base that the GUI listens to.
+/// </summary>
+public enum GameEventType
+{
+	BuildingBuild,
+	BuildingUpgrade,
+	BoostEnded,
+	Training,
+	Development,
+	DestroyableRemoved
+}
