@@ -572,7 +572,7 @@ public class BuildingBase
             if (shouldAddExperience)
             {
                 // give points to corresponding base
-                if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.Own)
+                if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
                 {
                     GVar.Instance.user.GiveXp(GVar.Instance.GetBuildingExperienceAmount(buildingType, level));
                 }
@@ -739,7 +739,7 @@ public class BuildingBase
         if (buildingType == Base.BuildingType.SupplyFactory)
         {
             bool isSteelMillBoosted = false;
-            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.Own)
+            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
             {
                 isSteelMillBoosted = GVar.Instance.user.IsBlueprintBoostActive(BlueprintBonusType.SteelMillBoost, actionTime);
             }
@@ -750,7 +750,7 @@ public class BuildingBase
             if (isSteelMillBoosted)
             {
                 BlueprintBoost steelBoost = null;
-                if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.Own)
+                if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
                 {
                     steelBoost = GVar.Instance.user.GetBlueprintBoostData(BlueprintBonusType.SteelMillBoost);
                 }
@@ -769,7 +769,7 @@ public class BuildingBase
         else if (buildingType == Base.BuildingType.OilWell)
         {
             bool isGoldMineBoosted = false;
-            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.Own)
+            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
             {
                 isGoldMineBoosted = GVar.Instance.user.IsBlueprintBoostActive(BlueprintBonusType.GoldMineBoost, actionTime);
             }
@@ -780,7 +780,7 @@ public class BuildingBase
             if (isGoldMineBoosted)
             {
                 BlueprintBoost goldBoost = null;
-                if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.Own)
+                if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
                 {
                     goldBoost = GVar.Instance.user.GetBlueprintBoostData(BlueprintBonusType.GoldMineBoost);
                 }
@@ -1022,7 +1022,7 @@ public class BuildingBase
             {
                 if (level == 2 || level == 3)
                 {
-                    if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.Own)
+                    if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
                     {
                         GVar.Instance.user.AddIdForOneTimeBubbleList(this.id);
                         if (GVar.Instance.loadFromNet)
@@ -1041,7 +1041,7 @@ public class BuildingBase
                 }
             }
             thisBase.gameEventSystem.DoInstantEvent(GameEventType.BuildingUpgrade, this.id);
-            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.Own)
+            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
             {
                 if (buildingType == Base.BuildingType.Vault)
                 {
@@ -1089,7 +1089,7 @@ public class BuildingBase
             }
             
             // give points to corresponding base
-            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.Own)
+            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
             {
                 GVar.Instance.user.GiveXp(GVar.Instance.GetBuildingExperienceAmount(buildingType, level));
             }
@@ -1250,7 +1250,7 @@ public class BuildingBase
     public bool IsDefenceBoostBuilding()
     {
         Base.DamageType damageType = GVar.Instance.GetBuildingDamageType(this.buildingType);
-        if (damageType == Base.DamageType.APMine || damageType == Base.DamageType.ATMine || damageType == Base.DamageType.AAMine || damageType == Base.DamageType.None)
+        if (damageType == Base.DamageType.APMine || damageType == Base.DamageType.ATMine || damageType == Base.DamageType.AAMine || damageType == Base.DamageType.NONE)
         {
             return false;
         }

@@ -11,6 +11,8 @@ using BasicTypes;
 [Serializable]
 public class Base
 {
+	public const int maxHqLevel = 10;
+
 	#region enums
 	// NONE is 0 (GVar's per-type caches keep NONE at index 0), then the buildings and the decorations
 	// in the order SerializableDictionary lists their classes, GiftBox01 last.
@@ -1293,7 +1295,7 @@ public class Base
 		entry.unitSizeLevel++;
 		if (GVar.Instance.loadFromNet)
 		{
-			NetClient.SendResearchUnitCommand(unitType, ResearchType.Size);
+			NetClient.SendResearchUnitCommand(unitType, ResearchType.UnitSize);
 		}
 		return ActionResult.Success;
 	}

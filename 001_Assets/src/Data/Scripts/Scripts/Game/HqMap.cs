@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using AStar;
+using BasicTypes;
 using UnityEngine;
 
 public class HqMap
