@@ -1199,7 +1199,7 @@ public class Base
 	#endregion
 
 	#region units
-	public UnitLevelsEntry GetUnitLevels(UnitBase.UnitType unitType)
+	private UnitLevelsEntry GetUnitLevels(UnitBase.UnitType unitType)
 	{
 		for (int i = 0; i < currentUnitLevels.Length; i++)
 		{
@@ -1682,7 +1682,7 @@ public class Base
 				{
 					if (!baseUnits.Exists(u => u.id == unitSlot.ids[j]))
 					{
-						baseUnits.Add(UnitBase.Create(unitSlot.ids[j], unitSlot.unitType, i + 1));
+						baseUnits.Add(CreateUnit(unitSlot.ids[j], unitSlot.unitType, i + 1));
 					}
 				}
 			}
@@ -1690,18 +1690,31 @@ public class Base
 	}
 
 	/// <summary>
-	/// Units used in a battle are gone: their slot is emptied.
+	/// A new unit of the class that stands for the unit type.
 	/// </summary>
-	public void EmptyUnitSlot(int slot)
+	private static UnitBase CreateUnit(int id, UnitBase.UnitType unitType, int slot)
 	{
-		UnitSlot unitSlot = GetUnitSlot(slot);
-		if (unitSlot == null)
+		switch (unitType)
 		{
-			return;
+			case UnitBase.UnitType.Rifleman: return new Rifleman(id, slot);
+			case UnitBase.UnitType.Grenadier: return new Grenadier(id, slot);
+			case UnitBase.UnitType.Raider: return new Raider(id, slot);
+			case UnitBase.UnitType.MissileTrooper: return new MissileTrooper(id, slot);
+			case UnitBase.UnitType.BombRobot: return new BombRobot(id, slot);
+			case UnitBase.UnitType.Paratrooper: return new Paratrooper(id, slot);
+			case UnitBase.UnitType.LightArmouredCar: return new LightArmouredCar(id, slot);
+			case UnitBase.UnitType.ArmouredFightingVehicle: return new ArmouredFightingVehicle(id, slot);
+			case UnitBase.UnitType.MainBattleTank: return new MainBattleTank(id, slot);
+			case UnitBase.UnitType.MissileTank: return new MissileTank(id, slot);
+			case UnitBase.UnitType.Drone: return new Drone(id, slot);
+			case UnitBase.UnitType.AttackHelicopter: return new AttackHelicopter(id, slot);
+			case UnitBase.UnitType.Gunship: return new Gunship(id, slot);
+			case UnitBase.UnitType.Jetpack: return new Jetpack(id, slot);
+			case UnitBase.UnitType.Hovercraft: return new Hovercraft(id, slot);
 		}
-		baseUnits.RemoveAll(u => unitSlot.ids.Contains(u.id));
-		unitSlot.Empty();
+		return new UnitBase(id, unitType, slot);
 	}
+
 	#endregion
 
 	#region request slot
@@ -1770,7 +1783,7 @@ public class Base
 		return ActionResult.Success;
 	}
 
-	public static BattleCardBase CreateBattleCard(BattleCardBase.CardType cardType)
+	private static BattleCardBase CreateBattleCard(BattleCardBase.CardType cardType)
 	{
 		switch (cardType)
 		{
