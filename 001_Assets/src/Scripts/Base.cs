@@ -561,17 +561,8 @@ public class Base
 	{
 		latestAddedBuildingId++;
 		BuildingBase building = CreateBuilding(type, latestAddedBuildingId, GVar.Instance.timestamp);
-		if (GVar.Instance.GetBuildingBuildTimeInSeconds(type) <= 0 || building.isDecoration)
-		{
-			building.buildingCompletedTime = DateTime.MinValue;
-			building.buildingStartedTime = DateTime.MinValue;
-			building.lastTimeHarvested = GVar.Instance.timestamp;
-		}
 		baseBuildings.Add(building);
-		if (building.IsBuildingUnderWork())
-		{
-			SetWorkOfFreeConstructionYard(building.id, true);
-		}
+		UpdateConstructionYardWork();
 		if (building.DoesSupport(BuildingBase.BuildingActions.Store) || type == BuildingType.AllianceBuilding)
 		{
 			RecalculateStorage();
@@ -641,14 +632,7 @@ public class Base
 			return;
 		}
 		baseBuildings.Remove(building);
-		for (int i = 0; i < baseBuildings.Count; i++)
-		{
-			ConstructionYard yard = baseBuildings[i] as ConstructionYard;
-			if (yard != null && yard.GetIdOfWorkingBuilding() == id)
-			{
-				yard.SetIdOfWorkingBuilding(0);
-			}
-		}
+		UpdateConstructionYardWork();
 		RecalculateStorage();
 	}
 
@@ -733,28 +717,28 @@ public class Base
 		return Math.Max(0, CountConstructionYards() - busy);
 	}
 
-	private void SetWorkOfFreeConstructionYard(int id, bool isBuilding)
+	/// <summary>
+	/// Gives each construction yard the work it does: the buildings being built or upgraded, then the obstacles being removed.
+	/// </summary>
+	private void UpdateConstructionYardWork()
 	{
+		List<int> buildingWork = new List<int>();
 		for (int i = 0; i < baseBuildings.Count; i++)
 		{
-			ConstructionYard yard = baseBuildings[i] as ConstructionYard;
-			if (yard != null && yard.GetIdOfWorkingBuilding() == 0 && yard.GetIdOfWorkingDestroyable() == 0)
+			if (baseBuildings[i].IsBuildingUnderWork() || baseBuildings[i].IsUpgradeUnderWork())
 			{
-				if (isBuilding)
-				{
-					yard.SetIdOfWorkingBuilding(id);
-				}
-				else
-				{
-					yard.SetIdOfWorkingDestroyable(id);
-				}
-				return;
+				buildingWork.Add(baseBuildings[i].id);
 			}
 		}
-	}
-
-	private void FreeConstructionYardOf(int id, bool isBuilding)
-	{
+		List<int> destroyableWork = new List<int>();
+		for (int i = 0; i < baseDestroyables.Count; i++)
+		{
+			if (baseDestroyables[i].IsDestructionUnderWork())
+			{
+				destroyableWork.Add(baseDestroyables[i].id);
+			}
+		}
+		int next = 0;
 		for (int i = 0; i < baseBuildings.Count; i++)
 		{
 			ConstructionYard yard = baseBuildings[i] as ConstructionYard;
@@ -762,14 +746,10 @@ public class Base
 			{
 				continue;
 			}
-			if (isBuilding && yard.GetIdOfWorkingBuilding() == id)
-			{
-				yard.SetIdOfWorkingBuilding(0);
-			}
-			else if (!isBuilding && yard.GetIdOfWorkingDestroyable() == id)
-			{
-				yard.SetIdOfWorkingDestroyable(0);
-			}
+			yard.SetIdOfWorkingBuilding(next < buildingWork.Count ? buildingWork[next] : 0);
+			int destroyableIndex = next - buildingWork.Count;
+			yard.SetIdOfWorkingDestroyable(destroyableIndex >= 0 && destroyableIndex < destroyableWork.Count ? destroyableWork[destroyableIndex] : 0);
+			next++;
 		}
 	}
 
@@ -781,12 +761,9 @@ public class Base
 			if (building.IsBuildingUnderWork())
 			{
 				building.CheckIfBuildIsCompleted(true, this);
-				if (!building.IsBuildingUnderWork())
-				{
-					FreeConstructionYardOf(building.id, true);
-				}
 			}
 		}
+		UpdateConstructionYardWork();
 		CheckUnitSlots();
 		CheckCardSlots();
 	}
@@ -799,10 +776,6 @@ public class Base
 			if (building.IsUpgradeUnderWork())
 			{
 				building.CheckIfUpgradeIsCompleted(this);
-				if (!building.IsUpgradeUnderWork())
-				{
-					FreeConstructionYardOf(building.id, true);
-				}
 			}
 		}
 	}
@@ -824,8 +797,8 @@ public class Base
 				building.upgradeCompletedTime = GVar.Instance.timestamp.AddSeconds(-1);
 				building.CheckIfUpgradeIsCompleted(this);
 			}
-			FreeConstructionYardOf(building.id, true);
 		}
+		UpdateConstructionYardWork();
 	}
 
 	public BuildingBase GetCheapestToFinishBuildingUnderConstruction()
@@ -1170,7 +1143,6 @@ public class Base
 			if (destroyable.CheckIfDestructionIsCompleted(GVar.Instance.timestamp))
 			{
 				baseDestroyables.RemoveAt(i);
-				FreeConstructionYardOf(destroyable.id, false);
 				HqMap map = GVar.Instance.playerMap.GetCurrentMap();
 				if (map != null)
 				{
@@ -1213,7 +1185,7 @@ public class Base
 
 	private bool IsRequestSlotNumber(int slot)
 	{
-		return slot == unitSlots.Count + 1 || slot == 0;
+		return slot == unitSlots.Count + 1;
 	}
 
 	/// <summary>

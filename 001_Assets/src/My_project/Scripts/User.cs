@@ -38,8 +38,8 @@ public class User
 	public List<int> baseLayoutRandomSeeds = new List<int>();
 	public List<int> viewedLayouts = new List<int>();
 	public int newEditorLayoutsCount;
-	public List<Base.TerrainType> unlockedTerrains = new List<Base.TerrainType>() { Base.TerrainType.Grass };
-	public List<Base.TerrainType> viewedTerrains = new List<Base.TerrainType>() { Base.TerrainType.Grass };
+	public List<Base.TerrainType> unlockedTerrains = new List<Base.TerrainType>();
+	public List<Base.TerrainType> viewedTerrains = new List<Base.TerrainType>();
 	public List<NewBuildingsAvailableEntry> newBuildingsAvailable = new List<NewBuildingsAvailableEntry>();
 	public List<int> oneTimeBubbleList = new List<int>();
 	#endregion
