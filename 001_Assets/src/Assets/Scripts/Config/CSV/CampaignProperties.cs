@@ -21,7 +21,7 @@ public class CampaignProperties
         }
     }
 
-    public string GetCampaignName()
+    public string GetName()
     {
         return campaignName;
     }
@@ -31,31 +31,18 @@ public class CampaignProperties
         return levelNames.Count;
     }
 
-    public string GetMissionLevelName(int index)
+    public string GetLevelName(int index)
     {
         return levelNames[index];
     }
 
-    public int GetMissionMaxCoins(int index)
+    public int GetMaxCoins(int index)
     {
         return maxCoins[index];
     }
 
-    public int GetMissionMaxSupplies(int index)
+    public int GetMaxSupplies(int index)
     {
         return maxSupplies[index];
-    }
-
-    /// <summary>
-    /// The campaign with its missions, none of them played yet
-    /// </summary>
-    public SinglePlayerCampaign CreateCampaign()
-    {
-        SinglePlayerCampaign campaign = new SinglePlayerCampaign(campaignName);
-        for (int i = 0; i < levelNames.Count; i++)
-        {
-            campaign.AddMission(levelNames[i], maxCoins[i], maxSupplies[i]);
-        }
-        return campaign;
     }
 }

@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The game data (CSV) as the game's own parsers read it into GVar.
+[Collection("Engine")]
+public class GameDataTests : IDisposable {
+	readonly string folder = Path.Combine(Path.GetTempPath(), "gamedata-tests-" + Guid.NewGuid().ToString("N"));
+
+	public GameDataTests() {
+		Host.Reset();
+		Host.SetDataPath(folder);
+		GVar.Clean();
+	}
+
+	public void Dispose() {
+		GVar.Clean();
+		Host.Reset();
+		try { Directory.Delete(folder, true); } catch (IOException) { }
+	}
+
+	[Fact]
+	public void ShippedDataFillsEveryTableTheGameReads() {
+		GVar g = GVar.Instance;
+
+		foreach (var amount in g.buildingMaximumAmount) {
+			Assert.True(g.GetBuildingMaxLevel(amount.Key) > 0, amount.Key + " has no level rows");
+		}
+		foreach (UnitBase.UnitType unit in g.allPossibleBuildingTrainingUnits.Values.SelectMany(u => u)) {
+			Assert.True(g.GetUnitTrainingPriceAtLevel(unit, 1) > 0, unit + " has no price");
+			Assert.True(g.GetUnitSizeAtLevel(unit, 1) > 0, unit + " has no size");
+			Assert.True(g.GetUnitHealth(unit, 1) > 0, unit + " has no health");
+		}
+		foreach (DailyMissionType mission in Enum.GetValues(typeof(DailyMissionType))) {
+			Assert.True(g.dailyMissionAgent.GetLimitOfMission(mission, 5) > 0);
+		}
+		foreach (AchievementType achievement in Enum.GetValues(typeof(AchievementType))) {
+			Assert.NotNull(g.achievementAgent.GetAchievementItem(achievement));
+		}
+		foreach (BlueprintBonusType bonus in Enum.GetValues(typeof(BlueprintBonusType))) {
+			Assert.True(g.blueprintBonusProperties[bonus].GetMaxLevel() > 0);
+		}
+		Assert.Equal(6, g.GetCampaignsCount());
+	}
+
+	[Fact]
+	public void TableIsFoundBelowNotesAndReadByColumnName() {
+		GVar g = GVar.Instance;
+		CSVParser.ParseDestroyablesCSV(
+			"Obstacles of the base map\n" +
+			"# columns may come in any order\n" +
+			"Id,Destruct time,Currency,Price,Start count,XP,Size\n" +
+			"Rock01,2m,s,700,6,40,7\n");
+
+		Assert.Equal(7, g.GetDestroyableSize(DestroyableBase.DestroyableType.Rock01));
+		Assert.Equal(6, g.GetDestroyableStartCount(DestroyableBase.DestroyableType.Rock01));
+		Assert.Equal(40, g.GetDestroyableExperienceAmount(DestroyableBase.DestroyableType.Rock01));
+		Assert.Equal(700, g.GetDestructionPrice(DestroyableBase.DestroyableType.Rock01));
+		Assert.Equal(GameResource.ResourceType.Supplies, g.GetDestructionCostResourceType(DestroyableBase.DestroyableType.Rock01));
+		Assert.Equal(120, g.GetDestructionTimeInSeconds(DestroyableBase.DestroyableType.Rock01));
+		// the table holds only what it lists now
+		Assert.Equal(-1, g.GetDestroyableSize(DestroyableBase.DestroyableType.Tree01));
+	}
+
+	[Fact]
+	public void LevelRowsGiveEachLevelItsCostsAndTheBlockEndsAtTheFirstOtherRow() {
+		GVar g = GVar.Instance;
+		CSVParser.ParseBuildingCSV(
+			"Name,HQ level,Build time,Price,Currency,Health,XP\n" +
+			",,,,,,\n" +
+			"Turret,,,,,,\n" +
+			"# a turret,,,,,,\n" +
+			"Level,,,,,,\n" +
+			"1,1,1m,100,c,500,5\n" +
+			"2,2,10m,400,c,600,10\n" +
+			"3,4,1h,900,c,700,20\n" +
+			"4,5,2h,2000,c,,30\n" +
+			",,,,,,\n" +
+			"Bunker,,,,,,\n" +
+			"#,,,,,,\n" +
+			"Level,,,,,,\n" +
+			"1,2,5m,300,s,900,8\n" +
+			",,,,,,\n");
+
+		// level 4 has no health: it is not a level
+		Assert.Equal(3, g.GetBuildingMaxLevel(Base.BuildingType.Turret));
+		Assert.Equal(100, g.GetBuildingBuildPrice(Base.BuildingType.Turret));
+		Assert.Equal(60, g.GetBuildingBuildTimeInSeconds(Base.BuildingType.Turret));
+		// upgrading from level N costs and takes what the row of level N + 1 says, and needs its HQ level
+		Assert.Equal(400, g.GetBuildingUpgradePrice(Base.BuildingType.Turret, 1));
+		Assert.Equal(3600, g.GetBuildingUpgradeTimeInSeconds(Base.BuildingType.Turret, 2));
+		Assert.Equal(4, g.GetBuildingUpgradeMinimumHqLevel(Base.BuildingType.Turret, 3));
+		Assert.Equal(700f, g.GetBuildingHealth(Base.BuildingType.Turret, 3));
+		Assert.Equal(20, g.GetBuildingExperienceAmount(Base.BuildingType.Turret, 3));
+
+		Assert.Equal(1, g.GetBuildingMaxLevel(Base.BuildingType.Bunker));
+		Assert.Equal(GameResource.ResourceType.Supplies, g.GetBuildingCostResourceType(Base.BuildingType.Bunker));
+		Assert.Equal(0, g.GetBuildingMaxLevel(Base.BuildingType.HQ));
+	}
+
+	[Fact]
+	public void MissingOptionalKeyKeepsItsDefaultAndMissingColumnReadsEmpty() {
+		GVar g = GVar.Instance;
+		string general = CSVDefaultValues.generalDataCSV;
+		string withoutGiftBox = string.Join("\n", general.Split('\n').Where(line => !line.StartsWith("giftBoxRewardMedals")));
+		g.giftBoxRewardMedals = 77;
+		g.priceToCreateAlliance = 0;
+
+		CSVParser.ParseGeneralDataCSV(withoutGiftBox);
+
+		Assert.Equal(77, g.giftBoxRewardMedals);
+		Assert.Equal(40000, g.priceToCreateAlliance);
+		Assert.Equal(string.Empty, new CSVArrayElement(new[] { "Name", "Price" }, new[] { "HQ", "100" }).GetWithId("Health"));
+		Assert.Equal("100", new CSVArrayElement(new[] { "Name", " price " }, new[] { "HQ", "100" }).GetWithId("Price"));
+	}
+
+	[Fact]
+	public void DownloadedTableReplacesTheBuiltInOne() {
+		Directory.CreateDirectory(Application.persistentDataPath);
+		CSVCheckAndUpdateFiles.UpdateFile(CSVType.Destroyables, "Id,Size,XP,Start count,Price,Currency,Destruct time\nTree01,2,1,9,10,c,5s\n");
+
+		GVar g = GVar.Instance;
+
+		Assert.Equal(2, g.GetDestroyableSize(DestroyableBase.DestroyableType.Tree01));
+		Assert.Equal(9, g.GetDestroyableStartCount(DestroyableBase.DestroyableType.Tree01));
+		Assert.Equal(-1, g.GetDestroyableSize(DestroyableBase.DestroyableType.Rock01));
+	}
+}
