@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ProtoBuf;
+using BasicTypes;
 using static MyProtoBuffer;
 
 public partial class GVar
