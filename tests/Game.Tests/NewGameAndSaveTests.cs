@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using BasicTypes;
 using UnityEngine;
 using Xunit;
 
