@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Base;
+using static Base;
 
 public class LevelUpSubMenu : SubMenuBase
 {

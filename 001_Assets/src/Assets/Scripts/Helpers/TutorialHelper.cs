@@ -60,9 +60,9 @@ public class Tutorial
 			for (int i = 0; i < ControllerHelper.inGameGUIController.battleRankParent.transform.childCount; i++)
 			{
 				if(AspectRatioHelper.IsUIRootIphoneHeight())
-	            	ControllerHelper.inGameGUIController.medalsParent.transform.GetChild(i).localPosition += new Vector3(0, 57, 0);
+	            	ControllerHelper.inGameGUIController.battleRankParent.transform.GetChild(i).localPosition += new Vector3(0, 57, 0);
 				else
-  	          		ControllerHelper.inGameGUIController.medalsParent.transform.GetChild(i).localPosition += new Vector3(0, 115, 0);
+  	          		ControllerHelper.inGameGUIController.battleRankParent.transform.GetChild(i).localPosition += new Vector3(0, 115, 0);
 			}
 			
 			ControllerHelper.inGameGUIController.DoTutorialHUDHidings(TutorialStep.Ended);

@@ -79,6 +79,15 @@ public class EventSubMenu : SubMenuBase
     #endregion
 
     /// <summary>
+    /// The day the promotion started. Off Android the SDK names no start time (the editor names today): it starts today.
+    /// </summary>
+    private static DateTime PromotionStartTime(PaySDK.Promotion promotion)
+    {
+        string startTime = PaySDK.getPromotionStartTime(promotion);
+        return startTime == string.Empty ? GVar.Instance.timestamp.Date : DateTime.Parse(startTime);
+    }
+
+    /// <summary>
     /// Gets called when the <see cref="SubMenuBase"/> is initially created.
     /// </summary>
     public override void Init()
@@ -501,7 +510,7 @@ public class EventSubMenu : SubMenuBase
         else
         {
             Dictionary<int, BagItem[]> sevenGifts = new Dictionary<int, BagItem[]>();
-            int currentDay = (GVar.Instance.timestamp - DateTime.Parse(PaySDK.getPromotionStartTime(PaySDK.Promotion.RechargeSeven))).Days + 1;
+            int currentDay = (GVar.Instance.timestamp - PromotionStartTime(PaySDK.Promotion.RechargeSeven)).Days + 1;
             string content = PaySDK.sendMsgToSvr(PaySDK.MSG_ID_Promotion_G1, "96");
 			
 			try {
@@ -735,7 +744,7 @@ public class EventSubMenu : SubMenuBase
 		Debug.LogError("PurchaseSuccessCall:" + str);
         if (PaySDK.isPromotionEnable(PaySDK.Promotion.RechargeSeven))//七日充值
         {
-            int currentDay = (GVar.Instance.timestamp - DateTime.Parse(PaySDK.getPromotionStartTime(PaySDK.Promotion.RechargeSeven))).Days + 1;
+            int currentDay = (GVar.Instance.timestamp - PromotionStartTime(PaySDK.Promotion.RechargeSeven)).Days + 1;
 			Debug.LogError("currentDay =" + currentDay);
             if (currentDay < 8)//结束日期是第八天
             {
@@ -759,7 +768,7 @@ public class EventSubMenu : SubMenuBase
             return;
         }
         Dictionary<int, BagItem[]> sevenGifts = new Dictionary<int, BagItem[]>();
-        int currentDay = (GVar.Instance.timestamp - DateTime.Parse(PaySDK.getPromotionStartTime(PaySDK.Promotion.RechargeSeven))).Days + 1;
+        int currentDay = (GVar.Instance.timestamp - PromotionStartTime(PaySDK.Promotion.RechargeSeven)).Days + 1;
         string content = PaySDK.sendMsgToSvr(PaySDK.MSG_ID_Promotion_G1, "96");
 		
 		try {		
