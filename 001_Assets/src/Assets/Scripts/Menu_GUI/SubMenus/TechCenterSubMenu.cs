@@ -859,7 +859,7 @@ public class TechCenterSubMenu : SubMenuBase
 				
 				cardSlotContents.back.transform.FindChild("EffectLabel").GetComponent<UILabel>().text = LocalizationHelper.GetLocalizedCardUpgradeableFeatureString(type) + ColorHelper.ColorToNguiHex(ColorHelper.upgradeOrange) + value + "%";
 			}
-			else if(type == BattleCardBase.CardType.Miner || type == BattleCardBase.CardType.Nuke)
+			else if(type == BattleCardBase.CardType.ArtilleryStrike || type == BattleCardBase.CardType.Nuke)
 			{
 				float value = GVar.Instance.GetBattleCardEffectValue(type, (byte)level);
 				
@@ -881,7 +881,7 @@ public class TechCenterSubMenu : SubMenuBase
 				
 				cardSlotContents.back.transform.FindChild("EffectLabel").GetComponent<UILabel>().text = LocalizationHelper.GetLocalizedCardUpgradeableFeatureString(type) + ColorHelper.ColorToNguiHex(ColorHelper.upgradeOrange) + value + ColorHelper.ColorToNguiHex(ColorHelper.upgradeAddColor) + " +" + valueIncrease + "%";
 			}
-			else if(type == BattleCardBase.CardType.Miner || type == BattleCardBase.CardType.Nuke)
+			else if(type == BattleCardBase.CardType.ArtilleryStrike || type == BattleCardBase.CardType.Nuke)
 			{
 				float value = GVar.Instance.GetBattleCardEffectValue(type, (byte)(level));
 				float valueIncrease = GVar.Instance.GetBattleCardEffectValue(type, (byte)(level+1)) - value;

@@ -542,7 +542,7 @@ public class ResearchCenterSubMenu : SubMenuBase {
 			parentScript.ShowFinishWithMedalsPopup(true);
 			parentScript.finishWithMedalsPopup.SetNotEnoughResources(cost);
 
-			parentScript.finishWithMedalsPopup.SetUpgradeBlueprintAction(cost, new EventHandler(DoActualUpgrade));
+			parentScript.finishWithMedalsPopup.SetUpgradeBlueprintAction(cost, new com.ootii.Messages.EventHandler(DoActualUpgrade));
 		}
 	}
 	
