@@ -28,6 +28,7 @@ public static class Scenes
 		nameInput.label = scene.Add<UILabel>("Label", nameInput.gameObject);
 		scene.Add<UILabel>("ServerAddress", root);
 
+		SubMenuScenes.BuildMainMenuInfoPopup(scene, root);
 		Main main = scene.Add<Main>("Main");
 		scene.Wire(main);
 		// The input's "On Submit" in the inspector.
@@ -63,6 +64,7 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 	}
 
 	static void BuildBattle()
