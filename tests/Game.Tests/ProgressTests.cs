@@ -1,0 +1,203 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Progress (J31-J37): achievements, daily missions, level-up popups, the rank ladder, promotions, the tutorial and the
+// main-menu info popup, in the Player's scenes of a new local game; then the tutorial's and the timers' rules.
+[Collection("Engine")]
+public class ProgressTests : IDisposable {
+	readonly string folder = Path.Combine(Path.GetTempPath(), "progress-tests-" + Guid.NewGuid().ToString("N"));
+
+	public ProgressTests() {
+		Host.Reset();
+		Host.SetDataPath(folder);
+		Scenes.RegisterAll();
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+	}
+
+	public void Dispose() {
+		Host.Reset();
+		try { Directory.Delete(folder, true); } catch (IOException) { }
+	}
+
+	static void NewLocalGame() {
+		Program.Run("click New local game");
+		Host.RunFrames(10);
+	}
+
+	static T Menu<T>(string name) where T : Component {
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	static InGameGUIController Gui { get { return ControllerHelper.inGameGUIController; } }
+
+	[Fact]
+	public void AReachedAchievementIsClaimedAndPaysItsMedals() {
+		NewLocalGame();
+		AchievementItem item = GVar.Instance.achievementAgent.GetAchievementItem(AchievementType.HighCommand);
+		GVar.Instance.achievementAgent.SetXToAchievementIfHigherThanCurrent(AchievementType.HighCommand, item.GetCurrentUnclaimedLevelLimit());
+		int reward = item.GetCurrentUncollectedMedalReward();
+		int medals = GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Medals);
+		Assert.True(item.IsPossibleToClaim());
+
+		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.Achievements);
+		Host.RunSeconds(1f);
+		GameObject claim = GameObject.Find("Achievement " + ((int)AchievementType.HighCommand).ToString("D2")).transform.Find("Button - Claim").gameObject;
+		claim.SendMessage("ClaimButtonClicked", claim);
+
+		Assert.Equal(medals + reward, GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Medals));
+		Assert.False(item.IsPossibleToClaim());
+	}
+
+	[Fact]
+	public void DailyMissionsStartWhenTheMenuOpensAndCountPlay() {
+		NewLocalGame();
+		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.DailyTasks);
+		Host.RunSeconds(1f);
+
+		Assert.NotEqual(DailyMissionsState.MissionsGenerated, GVar.Instance.user.currentDailyMissionState);
+		DailyMissionTask task = GVar.Instance.user.currentDailyMissionTasks[0];
+		int limit = GVar.Instance.dailyMissionAgent.GetLimitOfMission(task.taskType, task.hqLevelWhenTaskWasGiven);
+		task.ReduceXFromTask(limit - 1);
+		Assert.False(task.IsTaskCompleted());
+		task.ReduceXFromTask(1);
+		Assert.True(task.IsTaskCompleted());
+	}
+
+	[Fact]
+	public void TheHqLevelUpPopupShowsAndIsReportedSeen() {
+		NewLocalGame();
+		LevelUpSubMenu levelUp = Menu<LevelUpSubMenu>("LevelUpSubMenu");
+
+		levelUp.SetLevelUpMode(LevelUpSubMenu.LevelUpMode.Hq);
+		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.LevelUp);
+		Host.RunSeconds(1f);
+
+		Assert.Equal(GVar.Instance.playerBase.GetHQ().level, GVar.Instance.user.lastHqLevelUpLevel);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void TheRankLadderOpensAndCloses() {
+		NewLocalGame();
+		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.RankTimer);
+		Host.RunSeconds(2f);
+
+		Menu<RankTimerSubMenu>("RankTimerSubMenu").CloseRankTimerButtonClicked();
+		Host.RunFrames(2);
+
+		Assert.Equal(InGameGUIController.InGameGUIState.Basic, Gui.GetCurrentState());
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void PromotionsOpenAndAGiftIsNotGivenWithoutMedals() {
+		NewLocalGame();
+		EventSubMenu events = Menu<EventSubMenu>("EventMenu");
+		GVar.Instance.user.UseResource(new GameResource(GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Medals), GameResource.ResourceType.Medals));
+
+		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.EventMenu);
+		Host.RunSeconds(1f);
+		events.RookieButtonClicked();
+
+		Assert.False(GVar.Instance.NeedToPopUpBuyRookieGift);
+		Assert.Equal(FinishWithMedalsPopup.ActionType.GoToShop, Menu<FinishWithMedalsPopup>("FinishWithMedalsPopup").actionType);
+	}
+
+	[Fact]
+	public void TheTutorialRunsItsStepsFromANewGameAndCanBeEnded() {
+		NewLocalGame();
+		TutorialSubMenu tutorialMenu = Menu<TutorialSubMenu>("TutorialSubMenu");
+		Tutorial tutorial = GVar.Instance.user.tutorial;
+		Assert.Equal(TutorialStatus.Started, tutorial.tutorialStatus);
+		Assert.Equal(TutorialStep.Step1, tutorial.currentStep);
+
+		tutorialMenu.TutorialContinueClicked();
+		Assert.Equal(TutorialStep.Step2, tutorial.currentStep);
+		Assert.Equal(LocalizationHelper.GetTutorialStepText(TutorialStep.Step2), tutorialMenu.tutorialStepLabel.text);
+
+		Host.RunSeconds(1f);
+		tutorialMenu.TutorialSkipClicked();
+		Assert.Equal(TutorialStatus.Finished, tutorial.tutorialStatus);
+		Assert.Equal(TutorialStep.Ended, tutorial.currentStep);
+		Assert.False(tutorialMenu.tutorialStepInfoObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheTutorialGoesThroughEveryStepInOrderAndGivesItsBonusesOnce() {
+		NewLocalGame();
+		Tutorial tutorial = GVar.Instance.user.tutorial;
+		int supplies = GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Supplies);
+		TutorialStep previous = tutorial.currentStep;
+		bool suppliesGiven = false;
+
+		while (tutorial.tutorialStatus == TutorialStatus.Started) {
+			tutorial.GoToNextPhase();
+			Assert.Equal(previous + 1, tutorial.currentStep);
+			previous = tutorial.currentStep;
+			if (tutorial.currentStep == TutorialStep.BuildTroops4) {
+				Assert.Equal(supplies + 320, GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Supplies));
+				suppliesGiven = true;
+			}
+		}
+
+		Assert.True(suppliesGiven);
+		Assert.Equal(TutorialStep.Ended, tutorial.currentStep);
+		Assert.Equal(TutorialStatus.Finished, tutorial.tutorialStatus);
+		tutorial.JumpBackToStep(TutorialStep.BuildTroops3);
+		supplies = GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Supplies);
+		tutorial.GoToNextPhase();
+		Assert.Equal(supplies, GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Supplies));
+	}
+
+	[Fact]
+	public void TheHudOpensPartByPartThroughTheTutorial() {
+		Assert.True(TutorialStep.Step1 < TutorialStep.Combat);
+		Assert.True(TutorialStep.Combat < TutorialStep.Attack1);
+		Assert.True(TutorialStep.Attack1 < TutorialStep.EnemyBaseAttackQuiz);
+		Assert.True(TutorialStep.EnemyBaseAttackQuiz < TutorialStep.Attack2);
+		Assert.True(TutorialStep.Attack2 < TutorialStep.Engineer1);
+		Assert.True(TutorialStep.Engineer1 < TutorialStep.ExplainBuildResources);
+		Assert.True(TutorialStep.GoldMine8 < TutorialStep.Resources1);
+		Assert.True(TutorialStep.Vault7 < TutorialStep.SteelYard1);
+		Assert.True(TutorialStep.SteelYard6 < TutorialStep.Name1);
+		Assert.True(TutorialStep.Name1 < TutorialStep.ExplainBuildBuilding);
+		Assert.True(TutorialStep.upgradeHQ_2 < TutorialStep.HQ5);
+		Assert.True(TutorialStep.HQ5 < TutorialStep.UnlockedBuildMenu);
+		Assert.True((int)TutorialStep.Ended <= 92);
+	}
+
+	[Fact]
+	public void TheMainMenuInfoPopupShowsALostConnectionAndGoesBackToTheMenu() {
+		MainMenuInfoPopup popup = Menu<MainMenuInfoPopup>("MainMenuInfoPopup");
+
+		popup.SetConnectionLostAction();
+		Assert.Equal(TextManager.GetText("CONNECTION_LOST").ToUpper(), popup.topicTextLabel.text);
+		Assert.Equal(MainMenuInfoPopup.ActionType.TooLongInactive, popup.actionType);
+
+		popup.FinishWithMedalsOkClicked();
+		Host.RunFrames(5);
+		Assert.Equal(MainMenuInfoPopup.ActionType.NONE, popup.actionType);
+		Assert.False(NetClient.IsConnected());
+	}
+
+	[Fact]
+	public void ATimerWaitsForItsStartThenCountsDownWithItsText() {
+		NewLocalGame();
+		GameObject go = new GameObject("Timer");
+		UILabel label = go.AddComponent<UILabel>();
+		SimpleTimer timer = go.AddComponent<SimpleTimer>();
+		DateTime now = GVar.Instance.timestamp;
+
+		timer.InitToLifeTime(now.AddHours(1), now.AddHours(2), DateTime.MinValue, 0f, "In: ", "WAITING");
+		Assert.Equal("WAITING", label.text);
+
+		timer.InitToLifeTime(now.AddMinutes(-1), now.AddHours(2), DateTime.MinValue, 0f, "In: ", "WAITING");
+		Assert.StartsWith("In: ", label.text);
+
+		timer.ReinitTime(now.AddSeconds(-1), DateTime.MinValue, 0f);
+		Assert.Equal(string.Empty, label.text);
+	}
+}
