@@ -3,7 +3,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Container;
+using static Container;
 
 public class TouchClicker : MonoBehaviour 
 {
