@@ -424,7 +424,7 @@ public partial class InGameGUIController : MonoBehaviour
 	public void SetupTimerToDestroyable(Transform target, DestroyableBase db,  bool isFromLevelStart)
 	{
 		// ONLY MAP LAND HAS DESTRUCTION TIMER
-		if(GVar.Instance.playerMap.GetCurrentMapMode() != Map.MapMode.MapLand)
+		if(GVar.Instance.playerMap.GetCurrentMapMode() != PlayerMap.MapMode.OurHq)
 		{
 			return;
 		}
@@ -463,7 +463,7 @@ public partial class InGameGUIController : MonoBehaviour
 	public void SetupHarvestButtonToBuilding(Vector3 target, BuildingBase bb)
 	{
 		// ONLY MAP LAND HAS HARVEST BUTTON
-		if(GVar.Instance.playerMap.GetCurrentMapMode() != Map.MapMode.MapLand)
+		if(GVar.Instance.playerMap.GetCurrentMapMode() != PlayerMap.MapMode.OurHq)
 		{
 			return;
 		}
@@ -500,7 +500,7 @@ public partial class InGameGUIController : MonoBehaviour
 	public void SetupBubbleToBuilding(Vector3 target, BuildingBase bb)
 	{
 		// ONLY MAP LAND HAS BUBBLE
-		if(GVar.Instance.playerMap.GetCurrentMapMode() != Map.MapMode.MapLand)
+		if(GVar.Instance.playerMap.GetCurrentMapMode() != PlayerMap.MapMode.OurHq)
 		{
 			return;
 		}

@@ -94,6 +94,7 @@ public static class ServerGUIBridge
 
 	#region Listeners
 
+	public static void AddListenerToPlayerAndAllianceInfoReceived(EventHandler handler) { playerAndAllianceInfoReceived += handler; }
 	public static void RemoveListenerFromPlayerAndAllianceInfoReceived(EventHandler handler) { playerAndAllianceInfoReceived -= handler; }
 	public static void AddListenerToPlayerAllianceChanged(EventHandler handler) { playerAllianceChanged += handler; }
 	public static void RemoveListenerFromPlayerAllianceChanged(EventHandler handler) { playerAllianceChanged -= handler; }
@@ -117,7 +118,9 @@ public static class ServerGUIBridge
 	public static void RemoveListenerFromGetWarInfoReceived(EventHandler handler) { getWarInfoReceived -= handler; }
 	public static void AddListenerToWarStatusChangeReceived(EventHandler handler) { warStatusChangeReceived += handler; }
 	public static void RemoveListenerFromWarStatusChangeReceived(EventHandler handler) { warStatusChangeReceived -= handler; }
+	public static void AddListenerToWarStarted(EventHandler handler) { warStarted += handler; }
 	public static void RemoveListenerFromWarStarted(EventHandler handler) { warStarted -= handler; }
+	public static void AddListenerToWarEnded(EventHandler handler) { warEnded += handler; }
 	public static void RemoveListenerFromWarEnded(EventHandler handler) { warEnded -= handler; }
 	public static void AddListenerToFriendsListReceived(EventHandler handler) { friendsListReceived += handler; }
 	public static void RemoveListenerFromFriendsListReceived(EventHandler handler) { friendsListReceived -= handler; }

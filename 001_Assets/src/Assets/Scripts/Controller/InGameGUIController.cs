@@ -1,7 +1,4 @@
 using UnityEngine;
-using Com.Game.Module;
-using StoryEvent;
-using Proto;
 
 public partial class InGameGUIController : MonoBehaviour
 {

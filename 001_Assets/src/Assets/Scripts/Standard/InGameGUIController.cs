@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Base;
+using static Base;
 using UnityEngine;
 
 public partial class InGameGUIController : MonoBehaviour 
@@ -57,7 +57,7 @@ public partial class InGameGUIController : MonoBehaviour
 				UpdateCoins(this.coinAmount, this.maxCoinAmount, needAnimation);
 			}
 
-            if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)WorldMap.MAP_MODE.MY_BASE)
+            if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)PlayerMap.MapMode.OurHq)
             {
                 ControllerHelper.buildingController.CheckBuildingsSingUpgradeAndArmor();
             }
@@ -72,7 +72,7 @@ public partial class InGameGUIController : MonoBehaviour
 				UpdateSupply(this.supplyAmount, this.maxSupplyAmount, needAnimation);
 			}
 			
-            if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)WorldMap.MAP_MODE.MY_BASE)
+            if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)PlayerMap.MapMode.OurHq)
             {
                 ControllerHelper.buildingController.CheckBuildingsSingUpgradeAndArmor();
 			}
@@ -106,7 +106,7 @@ public partial class InGameGUIController : MonoBehaviour
 				UpdateEngineers(this.engineerAmount, this.maxEngineerAmount);
 			}
 
-            if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)WorldMap.MAP_MODE.MY_BASE) 
+            if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)PlayerMap.MapMode.OurHq) 
             {
                 ControllerHelper.buildingController.CheckBuildingsSingUpgradeAndArmor();
             }
@@ -128,11 +128,11 @@ public partial class InGameGUIController : MonoBehaviour
 		}
 		
 		if (this.updatePlayerAndAlliance) {
-			if (this.allianceName !=null && (int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)WorldMap.MAP_MODE.MY_BASE) {
+			if (this.allianceName !=null && (int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)PlayerMap.MapMode.OurHq) {
 				UpdatePlayerAllianceInfo(GVar.Instance.user.allianceName,GVar.Instance.user.allianceBannerNumber,GVar.Instance.user.allianceFrameNumber );
 			}
 			
-			if (ServerGUIBridge.playerAndAllianceInfo != null && (int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)WorldMap.MAP_MODE.MY_BASE) {
+			if (ServerGUIBridge.playerAndAllianceInfo != null && (int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)PlayerMap.MapMode.OurHq) {
 				if(ServerGUIBridge.playerAndAllianceInfo.id == GVar.Instance.user.userID) {
 					this.shieldDuration.gameObject.AddComponent<LabelTimeUpdater>();
 					this.shieldDuration.gameObject.GetComponent<LabelTimeUpdater>().Init(new DateTime(ServerGUIBridge.playerAndAllianceInfo.shieldEndTimeTicks), true);
@@ -154,11 +154,11 @@ public partial class InGameGUIController : MonoBehaviour
 
 			this.updatePlayerAndAlliance = false;
 			
-			if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)WorldMap.MAP_MODE.MY_BASE && GVar.Instance.user.allianceId > 0) {
+			if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)PlayerMap.MapMode.OurHq && GVar.Instance.user.allianceId > 0) {
 				SetHudForAlliance(true);
 			}
 			
-			if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)WorldMap.MAP_MODE.MY_BASE && 
+			if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)PlayerMap.MapMode.OurHq && 
 			    ServerGUIBridge.playerAndAllianceInfo != null && 
 			    ServerGUIBridge.playerAndAllianceInfo.isWarMaster
 			    )
@@ -225,7 +225,7 @@ public partial class InGameGUIController : MonoBehaviour
 			this.showVideoParent.transform.position = this.showVideoTarget.position + new Vector3(0, 1.5f, 0);
 		}
 		
-		if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)WorldMap.MAP_MODE.MY_BASE && 
+		if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)PlayerMap.MapMode.OurHq && 
 		    this.currentState == InGameGUIState.Basic && 
 		    !this.messageDialogVisible &&
 		    !this.finishWithMedalsVisible &&
@@ -552,21 +552,21 @@ public partial class InGameGUIController : MonoBehaviour
 			SetupBubbleToBuilding(ControllerHelper.touchClicker.GetBuildingWithId(itemId).transform.FindChild(GVar.Instance.GUITarget).position, GVar.Instance.playerBase.GetBuildingWithId(itemId));
 		}
 		
-		if (GVar.Instance.playerBase.GetHQ().level >= 3 && this.editorButton != null && (int) GVar.Instance.playerMap.GetCurrentMapMode() == (int) WorldMap.MAP_MODE.MY_BASE) {
+		if (GVar.Instance.playerBase.GetHQ().level >= 3 && this.editorButton != null && (int) GVar.Instance.playerMap.GetCurrentMapMode() == (int) PlayerMap.MapMode.OurHq) {
 			this.editorButton.SetActive(true);
 		}
 
-		if (GVar.Instance.playerBase.GetHQ().level >= 3 && this.dailyTasksButton != null && (int) GVar.Instance.playerMap.GetCurrentMapMode() == (int) WorldMap.MAP_MODE.MY_BASE)
+		if (GVar.Instance.playerBase.GetHQ().level >= 3 && this.dailyTasksButton != null && (int) GVar.Instance.playerMap.GetCurrentMapMode() == (int) PlayerMap.MapMode.OurHq)
 		{
 			this.dailyTasksButton.SetActive(true);
 		}
 
-		if (GVar.Instance.playerBase.GetHQ().level >= 3 && this.communityButton != null && (int) GVar.Instance.playerMap.GetCurrentMapMode() == (int) WorldMap.MAP_MODE.MY_BASE && PaySDK.bShowCommunity())
+		if (GVar.Instance.playerBase.GetHQ().level >= 3 && this.communityButton != null && (int) GVar.Instance.playerMap.GetCurrentMapMode() == (int) PlayerMap.MapMode.OurHq && PaySDK.bShowCommunity())
 		{
 			this.communityButton.SetActive(true);
 		}
 		
-		if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)WorldMap.MAP_MODE.MY_BASE) {
+		if ((int)GVar.Instance.playerMap.GetCurrentMapMode() == (int)PlayerMap.MapMode.OurHq) {
 			CheckIfWeShouldShowLevelUpNotifications();
 		}
 	}

@@ -146,7 +146,7 @@ public partial class InGameGUIController : MonoBehaviour
 
             if (GUI.Button(new Rect(Screen.width * 0.0f, Screen.height * 0.22f, Screen.width * 0.2f, Screen.height * 0.06f), "VISIT OTHER PLAYER"))
             {
-                GVar.Instance.saveSystem.Save();
+                GVar.Instance.saveSystem.Save(false);
                 GVar.Instance.saveSystem.SetCurrentSaveSlotNumber(2);
 
                 GVar.Instance.playerMap.ChangeMapModeTo(PlayerMap.MapMode.VisitHq);
@@ -161,7 +161,7 @@ public partial class InGameGUIController : MonoBehaviour
                 if (GVar.Instance.loadFromNet == false)
                 {
                     GVar.Instance.saveSystem.SetCurrentSaveSlotNumber(2);
-                    GVar.Instance.saveSystem.Save();
+                    GVar.Instance.saveSystem.Save(false);
                     GVar.Instance.saveSystem.SetCurrentSaveSlotNumber(1);
                 }
                 else
