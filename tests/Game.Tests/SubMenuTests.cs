@@ -156,14 +156,14 @@ public class SubMenuTests : IDisposable {
 		TrainSubMenu train = Menu<TrainSubMenu>("TrainSubMenu");
 		BuildingBase barracks = AddBuilding(Base.BuildingType.Barracks);
 		UnitBase.UnitType rifleman = UnitBase.UnitType.Rifleman;
-		int level = GVar.Instance.playerBase.GetUnitSizeLevelOfUnit(rifleman, 1);
+		byte level = GVar.Instance.playerBase.GetUnitSizeLevelOfUnit(rifleman, 1);
 		GameResource price = new GameResource(GVar.Instance.GetUnitTrainingPriceAtLevel(rifleman, level), GVar.Instance.GetUnitTrainingCostType(rifleman));
 		Give(price.type, price.amount);
 		int before = Player.GetResourceAmount(price.type);
 
 		train.UpdateTrainingMenuItems(barracks, true);
 		Host.RunFrames(2);
-		train.DoTrainingButtonAction(rifleman, GVar.Instance.GetUnitSizeAtLevel(rifleman, level));
+		train.DoTrainingButtonAction(rifleman, (byte)GVar.Instance.GetUnitSizeAtLevel(rifleman, level));
 
 		Assert.Equal(rifleman, GVar.Instance.playerBase.GetUnitTypeInSlot(1));
 		Assert.Equal(before - price.amount, Player.GetResourceAmount(price.type));

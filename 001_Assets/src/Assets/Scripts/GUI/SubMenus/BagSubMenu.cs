@@ -21,6 +21,37 @@ public class BagSubMenu : SubMenuBase
         }
     }
 
+    // Shows the player's bag: one "BagItem_<n>" object under targetParent for each item the player has, the rest hidden
+    public void UpdateItemInfo()
+    {
+        int shown = 0;
+        foreach (BagItem bagItem in GVar.Instance.user.bagItems)
+        {
+            if (bagItem.amount <= 0)
+            {
+                continue;
+            }
+            Transform slot = targetParent.transform.Find("BagItem_" + shown);
+            if (slot == null)
+            {
+                break;
+            }
+            slot.gameObject.SetActive(true);
+            setItemInfo(slot, bagItem.type, bagItem.amount);
+            shown++;
+        }
+        for (Transform slot = targetParent.transform.Find("BagItem_" + shown); slot != null; slot = targetParent.transform.Find("BagItem_" + shown))
+        {
+            slot.gameObject.SetActive(false);
+            shown++;
+        }
+    }
+
+    public void BackButton()
+    {
+        parentScript.ChangeStateTo(InGameGUIController.InGameGUIState.Basic);
+    }
+
     public static string GetItemName(BagManager.BagItemInfo info)
     {
         return TextManager.GetText(info.nameKey);

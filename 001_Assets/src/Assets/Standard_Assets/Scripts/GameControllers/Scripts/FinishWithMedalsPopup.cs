@@ -607,7 +607,15 @@ public class FinishWithMedalsPopup : SubMenuBase
 				return false;
 			
 			case ActionType.RemoveUnitWarning:
-				GVar.Instance.playerBase.EmptyUnitSlot(slotNumber);
+				// The trained units of the slot are let go
+				UnitBase.UnitType removedType = GVar.Instance.playerBase.GetUnitTypeInSlot(slotNumber);
+				int removedAmount = GVar.Instance.playerBase.UnitAmountInSlot(slotNumber);
+				int trainingBuildingId = GVar.Instance.playerBase.GetTrainingBuildingIdOfSlot(slotNumber);
+				GVar.Instance.playerBase.unitSlots[slotNumber - 1].Empty();
+				if (GVar.Instance.loadFromNet)
+				{
+					NetClient.SendAddUnitCommand(removedType, (byte)removedAmount, trainingBuildingId, false);
+				}
 				parentScript.trainSubMenu.SetupUnitSlots();
 				parentScript.trainSubMenu.UpdateUnitPrices();
 				return false;
