@@ -1,5 +1,5 @@
 using UnityEngine;
-using BasicTypes;
+using Vector2i = BasicTypes.Vector2i;
 
 /*
  * The civilians walking around the own base: they run off from where the player touches the ground, hide while the

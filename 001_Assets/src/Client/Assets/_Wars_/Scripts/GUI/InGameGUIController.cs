@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Vector2i = BasicTypes.Vector2i;
 
 public partial class InGameGUIController : MonoBehaviour
 {
