@@ -63,11 +63,13 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		HudBuilder.Build(scene);
 	}
 
 	static void BuildBattle()
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		HudBuilder.Build(scene);
 	}
 }
