@@ -19,7 +19,7 @@ public class WarStartedEndedSubMenu : SubMenuBase
 	{
 		if (topicLabel != null)
 		{
-			topicLabel.text = TextManager.GetText(isWarStartedMode ? "WAR_STARTED" : "WAR_ENDED");
+			topicLabel.text = isWarStartedMode ? TextManager.GetText("WAR_STARTED") : TextManager.GetText("WAR_ENDED");
 		}
 	}
 
