@@ -64,6 +64,7 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		HudBuilder.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 	}
 
@@ -71,5 +72,6 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		HudBuilder.Build(scene);
 	}
 }
