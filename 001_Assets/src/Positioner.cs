@@ -1,4 +1,5 @@
 using UnityEngine;
+using Vector2i = BasicTypes.Vector2i;
 
 public static class Positioner
 {

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using static Container;
+using Vector2i = BasicTypes.Vector2i;
 
 public class TouchClicker : MonoBehaviour 
 {

@@ -152,7 +152,7 @@ public partial class BuildingController : MonoBehaviour {
                             buildingBase,
                             shootingTarget,
                             finalPoint,
-                            areaDamageRadius
+                            areaDamageRadius, 0f
                         );
 
                         if (muzzleSingleBarrel.GetComponent("Renderer") != null) {
@@ -302,7 +302,7 @@ public partial class BuildingController : MonoBehaviour {
                                 buildingBase,
                                 shootingTarget,
                                 finalPoint,
-                                areaDamageRadius
+                                areaDamageRadius, 0f
                             );
                             ControllerHelper.projectileController.DoDamageToPeopleCausedByBuilding(
                                 distance2,
@@ -311,7 +311,7 @@ public partial class BuildingController : MonoBehaviour {
                                 buildingBase,
                                 shootingTarget,
                                 finalPoint2,
-                                areaDamageRadius
+                                areaDamageRadius, 0f
                             );
 
                             if (!isThereMuzzleDoubleBarrel_01Sprite3dAnimatedScript) {
@@ -477,7 +477,7 @@ public partial class BuildingController : MonoBehaviour {
                             buildingBase,
                             shootingTarget,
                             finalPoint,
-                            areaDamageRadius
+                            areaDamageRadius, 0f
                         );
                         if (muzzle.GetComponent("Renderer") != null) {
                             HideMuzzleFlames();

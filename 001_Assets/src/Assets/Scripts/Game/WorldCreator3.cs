@@ -1,4 +1,5 @@
 using UnityEngine;
+using Vector2i = BasicTypes.Vector2i;
 using System.Xml.Serialization;
 
 public class WorldCreator3 : MonoBehaviour
@@ -293,7 +294,7 @@ public class WorldCreator3 : MonoBehaviour
 			}
 
 
-			if(GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OwnHq && GVar.Instance.saveSystem.saveSlotNumber == 1 && GVar.Instance.loadFromNet == false)
+			if(GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq && GVar.Instance.saveSystem.saveSlotNumber == 1 && GVar.Instance.loadFromNet == false)
 			{
 				GVar.Instance.saveSystem.Save(false);
 			}

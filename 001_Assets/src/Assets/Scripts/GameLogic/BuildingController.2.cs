@@ -654,7 +654,7 @@ public partial class BuildingController : MonoBehaviour
         /// </summary>
         public void ChangeBuildingBoostParticleRelatedToTerrain()
         {
-            if (isBuildingBoostParticleOn && buildingBoostParticle != null && ControllerHelper.touchClicker.GetBaseEditorMode() == BaseEditor.MapModes.Edit)
+            if (isBuildingBoostParticleOn && buildingBoostParticle != null && ControllerHelper.touchClicker.GetBaseEditorMode() == TouchClicker.BaseEditorMode.Off)
             {
                 // Disable shown boosted particle
                 for (int i = 0; i < buildingBoostParticle.transform.childCount; i++)
@@ -708,7 +708,7 @@ public partial class BuildingController : MonoBehaviour
         public void CheckBuildingSingUpgradeAndArmor()
         {
             // Show upgrade sign if the building can be upgraded
-            if (GVar.Instance.playerMap.GetCurrentMapMode() == BaseEditor.MapModes.Edit)
+            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
             {
                 if (partSignUpgrade != null)
                 {

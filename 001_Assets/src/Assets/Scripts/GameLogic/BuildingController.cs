@@ -26,7 +26,7 @@ public partial class BuildingController : MonoBehaviour {
 		#endregion
 
 		public BuildingObject (GameObject buildingGameObject, BuildingBase buildingBase, bool isDefensiveBuilding) {
-			if (GVar.Instance.playerMap.GetCurrentMapMode () == PlayerMap.MapMode.Normal || GVar.Instance.playerMap.GetCurrentMapMode () == PlayerMap.MapMode.VisitHq) {
+			if (GVar.Instance.playerMap.GetCurrentMapMode () == PlayerMap.MapMode.OurHq || GVar.Instance.playerMap.GetCurrentMapMode () == PlayerMap.MapMode.VisitHq) {
 				battleRandom = new BattleRandom (BattleRandom.NewRandomSeed ());
 			}
 			currentBase = GVar.Instance.GetCurrentBase ();
@@ -35,7 +35,7 @@ public partial class BuildingController : MonoBehaviour {
 			buildingTransform = this.buildingGameObject.transform;
 			this.buildingBase = buildingBase;
 			this.isDefensiveBuilding = isDefensiveBuilding;
-			if (this.buildingBase.buildingType == BuildingBase.BuildingType.Tesla && ((Tesla)this.buildingBase).singleOrMultipleFlag) {
+			if (this.buildingBase.buildingType == Base.BuildingType.Tesla && ((Tesla)this.buildingBase).singleOrMultipleFlag) {
 				useMultipleTargets = true;
 				targetIndexMultiple = new int[GVar.Instance.teslaMultipleLightningBoltsCount];
 				foundTargetMultiple = new bool[GVar.Instance.teslaMultipleLightningBoltsCount];
@@ -57,11 +57,11 @@ public partial class BuildingController : MonoBehaviour {
 			//note: dynamically turnable
 			idleChangeDirectionTimeCounter = UnityEngine.Random.Range (idleCooldown * 0.5f,idleCooldown * 1.5f);
 			switch (this.buildingBase.buildingType) {
-				case BuildingBase.BuildingType.SniperTower:
-				case BuildingBase.BuildingType.Turret:
-				case BuildingBase.BuildingType.Mortar:
-				case BuildingBase.BuildingType.AABattery:
-				case BuildingBase.BuildingType.ATGun:
+				case Base.BuildingType.SniperTower:
+				case Base.BuildingType.Turret:
+				case Base.BuildingType.Mortar:
+				case Base.BuildingType.AABattery:
+				case Base.BuildingType.ATGun:
 				canChangeDirection = true;
 				break;
 			}
@@ -103,7 +103,7 @@ public partial class BuildingController : MonoBehaviour {
 				groundMesh = ground.GetComponent<MeshFilter> ().mesh;
 				groundUvs = new Vector2[4]; //we have always 4 vertices; no need to set it each time
 			}
-			if (this.buildingBase.buildingType == BuildingBase.BuildingType.ResearchCenter && wrapper != null) {
+			if (this.buildingBase.buildingType == Base.BuildingType.ResearchCenter && wrapper != null) {
 				researchCenterGlowBlue = wrapper.Find ("Glow_Blue").gameObject;
 				researchCenterGlowBlue.SetActive (false);
 				researchCenterGlowRed = wrapper.Find ("Glow_Red").gameObject;
@@ -203,11 +203,11 @@ public partial class BuildingController : MonoBehaviour {
 				}
 			}
 
-			if ((GVar.Instance.playerMap.GetCurrentMapMode () != PlayerMap.MapMode.EnemyHq && this.buildingBase.buildingType == BuildingBase.BuildingType.Barracks)
-					|| this.buildingBase.buildingType == BuildingBase.BuildingType.VehicleFactory
-					|| this.buildingBase.buildingType == BuildingBase.BuildingType.Hangar
-					|| this.buildingBase.buildingType == BuildingBase.BuildingType.AllianceBuilding
-					|| this.buildingBase.buildingType == BuildingBase.BuildingType.EliteBarracks) {
+			if ((GVar.Instance.playerMap.GetCurrentMapMode () != PlayerMap.MapMode.EnemyHq && this.buildingBase.buildingType == Base.BuildingType.Barracks)
+					|| this.buildingBase.buildingType == Base.BuildingType.VehicleFactory
+					|| this.buildingBase.buildingType == Base.BuildingType.Hangar
+					|| this.buildingBase.buildingType == Base.BuildingType.AllianceBuilding
+					|| this.buildingBase.buildingType == Base.BuildingType.EliteBarracks) {
 				troopsFollowToPointSlotIds = new int[8];
 				for (int i = 0; i < troopsFollowToPointSlotIds.Length; i++) {
 					troopsFollowToPointSlotIds [i] = -1;
@@ -222,7 +222,7 @@ public partial class BuildingController : MonoBehaviour {
 				troopsFollowToPoint_W = buildingTransform.FindChild ("TroopsFollowToPoint_W");
 				troopsFollowToPoint_NW = buildingTransform.FindChild ("TroopsFollowToPoint_NW");
 			}
-			if (this.buildingBase.buildingType == BuildingBase.BuildingType.Bunker) {
+			if (this.buildingBase.buildingType == Base.BuildingType.Bunker) {
 				muzzleRandomizeN = buildingTransform.FindChild ("MovingPlane/Wrapper/Part_01/MuzzleRandomize/MuzzlePosition_N/Muzzle");
 				muzzleRandomizeNE = buildingTransform.FindChild ("MovingPlane/Wrapper/Part_01/MuzzleRandomize/MuzzlePosition_NE/Muzzle");
 				muzzleRandomizeE = buildingTransform.FindChild ("MovingPlane/Wrapper/Part_01/MuzzleRandomize/MuzzlePosition_E/Muzzle");
@@ -294,7 +294,7 @@ public partial class BuildingController : MonoBehaviour {
 			projectileRandomizePositions = new Transform[16];
 			projectilePositions = new Transform[16];
 			switch (this.buildingBase.buildingType) {
-				case BuildingBase.BuildingType.Turret: //single
+				case Base.BuildingType.Turret: //single
 				muzzleSingleBarrel = buildingTransform.FindChild ("MovingPlane/Wrapper/Part_01/MuzzleSingleBarrel/Muzzle/Muzzle");
 				if (muzzleSingleBarrel != null) {
 					isThereMuzzleSingleBarrel = true;
@@ -326,8 +326,8 @@ public partial class BuildingController : MonoBehaviour {
 				}
 
 				break;
-				case BuildingBase.BuildingType.SniperTower:	//double
-				case BuildingBase.BuildingType.ATGun:
+				case Base.BuildingType.SniperTower:	//double
+				case Base.BuildingType.ATGun:
 				useDoubleBarrel = true;
 
 				muzzleDoubleBarrel_01 = buildingTransform.FindChild ("MovingPlane/Wrapper/Part_01/MuzzleDoubleBarrel_01/Muzzle/Muzzle");
@@ -410,7 +410,7 @@ public partial class BuildingController : MonoBehaviour {
 					isThereShootingLightGroundDoubleBarrel = true;
 				}
 				break;
-				case BuildingBase.BuildingType.AABattery:	//projectile with random targeting
+				case Base.BuildingType.AABattery:	//projectile with random targeting
 				projectileRandomizePositions [0] = buildingTransform.FindChild ("MovingPlane/Wrapper/Part_01/ProjectileRandomize/ProjectilePosition_N");
 				projectileRandomizePositions [1] = buildingTransform.FindChild ("MovingPlane/Wrapper/Part_01/ProjectileRandomize/ProjectilePosition_NNE");
 				projectileRandomizePositions [2] = buildingTransform.FindChild ("MovingPlane/Wrapper/Part_01/ProjectileRandomize/ProjectilePosition_NE");
@@ -436,7 +436,7 @@ public partial class BuildingController : MonoBehaviour {
 					isThereProjectile = true;
 				}
 				break;
-				case BuildingBase.BuildingType.Mortar:	//projectile
+				case Base.BuildingType.Mortar:	//projectile
 
 				projectileParticle = buildingTransform.FindChild ("MovingPlane/Wrapper/Part_01/Projectile/Particle");
 				projectilePositions [0] = buildingTransform.FindChild ("MovingPlane/Wrapper/Part_01/Projectile/ProjectilePosition_N");
@@ -469,7 +469,7 @@ public partial class BuildingController : MonoBehaviour {
 					isThereProjectile = true;
 				}
 				break;
-				case BuildingBase.BuildingType.Tesla:
+				case Base.BuildingType.Tesla:
 
 				lightningBoltElectricStart = buildingTransform.FindChild ("ElectricStart");
 				lightningBoltSingle = buildingTransform.FindChild ("LightningBoltSingle");
@@ -580,10 +580,10 @@ public partial class BuildingController : MonoBehaviour {
 			}
 
 			//note: Building Resurrection
-			if (currentBase == GVar.Instance.playerBase && this.buildingBase.buildingType != BuildingBase.BuildingType.APMine
-					&& this.buildingBase.buildingType != BuildingBase.BuildingType.ATMine
-					&& this.buildingBase.buildingType != BuildingBase.BuildingType.AAMine
-					&& this.buildingBase.buildingType != BuildingBase.BuildingType.EMPMine) {
+			if (currentBase == GVar.Instance.playerBase && this.buildingBase.buildingType != Base.BuildingType.APMine
+					&& this.buildingBase.buildingType != Base.BuildingType.ATMine
+					&& this.buildingBase.buildingType != Base.BuildingType.AAMine
+					&& this.buildingBase.buildingType != Base.BuildingType.EMPMine) {
 				buildingResurrectionOriginalHealth = GVar.Instance.GetBuildingHealth (this.buildingBase.buildingType, this.buildingBase.level);
 				if (this.buildingBase.battleStats.healthAfterBattle < buildingResurrectionOriginalHealth) {
 					if (this.buildingBase.battleStats.isResurrectionStarted) {
@@ -630,16 +630,16 @@ public partial class BuildingController : MonoBehaviour {
 				&& GVar.Instance.playerMap.GetCurrentMapMode() != PlayerMap.MapMode.ReplayHq
 				&& wrapper != null)
 			{
-				if (this.buildingBase.buildingType == BuildingBase.BuildingType.ConstructionYard
-				|| this.buildingBase.buildingType == BuildingBase.BuildingType.ConstructionYard_VIP) {
+				if (this.buildingBase.buildingType == Base.BuildingType.ConstructionYard
+				|| this.buildingBase.buildingType == Base.BuildingType.ConstructionYard_VIP) {
 
 					Transform partEngineer = wrapper.FindChild ("Part_Engineer");
 					if (partEngineer != null) {
 						partEngineer.gameObject.SetActive (true);
 					}
 				}
-				if (GVar.Instance.playerMap.GetCurrentMapMode () == PlayerMap.MapMode.Normal) {
-					if (this.buildingBase.buildingType == BuildingBase.BuildingType.Reserve) {
+				if (GVar.Instance.playerMap.GetCurrentMapMode () == PlayerMap.MapMode.OurHq) {
+					if (this.buildingBase.buildingType == Base.BuildingType.Reserve) {
 						part_Troop = wrapper.FindChild ("Part_Troop");
 						if (part_Troop != null) {
 							partTroopOriginalLocalScale = part_Troop.localScale;
