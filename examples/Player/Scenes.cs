@@ -63,6 +63,7 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		BaseWorld.Build(scene);
 	}
 
 	static void BuildBattle()

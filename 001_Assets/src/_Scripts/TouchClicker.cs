@@ -1765,7 +1765,7 @@ public class TouchClicker : MonoBehaviour
 			if (baseEditorMode == BaseEditorMode.EraseMode && GVar.Instance.playerMap.GetCurrentMap().GetBlockTypeAt(lasthitMapPosition) == HqMap.BlockType.Building)
 			{
 				ControllerHelper.soundManager.PlaySFX(SoundManager.SoundType.RemoveBuilding);
-				editorController.RemoveBuildingFromMap(GVar.Instance.playerMap.GetCurrentMap().GetBuildingIdAt(lasthitMapPosition));
+				editorController.RemoveBuildingFromMap(GVar.Instance.playerMap.GetCurrentMap().GetBuildingIdAt(lasthitMapPosition), true, false, true);
 				return;
 			}
 

@@ -1,0 +1,129 @@
+// The world part of the base scene (world3_base...): the isometric camera, the touch handling, the building controller,
+// the world creator with its obstacle prefabs, the GUI spawner and the selected-building marker, as the scripts find them
+// (tags, inspector fields, child names).
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static class BaseWorld
+{
+	// Where the camera looks at the start: the middle of the base (map block 48,48).
+	public static readonly Vector3 CameraTarget = Vector3.zero;
+
+	public static void Build(SceneBuilder scene)
+	{
+		// The camera: rig (moved by iTween) -> IsometricCameraJalvovik -> Main Camera, looking down at the ground from the south-west.
+		GameObject rig = scene.Make("CameraRig");
+		IsometricCameraJalvovik isometricCamera = scene.Add<IsometricCameraJalvovik>("IsometricCamera", rig);
+		Camera mainCamera = scene.Add<Camera>("Main Camera", isometricCamera.gameObject);
+		mainCamera.gameObject.tag = "MainCamera";
+		mainCamera.orthographic = true;
+		mainCamera.orthographicSize = 12f;
+		mainCamera.transform.rotation = Quaternion.Euler(30f, 45f, 0f);
+		mainCamera.transform.position = CameraTarget - mainCamera.transform.forward * 60f;
+		scene.Wire(isometricCamera);
+
+		// The touches on the map.
+		TouchClicker touchClicker = scene.Add<TouchClicker>("TouchClicker");
+		touchClicker.unitMultiSelectionRingPrefab = Prefab("unitMultiSelectionRing", () =>
+		{
+			GameObject ring = new GameObject("UnitMultiSelectionRing");
+			ring.AddComponent<MeshRenderer>();
+			ring.AddComponent<MultiSelectionRing>();
+			return ring;
+		});
+		touchClicker.grids = new GameObject[] { Prefab("Grid", () => Grid()) };
+		scene.Wire(touchClicker);
+
+		// The buildings of the base.
+		BuildingController buildingController = scene.Add<BuildingController>("BuildingController");
+		buildingController.projectileAAMissile = Prefab("AAMissile", () => new GameObject("AAMissile"));
+		buildingController.projectileMortarBomb = Prefab("MortarBomb", () => new GameObject("MortarBomb"));
+		buildingController.buildingBoostParticlePrefab = Prefab("BuildingBoostParticle", () => BoostParticle());
+		buildingController.buildingStartBoostParticlePrefab = Prefab("BuildingStartBoostParticle", () =>
+		{
+			GameObject particle = new GameObject("BuildingStartBoostParticle");
+			particle.AddComponent<ParticleSystem>();
+			return particle;
+		});
+		scene.Wire(buildingController);
+
+		// The ground (a plane of 10 x 10 scaled to the world) that the touches hit, and the obstacles.
+		WorldCreator3 worldCreator = scene.Add<WorldCreator3>("WorldCreator");
+		worldCreator.terrainPrefab = Prefab("Terrain", () =>
+		{
+			GameObject terrain = new GameObject("Terrain");
+			terrain.layer = LayerMask.NameToLayer("Ground");
+			terrain.AddComponent<MeshRenderer>();
+			terrain.AddComponent<BoxCollider>().size = new Vector3(10f, 0.01f, 10f);
+			return terrain;
+		});
+		worldCreator.rock01Prefab = Prefab("Rock01", () => Obstacle("Rock01"));
+		worldCreator.rock02Prefab = Prefab("Rock02", () => Obstacle("Rock02"));
+		worldCreator.ruins01Prefab = Prefab("Ruins01", () => Obstacle("Ruins01"));
+		worldCreator.tree01Prefab = Prefab("Tree01", () => Obstacle("Tree01"));
+		worldCreator.tree02Prefab = Prefab("Tree02", () => Obstacle("Tree02"));
+		worldCreator.tree03Prefab = Prefab("Tree03", () => Obstacle("Tree03"));
+		worldCreator.tree04Prefab = Prefab("Tree04", () => Obstacle("Tree04"));
+		worldCreator.treeStump01Prefab = Prefab("TreeStump01", () => Obstacle("TreeStump01"));
+		worldCreator.giftBox01Prefab = Prefab("GiftBox01", () => Obstacle("GiftBox01"));
+		scene.Wire(worldCreator);
+
+		// The GUI root prefab for the device and the mode comes from GUISpawner.
+		scene.Add<GUISpawner>("GUISpawner");
+
+		// The marker that follows the selected building.
+		SelectedBuilding selectedBuilding = scene.Add<SelectedBuilding>("SelectedBuilding");
+		selectedBuilding.gameObject.tag = "SelectedBuilding";
+		selectedBuilding.rangeCircle = scene.Make("RangeCircle", selectedBuilding.gameObject);
+		selectedBuilding.rangeCircle.AddComponent<MeshRenderer>();
+		selectedBuilding.placementPlane = scene.Make("PlacementPlane", selectedBuilding.gameObject);
+		selectedBuilding.placementPlane.AddComponent<MeshRenderer>();
+		scene.Wire(selectedBuilding);
+	}
+
+	// An asset the inspector field points at: made once by the host as Resources do, not part of the scene.
+	static GameObject Prefab(string name, Func<GameObject> build)
+	{
+		string path = "Scenes/Base/" + name;
+		Host.RegisterResource(path, () => build());
+		return Resources.Load(path) as GameObject;
+	}
+
+	// An obstacle as WorldCreator3 and TouchClicker use it: the moving plane with its parts and the point the GUI follows.
+	static GameObject Obstacle(string name)
+	{
+		GameObject obstacle = new GameObject(name);
+		GameObject movingPlane = Child("MovingPlane", obstacle);
+		GameObject wrapper = Child("Wrapper", movingPlane);
+		Child("Part_01", wrapper).AddComponent<MeshRenderer>();
+		Child("GUITarget", obstacle);
+		return obstacle;
+	}
+
+	static GameObject Grid()
+	{
+		GameObject grid = new GameObject("Grid");
+		grid.tag = "Grid";
+		grid.AddComponent<GridFade>();
+		MeshRenderer gridRenderer = Child("GridPlane", grid).AddComponent<MeshRenderer>();
+		gridRenderer.sharedMaterial = new Material(Shader.Find("Grid"));
+		return grid;
+	}
+
+	// BuildingObject shows the child for the terrain (BuildingBoost or BuildingBoostSnow).
+	static GameObject BoostParticle()
+	{
+		GameObject particle = new GameObject("BuildingBoostParticle");
+		Child("BuildingBoost", particle).AddComponent<ParticleSystem>();
+		Child("BuildingBoostSnow", particle).AddComponent<ParticleSystem>();
+		return particle;
+	}
+
+	static GameObject Child(string name, GameObject parent)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform, false);
+		return child;
+	}
+}

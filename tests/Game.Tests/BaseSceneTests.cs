@@ -1,0 +1,231 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Vector2i = BasicTypes.Vector2i;
+
+// The home base scene as the Player builds it (J7, J8, J10, J13, J14, J19): "New local game" from the start menu, then
+// taps on the map (TouchClicker), the context menu's buttons and the OK button of a new building.
+[Collection("Engine")]
+public class BaseSceneTests : IDisposable {
+	readonly string folder = Path.Combine(Path.GetTempPath(), "base-tests-" + Guid.NewGuid().ToString("N"));
+
+	public BaseSceneTests() {
+		Host.Reset();
+		Host.SetDataPath(folder);
+		GVar.Clean();
+		Scenes.RegisterAll();
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+		Program.Run("click New local game");
+		Host.RunFrames(10);
+		Assert.Equal(SceneHelper.GetNameOfNextSceneToLoad(), Application.loadedLevelName);
+		if (GVar.Instance.user.tutorial.tutorialStatus == TutorialStatus.Started)
+			GVar.Instance.user.tutorial.EndTutorial();
+		GVar.Instance.loadFromNet = false;
+		Host.RunFrames(2);
+	}
+
+	public void Dispose() {
+		GVar.Clean();
+		Host.Reset();
+		try { Directory.Delete(folder, true); } catch (IOException) { }
+	}
+
+	static GVar G { get { return GVar.Instance; } }
+	static TouchClicker Touch { get { return ControllerHelper.touchClicker; } }
+	static InGameGUIController Gui { get { return ControllerHelper.inGameGUIController; } }
+
+	static BuildingBase Building(Base.BuildingType type) {
+		return G.playerBase.baseBuildings.Last(b => b.buildingType == type);
+	}
+
+	// A tap on the middle of a building's or obstacle's blocks, as the camera shows them.
+	static void TapOn(Vector2i mapPosition, int size) {
+		Vector3 world = Positioner.GetWorldCoordinateFromMapPosition(mapPosition) + new Vector3(size / 2f, 0f, size / 2f);
+		Vector3 screen = ControllerHelper.mainCamera.WorldToScreenPoint(world);
+		Program.Run(FormattableString.Invariant($"tap {screen.x} {screen.y}"));
+		Host.RunFrames(2);
+	}
+
+	// Base.SetBuildingPos keeps a building's map block as y * side + x.
+	static Vector2i MapPosition(BuildingBase building) {
+		return new Vector2i(building.pos % HqMap.worldSideSize, building.pos / HqMap.worldSideSize);
+	}
+
+	static void TapOn(BuildingBase building) {
+		TapOn(MapPosition(building), G.GetBuildingSize(building.buildingType));
+	}
+
+	static void TapOn(DestroyableBase destroyable) {
+		TapOn(new Vector2i(destroyable.pos.x + Globals.halfAreaWidth, destroyable.pos.y + Globals.halfAreaHeight), G.GetDestroyableSize(destroyable.destroyableType));
+	}
+
+	// The context menu's buttons that are shown, by their lower text.
+	static string[] ContextButtonTexts() {
+		return Gui.contextButtons.Where(b => b.activeSelf).Select(b => b.transform.Find("Label - Bot").GetComponent<UILabel>().text).ToArray();
+	}
+
+	static void PressContextButton(string textKey) {
+		string text = TextManager.GetText(textKey);
+		for (int i = 0; i < Gui.contextButtons.Length; i++) {
+			if (Gui.contextButtons[i].activeSelf && Gui.contextButtons[i].transform.Find("Label - Bot").GetComponent<UILabel>().text == text) {
+				Gui.SendMessage("ContextButton" + (i + 1) + "Clicked");
+				Host.RunFrames(1);
+				return;
+			}
+		}
+		throw new InvalidOperationException("No context button " + textKey + " among " + string.Join(", ", ContextButtonTexts()));
+	}
+
+	// What the shop does for a new building, then the OK button.
+	static bool BuildNew(Base.BuildingType type) {
+		int before = G.playerBase.CountBuildingsOfType(type);
+		Gui.SetNewBuildingType(type);
+		Touch.SetupNewBuilding(ControllerHelper.resourceGUI.GetPrefabByType(type), G.GetBuildingSize(type), type);
+		Host.RunFrames(1);
+		Gui.OkButtonClicked();
+		Host.RunFrames(1);
+		return G.playerBase.CountBuildingsOfType(type) == before + 1;
+	}
+
+	static BuildingBase BuildReady(Base.BuildingType type) {
+		Assert.True(BuildNew(type));
+		BuildingBase building = Building(type);
+		building.ForceFinishBuildingNow();
+		Touch.ResetBuildingPositionIfBuildingIsSelected();
+		Host.RunFrames(1);
+		return building;
+	}
+
+	[Fact]
+	public void TappingABuildingSelectsItAndShowsItsContextMenu() {
+		BuildingBase hq = G.playerBase.GetHQ();
+		Assert.NotNull(Touch.GetBuildingWithId(hq.id));
+
+		TapOn(hq);
+
+		Assert.Equal(TouchClicker.SelectedType.Building, Touch.GetLastHitType());
+		Assert.Equal(hq.id, Touch.GetSelectedBuildingId());
+		Assert.Same(hq, Touch.GetLastClickedBuilding());
+		Assert.Contains(TextManager.GetText("CONTEXT_INFO"), ContextButtonTexts());
+	}
+
+	[Fact]
+	public void TappingAnObstacleSelectsItAndTappingTheGroundLetsGo() {
+		DestroyableBase obstacle = G.playerBase.baseDestroyables[0];
+		Assert.NotNull(Touch.GetDestroyableWithId(obstacle.id));
+
+		TapOn(obstacle);
+		Assert.Equal(TouchClicker.SelectedType.Destructable, Touch.GetLastHitType());
+		Assert.Same(obstacle, Touch.GetLastClickedDestroyable());
+		Assert.Contains(TextManager.GetText("CONTEXT_REMOVE"), ContextButtonTexts());
+
+		// An empty block of the play area.
+		TapOn(new Vector2i(60, 40), 1);
+		Assert.Equal(TouchClicker.SelectedType.Grounds, Touch.GetLastHitType());
+		Assert.Null(Touch.GetLastClickedDestroyable());
+		Assert.Equal(-1, Touch.GetSelectedBuildingId());
+	}
+
+	[Fact]
+	public void BuildingANewBuildingPlacesItAndSpendsItsCost() {
+		Base.BuildingType type = Base.BuildingType.OilWell;
+		GameResource cost = G.GetBuildingBuildCost(type);
+		int before = G.user.GetResourceAmount(cost.type);
+
+		Assert.True(BuildNew(type));
+
+		BuildingBase oilWell = Building(type);
+		Assert.Equal(before - cost.amount, G.user.GetResourceAmount(cost.type));
+		Assert.Equal(oilWell.id, G.playerMap.GetCurrentMap().GetBuildingIdAt(MapPosition(oilWell)));
+		Assert.NotNull(Touch.GetBuildingWithId(oilWell.id));
+		Assert.NotNull(ControllerHelper.buildingController.GetBuildingObject(oilWell.id));
+		// The new building is selected for moving.
+		Assert.Equal(oilWell.id, Touch.GetSelectedBuildingId());
+		Assert.Equal(TouchClicker.SelectMode.BuildingMove, Touch.GetCurrentSelectMode());
+	}
+
+	[Fact]
+	public void ANewBuildingThatCannotBePaidOrIsCancelledIsNotBuilt() {
+		Base.BuildingType type = Base.BuildingType.OilWell;
+		int count = G.playerBase.CountBuildingsOfType(type);
+
+		G.user.coins = 0;
+		G.user.supplies = 0;
+		Assert.False(BuildNew(type));
+		Assert.Equal(TouchClicker.SelectMode.BuildingPlace, Touch.GetCurrentSelectMode());
+
+		Gui.CancelButtonClicked();
+		Host.RunFrames(2);
+		Assert.Equal(TouchClicker.SelectMode.Free, Touch.GetCurrentSelectMode());
+		Assert.Null(Touch.GetPotentialBuilding());
+		Assert.Equal(count, G.playerBase.CountBuildingsOfType(type));
+	}
+
+	[Fact]
+	public void TappingAFullOilWellHarvestsUpToTheStorage() {
+		BuildingBase oilWell = BuildReady(Base.BuildingType.OilWell);
+		oilWell.lastTimeHarvested = G.timestamp.AddDays(-30);
+		int canStillCollect = G.user.HowMuchCanStillCollect(GameResource.ResourceType.Coins);
+		int coins = G.user.coins;
+		Assert.True(oilWell.GetHarvestAmount() > canStillCollect);
+
+		TapOn(oilWell);
+
+		Assert.Equal(coins + canStillCollect, G.user.coins);
+		Assert.Equal(0, G.user.HowMuchCanStillCollect(GameResource.ResourceType.Coins));
+		// A harvest does not select the building.
+		Assert.NotEqual(oilWell.id, Touch.GetSelectedBuildingId());
+	}
+
+	[Fact]
+	public void RemovingAnObstacleTakesItsTimeAndThenClearsItsBlocks() {
+		DestroyableBase obstacle = G.playerBase.baseDestroyables[0];
+		Vector2i block = new Vector2i(obstacle.pos.x + Globals.halfAreaWidth, obstacle.pos.y + Globals.halfAreaHeight);
+		G.user.coins = 100000;
+
+		TapOn(obstacle);
+		PressContextButton("CONTEXT_REMOVE");
+
+		Assert.True(obstacle.IsDestructionUnderWork());
+		Assert.Equal(HqMap.BlockType.Blockage, G.playerMap.GetCurrentMap().GetBlockTypeAt(block));
+
+		G.SetTime(G.timestamp.Add(obstacle.GetDestructTimeRemaining()).AddSeconds(1));
+		Host.RunSeconds(2f);
+
+		Assert.DoesNotContain(obstacle, G.playerBase.baseDestroyables);
+		Assert.Equal(HqMap.BlockType.Empty, G.playerMap.GetCurrentMap().GetBlockTypeAt(block));
+	}
+
+	[Fact]
+	public void BoostingABuildingSpendsAllianceMoneyAndShowsTheBoost() {
+		BuildingBase oilWell = BuildReady(Base.BuildingType.OilWell);
+		G.user.allianceMoney = oilWell.GetBoostPrice();
+		TapOn(oilWell);
+
+		Assert.Equal(ActionResult.Ok, oilWell.StartBoostNow());
+		Gui.ActivateBoost(oilWell);
+		Host.RunFrames(1);
+
+		Assert.True(oilWell.IsBoostActive());
+		Assert.Equal(0, G.user.allianceMoney);
+		Assert.True(ControllerHelper.buildingController.GetBuildingObject(oilWell.id).IsBuildingBoostParticleOn());
+	}
+
+	[Fact]
+	public void RearmingAMineThatWentOffSpendsItsCost() {
+		BuildingBase mine = BuildReady(Base.BuildingType.APMine);
+		mine.needRearming = true;
+		GameResource cost = G.GetBuildingRearmCost(mine.buildingType, mine.level);
+		G.user.coins = G.user.supplies = 100000;
+
+		TapOn(mine);
+		Assert.Same(mine, Touch.GetLastClickedBuilding());
+		PressContextButton("CONTEXT_REARM");
+
+		Assert.False(mine.needRearming);
+		Assert.Equal(100000 - cost.amount, G.user.GetResourceAmount(cost.type));
+	}
+}
