@@ -1,4 +1,4 @@
-// The world part of the base scene (world3_base...): the isometric camera, the touch handling, the building controller,
+// The world part of the base scene (world3_base...): the controller finder, the isometric camera, the touch handling, the building controller,
 // the world creator with its obstacle prefabs, the GUI spawner and the selected-building marker, as the scripts find them
 // (tags, inspector fields, child names).
 using System;
@@ -12,6 +12,9 @@ public static class BaseWorld
 
 	public static void Build(SceneBuilder scene)
 	{
+		// Its Awake fills ControllerHelper from the scene's controllers; its Update counts the touches (Pointer).
+		scene.Add<MyDeviceOrientation>("MyDeviceOrientation").gameObject.tag = "MyDeviceOrientation";
+
 		// The camera: rig (moved by iTween) -> IsometricCameraJalvovik -> Main Camera, looking down at the ground from the south-west.
 		GameObject rig = scene.Make("CameraRig");
 		IsometricCameraJalvovik isometricCamera = scene.Add<IsometricCameraJalvovik>("IsometricCamera", rig);
