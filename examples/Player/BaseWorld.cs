@@ -1,5 +1,5 @@
 // The world part of the base scene (world3_base...): the controller finder, the isometric camera, the touch handling, the building controller,
-// the world creator with its obstacle prefabs, the GUI spawner and the selected-building marker, as the scripts find them
+// the world creator with its obstacle prefabs, the building prefabs, the GUI spawner and the selected-building marker, as the scripts find them
 // (tags, inspector fields, child names).
 using System;
 using UnityEngine;
@@ -75,6 +75,13 @@ public static class BaseWorld
 		// The GUI root prefab for the device and the mode comes from GUISpawner.
 		scene.Add<GUISpawner>("GUISpawner");
 
+		// The building prefabs that ResourceGUI loads by type.
+		foreach (Base.BuildingType type in Enum.GetValues(typeof(Base.BuildingType)))
+		{
+			Base.BuildingType buildingType = type;
+			Host.RegisterResource(ResourceGUI.buildingPrefabsPath + "Building" + buildingType, () => Building(buildingType));
+		}
+
 		// The marker that follows the selected building.
 		SelectedBuilding selectedBuilding = scene.Add<SelectedBuilding>("SelectedBuilding");
 		selectedBuilding.gameObject.tag = "SelectedBuilding";
@@ -102,6 +109,52 @@ public static class BaseWorld
 		Child("Part_01", wrapper).AddComponent<MeshRenderer>();
 		Child("GUITarget", obstacle);
 		return obstacle;
+	}
+
+	// A building as BuildingController.BuildingObject finds its parts: the moving plane with the sprite parts and the
+	// signs, the area shown when placing (tagged BuildingArea), the shadow, the ground under it, the ruins and the GUI point.
+	static GameObject Building(Base.BuildingType type)
+	{
+		GameObject building = new GameObject("Building" + type);
+		GameObject movingPlane = Child("MovingPlane", building);
+		GameObject wrapper = Child("Wrapper", movingPlane);
+		SpritePart("Part_01", wrapper);
+		SpritePart("Part_02", wrapper);
+		Child("Part_Sign_Upgrade", wrapper);
+		Child("Part_Sign_Armor", wrapper);
+		SpritePart("AmountVisualization", wrapper).SetActive(false);
+		if (type == Base.BuildingType.ResearchCenter)
+		{
+			foreach (string glow in new[] { "Glow_Blue", "Glow_Red", "Glow_Green", "Glow_Gold" })
+				Child(glow, wrapper);
+		}
+
+		GameObject area = Child("Area", building);
+		area.tag = "BuildingArea";
+		area.AddComponent<MeshRenderer>();
+		MeshPart("Shadow", building).AddComponent<MeshRenderer>();
+		MeshPart("Ground", building);
+		Child("Ruins", building).SetActive(false);
+		Child("GUITarget", building);
+		return building;
+	}
+
+	static GameObject SpritePart(string name, GameObject parent)
+	{
+		GameObject part = Child(name, parent);
+		part.AddComponent<MeshRenderer>();
+		part.AddComponent<Sprite3dAnimated>();
+		return part;
+	}
+
+	// A quad's mesh (four vertices).
+	static GameObject MeshPart(string name, GameObject parent)
+	{
+		GameObject part = Child(name, parent);
+		Mesh mesh = new Mesh();
+		mesh.vertices = new Vector3[] { new Vector3(0f, 0f, 0f), new Vector3(1f, 0f, 0f), new Vector3(0f, 0f, 1f), new Vector3(1f, 0f, 1f) };
+		part.AddComponent<MeshFilter>().mesh = mesh;
+		return part;
 	}
 
 	static GameObject Grid()

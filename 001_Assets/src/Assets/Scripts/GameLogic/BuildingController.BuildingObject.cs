@@ -496,17 +496,17 @@ public partial class BuildingController : MonoBehaviour {
 			return buildingBorderAreaCache;
 		}
 
-		// The ground under a reinforced building shows its armour level.
+		// The ground under a reinforced building shows its armour level: the armour grounds follow the terrain rows of the
+		// grounds texture (ResourceGUI), eight levels a row.
 		public static void SetBuildingGroundRelatedToArmorLevel(Transform groundTemp, Base.BuildingType buildingType, int armorLevel) {
-			if (groundTemp == null || groundTemp.GetComponent<MeshFilter> () == null) {
+			if (groundTemp == null || groundTemp.GetComponent<MeshFilter> () == null || groundTemp.GetComponent<MeshFilter> ().mesh == null) {
 				return;
 			}
 
-			int buildingSize = GVar.Instance.GetBuildingSize (buildingType);
-			int spriteSize = buildingSize * 32;
-			int column = Mathf.Clamp (armorLevel - 1, 0, 19) % 10;
-			int row = Mathf.Clamp (armorLevel - 1, 0, 19) / 10;
-			Functions.SetBuildingGround (groundTemp.GetComponent<MeshFilter> ().mesh, spriteSize, column * spriteSize, 1024 + row * spriteSize);
+			int armorIndex = Mathf.Clamp (armorLevel, 1, 20) - 1;
+			int terrainRows = System.Enum.GetValues (typeof(Base.TerrainType)).Length;
+			int spriteSize = ResourceGUI.groundSpriteSize;
+			Functions.SetBuildingGround (groundTemp.GetComponent<MeshFilter> ().mesh, spriteSize, (armorIndex % 8) * spriteSize, (terrainRows + armorIndex / 8) * spriteSize);
 		}
 		#endregion
 
