@@ -266,7 +266,7 @@ public class ReplayObject
 
         public int GetDestroyedAmount()
         {
-            return intParameters[0];
+            return intParameters[2];
         }
     }
 

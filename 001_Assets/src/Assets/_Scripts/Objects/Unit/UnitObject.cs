@@ -1,7 +1,7 @@
 using System.Linq;
 using System;
 using UnityEngine;
-using Base;
+using static Base;
 
 public partial class PeopleController : MonoBehaviour
 {
