@@ -66,11 +66,13 @@ public static class Scenes
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		BaseWorld.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		HudBuilder.Build(scene);
 	}
 
 	static void BuildBattle()
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		HudBuilder.Build(scene);
 	}
 }
