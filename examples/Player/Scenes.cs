@@ -66,6 +66,9 @@ public static class Scenes
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		HudBuilder.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		BaseWorld.Build(scene);
+		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		HudBuilder.Build(scene);
 	}
 
 	static void BuildBattle()
