@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using EventHandler = com.ootii.Messages.EventHandler;
 
 public class AllianceInfoSubMenu : SubMenuBase 
 {
@@ -63,7 +64,7 @@ public class AllianceInfoSubMenu : SubMenuBase
 				isScrollListOriginalLocalPositionSet = true;
 				StartCoroutine(WaitToSetScrollListOriginalLocalPosition(playerScroll));			
 			}
-			if(!isAutoScrollDoneAfterReturnFromVisit && GVar.Instance.shouldDoSomethingInMenuAfterBackFromVisit && GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OverWorld)
+			if(!isAutoScrollDoneAfterReturnFromVisit && GVar.Instance.shouldDoSomethingInMenuAfterBackFromVisit && GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
 			{
 				isAutoScrollDoneAfterReturnFromVisit = true;
 				GVar.Instance.shouldDoSomethingInMenuAfterBackFromVisit = false;
@@ -126,7 +127,7 @@ public class AllianceInfoSubMenu : SubMenuBase
 	
 		ClearAllianceInfoPlayerList();
 		
-		if(GVar.Instance.shouldDoSomethingInMenuAfterBackFromVisit && GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OverWorld)
+		if(GVar.Instance.shouldDoSomethingInMenuAfterBackFromVisit && GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
 		{
 			SetAllianceIdToShow(GVar.Instance.backFromVisitId);
 			GVar.Instance.backFromVisitId = 0;

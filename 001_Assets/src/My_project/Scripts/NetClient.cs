@@ -1992,6 +1992,7 @@ public static class NetClient
 
     public static void RequestFriendsFromOurServer()
 	{
+        RequestFriendsData(null, null);
     }
 
     public static void SendReconnectMessage(long userId)
