@@ -1,0 +1,173 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The base's in-game GUI (J6, J7, J8, J42): the HUD over the user's amounts, the context menu's buttons by the
+// building's state, OK/Cancel of a new building, the controller's states, the texts and the timers' texts.
+[Collection("Engine")]
+public class HudTests : IDisposable {
+	readonly string folder = Path.Combine(Path.GetTempPath(), "hud-tests-" + Guid.NewGuid().ToString("N"));
+
+	public HudTests() {
+		Host.Reset();
+		Host.SetDataPath(folder);
+		GVar.Clean();
+		Scenes.RegisterAll();
+	}
+
+	public void Dispose() {
+		TextManager.currentLanguage = LocalizationLanguages.English;
+		GVar.Clean();
+		Host.Reset();
+		try { Directory.Delete(folder, true); } catch (IOException) { }
+	}
+
+	// From the start menu, "New local game" into the base, until the controller's DelayedStart is done.
+	static InGameGUIController NewLocalGame() {
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+		Program.Run("click New local game");
+		Host.RunSeconds(1f);
+		InGameGUIController gui = ControllerHelper.inGameGUIController;
+		Assert.NotNull(gui);
+		Assert.Equal(InGameGUIController.InGameGUIState.Basic, gui.GetCurrentState());
+		return gui;
+	}
+
+	static string Amount(int amount) {
+		return StringHelper.GetSpaceToResourceAmount(amount.ToString());
+	}
+
+	static BuildingBase Building(Base.BuildingType type) {
+		return GVar.Instance.playerBase.baseBuildings.First(b => b.buildingType == type);
+	}
+
+	// A tap on the building where the camera shows it: the touch clicker selects it and opens the context menu.
+	static void TapBuilding(BuildingBase building) {
+		Vector3 world = ControllerHelper.touchClicker.GetBuildingGuiTargetWithId(building.id).position;
+		Vector3 screen = ControllerHelper.mainCamera.WorldToScreenPoint(world);
+		Program.Run("tap " + (int)screen.x + " " + (int)screen.y);
+		Host.RunFrames(5);
+	}
+
+	static string[] ActiveContextButtonTexts(InGameGUIController gui) {
+		return gui.contextButtons.Where(b => b.activeSelf)
+			.Select(b => b.transform.Find("Label - Bot").GetComponent<UILabel>().text).ToArray();
+	}
+
+	[Fact]
+	public void HudShowsTheUsersAmountsAndFollowsThem() {
+		InGameGUIController gui = NewLocalGame();
+		User user = GVar.Instance.user;
+
+		Assert.Equal(Amount(user.coins), gui.coinLabel.text);
+		Assert.Equal(Amount(user.supplies), gui.supplyLabel.text);
+		Assert.Equal(Amount(user.medals), gui.medalLabel.text);
+		Assert.Equal(TextManager.GetText("MAX_COLON") + Amount(GVar.Instance.playerBase.maxCoinsStorage), gui.coinMaxLabel.text);
+		Assert.Equal(GVar.Instance.playerBase.GetFreeEngineers() + "/" + GVar.Instance.playerBase.CountConstructionYards(), gui.engineersLabel.text);
+		Assert.Equal(GVar.Instance.GetExperienceLevel(user.xp).ToString(), gui.levelNumber.text);
+
+		user.coins -= 100;
+		user.medals += 5;
+		Host.RunFrames(1);
+
+		Assert.Equal(Amount(user.coins), gui.coinLabel.text);
+		Assert.Equal(Amount(user.medals), gui.medalLabel.text);
+	}
+
+	[Fact]
+	public void TappingTheHqOpensItsContextMenuWithInfoAndUpgrade() {
+		InGameGUIController gui = NewLocalGame();
+
+		TapBuilding(Building(Base.BuildingType.HQ));
+
+		string[] buttons = ActiveContextButtonTexts(gui);
+		Assert.Equal(TextManager.GetText("CONTEXT_INFO"), buttons[0]);
+		Assert.Contains(TextManager.GetText("CONTEXT_UPGRADE"), buttons);
+		Assert.DoesNotContain(TextManager.GetText("CONTEXT_FINISH_NOW"), buttons);
+	}
+
+	[Fact]
+	public void ContextMenuOfABuildingBeingUpgradedOffersFinishNowAndCancelInsteadOfUpgrade() {
+		InGameGUIController gui = NewLocalGame();
+		GVar.Instance.user.tutorial.EndTutorial();
+		GVar.Instance.user.coins = GVar.Instance.playerBase.maxCoinsStorage;
+		GVar.Instance.user.supplies = GVar.Instance.playerBase.maxSupplyStorage;
+		BuildingBase hq = Building(Base.BuildingType.HQ);
+		TapBuilding(hq);
+		Assert.Equal(ActionResult.Success, hq.Upgrade());
+		gui.UpdateContextMenuItems();
+
+		string[] buttons = ActiveContextButtonTexts(gui);
+		Assert.Contains(TextManager.GetText("CONTEXT_FINISH_NOW"), buttons);
+		Assert.Contains(TextManager.GetText("CONTEXT_CANCEL"), buttons);
+		Assert.DoesNotContain(TextManager.GetText("CONTEXT_UPGRADE"), buttons);
+	}
+
+	[Fact]
+	public void OkOnANewBuildingTheUserCannotAffordPlacesNothingAndSpendsNothing() {
+		InGameGUIController gui = NewLocalGame();
+		GVar.Instance.user.coins = 0;
+		GVar.Instance.user.supplies = 0;
+		int buildings = GVar.Instance.playerBase.baseBuildings.Count;
+
+		gui.shopSubMenu.BuyBuilding(Base.BuildingType.OilWell.ToString());
+		Host.RunFrames(2);
+		Host.RunSeconds(0.5f);
+		Program.Run("send InGameGUIController OkButtonClicked");
+		Host.RunFrames(2);
+
+		Assert.Equal(buildings, GVar.Instance.playerBase.baseBuildings.Count);
+		Assert.Equal(0, GVar.Instance.user.coins);
+		Assert.Equal(0, GVar.Instance.user.supplies);
+	}
+
+	[Fact]
+	public void StatesShowOneSubMenuAtATimeAndPopReturnsToThePreviousOne() {
+		InGameGUIController gui = NewLocalGame();
+
+		gui.ChangeStateTo(InGameGUIController.InGameGUIState.Shop);
+		Host.RunSeconds(1f);
+		Assert.True(gui.shopSubMenu.targetParent.activeSelf);
+
+		gui.pushState(InGameGUIController.InGameGUIState.Settings);
+		Host.RunSeconds(1f);
+		Assert.Equal(InGameGUIController.InGameGUIState.Settings, gui.GetCurrentState());
+		Assert.False(gui.shopSubMenu.targetParent.activeSelf);
+		Assert.True(gui.settingsSubMenu.targetParent.activeSelf);
+
+		gui.popState();
+		Host.RunSeconds(1f);
+		Assert.Equal(InGameGUIController.InGameGUIState.Shop, gui.GetCurrentState());
+		Assert.False(gui.settingsSubMenu.targetParent.activeSelf);
+
+		gui.ForceChangeStateToWithOutAnimation(InGameGUIController.InGameGUIState.Basic);
+		Assert.False(gui.shopSubMenu.targetParent.activeSelf);
+	}
+
+	[Fact]
+	public void TextsComeFromTheShippedFileInTheChosenLanguage() {
+		Assert.Equal("Max: ", TextManager.GetText("MAX_COLON"));
+		Assert.Equal("Not enough coins", TextManager.GetText("ACTION_RESULT_" + ActionResult.NotEnoughCoins));
+		Assert.Equal("NO_SUCH_KEY", TextManager.GetText("NO_SUCH_KEY"));
+
+		// a language without its own texts falls back to English
+		TextManager.currentLanguage = LocalizationLanguages.German;
+		Assert.Equal("Max: ", TextManager.GetText("MAX_COLON"));
+		Assert.False(TextManager.IsAsianLanguage());
+		TextManager.currentLanguage = LocalizationLanguages.Japanese;
+		Assert.True(TextManager.IsAsianLanguage());
+	}
+
+	[Fact]
+	public void DurationTextsShowTheLargestUnitsAskedFor() {
+		Assert.Equal("1d 4h", TimerHandler.GetStringFromTimeSpan(new TimeSpan(1, 4, 30, 10), 2));
+		Assert.Equal("1d", TimerHandler.GetStringFromTimeSpan(new TimeSpan(1, 0, 30, 10), 2));
+		Assert.Equal("5m 30s", TimerHandler.GetStringFromTimeSpan(new TimeSpan(0, 5, 30)));
+		Assert.Equal("0s", TimerHandler.GetStringFromTimeSpan(TimeSpan.FromSeconds(-3), 1));
+		Assert.Equal("1:05:30", TimerHandler.GetStringWithColonSeparationFromTimeSpan(new TimeSpan(1, 5, 30)));
+		Assert.Equal("5:07", TimerHandler.GetStringWithColonSeparationFromTimeSpan(new TimeSpan(0, 5, 7)));
+	}
+}
