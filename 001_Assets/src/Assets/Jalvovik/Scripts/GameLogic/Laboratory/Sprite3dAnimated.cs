@@ -35,11 +35,15 @@ public class Sprite3dAnimated : MonoBehaviour
 	public int[] animationFirstFrames = new int[0];
 	public int[] animationFrameCounts = new int[0];
 	public int playbackFPS = 10;
-	public bool loop = true;
+	public bool playbackLoop = true;
 
-	// the animation of each slot of a building's sprite (slot = direction, or shoot directions after the idle ones)
+	// the animations the owner's script gives this sprite, one a slot (e.g. the idle directions, then the shoot ones):
+	// the animation's name in the sheet and what it shows; the owner fills them while this flag is set
+	public bool shouldOtherScriptSetNewPrefixToArray = true;
+	public string[] animationList = new string[0];
 	public AnimationPrefixPart[] animationPrefixPartList = new AnimationPrefixPart[0];
 	public AnimationLevelPart[] animationLevelPartList = new AnimationLevelPart[0];
+	public PeopleController.Direction[] animationDirectionList = new PeopleController.Direction[0];
 
 	private Dictionary<string, int> animationIndices;
 	private string currentAnimation = string.Empty;
@@ -72,7 +76,7 @@ public class Sprite3dAnimated : MonoBehaviour
 			{
 				currentFrame++;
 			}
-			else if (loop)
+			else if (playbackLoop)
 			{
 				currentFrame = 0;
 			}
@@ -89,21 +93,41 @@ public class Sprite3dAnimated : MonoBehaviour
 		}
 	}
 
-	// true when the animation changed (or was started again with forceUpdate)
-	public bool ChangeDictionaryIndex(string animationName, int fps)
+	// the first animation of the slots whose name has the key ("frames2", a level's "3_"); true when it changed
+	public bool ChangeDictionaryIndex(string key, int fps)
 	{
-		return ChangeTo(animationName, fps, false);
+		for (int i = 0; i < animationList.Length; i++)
+		{
+			if (animationList[i] != null && animationList[i].Contains(key))
+			{
+				return ChangeTo(animationList[i], fps, false);
+			}
+		}
+		return ChangeTo(key, fps, false);
 	}
 
+	// the slot showing that animation, level and direction; false when the sprite has no such slot
 	public bool ChangeDictionaryIndex(AnimationPrefixPart prefixPart, AnimationLevelPart levelPart, PeopleController.Direction direction, int fps, bool forceUpdate, int directionIndex)
 	{
-		string animationName = prefixPart.ToString();
-		if (levelPart != AnimationLevelPart.NONE)
+		for (int i = 0; i < animationList.Length && i < animationPrefixPartList.Length; i++)
 		{
-			animationName += "_" + ((int)levelPart + 1).ToString("D2");
+			if (animationPrefixPartList[i] == prefixPart && 
+				(levelPart == AnimationLevelPart.NONE || i >= animationLevelPartList.Length || animationLevelPartList[i] == levelPart) && 
+				(i >= animationDirectionList.Length || animationDirectionList[i] == direction))
+			{
+				ChangeTo(animationList[i], fps, forceUpdate);
+				return true;
+			}
 		}
-		animationName += "_" + direction;
-		return ChangeTo(animationName, fps, forceUpdate);
+		return false;
+	}
+
+	// playing: looping, or not yet at the last frame
+	public bool IsActive()
+	{
+		int index;
+		int frameCount = TryGetAnimationIndex(out index) && index < animationFrameCounts.Length ? animationFrameCounts[index] : 0;
+		return gameObject.activeInHierarchy && (playbackLoop || currentFrame + 1 < frameCount);
 	}
 
 	private bool ChangeTo(string animationName, int fps, bool forceUpdate)
