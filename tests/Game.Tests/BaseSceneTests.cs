@@ -21,6 +21,13 @@ public class BaseSceneTests : IDisposable {
 		Program.Run("click New local game");
 		Host.RunFrames(10);
 		Assert.Equal(SceneHelper.GetNameOfNextSceneToLoad(), Application.loadedLevelName);
+		// No first-commit code reads doCleanStart ("New local game"): the new game is made here, after the scene's start,
+		// and BuildingController puts it into the scene.
+		Assert.True(GVar.Instance.doCleanStart);
+		GVar.Instance.doCleanStart = false;
+		GVar.Instance.InitNewGame();
+		Host.RunFrames(2);
+		Assert.True(ControllerHelper.buildingController.AreBaseObjectsCreated());
 		if (GVar.Instance.user.tutorial.tutorialStatus == TutorialStatus.Started)
 			GVar.Instance.user.tutorial.EndTutorial();
 		GVar.Instance.loadFromNet = false;

@@ -456,6 +456,10 @@ public partial class BuildingController : MonoBehaviour {
 			}
 		}
 
+		public void InitBattleRandom(int seed) {
+			battleRandom = new BattleRandom (seed);
+		}
+
 		public bool IsBuildingResurrectionActive() {
 			return isBuildingResurrectionActive;
 		}

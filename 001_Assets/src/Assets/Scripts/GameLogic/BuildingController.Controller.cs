@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Vector2i = BasicTypes.Vector2i;
 
 /// <summary>
 /// Keeps a BuildingObject for each building of the loaded base and runs them: hits, boosts, harvest particles, mines.
@@ -15,6 +16,12 @@ public partial class BuildingController : MonoBehaviour
 	#endregion
 
 	private List<BuildingObject> buildingObjects = new List<BuildingObject>();
+
+	// The buildings of the loaded base are put into the scene once the base is there.
+	private bool areBaseObjectsCreated = false;
+
+	// The controller's own random numbers in a battle (the replay gives the same seeds again).
+	private BattleRandom battleRandom;
 
 	// Damaged buildings are rebuilt only after the player has seen the attack log.
 	private bool isAttackLogMessageDialogClosed = true;
@@ -32,6 +39,11 @@ public partial class BuildingController : MonoBehaviour
 
 	void Update()
 	{
+		if (!areBaseObjectsCreated && IsCurrentBaseReady())
+		{
+			CreateBaseObjects();
+		}
+
 		for (int i = 0; i < buildingObjects.Count; i++)
 		{
 			if (buildingObjects[i].buildingGameObject != null)
@@ -40,6 +52,150 @@ public partial class BuildingController : MonoBehaviour
 			}
 		}
 	}
+
+	#region Base in the scene
+	// The base to show is loaded: our base (from the server when the game is on the net), the enemy's when the battle has it.
+	private bool IsCurrentBaseReady()
+	{
+		Base currentBase = GVar.Instance.GetCurrentBase();
+		if (currentBase == null || currentBase.baseBuildings.Count == 0 || GVar.Instance.playerMap.GetCurrentMap() == null)
+		{
+			return false;
+		}
+
+		switch (GVar.Instance.playerMap.GetCurrentMapMode())
+		{
+		case PlayerMap.MapMode.EnemyHq:
+			return GVar.Instance.battleController != null && GVar.Instance.battleController.IsEnemyReady();
+		case PlayerMap.MapMode.OurHq:
+			return !GVar.Instance.loadFromNet || GVar.Instance.ownBaseLoadedFromNet;
+		default:
+			return true;
+		}
+	}
+
+	// Puts the loaded base into the scene: its blocks on the map (the world creator starts the map empty), a building object
+	// for each building with its timers and harvest button, and the obstacles.
+	private void CreateBaseObjects()
+	{
+		areBaseObjectsCreated = true;
+
+		Base currentBase = GVar.Instance.GetCurrentBase();
+		HqMap currentMap = GVar.Instance.playerMap.GetCurrentMap();
+		PlayerMap.MapMode mapMode = GVar.Instance.playerMap.GetCurrentMapMode();
+
+		if (ControllerHelper.resourceGUI != null && !string.IsNullOrEmpty(GVar.Instance.user.currentLayout) && mapMode == PlayerMap.MapMode.OurHq)
+		{
+			ControllerHelper.resourceGUI.ReadBaseBlockMap(GVar.Instance.user.currentLayout);
+		}
+
+		if (mapMode == PlayerMap.MapMode.EnemyHq)
+		{
+			int seed = BattleRandom.NewRandomSeed();
+			InitBattleRandom(seed);
+			TakeReplayCommand(ReplayObject.ReplayCommandType.InitBuildingControllerRandomSeed, seed);
+		}
+
+		BuildingBase[] buildings = currentBase.baseBuildings.ToArray();
+		for (int i = 0; i < buildings.Length; i++)
+		{
+			BuildingBase buildingBase = buildings[i];
+			int buildingSize = GVar.Instance.GetBuildingSize(buildingBase.buildingType);
+			Vector2i mapPosition = new Vector2i(buildingBase.pos % HqMap.worldSideSize, buildingBase.pos / HqMap.worldSideSize);
+			if (currentMap.GetBuildingIdAt(mapPosition) != buildingBase.id)
+			{
+				currentMap.SetBuilding(mapPosition, buildingSize, buildingBase.id);
+			}
+
+			GameObject prefab = (ControllerHelper.resourceGUI != null) ? ControllerHelper.resourceGUI.GetPrefabByType(buildingBase.buildingType) : null;
+			if (prefab == null)
+			{
+				continue;
+			}
+
+			GameObject buildingGameObject = Instantiate(prefab, Positioner.GetWorldCoordinateFromMapPosition(mapPosition), Quaternion.identity) as GameObject;
+			buildingGameObject.name = GVar.Instance.GetGameObjectNameBuilding(buildingBase.id);
+			Functions.SetupBuildingAndTroopsMovingPlane(buildingGameObject, buildingSize);
+			if (buildingBase.armourLevel == 0)
+			{
+				ResourceGUI.SetBuildingGroundsRelatedToTerrainType(buildingGameObject, buildingBase.buildingType, currentBase.terrainType);
+			}
+			AddBuilding(buildingGameObject, buildingBase, IsDefensiveBuilding(buildingBase.buildingType));
+
+			InGameGUIController inGameGUIController = ControllerHelper.inGameGUIController;
+			Transform guiTarget = buildingGameObject.transform.Find(GVar.Instance.GUITarget);
+			if (mapMode == PlayerMap.MapMode.OurHq && inGameGUIController != null && guiTarget != null)
+			{
+				if (buildingBase.IsBuildingUnderWork())
+				{
+					inGameGUIController.SetupTimerToBuilding(guiTarget, buildingBase, TimerHandler.TimerMode.Build, true);
+				}
+				else if (buildingBase.IsUpgradeUnderWork())
+				{
+					inGameGUIController.SetupTimerToBuilding(guiTarget, buildingBase, TimerHandler.TimerMode.Upgrade, true);
+				}
+				inGameGUIController.SetupHarvestButtonToBuilding(guiTarget.position, buildingBase);
+				inGameGUIController.SetupBubbleToBuilding(guiTarget.position, buildingBase);
+			}
+		}
+
+		if (mapMode == PlayerMap.MapMode.EnemyHq)
+		{
+			int seed = BattleRandom.NewRandomSeed();
+			InitBuildingObjectsBattleRandom(seed);
+			TakeReplayCommand(ReplayObject.ReplayCommandType.InitBuildingControllerBuildingObjectsRandomSeed, seed);
+		}
+
+		WorldCreator3 worldCreator = FindObjectOfType<WorldCreator3>();
+		if (worldCreator != null)
+		{
+			worldCreator.LoadDestroyables();
+		}
+
+		if (ControllerHelper.touchClicker != null)
+		{
+			ControllerHelper.touchClicker.FindBuildingAreas();
+			ControllerHelper.touchClicker.SetBuildingPositioningParticle();
+			ControllerHelper.touchClicker.SetEdgeFadeColor();
+			ControllerHelper.touchClicker.SetGrid();
+		}
+	}
+
+	public bool AreBaseObjectsCreated()
+	{
+		return areBaseObjectsCreated;
+	}
+
+	// The buildings that shoot (TouchClicker.PlaceNewBuilding's list).
+	public static bool IsDefensiveBuilding(Base.BuildingType buildingType)
+	{
+		return buildingType == Base.BuildingType.Bunker || buildingType == Base.BuildingType.ATGun || buildingType == Base.BuildingType.AABattery ||
+			buildingType == Base.BuildingType.Turret || buildingType == Base.BuildingType.SniperTower || buildingType == Base.BuildingType.Mortar ||
+			buildingType == Base.BuildingType.Reserve || buildingType == Base.BuildingType.Tesla;
+	}
+
+	private void TakeReplayCommand(ReplayObject.ReplayCommandType commandType, int seed)
+	{
+		if (ControllerHelper.replay != null)
+		{
+			ControllerHelper.replay.TakeCommand(commandType, new ReplayObject.ReplayCommandParameters(seed));
+		}
+	}
+
+	public void InitBattleRandom(int seed)
+	{
+		battleRandom = new BattleRandom(seed);
+	}
+
+	// Each building draws its own numbers, from the seed and its id.
+	public void InitBuildingObjectsBattleRandom(int seed)
+	{
+		for (int i = 0; i < buildingObjects.Count; i++)
+		{
+			buildingObjects[i].InitBattleRandom(seed + buildingObjects[i].buildingBase.id);
+		}
+	}
+	#endregion
 
 	#region Buildings
 	public void AddBuilding(GameObject buildingGameObject, BuildingBase buildingBase, bool isDefensiveBuilding)
