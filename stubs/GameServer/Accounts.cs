@@ -16,6 +16,9 @@ public class Account
 	public int supplies = -1;
 	public int medals = -1;
 
+	public PlayerStats stats;
+	public byte[] statsSave;
+
 	public UserInfo GetUserInfo()
 	{
 		UserInfo info = new UserInfo();
@@ -23,6 +26,14 @@ public class Account
 		info.name = name;
 		return info;
 	}
+}
+
+// What the server reads from a player's save for the lists: battle rank, level and country.
+public class PlayerStats
+{
+	public int battleRank;
+	public int level = 1;
+	public string countryCode = string.Empty;
 }
 
 public static class Accounts
@@ -185,6 +196,54 @@ public static class Accounts
 			}
 		}
 		Store(account);
+	}
+
+	public static List<Account> All()
+	{
+		lock (accounts)
+		{
+			return new List<Account>(accounts.Values);
+		}
+	}
+
+	// A value of the game's data (GVar as it stands: the shipped data and the save last worked on).
+	public static T Read<T>(Func<GVar, T> read)
+	{
+		lock (gameLock)
+		{
+			return read(GVar.Instance);
+		}
+	}
+
+	// The player's battle rank, level and country as its save holds them (read again when the save changes).
+	public static PlayerStats Stats(Account account)
+	{
+		lock (gameLock)
+		{
+			if (account.stats != null && account.statsSave == account.save)
+				return account.stats;
+			PlayerStats stats = new PlayerStats();
+			try
+			{
+				if (account.save != null)
+				{
+					GVar.Clean();
+					GVar.Instance.Init();
+					GVar.Instance.LoadCsvAndForceInit(null);
+					GVar.Instance.saveSystem.Load(account.save, false);
+					stats.battleRank = GVar.Instance.user.battleRank;
+					stats.level = GVar.Instance.user.level;
+					stats.countryCode = GVar.Instance.user.countryCode ?? string.Empty;
+				}
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("Could not read " + account.name + "'s save: " + e.Message);
+			}
+			account.stats = stats;
+			account.statsSave = account.save;
+			return stats;
+		}
 	}
 
 	static void Store(Account account)

@@ -23,6 +23,8 @@ public class Session
 	int serverOrderNumber = 0;
 	bool closing = false;
 	bool kickedOut = false;
+	// Messages for this player from others' sessions (relayed chat, alliance changes, wars), sent with the next frame.
+	readonly List<KeyValuePair<string, byte[]>> pushed = new List<KeyValuePair<string, byte[]>>();
 
 	public Session(TcpClient client)
 	{
@@ -48,6 +50,8 @@ public class Session
 					break;
 				if (names.Count == 0)
 					System.Threading.Thread.Sleep(beat);
+				Social.UpdateWars(DateTime.UtcNow);
+				TakePushed(names, datas);
 				Send(names, datas);
 				if (kickedOut)
 					break;
@@ -60,6 +64,25 @@ public class Session
 		}
 		client.Close();
 		Console.WriteLine("Client disconnected" + (account != null ? ": " + account.name : string.Empty));
+	}
+
+	public void Push(string name, byte[] data)
+	{
+		lock (pushed)
+			pushed.Add(new KeyValuePair<string, byte[]>(name, data));
+	}
+
+	void TakePushed(List<string> names, List<byte[]> datas)
+	{
+		lock (pushed)
+		{
+			foreach (KeyValuePair<string, byte[]> message in pushed)
+			{
+				names.Add(message.Key);
+				datas.Add(message.Value);
+			}
+			pushed.Clear();
+		}
 	}
 
 	#region Frames
@@ -184,7 +207,7 @@ public class Session
 					if (account != null)
 					{
 						names.Add("UserInfo");
-						datas.Add(Serialize(account.GetUserInfo()));
+						datas.Add(Serialize(Social.InfoOf(account)));
 					}
 					break;
 				case "CSVDataUpdate":
@@ -208,8 +231,14 @@ public class Session
 						Accounts.Move(account, Read<MoveAction>(data));
 					break;
 				case "Command":
-					if (Read<Command>(data).name == "Close")
+					Command command = Read<Command>(data);
+					if (command.name == "Close")
 						closing = true;
+					else
+						Social.HandleCommand(account, command, names, datas);
+					break;
+				default:
+					Social.Handle(account, name, data, names, datas);
 					break;
 			}
 		}
