@@ -16,6 +16,7 @@ public static class Scenes
 		Host.RegisterScene(StringHelper.GetIpadBaseSceneName(), BuildBase);
 		Host.RegisterScene(StringHelper.GetIphoneBattleSceneName(), BuildBattle);
 		Host.RegisterScene(StringHelper.GetIpadBattleSceneName(), BuildBattle);
+		EffectScenes.RegisterResources();
 	}
 
 	static void BuildStartMenu()
@@ -65,11 +66,13 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		EffectScenes.Build(scene, true);
 	}
 
 	static void BuildBattle()
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		EffectScenes.Build(scene, false);
 	}
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using ProtoBuf;
-using MyProtoBuffer;
 
 public partial class SoundManager : MonoBehaviour
 {
@@ -513,7 +512,7 @@ public partial class SoundManager : MonoBehaviour
 				new SoundsHelper((new string[1]{"Audio/SFX/unit_select"}),
 				SoundType.Deploy, deployInterval, attackHelicopterDeployVolume, false),
 
-				new SoundsHelper((new string[1]{"Audio/SFX//unit_select"}),
+				new SoundsHelper((new string[1]{"Audio/SFX/unit_select"}),
 				SoundType.Select, selectInterval, attackHelicopterSelectVolume, false),
 
 				new SoundsHelper((new string[1]{"Audio/SFX/helicopter2"}),

@@ -491,7 +491,7 @@ public static class LocalizationHelper
 			retVal = TextManager.GetText("BUTTON_PROMOTE");
 		} else if (apcma == AllianceSubMenu.AlliancePlayerContextMenuAction.KickOut) {
 			retVal = TextManager.GetText("BUTTON_KICK_OUT");
-		} else if (apcma == AllianceSubMenu.AlliancePlayerContextMenuAction.EnableWarMaster) {
+		} else if (apcma == AllianceSubMenu.AlliancePlayerContextMenuAction.Vote) {
 			retVal = TextManager.GetText("BUTTON_VOTE");
 		} else if (apcma == AllianceSubMenu.AlliancePlayerContextMenuAction.Demote) {
 			retVal = TextManager.GetText("BUTTON_DEMOTE");
