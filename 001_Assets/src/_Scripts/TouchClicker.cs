@@ -3,7 +3,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Container;
+using static Container;
+using Vector2i = BasicTypes.Vector2i;
 
 public class TouchClicker : MonoBehaviour 
 {
@@ -1764,7 +1765,7 @@ public class TouchClicker : MonoBehaviour
 			if (baseEditorMode == BaseEditorMode.EraseMode && GVar.Instance.playerMap.GetCurrentMap().GetBlockTypeAt(lasthitMapPosition) == HqMap.BlockType.Building)
 			{
 				ControllerHelper.soundManager.PlaySFX(SoundManager.SoundType.RemoveBuilding);
-				editorController.RemoveBuildingFromMap(GVar.Instance.playerMap.GetCurrentMap().GetBuildingIdAt(lasthitMapPosition));
+				editorController.RemoveBuildingFromMap(GVar.Instance.playerMap.GetCurrentMap().GetBuildingIdAt(lasthitMapPosition), true, false, true);
 				return;
 			}
 
