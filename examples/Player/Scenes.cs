@@ -65,6 +65,7 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		BaseWorld.Build(scene);
+		HudBuilder.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 	}
 
@@ -72,5 +73,6 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		HudBuilder.Build(scene);
 	}
 }

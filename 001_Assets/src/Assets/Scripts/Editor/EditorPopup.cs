@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
-using Base;
-using GameOperations;
+using static Base;
 
 public class EditorPopup : SubMenuBase
 {
