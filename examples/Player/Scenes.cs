@@ -16,6 +16,7 @@ public static class Scenes
 		Host.RegisterScene(StringHelper.GetIpadBaseSceneName(), BuildBase);
 		Host.RegisterScene(StringHelper.GetIphoneBattleSceneName(), BuildBattle);
 		Host.RegisterScene(StringHelper.GetIpadBattleSceneName(), BuildBattle);
+		EffectScenes.RegisterResources();
 	}
 
 	static void BuildStartMenu()
@@ -67,6 +68,7 @@ public static class Scenes
 		BaseWorld.Build(scene);
 		HudBuilder.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		EffectScenes.Build(scene, true);
 	}
 
 	static void BuildBattle()
@@ -74,5 +76,6 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		HudBuilder.Build(scene);
+		EffectScenes.Build(scene, false);
 	}
 }
