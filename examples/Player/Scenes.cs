@@ -70,6 +70,9 @@ public static class Scenes
 		BaseWorld.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 		HudBuilder.Build(scene);
+		BaseWorld.Build(scene);
+		HudBuilder.Build(scene);
+		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 		EffectScenes.Build(scene, true);
 	}
 
