@@ -297,7 +297,7 @@ public static class NetClient
                             proto = (ProtoSaveFile)protoBuffer.Deserialize(ms2, proto, typeof(ProtoSaveFile));
 
                             if (GVar.Instance.ownBaseLoadedFromNet &&
-                                GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OwnHq)
+                                GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
                             {
                                 Debug.Log("TRYING TO LOAD OWN BASE AGAIN! ABORT! proto.user: " + proto.user + " proto.saveFileUser: " + proto.saveFileUser);
                                 continue;
@@ -315,7 +315,7 @@ public static class NetClient
                                 continue;
                             }
 
-							if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OwnHq && proto.user != "old_version")
+							if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq && proto.user != "old_version")
 							{
 								Debug.Log("Init CSV");
 								GVar.Instance.LoadCsvAndForceInit(null);
@@ -329,7 +329,7 @@ public static class NetClient
 						        GVar.Instance.saveSystem.Load(data, GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.EnemyHq);
                             }
 						    Debug.Log(proto.user);
-							if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OwnHq)
+							if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
 						    {
 							    GVar.Instance.ownBaseLoadedFromNet = true;
 							    if (proto.user == "_locked_")
@@ -372,13 +372,13 @@ public static class NetClient
                             var proto = new ProtoSaveFileWithUserId();
                             proto = (ProtoSaveFileWithUserId)protoBuffer.Deserialize(ms2, proto, typeof(ProtoSaveFileWithUserId));
 
-                            if (GVar.Instance.ownBaseLoadedFromNet && GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OwnHq)
+                            if (GVar.Instance.ownBaseLoadedFromNet && GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
                             {
                                 Debug.Log("TRYING TO LOAD OWN BASE AGAIN! ABORT! proto.user: " + proto.userName + " proto.userId: " + proto.userId);
                                 continue;
                             }
 
-                            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OwnHq && proto.userName != "old_version")
+                            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq && proto.userName != "old_version")
                             {
                                 Debug.Log("Init CSV");
                                 GVar.Instance.LoadCsvAndForceInit(null);
@@ -419,7 +419,7 @@ public static class NetClient
                                 Debug.Log("Set new AdditionalId: " + GVar.Instance.additionalId);
                             }
 
-                            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OwnHq)
+                            if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
                             {
                                 GVar.Instance.ownBaseLoadedFromNet = true;
 

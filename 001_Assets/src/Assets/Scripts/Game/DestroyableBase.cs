@@ -26,7 +26,8 @@ public class DestroyableBase
 	{
 		Destruct,
 		FinishDestructNow,
-		InstantDestruction
+		InstantDestruction,
+		CancelDestruct
 	}
 
 	public int id;
@@ -115,6 +116,26 @@ public class DestroyableBase
 			NetClient.SendDestroyableCommand(id, DestroyableAction.Destruct);
 		}
 		return ActionResult.Success;
+	}
+
+	/// <summary>
+	/// Stops the work on the obstacle: it stays, and half of what the work cost comes back (as much as the storage takes).
+	/// </summary>
+	public void CancelDestruct()
+	{
+		if (!IsDestructionUnderWork())
+		{
+			return;
+		}
+		destructStartedTime = DateTime.MinValue;
+		destructCompletedTime = DateTime.MinValue;
+		GameResource cost = GetDestructCost();
+		cost.amount = Math.Min(cost.amount / 2, GVar.Instance.user.HowMuchCanStillCollect(cost.type));
+		GVar.Instance.user.GiveResource(cost);
+		if (GVar.Instance.loadFromNet)
+		{
+			NetClient.SendDestroyableCommand(id, DestroyableAction.CancelDestruct);
+		}
 	}
 
 	public int GetFinishDestructNowMedalsNeed()

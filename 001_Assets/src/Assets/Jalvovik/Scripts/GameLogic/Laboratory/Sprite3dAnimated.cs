@@ -147,6 +147,13 @@ public class Sprite3dAnimated : MonoBehaviour
 		return currentAnimation;
 	}
 
+	// (re)starts playing from the frame it is at: a looping animation goes on where it was
+	public void Activate()
+	{
+		enabled = true;
+		ShowFrame();
+	}
+
 	// back to the first frame of the animation playing
 	public void Reset()
 	{
