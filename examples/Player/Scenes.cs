@@ -66,6 +66,7 @@ public static class Scenes
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		BaseWorld.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		SocialScenes.Build(scene, scene.Find("SubMenus"));
 		HudBuilder.Build(scene);
 	}
 

@@ -36,8 +36,9 @@ public class ChatSubMenu : SubMenuBase
 	private string currentPlayerMessage = string.Empty;
 	private float chatSubMenuLastClickTime;
 
-	public void Init()
+	public override void Init()
 	{
+		base.Init();
 		globalChatMessageContents.Clear();
 		unseenGlobalMessages = 0;
 		unseenAllianceMessages = 0;
@@ -56,7 +57,7 @@ public class ChatSubMenu : SubMenuBase
 		}
 		if (changed)
 		{
-			if (parentScript.chatMenuVisible)
+			if (isSubMenuVisible)
 			{
 				ShowMessagesOf(currentState);
 			}
@@ -88,7 +89,7 @@ public class ChatSubMenu : SubMenuBase
 		foreach (ChatMessage message in received)
 		{
 			globalChatMessageContents.Add(new ChatMessageContents(message.id, message.name, message.allianceName, message.message, GVar.Instance.timestamp));
-			if (!parentScript.chatMenuVisible || currentState != ChatMenuState.Global)
+			if (!isSubMenuVisible || currentState != ChatMenuState.Global)
 			{
 				unseenGlobalMessages++;
 			}
@@ -122,7 +123,7 @@ public class ChatSubMenu : SubMenuBase
 				allianceChatMessageContents.Add(new ChatMessageContents(long.Parse(parts[1]), parts[2], GVar.Instance.user.allianceName, parts[3], item.timeStamp));
 			}
 		}
-		unseenAllianceMessages = (parentScript.chatMenuVisible && currentState == ChatMenuState.Alliance) ? 0 : NetClient.newAllianceChatMessagesAmount;
+		unseenAllianceMessages = (isSubMenuVisible && currentState == ChatMenuState.Alliance) ? 0 : NetClient.newAllianceChatMessagesAmount;
 		return true;
 	}
 
