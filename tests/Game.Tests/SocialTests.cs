@@ -1,0 +1,450 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+// Alliances, board, alliance info, war, friends, top lists and chat (J24-J30): the player of the Player's base scene on
+// the game-server stand-in, and other players connected to the same server (OtherPlayer speaks NetClient's frames with
+// the game's own message classes); then the rules the server keeps (join by type and rank, ranks, board rights).
+[Collection("Engine")]
+public class SocialTests : IDisposable {
+	readonly string folder = Path.Combine(Path.GetTempPath(), "social-tests-" + Guid.NewGuid().ToString("N"));
+	readonly List<OtherPlayer> others = new List<OtherPlayer>();
+	Process server;
+
+	public SocialTests() {
+		Host.Reset();
+		Host.SetDataPath(Path.Combine(folder, "client"));
+		Scenes.RegisterAll();
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+		StartServer();
+		Program.Run("type NameInput alice");
+		Program.Run("click Play on server");
+		Host.RunFrames(10);
+		Assert.True(NetClient.Connect(false));
+		NetClient.LoadSaveFile(GVar.Instance.userToLoadFromServer, GVar.Instance.userToLoadFromServer, false);
+		WaitFor(() => GVar.Instance.netLoaded);
+		GVar.Instance.isPlaying = true;
+		if (ControllerHelper.atlasHandler == null)
+			new GameObject("AtlasHandler").AddComponent<AtlasHandler>();
+	}
+
+	public void Dispose() {
+		foreach (OtherPlayer other in others)
+			other.Dispose();
+		NetClient.Reset();
+		Host.Reset();
+		if (server != null && !server.HasExited) {
+			server.Kill();
+			server.WaitForExit();
+		}
+		try { Directory.Delete(folder, true); } catch (IOException) { }
+	}
+
+	void StartServer() {
+		ProcessStartInfo start = new ProcessStartInfo("dotnet");
+		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
+		start.ArgumentList.Add("--data");
+		start.ArgumentList.Add(Path.Combine(folder, "server"));
+		start.RedirectStandardOutput = true;
+		server = Process.Start(start);
+		server.OutputDataReceived += (s, e) => { };
+		server.BeginOutputReadLine();
+		for (int i = 0; i < 100; i++) {
+			try {
+				using (new TcpClient("127.0.0.1", 10001)) {
+					return;
+				}
+			}
+			catch (SocketException) {
+				System.Threading.Thread.Sleep(100);
+			}
+		}
+		throw new TimeoutException("The game server did not start");
+	}
+
+	static void WaitFor(Func<bool> done) {
+		for (int i = 0; i < 100 && !done(); i++)
+			Program.RunRealSeconds(0.1f);
+		Assert.True(done());
+	}
+
+	static T Menu<T>(string name) where T : Component {
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	static User Player { get { return GVar.Instance.user; } }
+
+	OtherPlayer Other(string name) {
+		OtherPlayer other = new OtherPlayer(name);
+		others.Add(other);
+		return other;
+	}
+
+	static GameObject Named(string name) {
+		return new GameObject(name);
+	}
+
+	// Creates an alliance through the alliance menu with the coins it costs (the server knows them from the sync).
+	AllianceSubMenu CreateAllianceInTheMenu(string name) {
+		Player.coins += GVar.Instance.priceToCreateAlliance;
+		Program.RunRealSeconds(2.5f);
+		AllianceSubMenu menu = Menu<AllianceSubMenu>("AllianceSubMenu");
+		ControllerHelper.inGameGUIController.ChangeStateTo(InGameGUIController.InGameGUIState.Alliance);
+		Host.RunSeconds(1f);
+		menu.TabButtonClicked(Named("Tab 2"));
+		menu.allianceNameInput.value = name;
+		menu.descriptionInput.value = "We build and we hold";
+		Host.RunSeconds(1f);
+		menu.CreateAllianceClicked();
+		WaitFor(() => Player.allianceId != 0);
+		return menu;
+	}
+
+	[Fact]
+	public void AllianceMadeInTheMenuIsListedFoundAndJoinedByAnother() {
+		int coins = Player.coins + GVar.Instance.priceToCreateAlliance;
+		CreateAllianceInTheMenu("Iron Wolves");
+		Assert.Equal(coins - GVar.Instance.priceToCreateAlliance, Player.coins);
+		Assert.Equal((byte)AllianceAction.PromotionStatusType.CommanderOrLeader, Player.allianceStatus);
+
+		OtherPlayer bob = Other("bob");
+		AllianceListMessage listed = bob.Ask<AllianceListMessage>("ListAlliances", new AllianceListMessage());
+		AllianceListMessage found = bob.Ask<AllianceListMessage>("SearchAllianceAction", new SearchAllianceAction("wolv"));
+		ListByID joined = bob.Ask<ListByID>("JoinAlliance", new JoinAllianceAction(Player.allianceId, DateTime.UtcNow));
+
+		Assert.Contains("Iron Wolves", listed.names);
+		Assert.Equal(new[] { "Iron Wolves" }, found.names);
+		Assert.Equal(Player.allianceId, joined.id);
+		NetClient.SendRequestAllianceUserList(Player.allianceId);
+		WaitFor(() => ServerGUIBridge.allianceUsers != null && ServerGUIBridge.allianceUsers.names.Length == 2);
+		Assert.Contains("bob", ServerGUIBridge.allianceUsers.names);
+	}
+
+	[Fact]
+	public void AllianceWithoutTheCoinsIsNotCreated() {
+		Player.coins = 0;
+		Program.RunRealSeconds(2.5f);
+		AllianceSubMenu menu = Menu<AllianceSubMenu>("AllianceSubMenu");
+		ControllerHelper.inGameGUIController.ChangeStateTo(InGameGUIController.InGameGUIState.Alliance);
+		Host.RunSeconds(1f);
+		menu.TabButtonClicked(Named("Tab 2"));
+		menu.allianceNameInput.value = "Paper Tigers";
+		menu.descriptionInput.value = "No money at all";
+		Host.RunSeconds(1f);
+		menu.CreateAllianceClicked();
+		// the client asks to pay with medals instead; the server refuses a request without the coins
+		NetClient.SendRequestCreateAlliance("Paper Tigers", 0, 0, 1, 1, "No money at all");
+		Program.RunRealSeconds(3f);
+
+		Assert.Equal(0, Player.allianceId);
+		Assert.Null(Other("carol").Ask<AllianceListMessage>("ListAlliances", new AllianceListMessage()).names);
+	}
+
+	[Fact]
+	public void BoardMessageWrittenByTheLeaderIsReadByAMember() {
+		AllianceSubMenu menu = CreateAllianceInTheMenu("Board Keepers");
+		OtherPlayer bob = Other("bob");
+		bob.Ask<ListByID>("JoinAlliance", new JoinAllianceAction(Player.allianceId, DateTime.UtcNow));
+
+		Host.RunSeconds(1f);
+		menu.TabButtonClicked(Named("Tab 2"));
+		WaitFor(() => menu.boardFrontPageSection.activeSelf);
+		Host.RunSeconds(1f);
+		menu.CreateNewBoardMessageButtonClicked();
+		menu.currentMessageTopicInput.value = "Muster";
+		menu.currentMessageContentInput.value = "Attack at dawn";
+		Host.RunSeconds(1f);
+		menu.SaveBoardMessageButtonClicked();
+		Program.RunRealSeconds(2f);
+
+		AllianceBoardMessages board = bob.Ask<AllianceBoardMessages>("GetAllianceBoardMessages", new AllianceBoardMessages());
+		Assert.Equal(new[] { "Muster" }, board.messageTopics);
+		Assert.Equal(new[] { "Attack at dawn" }, board.messageContents);
+		Assert.Equal(new[] { "alice" }, board.posterNames);
+	}
+
+	[Fact]
+	public void AnotherAlliancesInfoShowsItsDataAndMembers() {
+		OtherPlayer dan = Other("dan");
+		dan.Sync(1000000);
+		ListByID created = dan.Ask<ListByID>("CreateAlliance", new CreateAlliance("Desert Rats", 0, 0, 2, 5, "Sand in our boots"));
+		AllianceInfoSubMenu info = Menu<AllianceInfoSubMenu>("AllianceInfoSubMenu");
+
+		info.SetAllianceIdToShow(created.id);
+		ControllerHelper.inGameGUIController.ChangeStateTo(InGameGUIController.InGameGUIState.AllianceInfo);
+		WaitFor(() => info.infoTab.activeSelf);
+
+		Assert.Equal("Desert Rats", info.allianceName.text);
+		Assert.Equal("Sand in our boots", info.allianceInfoDescriptionLabel.text);
+		Assert.Equal("1/50", info.allianceInfoUserCountLabel.text);
+		Assert.Contains(info.clonablePlayerListItem.transform.parent.GetComponentsInChildren<UILabel>(true), l => l.name == "PlayerName" && l.text == "dan");
+	}
+
+	[Fact]
+	public void WarTabShowsTheNextWarTheServerKeeps() {
+		CreateAllianceInTheMenu("Five Fingers");
+		for (int i = 0; i < 4; i++)
+			Other("member" + i).Ask<ListByID>("JoinAlliance", new JoinAllianceAction(Player.allianceId, DateTime.UtcNow));
+		NetClient.SendGetAllianceData(Player.allianceId);
+		WaitFor(() => Player.allianceMemberCount == 5);
+		AllianceWarSubMenu war = Menu<AllianceWarSubMenu>("AllianceWarSubMenu");
+
+		ControllerHelper.inGameGUIController.ChangeStateTo(InGameGUIController.InGameGUIState.AllianceWar);
+		WaitFor(() => Player.nextWarStartTime > DateTime.UtcNow);
+		Host.RunFrames(2);
+
+		Assert.Equal(DayOfWeek.Monday, Player.nextWarStartTime.DayOfWeek);
+		Assert.True(war.overviewOnGoingWarHeader.activeSelf);
+		Assert.StartsWith(TextManager.GetText("NEXT_WAR_STARTS_IN"), war.warTimeLeftLabel.text);
+	}
+
+	[Fact]
+	public void FriendsMenuShowsThePlayersWhoConnectedTheFriendsIds() {
+		OtherPlayer erin = Other("erin");
+		erin.Tell("FacebookIDMessage", new FacebookIDMessage("fb-erin"));
+		NetClient.RequestFriendsData(null, new[] { "fb-erin", "fb-nobody" });
+		Program.RunRealSeconds(2f);
+		FriendsSubMenu friends = Menu<FriendsSubMenu>("FriendsSubMenu");
+		friends.Init();
+
+		friends.ShowSubMenu(false);
+		WaitFor(() => friends.clonableFriendItem.transform.parent.childCount > 1);
+
+		Assert.Equal(new long[] { erin.id }, ServerGUIBridge.friendsData.facebookUserIds);
+		Assert.Contains(friends.clonableFriendItem.transform.parent.GetComponentsInChildren<UILabel>(true), l => l.name == "PlayerName" && l.text == "erin");
+	}
+
+	[Fact]
+	public void TopListShowsThePlayersInRankOrderAndTheOwnPlace() {
+		OtherPlayer fred = Other("fred");
+		TopListSubMenu top = Menu<TopListSubMenu>("TopListSubmenu");
+
+		ControllerHelper.inGameGUIController.ChangeStateTo(InGameGUIController.InGameGUIState.TopList);
+		WaitFor(() => ServerGUIBridge.topList != null && ServerGUIBridge.myPosition > 0);
+		Host.RunFrames(2);
+
+		string[] shown = top.topPlayersTab.GetComponentsInChildren<UILabel>().Where(l => l.name == "PlayerName")
+			.OrderBy(l => int.Parse(l.transform.parent.Find("PlayerPosition").GetComponent<UILabel>().text)).Select(l => l.text).ToArray();
+		Assert.Equal(ServerGUIBridge.topList.Select(t => t.name).ToArray(), shown);
+		Assert.Contains("fred", shown);
+		int[] ranks = ServerGUIBridge.topList.Select(t => t.battleRank).ToArray();
+		Assert.Equal(ranks.OrderByDescending(r => r).ToArray(), ranks);
+		Assert.Equal(Array.FindIndex(ServerGUIBridge.topList, t => t.id == Player.userID) + 1, ServerGUIBridge.myPosition);
+		Assert.Equal(ServerGUIBridge.myPosition.ToString(), top.topPlayersTab.transform.parent.Find("PlayerOwnPosition/PlayerPosition").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void ChatMessagesReachTheOthersAndAPlayerCanBeReported() {
+		CreateAllianceInTheMenu("Talkers");
+		OtherPlayer gina = Other("gina");
+		gina.Ask<ListByID>("JoinAlliance", new JoinAllianceAction(Player.allianceId, DateTime.UtcNow));
+		ChatSubMenu chat = Menu<ChatSubMenu>("ChatSubMenu");
+		chat.ShowSubMenu(false);
+		Host.RunFrames(2);
+
+		chat.chatInput.value = "hello all";
+		chat.SendChatMessageClicked();
+		Program.RunRealSeconds(2f);
+		gina.Tell("ChatMessage", new ChatMessage("gina", gina.id, string.Empty, 0, "hi alice"));
+		gina.Tell("AllianceChatMessage", new AllianceChatMessage("gina", gina.id, string.Empty, Player.allianceId, "alliance only", 0, DateTime.UtcNow));
+		WaitFor(() => ChatSubMenu.allianceChatMessageContents.Count == 1);
+		Host.RunFrames(2);
+
+		Assert.Contains(gina.Received("ChatMessage").Select(d => OtherPlayer.Read<ChatMessage>(d)), m => m.message == "hello all" && m.name == "alice");
+		Assert.Contains(chat.clonableChatItem.transform.parent.GetComponentsInChildren<UILabel>(), l => l.name == "Message" && l.text == "hi alice");
+		Assert.Equal("alliance only", ChatSubMenu.allianceChatMessageContents[0].message);
+
+		GameObject info = chat.clonableChatItem.transform.parent.GetComponentsInChildren<UILabel>().First(l => l.text == "hi alice").transform.parent.Find("Info " + gina.id + " 1").gameObject;
+		Host.RunSeconds(1f);
+		chat.ChatPlayerInfoClicked(info);
+		Host.RunSeconds(1f);
+		chat.ChatReportButtonClicked();
+		Program.RunRealSeconds(2f);
+		Assert.Contains(File.ReadAllLines(Path.Combine(folder, "server", "reports.txt")), l => l.Contains("\tgina\t") && l.EndsWith("hi alice"));
+	}
+
+	// The server's rules: anyone may join an open alliance with its minimum battle rank, an invitation-only alliance
+	// takes a join request but no member; the leader (only) gives and takes ranks, never to or from the leader; the
+	// leader and co-leaders write the board, at most 5 messages, and a co-leader edits and deletes any of them.
+	[Fact]
+	public void JoinFollowsTheJoinTypeAndTheMinimumRank() {
+		OtherPlayer leader = Other("leader");
+		leader.Sync(1000000);
+		long open = leader.Ask<ListByID>("CreateAlliance", new CreateAlliance("Open Door", (byte)AllianceJoinType.AnyoneCanJoin, 0, 1, 1, "All welcome")).id;
+		OtherPlayer leader2 = Other("leader2");
+		leader2.Sync(1000000);
+		long closed = leader2.Ask<ListByID>("CreateAlliance", new CreateAlliance("Closed Door", (byte)AllianceJoinType.InvitationOnly, 0, 1, 1, "Ask first")).id;
+		OtherPlayer leader3 = Other("leader3");
+		leader3.Sync(1000000);
+		long elite = leader3.Ask<ListByID>("CreateAlliance", new CreateAlliance("Elite", (byte)AllianceJoinType.AnyoneCanJoin, 100000, 1, 1, "Veterans only")).id;
+		OtherPlayer newcomer = Other("newcomer");
+
+		Assert.Null(newcomer.TryAsk<ListByID>("JoinAlliance", new JoinAllianceAction(elite, DateTime.UtcNow)));
+		Assert.Null(newcomer.TryAsk<ListByID>("JoinAlliance", new JoinAllianceAction(closed, DateTime.UtcNow)));
+		Assert.DoesNotContain("Elite", newcomer.Ask<AllianceListMessage>("ListAlliances", new AllianceListMessage()).names);
+		Assert.Equal(open, newcomer.Ask<ListByID>("JoinAlliance", new JoinAllianceAction(open, DateTime.UtcNow)).id);
+		Assert.Null(newcomer.TryAsk<ListByID>("JoinAlliance", new JoinAllianceAction(elite, DateTime.UtcNow)));
+		Assert.Equal(new[] { 0, 1 }, leader.Ask<AllianceUsersUpdate7>("ListAllianceUsers", new ListByID(open)).statuses.OrderBy(s => s).ToArray());
+	}
+
+	[Fact]
+	public void OnlyTheLeaderGivesAndTakesRanksAndTheLeaderKeepsTheLead() {
+		OtherPlayer leader = Other("leader");
+		leader.Sync(1000000);
+		long alliance = leader.Ask<ListByID>("CreateAlliance", new CreateAlliance("Ranks", 0, 0, 1, 1, "Order matters")).id;
+		OtherPlayer anna = Other("anna");
+		OtherPlayer ben = Other("ben");
+		anna.Ask<ListByID>("JoinAlliance", new JoinAllianceAction(alliance, DateTime.UtcNow));
+		ben.Ask<ListByID>("JoinAlliance", new JoinAllianceAction(alliance, DateTime.UtcNow));
+		Func<OtherPlayer, int> status = p => {
+			AllianceUsersUpdate7 users = leader.Ask<AllianceUsersUpdate7>("ListAllianceUsers", new ListByID(alliance));
+			return users.statuses[Array.IndexOf(users.ids, p.id)];
+		};
+
+		anna.Tell("AndroidPushNotificationIDMessage", new AllianceAction(ben.id, 2, (byte)AllianceAction.PromotionStatusType.Sniper, DateTime.UtcNow));
+		Assert.Equal(0, status(ben));
+		leader.Tell("AndroidPushNotificationIDMessage", new AllianceAction(anna.id, 2, (byte)AllianceAction.PromotionStatusType.CommanderOrLeader, DateTime.UtcNow));
+		Assert.Equal(0, status(anna));
+		leader.Tell("AndroidPushNotificationIDMessage", new AllianceAction(anna.id, 2, (byte)AllianceAction.PromotionStatusType.CaptainOrCoLeader, DateTime.UtcNow));
+		Assert.Equal(2, status(anna));
+		leader.Tell("AndroidPushNotificationIDMessage", new AllianceAction(anna.id, 2, (byte)AllianceAction.PromotionStatusType.Engineer, DateTime.UtcNow));
+		Assert.Equal(2, status(anna));
+		anna.Tell("AllianceAction", new AllianceAction(leader.id, 4, DateTime.UtcNow));
+		anna.Tell("AllianceAction", new AllianceAction(leader.id, 1, DateTime.UtcNow));
+		Assert.Equal(1, status(leader));
+		leader.Tell("AllianceAction", new AllianceAction(anna.id, 4, DateTime.UtcNow));
+		Assert.Equal(0, status(anna));
+		leader.Tell("AllianceAction", new AllianceAction(ben.id, 1, DateTime.UtcNow));
+		Assert.DoesNotContain(ben.id, leader.Ask<AllianceUsersUpdate7>("ListAllianceUsers", new ListByID(alliance)).ids);
+	}
+
+	[Fact]
+	public void BoardIsWrittenByLeaderAndCoLeadersAndHoldsFiveMessages() {
+		OtherPlayer leader = Other("leader");
+		leader.Sync(1000000);
+		long alliance = leader.Ask<ListByID>("CreateAlliance", new CreateAlliance("Scribes", 0, 0, 1, 1, "We write")).id;
+		OtherPlayer member = Other("member");
+		member.Ask<ListByID>("JoinAlliance", new JoinAllianceAction(alliance, DateTime.UtcNow));
+		Func<AllianceBoardMessages> board = () => leader.Ask<AllianceBoardMessages>("GetAllianceBoardMessages", new AllianceBoardMessages());
+		Func<string, long, long, AllianceBoardMessageItem> item = (topic, time, action) => new AllianceBoardMessageItem(0, 0, string.Empty, topic, topic + " text", time, action);
+
+		member.Tell("AllianceBoardMessageItem", item("by a member", 1, 0));
+		Assert.Null(board().messageTopics);
+		for (int i = 1; i <= 6; i++)
+			leader.Tell("AllianceBoardMessageItem", item("news " + i, 100 + i, 0));
+		Assert.Equal(5, board().messageTopics.Length);
+		member.Tell("AllianceBoardMessageItem", item("changed", 101, 1));
+		member.Tell("AllianceBoardMessageItem", item(string.Empty, 102, 2));
+		Assert.Equal(5, board().messageTopics.Length);
+		Assert.Equal("news 1", board().messageTopics[0]);
+
+		leader.Tell("AndroidPushNotificationIDMessage", new AllianceAction(member.id, 2, (byte)AllianceAction.PromotionStatusType.CaptainOrCoLeader, DateTime.UtcNow));
+		member.Tell("AllianceBoardMessageItem", item("changed", 101, 1));
+		member.Tell("AllianceBoardMessageItem", item(string.Empty, 102, 2));
+		Assert.Equal(new[] { "changed", "news 3", "news 4", "news 5" }, board().messageTopics);
+	}
+
+	// Another player on the same server: NetClient's frames (length, container, the writer's padding) with the game's
+	// own MyProtoBuffer; each frame sent is answered by one frame (messages pushed meanwhile come with it).
+	class OtherPlayer : IDisposable {
+		readonly TcpClient client;
+		readonly NetworkStream stream;
+		readonly List<KeyValuePair<string, byte[]>> received = new List<KeyValuePair<string, byte[]>>();
+		int order = 1;
+		public long id;
+
+		public OtherPlayer(string name) {
+			client = new TcpClient("127.0.0.1", 10001);
+			stream = client.GetStream();
+			ReadFrame();
+			id = Ask<ProtoSaveFileWithUserId>("LoadWithUserId", new ProtoSaveFileWithUserId(0, name, null, string.Empty, DateTime.UtcNow, 0)).userId;
+		}
+
+		public void Sync(int coins) {
+			Tell("sync", new SyncConnection(0, coins, 0, 0, 0, new int[0], DateTime.UtcNow, DateTime.UtcNow));
+		}
+
+		public void Tell(string name, object message) {
+			Send(name, message);
+			ReadFrame();
+		}
+
+		public T Ask<T>(string name, object message) where T : new() {
+			T answer = TryAsk<T>(name, message);
+			Assert.NotNull(answer);
+			return answer;
+		}
+
+		// The answer of that name (the name asked for, as the server answers), or null when none came.
+		public T TryAsk<T>(string name, object message) where T : new() {
+			received.Clear();
+			Send(name, message);
+			ReadFrame();
+			foreach (KeyValuePair<string, byte[]> answer in received)
+				if (answer.Key == name)
+					return Read<T>(answer.Value);
+			return default(T);
+		}
+
+		// What has come so far under that name (waits a beat for pushed messages).
+		public List<byte[]> Received(string name) {
+			Send(null, null);
+			ReadFrame();
+			return received.Where(r => r.Key == name).Select(r => r.Value).ToList();
+		}
+
+		public static T Read<T>(byte[] data) where T : new() {
+			return (T)new MyProtoBuffer().Deserialize(new MemoryStream(data ?? new byte[0]), new T(), typeof(T));
+		}
+
+		void Send(string name, object message) {
+			MyProtoBuffer protoBuffer = new MyProtoBuffer();
+			Container container = new Container();
+			if (name != null) {
+				MemoryStream data = new MemoryStream();
+				protoBuffer.Serialize(data, message);
+				container = new Container(new[] { name }, new[] { data.ToArray() }, new[] { order++ });
+			}
+			MemoryStream body = new MemoryStream();
+			protoBuffer.Serialize(body, container);
+			byte[] bytes = body.ToArray();
+			MemoryStream frame = new MemoryStream();
+			BinaryWriter writer = new BinaryWriter(frame);
+			writer.Write(bytes.Length);
+			writer.Write(bytes);
+			stream.Write(frame.GetBuffer(), 0, frame.GetBuffer().Length);
+		}
+
+		void ReadFrame() {
+			int length = BitConverter.ToInt32(ReadExactly(4), 0);
+			Container container = Read<Container>(ReadExactly(length));
+			if (container.name == null)
+				return;
+			for (int i = 0; i < container.name.Length; i++)
+				if (container.name[i] != "sync")
+					received.Add(new KeyValuePair<string, byte[]>(container.name[i], container.data[i]));
+		}
+
+		byte[] ReadExactly(int count) {
+			byte[] buffer = new byte[count];
+			int done = 0;
+			while (done < count) {
+				int read = stream.Read(buffer, done, count - done);
+				if (read <= 0)
+					throw new IOException("The server closed the connection");
+				done += read;
+			}
+			return buffer;
+		}
+
+		public void Dispose() {
+			client.Close();
+		}
+	}
+}
