@@ -69,6 +69,7 @@ public static class Scenes
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 		BaseWorld.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		SocialScenes.Build(scene, scene.Find("SubMenus"));
 		HudBuilder.Build(scene);
 		BaseWorld.Build(scene);
 		HudBuilder.Build(scene);
