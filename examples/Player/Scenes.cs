@@ -16,6 +16,7 @@ public static class Scenes
 		Host.RegisterScene(StringHelper.GetIpadBaseSceneName(), BuildBase);
 		Host.RegisterScene(StringHelper.GetIphoneBattleSceneName(), BuildBattle);
 		Host.RegisterScene(StringHelper.GetIpadBattleSceneName(), BuildBattle);
+		BattleScenes.RegisterPrefabs();
 	}
 
 	static void BuildStartMenu()
@@ -63,11 +64,13 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		BattleScenes.AddToBase(scene);
 	}
 
 	static void BuildBattle()
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		BattleScenes.AddToBattle(scene);
 	}
 }

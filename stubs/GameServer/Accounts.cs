@@ -25,7 +25,7 @@ public class Account
 	}
 }
 
-public static class Accounts
+public static partial class Accounts
 {
 	static readonly object gameLock = new object();
 	static readonly Random random = new Random();

@@ -23,6 +23,8 @@ public class Session
 	int serverOrderNumber = 0;
 	bool closing = false;
 	bool kickedOut = false;
+	// The battle of this player against the base it was sent (its replay commands until the battle's end).
+	Battle battle;
 
 	public Session(TcpClient client)
 	{
@@ -211,6 +213,21 @@ public class Session
 					if (Read<Command>(data).name == "Close")
 						closing = true;
 					break;
+				case "RequestRandomEnemyMessage":
+					LoadEnemy(account != null ? account.name : null, Accounts.FindRandomEnemy(account), names, datas);
+					break;
+				case "loadSinglePlayer":
+					LoadSinglePlayerLevel(Read<ProtoSaveFile>(data), names, datas);
+					break;
+				case "ReplayCommandMessage":
+					if (battle != null)
+						battle.commands.Add(Read<ReplayCommandMessage>(data));
+					break;
+				case "BattleEndAction":
+					if (battle != null && account != null)
+						Accounts.EndBattle(battle);
+					battle = null;
+					break;
 			}
 		}
 	}
@@ -245,14 +262,35 @@ public class Session
 		}
 		else
 		{
-			Account other = Accounts.Find(request.saveFileUser);
-			if (other != null)
-				answer = new ProtoSaveFile(request.user, other.name, other.save, versionNumber, DateTime.UtcNow);
-			else
-				answer = new ProtoSaveFile(request.user, "no_possible_enemies", null, versionNumber, DateTime.UtcNow);
+			// An empty save file user asks for a random enemy.
+			LoadEnemy(request.user, request.saveFileUser == string.Empty ? Accounts.FindRandomEnemy(account) : Accounts.Find(request.saveFileUser), names, datas);
+			return;
 		}
 		names.Add("load");
 		datas.Add(Serialize(answer));
+	}
+
+	// Another player's base to attack: the battle starts with the two saves as they are now.
+	void LoadEnemy(string user, Account enemy, List<string> names, List<byte[]> datas)
+	{
+		ProtoSaveFile answer;
+		if (enemy != null && enemy.save != null)
+		{
+			answer = new ProtoSaveFile(user, enemy.name, enemy.save, versionNumber, DateTime.UtcNow);
+			battle = (account != null && account != enemy) ? new Battle(account, enemy) : null;
+		}
+		else
+			answer = new ProtoSaveFile(user, "no_possible_enemies", null, versionNumber, DateTime.UtcNow);
+		names.Add("load");
+		datas.Add(Serialize(answer));
+	}
+
+	// A campaign mission's base, answered as a "load" of an enemy; its battle is not kept.
+	void LoadSinglePlayerLevel(ProtoSaveFile request, List<string> names, List<byte[]> datas)
+	{
+		battle = null;
+		names.Add("load");
+		datas.Add(Serialize(new ProtoSaveFile(request.user, request.saveFileUser, Accounts.GetLevelSave(request.saveFileUser), versionNumber, DateTime.UtcNow)));
 	}
 
 	// A new player (user id 0, or an id and additional id that do not match) gets a new account and a new game.

@@ -1,0 +1,119 @@
+// Stand-in of the game's server: the battles between the players' saves. A random enemy is another player with a save;
+// at a battle's end the defender loses what was stolen and both get an entry in their battle log with the battle's
+// replay, made with the game's own ReplayObject from the two saves as they were when the battle started.
+using System;
+using System.Collections.Generic;
+
+public static partial class Accounts
+{
+	public static Account FindRandomEnemy(Account attacker)
+	{
+		List<Account> enemies = new List<Account>();
+		lock (accounts)
+		{
+			foreach (Account account in accounts.Values)
+				if (account != attacker && account.save != null)
+					enemies.Add(account);
+		}
+		return enemies.Count > 0 ? enemies[random.Next(enemies.Count)] : null;
+	}
+
+	// A campaign mission's base: a new game's base made for the mission's level name.
+	public static byte[] GetLevelSave(string levelName)
+	{
+		lock (gameLock)
+		{
+			try
+			{
+				GVar.Clean();
+				GVar.Instance.Init();
+				GVar.Instance.LoadCsvAndForceInit(null);
+				GVar.Instance.InitNewGame();
+				GVar.Instance.user.name = levelName;
+				return GVar.Instance.saveSystem.GetCryptedArray(false);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("Could not make the level " + levelName + ": " + e.Message);
+				return null;
+			}
+		}
+	}
+
+	public static void EndBattle(Battle battle)
+	{
+		int[] result = battle.GetResult();
+		ReplayObject attackerReplay = null;
+		lock (gameLock)
+		{
+			try
+			{
+				GVar.Clean();
+				GVar.Instance.Init();
+				GVar.Instance.LoadCsvAndForceInit(null);
+				GVar.Instance.saveSystem.Load(battle.attackerSave, false);
+				GVar.Instance.saveSystem.Load(battle.defender.save, true);
+				GVar.Instance.timestamp = battle.startTime;
+
+				ReplayObject defenderReplay = MakeReplay(battle);
+				attackerReplay = MakeReplay(battle);
+				defenderReplay.SaveReplay();
+
+				User defenderUser = GVar.Instance.enemyUser;
+				defenderUser.coins = Math.Max(0, defenderUser.coins - result[0]);
+				defenderUser.supplies = Math.Max(0, defenderUser.supplies - result[1]);
+				BattleLogEntry entry = MakeLogEntry(battle, result, defenderReplay.replayId);
+				entry.defenderXpLevel = defenderUser.level;
+				entry.attackerXpLevel = GVar.Instance.user.level;
+				defenderUser.battleLog.Add(entry);
+				battle.defender.save = GVar.Instance.saveSystem.GetCryptedArray(true);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("Could not end the battle of " + battle.attacker.name + " against " + battle.defender.name + ": " + e.Message);
+				return;
+			}
+		}
+		Store(battle.defender);
+		Console.WriteLine("Battle: " + battle.attacker.name + " against " + battle.defender.name + ", " + result[2] + "%");
+
+		// The attacker's copy, as the attacker's game keeps it (Replay.EndRecording, BattleController.EndBattle).
+		Change(battle.attacker, g =>
+		{
+			attackerReplay.replayId = g.playerBase.replayId;
+			g.playerBase.replayId++;
+			g.playerBase.AddNewReplayObject(attackerReplay);
+			BattleLogEntry entry = MakeLogEntry(battle, result, attackerReplay.replayId);
+			entry.attackerXpLevel = g.user.level;
+			g.user.battleLog.Add(entry);
+		});
+	}
+
+	// The battle's start (the attacker as the player, the defender as the enemy) with the attacker's commands.
+	static ReplayObject MakeReplay(Battle battle)
+	{
+		ReplayObject replay = new ReplayObject(true);
+		foreach (ReplayCommandMessage message in battle.commands)
+		{
+			ReplayObject.ReplayCommandParameters parameters = new ReplayObject.ReplayCommandParameters(message.intParameters ?? new int[0], message.floatParameters ?? new float[0]);
+			replay.replayCommands.Add(new ReplayObject.ReplayCommand(message.commandId, message.fixedFrameNumber, (ReplayObject.ReplayCommandType)message.commandType, parameters));
+			replay.commandId = message.commandId + 1;
+		}
+		return replay;
+	}
+
+	static BattleLogEntry MakeLogEntry(Battle battle, int[] result, int replayId)
+	{
+		BattleLogEntry entry = new BattleLogEntry();
+		entry.replayId = replayId;
+		entry.attackerName = battle.attacker.name;
+		entry.attackerId = battle.attacker.id;
+		entry.defenderName = battle.defender.name;
+		entry.defenderId = battle.defender.id;
+		entry.coinsStolen = result[0];
+		entry.suppliesStolen = result[1];
+		entry.victoryPercentage = (byte)Math.Max(0, Math.Min(100, result[2]));
+		entry.attackTime = battle.startTime;
+		return entry;
+	}
+}

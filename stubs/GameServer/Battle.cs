@@ -1,0 +1,34 @@
+// Stand-in of the game's server: one battle of a player against another player's base, from the "load" of the enemy's
+// base to the battle's end: the two saves as they were at its start and the replay commands the attacker sends.
+using System;
+using System.Collections.Generic;
+
+public class Battle
+{
+	public Account attacker;
+	public Account defender;
+	public byte[] attackerSave;
+	public byte[] defenderSave;
+	public DateTime startTime;
+	public List<ReplayCommandMessage> commands = new List<ReplayCommandMessage>();
+
+	public Battle(Account attacker, Account defender)
+	{
+		this.attacker = attacker;
+		this.defender = defender;
+		attackerSave = attacker.save;
+		defenderSave = defender.save;
+		startTime = DateTime.UtcNow;
+	}
+
+	// The result the attacker's game counted at the end (the EndReplay command: coins, supplies, destroyed percentage).
+	public int[] GetResult()
+	{
+		for (int i = commands.Count - 1; i >= 0; i--)
+		{
+			if (commands[i].commandType == (byte)ReplayObject.ReplayCommandType.EndReplay && commands[i].intParameters != null && commands[i].intParameters.Length >= 3)
+				return commands[i].intParameters;
+		}
+		return new int[] { 0, 0, 0 };
+	}
+}

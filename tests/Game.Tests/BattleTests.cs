@@ -1,0 +1,304 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+using Vector2i = BasicTypes.Vector2i;
+
+// A battle's set-up as the game makes it: the player's trained troops in a slot, the enemy's base, the battle scene.
+static class BattleSetup {
+	// Troops of a type, trained, in the attacker's first unit slot.
+	public static void GiveTroops(Base attacker, UnitBase.UnitType unitType, int count) {
+		attacker.AddEmptyUnitSlotsIfNeeded();
+		if (attacker.unitSlots.Count == 0)
+			attacker.unitSlots.Add(new Base.UnitSlot());
+		Base.UnitSlot slot = attacker.unitSlots[0];
+		slot.unitType = unitType;
+		slot.isTrainingCompleted = true;
+		foreach (int id in attacker.GetNextXUnitIdsAndIncreaseAfter(count)) {
+			slot.ids.Add(id);
+			attacker.baseUnits.Add(UnitBase.Create(id, unitType, 1));
+		}
+	}
+
+	// An enemy base of its own (no server): an HQ, a vault and a supply depot; the enemy's stored resources.
+	public static void LocalEnemy() {
+		GVar.Instance.loadFromNet = false;
+		Base enemy = new Base();
+		enemy.AddBuildingImmediately(Base.BuildingType.HQ);
+		enemy.SetBuildingPos(enemy.GetIdOfLatestAddedBuilding(), new Vector2i(48, 48));
+		enemy.AddBuildingImmediately(Base.BuildingType.Vault);
+		enemy.SetBuildingPos(enemy.GetIdOfLatestAddedBuilding(), new Vector2i(40, 48));
+		enemy.AddBuildingImmediately(Base.BuildingType.SupplyDepot);
+		enemy.SetBuildingPos(enemy.GetIdOfLatestAddedBuilding(), new Vector2i(56, 48));
+		GVar.Instance.enemyBase = enemy;
+		GVar.Instance.enemyUser.coins = 20000;
+		GVar.Instance.enemyUser.supplies = 20000;
+	}
+
+	// The battle scene the way the game goes to battle (SceneHelper's goingToBattle).
+	public static void OpenBattleScene() {
+		GVar.Instance.goingToBattle = true;
+		Application.LoadLevel(SceneHelper.GetNameOfNextSceneToLoad());
+		Host.RunFrames(2);
+	}
+
+	public static Vector2i MapPositionOf(Base.BuildingType buildingType) {
+		BuildingBase building = GVar.Instance.GetCurrentBase().baseBuildings.First(b => b.buildingType == buildingType);
+		return Positioner.GetMapPositionFromWorldCoordinate(ControllerHelper.touchClicker.GetBuildingWithId(building.id).transform.position);
+	}
+}
+
+// The battle (J20 attack, J23 campaign): deploy, fight, loot, the end; and the rules of damage, area damage and loot.
+[Collection("Engine")]
+public class BattleTests : IDisposable {
+	readonly string folder = Path.Combine(Path.GetTempPath(), "battle-tests-" + Guid.NewGuid().ToString("N"));
+	Process server;
+
+	public BattleTests() {
+		Host.Reset();
+		Host.SetDataPath(Path.Combine(folder, "client"));
+		GVar.Clean();
+		Scenes.RegisterAll();
+	}
+
+	public void Dispose() {
+		NetClient.Reset();
+		Host.Reset();
+		GVar.Clean();
+		if (server != null && !server.HasExited) {
+			server.Kill();
+			server.WaitForExit();
+		}
+		try { Directory.Delete(folder, true); } catch (IOException) { }
+	}
+
+	// The stand-in at NetClient's port, with its own data folder; waits until it listens.
+	internal static Process StartServer(string dataFolder) {
+		ProcessStartInfo start = new ProcessStartInfo("dotnet");
+		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
+		start.ArgumentList.Add("--data");
+		start.ArgumentList.Add(dataFolder);
+		start.RedirectStandardOutput = true;
+		Process process = Process.Start(start);
+		process.OutputDataReceived += (s, e) => { };
+		process.BeginOutputReadLine();
+		for (int i = 0; i < 100; i++) {
+			try {
+				using (new TcpClient("127.0.0.1", 10001))
+					return process;
+			}
+			catch (SocketException) {
+				System.Threading.Thread.Sleep(100);
+			}
+		}
+		throw new TimeoutException("The game server did not start");
+	}
+
+	// The defender plays once; the attacker with six riflemen attacks her base from the server, sends his troops to
+	// her HQ, fights for a while and retreats. Returns the attack's log entry.
+	internal static BattleLogEntry AttackOnServer(string attacker, string defender) {
+		PlayOnServer(defender);
+		NetClient.Reset();
+		GVar.Clean();
+		PlayOnServer(attacker);
+		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 6);
+
+		BattleSetup.OpenBattleScene();
+		WaitFor(() => GVar.Instance.enemyLoadedFromServer, 10f);
+		Assert.Equal(defender, GVar.Instance.enemyName);
+		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
+
+		Program.Run("send BattleSubMenu UnitSlotButtonClicked \"UnitSlot 1\"");
+		BuildingBase hq = GVar.Instance.GetCurrentBase().GetHQ();
+		float hqHealth = hq.battleStats.GetHealth() + hq.battleStats.GetArmor();
+		ControllerHelper.touchClicker.MoveUnits(BattleSetup.MapPositionOf(Base.BuildingType.HQ));
+		Host.RunSeconds(20f);
+
+		Assert.Equal(BattleController.BattleState.Started, GVar.Instance.battleController.currentBattleState);
+		Assert.True(GVar.Instance.playerBase.IsUnitSlotDeployed(1));
+		Assert.Equal(6, ControllerHelper.peopleController.GetPlayerUnitObjects().Count);
+		Assert.True(hq.battleStats.GetHealth() + hq.battleStats.GetArmor() < hqHealth);
+
+		Program.Run("send BattleSubMenu EndBattleButtonClicked");
+		Assert.Equal(BattleController.BattleState.Ended, GVar.Instance.battleController.currentBattleState);
+		Program.RunRealSeconds(2f);
+		return GVar.Instance.user.battleLog.Last();
+	}
+
+	// From the start menu to one's base on the server (as StartTests does).
+	internal static void PlayOnServer(string name) {
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+		Program.Run("type NameInput " + name);
+		Program.Run("click Play on server");
+		Host.RunFrames(10);
+		Assert.True(NetClient.Connect(false));
+		NetClient.LoadSaveFile(name, name, false);
+		for (int i = 0; i < 100 && !GVar.Instance.netLoaded; i++)
+			Program.RunRealSeconds(0.1f);
+		Assert.True(GVar.Instance.netLoaded);
+	}
+
+	internal static void WaitFor(Func<bool> condition, float seconds) {
+		for (int i = 0; i < seconds * 10 && !condition(); i++)
+			Program.RunRealSeconds(0.1f);
+	}
+
+	[Fact]
+	public void AttackAnEnemyFromTheServerDeploysFightsAndSendsTheEnd() {
+		server = StartServer(Path.Combine(folder, "server"));
+
+		BattleLogEntry attack = AttackOnServer("abe", "dora");
+
+		Assert.Equal("dora", attack.defenderName);
+		Assert.NotNull(GVar.Instance.playerBase.GetReplayObject(attack.replayId));
+		// The end reached the server: the defender finds the battle in her log, with its replay.
+		NetClient.Reset();
+		GVar.Clean();
+		PlayOnServer("dora");
+		BattleLogEntry defence = GVar.Instance.user.battleLog.Single(e => e.defenderId == GVar.Instance.user.userID);
+		Assert.Equal("abe", defence.attackerName);
+		Assert.Equal(attack.victoryPercentage, defence.victoryPercentage);
+		Assert.NotNull(GVar.Instance.playerBase.GetReplayObject(defence.replayId));
+	}
+
+	[Fact]
+	public void CampaignMissionKeepsItsBestStarsAndUnlocksTheNext() {
+		BattleSetup.LocalEnemy();
+		GVar.Instance.singlePlayerBattle = true;
+		SinglePlayerCampaign campaign = new SinglePlayerCampaign("first");
+		campaign.AddMission("level01", 1000, 1000);
+		campaign.AddMission("level02", 1000, 1000);
+		campaign.missions[0].unlocked = true;
+		GVar.Instance.user.singlePlayerCampaigns.Add(campaign);
+		BattleController battle = GVar.Instance.battleController;
+		battle.singlePlayerCampaignIndex = GVar.Instance.user.singlePlayerCampaigns.Count - 1;
+		battle.singlePlayerMissionIndex = 0;
+		GVar.Instance.playerMap.ChangeMapModeTo(PlayerMap.MapMode.EnemyHq);
+
+		battle.StartBattle();
+		float coins, supplies;
+		battle.HQDestroyed(out coins, out supplies);
+		foreach (BuildingBase building in GVar.Instance.enemyBase.baseBuildings.Where(b => b.buildingType != Base.BuildingType.HQ))
+			battle.BuildingDestroyed(building.buildingType, building.id);
+		battle.EndBattle();
+
+		Assert.Equal(3, campaign.missions[0].stars);
+		Assert.True(campaign.missions[0].passed);
+		Assert.True(campaign.missions[1].unlocked);
+
+		// A weaker second try keeps the three stars.
+		battle.ClearAll();
+		battle.StartBattle();
+		battle.EndBattle();
+		Assert.Equal(3, campaign.missions[0].stars);
+		Assert.Equal(2, campaign.missions[0].tries);
+		Assert.Empty(GVar.Instance.user.battleLog);
+	}
+
+	[Fact]
+	public void LootIsTheStorageShareOfTheHqAndEachStorageAndWhatTheProducersHold() {
+		BattleSetup.LocalEnemy();
+		GVar.Instance.playerMap.ChangeMapModeTo(PlayerMap.MapMode.EnemyHq);
+		BattleController battle = GVar.Instance.battleController;
+		int hqLevel = GVar.Instance.enemyBase.GetHQ().level;
+		int storageCoins = Math.Min((int)(20000 * GVar.Instance.GetStorageStealPercentageOnHqLevel(hqLevel)), GVar.Instance.GetStorageStealCapOnHqLevel(hqLevel));
+
+		battle.StartBattle();
+		Assert.Equal(storageCoins, battle.GetTotalPossibleCoinsAmount());
+
+		float coins, supplies;
+		battle.HQDestroyed(out coins, out supplies);
+		Assert.Equal(storageCoins / 2, (int)coins);
+		Assert.Equal(storageCoins / 2, battle.coinsGivenToPlayerPlusOverflow);
+		Assert.Equal(1f / 3f, battle.buildingsDestroyedPercentage, 3);
+
+		BuildingBase vault = GVar.Instance.enemyBase.baseBuildings.First(b => b.buildingType == Base.BuildingType.Vault);
+		Assert.Equal(storageCoins / 2, (int)battle.BuildingDestroyed(Base.BuildingType.Vault, vault.id));
+		Assert.Equal(2 * (storageCoins / 2), battle.coinsGivenToPlayerPlusOverflow);
+		Assert.Equal(2f / 3f, battle.buildingsDestroyedPercentage, 3);
+	}
+
+	[Fact]
+	public void BattleEndsWhenEverythingIsDestroyedOrTheTimeIsOutAndTheLootIsThePlayers() {
+		BattleSetup.LocalEnemy();
+		GVar.Instance.playerMap.ChangeMapModeTo(PlayerMap.MapMode.EnemyHq);
+		BattleController battle = GVar.Instance.battleController;
+		int coinsBefore = GVar.Instance.user.coins;
+
+		battle.StartBattle();
+		float coins, supplies;
+		battle.HQDestroyed(out coins, out supplies);
+		battle.Update();
+		Assert.Equal(BattleController.BattleState.Started, battle.currentBattleState);
+		foreach (BuildingBase building in GVar.Instance.enemyBase.baseBuildings.Where(b => b.buildingType != Base.BuildingType.HQ))
+			battle.BuildingDestroyed(building.buildingType, building.id);
+		battle.Update();
+		Assert.Equal(BattleController.BattleState.Ended, battle.currentBattleState);
+		Assert.True(GVar.Instance.user.coins > coinsBefore);
+		Assert.Equal(100, GVar.Instance.user.battleLog.Last().victoryPercentage);
+
+		// Another battle with nothing done ends when its time is out.
+		battle.ClearAll();
+		battle.StartBattle();
+		Host.RunSeconds(battle.GetRemainingBattleTime() + 1f);
+		battle.Update();
+		Assert.Equal(BattleController.BattleState.Ended, battle.currentBattleState);
+		Assert.Equal(0, GVar.Instance.user.battleLog.Last().victoryPercentage);
+	}
+
+	[Fact]
+	public void BuildingsLoseArmourBeforeHealth() {
+		BattleSetup.LocalEnemy();
+		GVar.Instance.playerMap.ChangeMapModeTo(PlayerMap.MapMode.EnemyHq);
+		BuildingBase hq = GVar.Instance.enemyBase.GetHQ();
+		hq.armourLevel = 3;
+		hq.battleStats.InitializeForBattle(hq);
+		float health = hq.battleStats.GetHealth();
+		float armour = hq.battleStats.GetArmor();
+		Assert.True(armour > 0f);
+		UnitBase rifleman = UnitBase.Create(1, UnitBase.UnitType.Rifleman, 1);
+
+		hq.battleStats.TakeHit(rifleman, 0f, BattleCardBase.CardType.NONE, -1f);
+
+		Assert.Equal(health, hq.battleStats.GetHealth());
+		Assert.True(hq.battleStats.GetArmor() < armour);
+		while (hq.battleStats.GetArmor() > 0f)
+			hq.battleStats.TakeHit(rifleman, 0f, BattleCardBase.CardType.NONE, -1f);
+		hq.battleStats.TakeHit(rifleman, 0f, BattleCardBase.CardType.NONE, -1f);
+		Assert.True(hq.battleStats.GetHealth() < health);
+	}
+
+	[Fact]
+	public void UnitsTakeDamageByTheShootersDamageTypeAndTheirClassAndAreaHitsLessAtTheEdge() {
+		BattleSetup.LocalEnemy();
+		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 2);
+		BattleSetup.OpenBattleScene();
+		PeopleController people = ControllerHelper.peopleController;
+		people.DeployUnitSlot(1, new Vector2i(10, 10));
+		Host.RunFrames(2);
+		PeopleController.UnitObject near = people.GetPlayerUnitObjects()[0];
+		PeopleController.UnitObject far = people.GetPlayerUnitObjects()[1];
+		near.GetUnitGameObject().transform.position = new Vector3(-38f, 0f, -38f);
+		far.GetUnitGameObject().transform.position = new Vector3(-30f, 0f, -38f);
+		float fullHealth = near.GetHealth();
+
+		// A shot of a grenadier: its damage by the rifleman's class.
+		UnitBase grenadier = UnitBase.Create(99, UnitBase.UnitType.Grenadier, 1);
+		people.TakeHitFromPeople(null, grenadier, near.GetUnitGameObject(), 0f);
+		float expected = GVar.Instance.GetDamageFromShooterDamageTypeAndTargetObjectType(
+			GVar.Instance.GetUnitDamage(UnitBase.UnitType.Grenadier, 1), GVar.Instance.GetUnitDamageType(UnitBase.UnitType.Grenadier), Base.ObjectClassType.Infantry);
+		Assert.Equal(fullHealth - expected, near.GetHealth(), 3);
+
+		// A mortar's shell on the near unit: the far one is outside its radius.
+		BuildingBase mortar = new BuildingBase(500, Base.BuildingType.Mortar, GVar.Instance.timestamp);
+		mortar.level = 1;
+		float healthBefore = near.GetHealth();
+		people.TakeAreaHitFromBuilding(null, null, mortar, near.GetUnitGameObject().transform.position, 2f, Base.AreaDamageHitPositionLevel.GroundLevel);
+		Assert.True(near.GetHealth() < healthBefore);
+		Assert.Equal(fullHealth, far.GetHealth());
+	}
+}
