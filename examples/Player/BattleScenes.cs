@@ -8,6 +8,8 @@ public static class BattleScenes
 	static readonly string[] directions = { "N", "NNE", "NE", "ENE", "E", "ESE", "SE", "SSE", "S", "SSW", "SW", "WSW", "W", "WNW", "NW", "NNW" };
 	const int unitSlotButtons = 8;
 	const int battleCardButtons = 4;
+	// The battle's submenus of the scene being built: the HUD's controller (built after them) is their parent script.
+	static readonly System.Collections.Generic.List<SubMenuBase> subMenus = new System.Collections.Generic.List<SubMenuBase>();
 
 	public static void RegisterPrefabs()
 	{
@@ -20,9 +22,11 @@ public static class BattleScenes
 		Host.RegisterResource("Prefabs/Projectiles/AAMissile", MakeAAMissile);
 	}
 
-	// The battle scene: Replay first, so that its fixed frame comes before the people's.
+	// The battle scene: Replay first, so that its fixed frame comes before the people's. Built before the HUD, whose
+	// controller takes these submenus for its references of their names.
 	public static void AddToBattle(SceneBuilder scene)
 	{
+		subMenus.Clear();
 		scene.Add<Replay>("Replay");
 		PeopleController people = scene.Add<PeopleController>("PeopleController");
 		people.gameObject.tag = "PeopleController";
@@ -34,11 +38,19 @@ public static class BattleScenes
 		for (int i = 1; i <= battleCardButtons; i++)
 			scene.Make("BattleCard " + i, battleSubMenu.gameObject);
 		scene.Wire(battleSubMenu);
+		subMenus.Add(battleSubMenu);
+	}
+
+	public static void SetController(InGameGUIController gui)
+	{
+		foreach (SubMenuBase subMenu in subMenus)
+			subMenu.parentScript = gui;
 	}
 
 	// The base scene: troops walk beside their barracks; a replay plays here (ReplayHq), the log opens here.
 	public static void AddToBase(SceneBuilder scene)
 	{
+		subMenus.Clear();
 		scene.Add<Replay>("Replay");
 		PeopleController people = scene.Add<PeopleController>("PeopleController");
 		people.gameObject.tag = "PeopleController";
@@ -72,6 +84,7 @@ public static class BattleScenes
 		replaySubMenu.replayEnd = scene.Make("replayEnd", targetParent);
 		scene.Add<UILabel>("Label", scene.Make("Button - Restart", replaySubMenu.replayEnd));
 		scene.Wire(replaySubMenu);
+		subMenus.Add(replaySubMenu);
 	}
 
 	static void AddAttackDefenceLogSubMenu(SceneBuilder scene)
@@ -90,6 +103,7 @@ public static class BattleScenes
 		log.clonablePlayerContextMenuButton = scene.Make("ClonablePlayerContextMenuButton", contextMenu);
 		scene.Add<UILabel>("Label", log.clonablePlayerContextMenuButton);
 		scene.Wire(log);
+		subMenus.Add(log);
 	}
 
 	static GameObject MakeTabButton(SceneBuilder scene, string name, GameObject parent)

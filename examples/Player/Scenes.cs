@@ -65,6 +65,7 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		BattleScenes.AddToBase(scene);
+		BattleScenes.SetController(HudBuilder.Build(scene));
 	}
 
 	static void BuildBattle()
@@ -72,5 +73,6 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		BattleScenes.AddToBattle(scene);
+		BattleScenes.SetController(HudBuilder.Build(scene));
 	}
 }
