@@ -29,6 +29,7 @@ public static class Scenes
 		nameInput.label = scene.Add<UILabel>("Label", nameInput.gameObject);
 		scene.Add<UILabel>("ServerAddress", root);
 
+		SubMenuScenes.BuildMainMenuInfoPopup(scene, root);
 		Main main = scene.Add<Main>("Main");
 		scene.Wire(main);
 		// The input's "On Submit" in the inspector.
@@ -65,6 +66,8 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		BattleScenes.AddToBase(scene);
+		BaseWorld.Build(scene);
+		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 		BattleScenes.SetController(HudBuilder.Build(scene));
 	}
 
@@ -73,6 +76,7 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		BattleScenes.AddToBattle(scene);
+		BaseWorld.Build(scene);
 		BattleScenes.SetController(HudBuilder.Build(scene));
 	}
 }
