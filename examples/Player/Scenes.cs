@@ -17,6 +17,7 @@ public static class Scenes
 		Host.RegisterScene(StringHelper.GetIphoneBattleSceneName(), BuildBattle);
 		Host.RegisterScene(StringHelper.GetIpadBattleSceneName(), BuildBattle);
 		EffectScenes.RegisterResources();
+		BattleScenes.RegisterPrefabs();
 	}
 
 	static void BuildStartMenu()
@@ -75,6 +76,10 @@ public static class Scenes
 		HudBuilder.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 		EffectScenes.Build(scene, true);
+		BattleScenes.AddToBase(scene);
+		BaseWorld.Build(scene);
+		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		BattleScenes.SetController(HudBuilder.Build(scene));
 	}
 
 	static void BuildBattle()
@@ -83,5 +88,8 @@ public static class Scenes
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		HudBuilder.Build(scene);
 		EffectScenes.Build(scene, false);
+		BattleScenes.AddToBattle(scene);
+		BaseWorld.Build(scene);
+		BattleScenes.SetController(HudBuilder.Build(scene));
 	}
 }

@@ -37,6 +37,7 @@ public class PlayerStats
 }
 
 public static class Accounts
+public static partial class Accounts
 {
 	static readonly object gameLock = new object();
 	static readonly Random random = new Random();

@@ -25,6 +25,8 @@ public class Session
 	bool kickedOut = false;
 	// Messages for this player from others' sessions (relayed chat, alliance changes, wars), sent with the next frame.
 	readonly List<KeyValuePair<string, byte[]>> pushed = new List<KeyValuePair<string, byte[]>>();
+	// The battle of this player against the base it was sent (its replay commands until the battle's end).
+	Battle battle;
 
 	public Session(TcpClient client)
 	{
@@ -240,6 +242,21 @@ public class Session
 				default:
 					Social.Handle(account, name, data, names, datas);
 					break;
+				case "RequestRandomEnemyMessage":
+					LoadEnemy(account != null ? account.name : null, Accounts.FindRandomEnemy(account), names, datas);
+					break;
+				case "loadSinglePlayer":
+					LoadSinglePlayerLevel(Read<ProtoSaveFile>(data), names, datas);
+					break;
+				case "ReplayCommandMessage":
+					if (battle != null)
+						battle.commands.Add(Read<ReplayCommandMessage>(data));
+					break;
+				case "BattleEndAction":
+					if (battle != null && account != null)
+						Accounts.EndBattle(battle);
+					battle = null;
+					break;
 			}
 		}
 	}
@@ -274,14 +291,35 @@ public class Session
 		}
 		else
 		{
-			Account other = Accounts.Find(request.saveFileUser);
-			if (other != null)
-				answer = new ProtoSaveFile(request.user, other.name, other.save, versionNumber, DateTime.UtcNow);
-			else
-				answer = new ProtoSaveFile(request.user, "no_possible_enemies", null, versionNumber, DateTime.UtcNow);
+			// An empty save file user asks for a random enemy.
+			LoadEnemy(request.user, request.saveFileUser == string.Empty ? Accounts.FindRandomEnemy(account) : Accounts.Find(request.saveFileUser), names, datas);
+			return;
 		}
 		names.Add("load");
 		datas.Add(Serialize(answer));
+	}
+
+	// Another player's base to attack: the battle starts with the two saves as they are now.
+	void LoadEnemy(string user, Account enemy, List<string> names, List<byte[]> datas)
+	{
+		ProtoSaveFile answer;
+		if (enemy != null && enemy.save != null)
+		{
+			answer = new ProtoSaveFile(user, enemy.name, enemy.save, versionNumber, DateTime.UtcNow);
+			battle = (account != null && account != enemy) ? new Battle(account, enemy) : null;
+		}
+		else
+			answer = new ProtoSaveFile(user, "no_possible_enemies", null, versionNumber, DateTime.UtcNow);
+		names.Add("load");
+		datas.Add(Serialize(answer));
+	}
+
+	// A campaign mission's base, answered as a "load" of an enemy; its battle is not kept.
+	void LoadSinglePlayerLevel(ProtoSaveFile request, List<string> names, List<byte[]> datas)
+	{
+		battle = null;
+		names.Add("load");
+		datas.Add(Serialize(new ProtoSaveFile(request.user, request.saveFileUser, Accounts.GetLevelSave(request.saveFileUser), versionNumber, DateTime.UtcNow)));
 	}
 
 	// A new player (user id 0, or an id and additional id that do not match) gets a new account and a new game.
