@@ -60,12 +60,20 @@ public static class EffectScenes
 		BuildingController buildingController = Object.FindObjectOfType<BuildingController>();
 		if (buildingController != null && buildingController.projectileMortarBomb != null && buildingController.projectileMortarBomb.transform.Find("Decal") == null)
 		{
-			GameObject decal = new GameObject("Decal");
-			decal.transform.SetParent(buildingController.projectileMortarBomb.transform, false);
-			decal.AddComponent<NoSprite3dBlinkHelper>();
-			decal.AddComponent<DecalFade>();
-			decal.SetActive(false);
+			Decal(buildingController.projectileMortarBomb.transform);
 		}
+	}
+
+	// The crater a mortar bomb leaves: hidden under the bomb until it explodes, then it fades away (DecalFade).
+	public static GameObject Decal(Transform mortarBomb)
+	{
+		GameObject decal = new GameObject("Decal");
+		decal.transform.SetParent(mortarBomb, false);
+		decal.AddComponent<MeshRenderer>();
+		decal.AddComponent<NoSprite3dBlinkHelper>();
+		decal.AddComponent<DecalFade>();
+		decal.SetActive(false);
+		return decal;
 	}
 
 	// A particle that plays once and removes itself; children: its inner particles.

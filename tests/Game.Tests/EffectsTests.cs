@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The small behaviours joined to the scenes (J44): the vulture over the base, the decal a mortar bomb leaves, the
+// particles played once, the FPS text.
+[Collection("Engine")]
+public class EffectsTests : IDisposable {
+	readonly string folder = Path.Combine(Path.GetTempPath(), "effects-tests-" + Guid.NewGuid().ToString("N"));
+
+	public EffectsTests() {
+		Host.Reset();
+		Host.SetDataPath(folder);
+		GVar.Clean();
+		Scenes.RegisterAll();
+	}
+
+	public void Dispose() {
+		GVar.Clean();
+		Host.Reset();
+		try { Directory.Delete(folder, true); } catch (IOException) { }
+	}
+
+	[Fact]
+	public void TheVultureCirclesOverTheBaseAtItsSpeed() {
+		Host.LoadScene(StringHelper.GetIphoneBaseSceneName());
+		Transform vulture = GameObject.Find("Vulture_01").transform;
+
+		Host.RunSeconds(61f);
+		Vector3 before = vulture.position;
+		Host.RunFrames(1);
+
+		float step = Vector3.Distance(before, vulture.position);
+		Assert.InRange(step, 4f * Host.FrameTime - 0.01f, 4f * Host.FrameTime + 0.01f);
+		Assert.Equal(0f, vulture.position.y);
+		Assert.True(vulture.position.magnitude < 96f * 1.5f + 1f);
+	}
+
+	[Fact]
+	public void ADecalStaysFiveSecondsThenFadesAway() {
+		GameObject decal = EffectScenes.Decal(new GameObject("MortarBomb").transform);
+		decal.transform.parent = null;
+		decal.SetActive(true);
+
+		Host.RunSeconds(4.9f);
+		Assert.True(decal != null);
+
+		Host.RunSeconds(11f);
+		Assert.True(decal == null);
+	}
+
+	[Fact]
+	public void AParticlePlayedOnceRemovesItselfWhenDone() {
+		GameObject particle = UnityEngine.Object.Instantiate(Resources.Load(ParticleManager.claimParticle)) as GameObject;
+
+		Host.RunSeconds(10.5f);
+		Assert.True(particle != null);
+
+		Host.RunSeconds(1f);
+		Assert.True(particle == null);
+	}
+
+	[Fact]
+	public void TheFpsTextShowsTheFrameRateEachHalfSecond() {
+		Host.LoadScene(StringHelper.GetIphoneBattleSceneName());
+
+		Host.RunSeconds(1f);
+
+		Assert.Equal((1f / Host.FrameTime).ToString("f2"), GameObject.Find("FPS").GetComponent<GUIText>().text);
+	}
+}
