@@ -27,7 +27,7 @@ public class SoundAndTextTests : IDisposable {
 	static SoundManager LoadBase() {
 		Scenes.RegisterAll();
 		Host.LoadScene(StringHelper.GetIphoneBaseSceneName());
-		Host.RunFrames(1);
+		Host.RunFrames(2);
 		return ControllerHelper.soundManager;
 	}
 
