@@ -1,5 +1,5 @@
 // The sound and the small behaviours of the base and battle scenes, as their scene files and prefabs hold them:
-// MyDeviceOrientation with the SoundManager prefab it makes once (tagged "SoundManager", kept over scene loads), the
+// MyDeviceOrientation (the HUD's, or its own) with the SoundManager prefab it makes once (tagged "SoundManager", kept over scene loads), the
 // local notifications, the vulture circling over the base, the FPS text; the assets the game loads by path (the
 // music, the particles played once that remove themselves) and, when the scene has them, the trees that sway
 // (WorldCreator3's tree prefabs) and the decal a mortar bomb leaves (BuildingController's mortar bomb prefab).
@@ -35,7 +35,10 @@ public static class EffectScenes
 	// The scene's own objects; the base has the vulture and the notifications.
 	public static void Build(SceneBuilder scene, bool isBase)
 	{
-		MyDeviceOrientation orientation = scene.Add<MyDeviceOrientation>("MyDeviceOrientation");
+		GameObject orientationObject = scene.Find("MyDeviceOrientation");
+		MyDeviceOrientation orientation = orientationObject != null ? orientationObject.GetComponent<MyDeviceOrientation>() : null;
+		if (orientation == null)
+			orientation = scene.Add<MyDeviceOrientation>("MyDeviceOrientation");
 		orientation.gameObject.tag = "MyDeviceOrientation";
 		orientation.soundManager = Resources.Load<GameObject>(soundManagerPrefab);
 

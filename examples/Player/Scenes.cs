@@ -66,6 +66,7 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		HudBuilder.Build(scene);
 		EffectScenes.Build(scene, true);
 	}
 
@@ -73,6 +74,7 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		HudBuilder.Build(scene);
 		EffectScenes.Build(scene, false);
 	}
 }
