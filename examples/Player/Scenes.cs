@@ -65,6 +65,7 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		BaseWorld.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 		HudBuilder.Build(scene);
 		EffectScenes.Build(scene, true);

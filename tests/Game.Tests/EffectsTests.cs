@@ -38,8 +38,11 @@ public class EffectsTests : IDisposable {
 	}
 
 	[Fact]
-	public void ADecalStaysFiveSecondsThenFadesAway() {
-		GameObject decal = EffectScenes.Decal(new GameObject("MortarBomb").transform);
+	public void AMortarBombsCraterStaysFiveSecondsThenFadesAway() {
+		Host.LoadScene(StringHelper.GetIphoneBaseSceneName());
+		GameObject bomb = UnityEngine.Object.Instantiate(UnityEngine.Object.FindObjectOfType<BuildingController>().projectileMortarBomb) as GameObject;
+		// where the bomb explodes (MortarBomb.WaitToCauseDamage): its decal is left on the ground and shown
+		GameObject decal = bomb.transform.Find("Decal").gameObject;
 		decal.transform.parent = null;
 		decal.SetActive(true);
 
