@@ -67,6 +67,7 @@ public static class Scenes
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		BaseWorld.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		SocialScenes.Build(scene, scene.Find("SubMenus"));
 		HudBuilder.Build(scene);
 		EffectScenes.Build(scene, true);
 	}
