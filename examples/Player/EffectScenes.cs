@@ -1,8 +1,8 @@
 // The sound and the small behaviours of the base and battle scenes, as their scene files and prefabs hold them:
-// MyDeviceOrientation with the SoundManager prefab it makes once (tagged "SoundManager", kept over scene loads), the
-// local notifications, the vulture circling over the base, the FPS text; the assets the game loads by path (the
-// music, the particles played once that remove themselves) and, when the scene has them, the trees that sway
-// (WorldCreator3's tree prefabs) and the decal a mortar bomb leaves (BuildingController's mortar bomb prefab).
+// MyDeviceOrientation (the HUD's, or its own) with the SoundManager prefab it makes once (tagged "SoundManager", kept
+// over scene loads), the local notifications, the vulture circling over the base, the FPS text; the assets the game loads by path (the
+// music, the particles played once that remove themselves) and, added to the world's prefabs when the scene has them,
+// the swaying sprites of the trees (WorldCreator3) and the crater a mortar bomb leaves (BuildingController).
 using UnityEngine;
 
 public static class EffectScenes
@@ -35,7 +35,10 @@ public static class EffectScenes
 	// The scene's own objects; the base has the vulture and the notifications.
 	public static void Build(SceneBuilder scene, bool isBase)
 	{
-		MyDeviceOrientation orientation = scene.Add<MyDeviceOrientation>("MyDeviceOrientation");
+		GameObject orientationObject = scene.Find("MyDeviceOrientation");
+		MyDeviceOrientation orientation = orientationObject != null ? orientationObject.GetComponent<MyDeviceOrientation>() : null;
+		if (orientation == null)
+			orientation = scene.Add<MyDeviceOrientation>("MyDeviceOrientation");
 		orientation.gameObject.tag = "MyDeviceOrientation";
 		orientation.soundManager = Resources.Load<GameObject>(soundManagerPrefab);
 
@@ -48,24 +51,70 @@ public static class EffectScenes
 			scene.Add<Vulture>("Vulture_01");
 		}
 
+		// the world's trees sway, a mortar bomb leaves a crater
 		WorldCreator3 worldCreator = Object.FindObjectOfType<WorldCreator3>();
 		if (worldCreator != null)
 		{
-			worldCreator.tree01Prefab = Tree("Tree01");
-			worldCreator.tree02Prefab = Tree("Tree02");
-			worldCreator.tree03Prefab = Tree("Tree03");
-			worldCreator.tree04Prefab = Tree("Tree04");
+			foreach (GameObject tree in new GameObject[] { worldCreator.tree01Prefab, worldCreator.tree02Prefab, worldCreator.tree03Prefab, worldCreator.tree04Prefab })
+				AddSwayingSprite(tree);
 		}
-
 		BuildingController buildingController = Object.FindObjectOfType<BuildingController>();
-		if (buildingController != null && buildingController.projectileMortarBomb != null && buildingController.projectileMortarBomb.transform.Find("Decal") == null)
+		if (buildingController != null)
+			AddDecal(buildingController.projectileMortarBomb);
+	}
+
+	// An asset made by the host as Resources do, not part of the scene.
+	static GameObject Asset(string path, System.Func<GameObject> build)
+	{
+		Host.RegisterResource(path, () => build());
+		return Resources.Load<GameObject>(path);
+	}
+
+	// The crater under a mortar bomb: hidden until the bomb explodes (MortarBomb shows it), then it fades away (DecalFade).
+	static void AddDecal(GameObject mortarBomb)
+	{
+		if (mortarBomb == null || mortarBomb.transform.Find("Decal") != null)
+			return;
+		GameObject decal = Asset("Prefabs/Effects/" + mortarBomb.name + "Decal", () =>
 		{
-			GameObject decal = new GameObject("Decal");
-			decal.transform.SetParent(buildingController.projectileMortarBomb.transform, false);
-			decal.AddComponent<NoSprite3dBlinkHelper>();
-			decal.AddComponent<DecalFade>();
-			decal.SetActive(false);
+			GameObject go = new GameObject("Decal");
+			go.AddComponent<MeshRenderer>();
+			go.AddComponent<NoSprite3dBlinkHelper>();
+			go.AddComponent<DecalFade>();
+			go.SetActive(false);
+			return go;
+		});
+		decal.transform.SetParent(mortarBomb.transform, false);
+	}
+
+	// A tree's sprite (a quad that TreeAnimation sways) under MovingPlane/Wrapper/Part_01, and its shadow's sprite.
+	static void AddSwayingSprite(GameObject tree)
+	{
+		Transform part = tree != null ? tree.transform.Find("MovingPlane/Wrapper/Part_01") : null;
+		if (part == null || part.Find("SpriteChild") != null)
+			return;
+		GameObject sprite = Asset("Prefabs/Effects/" + tree.name + "Sprite", () =>
+		{
+			GameObject go = new GameObject("SpriteChild");
+			Quad(go);
+			go.AddComponent<TreeAnimation>();
+			return go;
+		});
+		sprite.transform.SetParent(part, false);
+
+		Transform shadow = tree.transform.Find("Shadow");
+		if (shadow == null)
+		{
+			shadow = Asset("Prefabs/Effects/" + tree.name + "Shadow", () => new GameObject("Shadow")).transform;
+			shadow.SetParent(tree.transform, false);
 		}
+		GameObject shadowSprite = Asset("Prefabs/Effects/" + tree.name + "ShadowSprite", () =>
+		{
+			GameObject go = new GameObject("SpriteChild");
+			Quad(go);
+			return go;
+		});
+		shadowSprite.transform.SetParent(shadow, false);
 	}
 
 	// A particle that plays once and removes itself; children: its inner particles.
@@ -81,32 +130,6 @@ public static class EffectScenes
 			child.AddComponent<ParticleSystem>().loop = false;
 		}
 		return go;
-	}
-
-	// A tree destroyable: its sprite (a quad that TreeAnimation sways) under MovingPlane/Wrapper/Part_01, and its shadow.
-	static GameObject Tree(string name)
-	{
-		Host.RegisterResource("Prefabs/Destroyables/" + name, () =>
-		{
-			GameObject tree = new GameObject(name);
-			Transform part = tree.transform;
-			foreach (string partName in new string[] { "MovingPlane", "Wrapper", "Part_01", "SpriteChild" })
-			{
-				GameObject child = new GameObject(partName);
-				child.transform.SetParent(part, false);
-				part = child.transform;
-			}
-			Quad(part.gameObject);
-			part.gameObject.AddComponent<TreeAnimation>();
-
-			GameObject shadow = new GameObject("Shadow");
-			shadow.transform.SetParent(tree.transform, false);
-			GameObject shadowSprite = new GameObject("SpriteChild");
-			shadowSprite.transform.SetParent(shadow.transform, false);
-			Quad(shadowSprite);
-			return tree;
-		});
-		return Resources.Load<GameObject>("Prefabs/Destroyables/" + name);
 	}
 
 	static void Quad(GameObject go)

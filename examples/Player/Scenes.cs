@@ -80,6 +80,7 @@ public static class Scenes
 		BaseWorld.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 		BattleScenes.SetController(HudBuilder.Build(scene));
+		EffectScenes.Build(scene, true);
 	}
 
 	static void BuildBattle()
