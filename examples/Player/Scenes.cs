@@ -66,8 +66,9 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		BaseWorld.Build(scene);
-		HudBuilder.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		SocialScenes.Build(scene, scene.Find("SubMenus"));
+		HudBuilder.Build(scene);
 		EffectScenes.Build(scene, true);
 	}
 
