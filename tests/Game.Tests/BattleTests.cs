@@ -19,7 +19,7 @@ static class BattleSetup {
 		slot.isTrainingCompleted = true;
 		foreach (int id in attacker.GetNextXUnitIdsAndIncreaseAfter(count)) {
 			slot.ids.Add(id);
-			attacker.baseUnits.Add(UnitBase.Create(id, unitType, 1));
+			attacker.baseUnits.Add(new UnitBase(id, unitType, 1));
 		}
 	}
 
@@ -260,7 +260,7 @@ public class BattleTests : IDisposable {
 		float health = hq.battleStats.GetHealth();
 		float armour = hq.battleStats.GetArmor();
 		Assert.True(armour > 0f);
-		UnitBase rifleman = UnitBase.Create(1, UnitBase.UnitType.Rifleman, 1);
+		UnitBase rifleman = new UnitBase(1, UnitBase.UnitType.Rifleman, 1);
 
 		hq.battleStats.TakeHit(rifleman, 0f, BattleCardBase.CardType.NONE, -1f);
 
@@ -287,7 +287,7 @@ public class BattleTests : IDisposable {
 		float fullHealth = near.GetHealth();
 
 		// A shot of a grenadier: its damage by the rifleman's class.
-		UnitBase grenadier = UnitBase.Create(99, UnitBase.UnitType.Grenadier, 1);
+		UnitBase grenadier = new UnitBase(99, UnitBase.UnitType.Grenadier, 1);
 		people.TakeHitFromPeople(null, grenadier, near.GetUnitGameObject(), 0f);
 		float expected = GVar.Instance.GetDamageFromShooterDamageTypeAndTargetObjectType(
 			GVar.Instance.GetUnitDamage(UnitBase.UnitType.Grenadier, 1), GVar.Instance.GetUnitDamageType(UnitBase.UnitType.Grenadier), Base.ObjectClassType.Infantry);

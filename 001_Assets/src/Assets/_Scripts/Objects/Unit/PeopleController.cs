@@ -334,7 +334,7 @@ public partial class PeopleController : MonoBehaviour
             UnitBase unitBase = FindUnitBase(attackerBase, unitIds[i]);
             if (unitBase == null)
             {
-                unitBase = UnitBase.Create(unitIds[i], attackerBase.GetUnitTypeInSlot(slot), slot);
+                unitBase = new UnitBase(unitIds[i], attackerBase.GetUnitTypeInSlot(slot), slot);
             }
             unitType = unitBase.unitType;
 
@@ -425,7 +425,7 @@ public partial class PeopleController : MonoBehaviour
         for (int i = 0; i < amount; i++)
         {
             BattleRandom unitBattleRandom = new BattleRandom(enemyUnitsBattleRandomForSeedRandom.Range(int.MinValue, int.MaxValue));
-            UnitBase unitBase = UnitBase.Create(nextEnemyUnitId++, unitType, enemyUnitSlots.Count);
+            UnitBase unitBase = new UnitBase(nextEnemyUnitId++, unitType, enemyUnitSlots.Count);
             unitBase.isEnemy = true;
             Vector3 position = center + Quaternion.AngleAxis(unitBattleRandom.Range(0f, 360f), Vector3.up) * Vector3.forward * (GVar.Instance.GetBuildingSize(buildingBase.buildingType) * 0.5f + 1f);
             UnitObject unitObject = CreateUnitObject(unitBase, position, true, enemyUnitSlot.buildingId, unitBattleRandom);
