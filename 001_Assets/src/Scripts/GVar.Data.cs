@@ -376,6 +376,16 @@ public partial class GVar
 	{
 		storageStealCapOnHqLevel[hqLevel - 1] = cap;
 	}
+	
+	public float GetStorageStealPercentageOnHqLevel(int hqLevel)
+	{
+		return storageStealPercentageOnHqLevel[Mathf.Clamp(hqLevel, 1, storageStealPercentageOnHqLevel.Length) - 1];
+	}
+	
+	public int GetStorageStealCapOnHqLevel(int hqLevel)
+	{
+		return storageStealCapOnHqLevel[Mathf.Clamp(hqLevel, 1, storageStealCapOnHqLevel.Length) - 1];
+	}
 	#endregion
 	
 	#region Buildings and decorations

@@ -535,6 +535,12 @@ public partial class PeopleController : MonoBehaviour
         return unitObject != null && unitObject.IsAlive();
     }
 
+    public bool IsUnitAlive(GameObject unitGameObject)
+    {
+        UnitObject unitObject = unitGameObject != null ? unitGameObject.GetComponent<UnitObject>() : null;
+        return unitObject != null && unitObject.IsAlive();
+    }
+
     public bool IsPlayerUnitAlive(UnitBase.UnitType unitType)
     {
         for (int i = 0; i < playerUnitObjects.Count; i++)

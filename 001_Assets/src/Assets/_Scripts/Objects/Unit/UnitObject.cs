@@ -302,9 +302,9 @@ public partial class PeopleController : MonoBehaviour
                         Vector3 outCurrentShootingTargetArea;
 
                         float finalDamage = (unitUnitBase.unitType == UnitBase.UnitType.Jetpack) ?
-                            ControllerHelper.projectileController.IgniteFire(fireBurst, shootingTarget.transform, shootingTargetWrapper, Vector3.zero, 7.5f, out outCurrentShootingTargetArea, unitUnitBase, null, isThereShootingTargetUnit ? BuildingType.Unknown : shootingTargetBuildingBase.buildingType)
+                            ControllerHelper.projectileController.IgniteFire(fireBurst, shootingTarget.transform, shootingTargetWrapper, Vector3.zero, 7.5f, out outCurrentShootingTargetArea, unitUnitBase, null, isThereShootingTargetUnit ? BuildingType.NONE : shootingTargetBuildingBase.buildingType)
                             :
-                            ControllerHelper.projectileController.IgniteBullet(muzzleSingleBarrel, shootingTarget.transform, shootingTargetWrapper, Vector3.zero, 30f, out outCurrentShootingTargetArea, unitUnitBase, null, isThereShootingTargetUnit ? BuildingType.Unknown : shootingTargetBuildingBase.buildingType);
+                            ControllerHelper.projectileController.IgniteBullet(muzzleSingleBarrel, shootingTarget.transform, shootingTargetWrapper, Vector3.zero, 30f, out outCurrentShootingTargetArea, unitUnitBase, null, isThereShootingTargetUnit ? BuildingType.NONE : shootingTargetBuildingBase.buildingType);
 
                         if (isThereShootingTargetUnit)
                         {
@@ -442,10 +442,10 @@ public partial class PeopleController : MonoBehaviour
                             tmpCenterOffsetForward *= 0.5f;
 
                             Vector3 outCurrentShootingTargetArea01;
-                            float finalDamage01 = ControllerHelper.projectileController.IgniteBullet(muzzleDoubleBarrel_01, shootingTarget.transform, shootingTargetWrapper, tmpCenterOffsetForward, 30f, out outCurrentShootingTargetArea01, unitUnitBase, null, isThereShootingTargetUnit ? BuildingType.Unknown : shootingTargetBuildingBase.buildingType);
+                            float finalDamage01 = ControllerHelper.projectileController.IgniteBullet(muzzleDoubleBarrel_01, shootingTarget.transform, shootingTargetWrapper, tmpCenterOffsetForward, 30f, out outCurrentShootingTargetArea01, unitUnitBase, null, isThereShootingTargetUnit ? BuildingType.NONE : shootingTargetBuildingBase.buildingType);
                             
                             Vector3 outCurrentShootingTargetArea02;
-                            float finalDamage02 = ControllerHelper.projectileController.IgniteBullet(muzzleDoubleBarrel_02, shootingTarget.transform, shootingTargetWrapper, -tmpCenterOffsetForward, 30f, out outCurrentShootingTargetArea02, unitUnitBase, null, isThereShootingTargetUnit ? BuildingType.Unknown : shootingTargetBuildingBase.buildingType);
+                            float finalDamage02 = ControllerHelper.projectileController.IgniteBullet(muzzleDoubleBarrel_02, shootingTarget.transform, shootingTargetWrapper, -tmpCenterOffsetForward, 30f, out outCurrentShootingTargetArea02, unitUnitBase, null, isThereShootingTargetUnit ? BuildingType.NONE : shootingTargetBuildingBase.buildingType);
 
                             // Unit Damage Bonus: To increase damage if we have this bonus.
                             if (isThereShootingTargetUnit)
