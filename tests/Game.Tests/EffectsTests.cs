@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The small behaviours joined to the scenes (J44): the vulture over the base, the decal a mortar bomb leaves, the
-// particles played once, the FPS text.
+// trees swaying, the particles played once, the FPS text.
 [Collection("Engine")]
 public class EffectsTests : IDisposable {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "effects-tests-" + Guid.NewGuid().ToString("N"));
@@ -51,6 +51,28 @@ public class EffectsTests : IDisposable {
 
 		Host.RunSeconds(11f);
 		Assert.True(decal == null);
+	}
+
+	[Fact]
+	public void TheTreesOfTheBaseSwayExceptInTheSnow() {
+		Host.LoadScene(StringHelper.GetIphoneBaseSceneName());
+		Host.RunFrames(1);
+		GVar.Instance.InitNewGame();
+		Host.RunFrames(2);
+		TreeAnimation tree = UnityEngine.Object.FindObjectOfType<TreeAnimation>();
+		Vector3[] still = (Vector3[])tree.GetComponent<MeshFilter>().mesh.vertices.Clone();
+
+		GVar.Instance.playerBase.ChangeTerrain(Base.TerrainType.Snow, false);
+		Host.RunSeconds(5f);
+		Assert.Equal(still, tree.GetComponent<MeshFilter>().mesh.vertices);
+
+		GVar.Instance.playerBase.ChangeTerrain(Base.TerrainType.Grass, false);
+		bool swayed = false;
+		for (int i = 0; i < 150 && !swayed; i++) {
+			Host.RunFrames(1);
+			swayed = tree.GetComponent<MeshFilter>().mesh.vertices[0].x != still[0].x;
+		}
+		Assert.True(swayed);
 	}
 
 	[Fact]
