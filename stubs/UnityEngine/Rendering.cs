@@ -59,6 +59,7 @@ namespace UnityEngine
 			name = source.name;
 			shader = source.shader;
 			mainTextureScale = source.mainTextureScale;
+			mainTextureOffset = source.mainTextureOffset;
 			renderQueue = source.renderQueue;
 			colors = new Dictionary<string, Color>(source.colors);
 			floats = new Dictionary<string, float>(source.floats);
@@ -69,6 +70,7 @@ namespace UnityEngine
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureScale { get; set; } = Vector2.one;
+		public Vector2 mainTextureOffset { get; set; }
 		public int renderQueue { get; set; } = 2000;
 
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
