@@ -15,6 +15,8 @@ public class Account
 	public int coins = -1;
 	public int supplies = -1;
 	public int medals = -1;
+	// The seeds with which the base editor scatters the obstacles on each layout; new ones after each saved layout.
+	public int[] layoutRandomSeeds;
 
 	public PlayerStats stats;
 	public byte[] statsSave;
@@ -173,6 +175,87 @@ public static class Accounts
 			g.playerMap.GetCurrentMap().MoveBuilding(action.x, action.y, action.id, true);
 			g.GetCurrentBase().SetBuildingPos(action.id, new Vector2i(action.x, action.y));
 		});
+	}
+
+	// As the base editor leaves the base on the client when it saves (EditorController.RealSaveMapButtonClicked): the layout
+	// chosen (layoutIndex -1: the layout stays), each building and obstacle where the editor put it. The map is not in the
+	// save; a new one gives the positions their map size.
+	public static void NewLayout(Account account, NewLayoutAction action)
+	{
+		Change(account, g =>
+		{
+			BaseLayout[] layouts = g.GetAllBaseLayouts();
+			if (action.layoutIndex >= 0 && action.layoutIndex < layouts.Length)
+				g.user.currentLayout = layouts[action.layoutIndex].id;
+			g.playerMap.InitCurrentMap(g.worldDimension);
+			int[] buildingIds = action.buildingIds ?? new int[0];
+			for (int i = 0; i < buildingIds.Length; i++)
+				g.GetCurrentBase().SetBuildingPos(buildingIds[i], new BasicTypes.Vector2i(action.buildingPositionsX[i], action.buildingPositionsY[i]));
+			int[] destroyableIds = action.destroyableIds ?? new int[0];
+			for (int i = 0; i < destroyableIds.Length; i++)
+			{
+				DestroyableBase destroyable = g.GetCurrentBase().GetDestroyableWithId(destroyableIds[i]);
+				if (destroyable != null)
+					destroyable.pos = new BasicTypes.Vector2i(action.destroyablePositionsX[i], action.destroyablePositionsY[i]);
+			}
+		});
+		account.layoutRandomSeeds = null;
+	}
+
+	// One seed for each layout the editor offers.
+	public static int[] GetLayoutRandomSeeds(Account account)
+	{
+		if (account.layoutRandomSeeds == null)
+		{
+			int count;
+			lock (gameLock)
+				count = GVar.Instance.GetAllBaseLayouts().Length;
+			int[] seeds = new int[count];
+			lock (random)
+				for (int i = 0; i < count; i++)
+					seeds[i] = random.Next();
+			account.layoutRandomSeeds = seeds;
+		}
+		return account.layoutRandomSeeds;
+	}
+
+	// The base's terrain theme (Base.ChangeTerrain with informServer).
+	public static void ChangeTerrain(Account account, int terrainType)
+	{
+		Change(account, g => g.playerBase.terrainType = (Base.TerrainType)terrainType);
+	}
+
+	// The base editor's Commands: a theme bought with medals (the medals come with the sync), layouts and themes seen.
+	public static bool HandleEditorCommand(Account account, Command command)
+	{
+		switch (command.name)
+		{
+			case "UnlockTerrain":
+				Change(account, g =>
+				{
+					if (!g.user.unlockedTerrains.Contains((Base.TerrainType)command.parameter))
+						g.user.unlockedTerrains.Add((Base.TerrainType)command.parameter);
+				});
+				return true;
+			case "ThemeViewed":
+				Change(account, g =>
+				{
+					if (!g.user.viewedTerrains.Contains((Base.TerrainType)command.parameter))
+						g.user.viewedTerrains.Add((Base.TerrainType)command.parameter);
+				});
+				return true;
+			case "LayoutViewed":
+				Change(account, g =>
+				{
+					if (!g.user.viewedLayouts.Contains(command.parameter + 1))
+						g.user.viewedLayouts.Add(command.parameter + 1);
+				});
+				return true;
+			case "ResetNewEditorLayoutsCount":
+				Change(account, g => g.user.newEditorLayoutsCount = 0);
+				return true;
+		}
+		return false;
 	}
 
 	// Loads the player's save into the game's GVar, applies the change and keeps the save that comes out.

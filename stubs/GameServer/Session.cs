@@ -234,8 +234,19 @@ public class Session
 					Command command = Read<Command>(data);
 					if (command.name == "Close")
 						closing = true;
-					else
+					else if (account == null || !Accounts.HandleEditorCommand(account, command))
 						Social.HandleCommand(account, command, names, datas);
+					break;
+				case "NewLayoutAction":
+					if (account != null)
+					{
+						Accounts.NewLayout(account, Read<NewLayoutAction>(data));
+						SendLayoutRandomSeeds(names, datas);
+					}
+					break;
+				case "TerrainChange":
+					if (account != null)
+						Accounts.ChangeTerrain(account, Read<TerrainChangeMessage>(data).id);
 					break;
 				default:
 					Social.Handle(account, name, data, names, datas);
@@ -282,6 +293,8 @@ public class Session
 		}
 		names.Add("load");
 		datas.Add(Serialize(answer));
+		if (request.saveFileUser == null || request.saveFileUser == request.user)
+			SendLayoutRandomSeeds(names, datas);
 	}
 
 	// A new player (user id 0, or an id and additional id that do not match) gets a new account and a new game.
@@ -294,6 +307,17 @@ public class Session
 		account.session = this;
 		names.Add("LoadWithUserId");
 		datas.Add(Serialize(new ProtoSaveFileWithUserId(account.id, account.name, account.save, versionNumber, DateTime.UtcNow, account.additionalId)));
+		SendLayoutRandomSeeds(names, datas);
+	}
+
+	// After the player's own save: the seeds with which the base editor scatters the obstacles on each layout
+	// (EditorController.LayoutSelectionButtonClicked), new ones after each saved layout.
+	void SendLayoutRandomSeeds(List<string> names, List<byte[]> datas)
+	{
+		BaseLayoutRandomSeedsMessage seeds = new BaseLayoutRandomSeedsMessage();
+		seeds.randomSeeds = Accounts.GetLayoutRandomSeeds(account);
+		names.Add("NewBaseLayoutRandomSeeds");
+		datas.Add(Serialize(seeds));
 	}
 
 	// The same player again on a new connection: carry on with the old connection's order numbers and receipts.
