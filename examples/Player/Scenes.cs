@@ -17,6 +17,7 @@ public static class Scenes
 		Host.RegisterScene(StringHelper.GetIphoneBattleSceneName(), BuildBattle);
 		Host.RegisterScene(StringHelper.GetIpadBattleSceneName(), BuildBattle);
 		EffectScenes.RegisterResources();
+		EditorScenes.RegisterResources();
 	}
 
 	static void BuildStartMenu()
@@ -70,6 +71,7 @@ public static class Scenes
 		SocialScenes.Build(scene, scene.Find("SubMenus"));
 		HudBuilder.Build(scene);
 		EffectScenes.Build(scene, true);
+		EditorScenes.Build(scene);
 	}
 
 	static void BuildBattle()
