@@ -17,7 +17,7 @@ public static class EditorScenes
 
 	public static void Build(SceneBuilder scene)
 	{
-		if (scene.Find("ResourceGUI") == null)
+		if (Object.FindObjectOfType<ResourceGUI>() == null)
 			scene.Add<ResourceGUI>("ResourceGUI");
 	}
 

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Vector2i = BasicTypes.Vector2i;
 
 public class Account
 {
@@ -190,13 +191,13 @@ public static class Accounts
 			g.playerMap.InitCurrentMap(g.worldDimension);
 			int[] buildingIds = action.buildingIds ?? new int[0];
 			for (int i = 0; i < buildingIds.Length; i++)
-				g.GetCurrentBase().SetBuildingPos(buildingIds[i], new BasicTypes.Vector2i(action.buildingPositionsX[i], action.buildingPositionsY[i]));
+				g.GetCurrentBase().SetBuildingPos(buildingIds[i], new Vector2i(action.buildingPositionsX[i], action.buildingPositionsY[i]));
 			int[] destroyableIds = action.destroyableIds ?? new int[0];
 			for (int i = 0; i < destroyableIds.Length; i++)
 			{
 				DestroyableBase destroyable = g.GetCurrentBase().GetDestroyableWithId(destroyableIds[i]);
 				if (destroyable != null)
-					destroyable.pos = new BasicTypes.Vector2i(action.destroyablePositionsX[i], action.destroyablePositionsY[i]);
+					destroyable.pos = new Vector2i(action.destroyablePositionsX[i], action.destroyablePositionsY[i]);
 			}
 		});
 		account.layoutRandomSeeds = null;
