@@ -18,6 +18,7 @@ public static class Scenes
 		Host.RegisterScene(StringHelper.GetIpadBattleSceneName(), BuildBattle);
 		EffectScenes.RegisterResources();
 		BattleScenes.RegisterPrefabs();
+		EditorScenes.RegisterResources();
 	}
 
 	static void BuildStartMenu()
@@ -81,6 +82,7 @@ public static class Scenes
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 		BattleScenes.SetController(HudBuilder.Build(scene));
 		EffectScenes.Build(scene, true);
+		EditorScenes.Build(scene);
 	}
 
 	static void BuildBattle()
