@@ -67,19 +67,10 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
-		HudBuilder.Build(scene);
-		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
-		BaseWorld.Build(scene);
-		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
-		SocialScenes.Build(scene, scene.Find("SubMenus"));
-		HudBuilder.Build(scene);
-		BaseWorld.Build(scene);
-		HudBuilder.Build(scene);
-		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
-		EffectScenes.Build(scene, true);
 		BattleScenes.AddToBase(scene);
 		BaseWorld.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		SocialScenes.Build(scene, scene.Find("SubMenus"));
 		BattleScenes.SetController(HudBuilder.Build(scene));
 		EffectScenes.Build(scene, true);
 		EditorScenes.Build(scene);
@@ -89,10 +80,9 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
-		HudBuilder.Build(scene);
-		EffectScenes.Build(scene, false);
 		BattleScenes.AddToBattle(scene);
 		BaseWorld.Build(scene);
 		BattleScenes.SetController(HudBuilder.Build(scene));
+		EffectScenes.Build(scene, false);
 	}
 }

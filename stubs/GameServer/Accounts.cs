@@ -39,7 +39,6 @@ public class PlayerStats
 	public string countryCode = string.Empty;
 }
 
-public static class Accounts
 public static partial class Accounts
 {
 	static readonly object gameLock = new object();
