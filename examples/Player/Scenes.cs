@@ -67,6 +67,7 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		scene.Add<GameSceneStarter>("GameSceneStarter");
 		BattleScenes.AddToBase(scene);
 		BaseWorld.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
@@ -80,6 +81,7 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
+		scene.Add<GameSceneStarter>("GameSceneStarter");
 		BattleScenes.AddToBattle(scene);
 		BaseWorld.Build(scene);
 		BattleScenes.SetController(HudBuilder.Build(scene));

@@ -1,0 +1,60 @@
+using System;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// The start of the base and battle scenes. When the player comes from the start menu, what it chose there (Main: "New local
+/// game" doCleanStart, "New local dev game" doDevCleanStart, "Play on server" loadFromNet, else "Continue local game") is
+/// made into the game: a new game, the local save, or the save the game server sends. Then the game's own clock and model
+/// run each frame (GVar.Update): timers, buildings built and upgraded, obstacles removed.
+/// </summary>
+public class GameSceneStarter : MonoBehaviour
+{
+	public float loadTimeoutSeconds = 10f;
+
+	void Awake()
+	{
+		GVar gVar = GVar.Instance;
+		if (gVar.playerBase.baseBuildings.Count > 0 || gVar.goingToBattle || gVar.goingToWarBattle || gVar.goingToRevengeBattle)
+		{
+			return;   // the base is loaded already: back from a battle, a visit or a replay, or on the way to a battle
+		}
+
+		if (gVar.loadFromNet)
+		{
+			// as a loading screen: the scene's scripts start with the server's save in place
+			NetClient.LoadSaveFile(gVar.userToLoadFromServer, gVar.userToLoadFromServer, false);
+			DateTime giveUpTime = DateTime.UtcNow.AddSeconds(loadTimeoutSeconds);
+			if (NetClient.Connect(false))
+			{
+				while (!GVar.Instance.ownBaseLoadedFromNet && DateTime.UtcNow < giveUpTime)
+				{
+					Thread.Sleep(20);
+				}
+			}
+			if (!GVar.Instance.ownBaseLoadedFromNet)
+			{
+				Debug.Log("Cannot load the game from the server " + NetClient.GetConnectiomUrl());
+				NetClient.Disconnect();
+				GVar.Instance.LoadMainMenu();
+			}
+		}
+		else if (gVar.doCleanStart || gVar.doDevCleanStart || !gVar.saveSystem.Load(null, false))
+		{
+			gVar.doCleanStart = false;
+			gVar.doDevCleanStart = false;
+			gVar.InitNewGame();
+			gVar.saveSystem.Save(false);
+		}
+	}
+
+	void Update()
+	{
+		GVar gVar = GVar.Instance;
+		if (gVar.loadFromNet && gVar.ownBaseLoadedFromNet && !gVar.isPlaying)
+		{
+			gVar.isPlaying = true;   // the server's save is applied: from now on the client keeps the sync beat
+		}
+		gVar.Update(gVar.timestamp);
+	}
+}
