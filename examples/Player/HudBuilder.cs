@@ -1,6 +1,7 @@
 // The in-game GUI of the base and battle scenes, as the GUI prefab holds it: the InGameGUIController (tag
 // "GUIController") with the HUD parts its pieces find by name under its references, the context menu's seven buttons,
 // OK and Cancel, and its submenus each wired to it; MyDeviceOrientation registers the scene's controllers.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class HudBuilder
@@ -88,17 +89,6 @@ public static class HudBuilder
 			gui.contextButtons[i] = button;
 		}
 
-		// OK and Cancel of a new building
-		GameObject okCancel = scene.Make("okCancelParent", root);
-		foreach (string button in new[] { "Button - Ok", "Button - Cancel" })
-		{
-			GameObject go = scene.Make(button, okCancel);
-			scene.Add<UISprite>("Background", go);
-			UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-			message.target = gui.gameObject;
-			message.functionName = button == "Button - Ok" ? "OkButtonClicked" : "CancelButtonClicked";
-		}
-
 		scene.Add<UISprite>("Sprite (white_16x16_transparency)", scene.Make("blackVeilParent", root));
 		GameObject cinematicBars = scene.Make("cinematicBarsParent", root);
 		scene.Add<UISprite>("Top", cinematicBars);
@@ -130,6 +120,18 @@ public static class HudBuilder
 			barHandler.reinforcementSprite = scene.Add<UISprite>("Reinforcement", go);
 			go.SetActive(false);
 		}
+		// OK and Cancel of a new building, above it in the world (GUISpawner finds them as "OkAndCancel/Button - Ok")
+		GameObject okCancel = scene.Make("OkAndCancel", worldGui);
+		gui.okCancelParent = okCancel;
+		foreach (string button in new[] { "Button - Ok", "Button - Cancel" })
+		{
+			GameObject go = scene.Make(button, okCancel);
+			scene.Add<UISprite>("Background", go);
+			UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+			message.target = gui.gameObject;
+			message.functionName = button == "Button - Ok" ? "OkButtonClicked" : "CancelButtonClicked";
+		}
+
 		GameObject buildingText = scene.Make("BuildingText", worldGui);
 		scene.Add<UILabel>("buildingTextLabel", buildingText);
 		scene.Add<UILabel>("buildingLevelLabel", buildingText);
@@ -137,7 +139,10 @@ public static class HudBuilder
 		scene.Wire(gui);
 
 		// each submenu shows its objects under targetParent and calls back the controller
-		foreach (SubMenuBase subMenu in root.GetComponentsInChildren<SubMenuBase>(true))
+		List<SubMenuBase> subMenus = new List<SubMenuBase>(root.GetComponentsInChildren<SubMenuBase>(true));
+		if (scene.Find("SubMenus") != null)
+			subMenus.AddRange(scene.Find("SubMenus").GetComponentsInChildren<SubMenuBase>(true));
+		foreach (SubMenuBase subMenu in subMenus)
 		{
 			subMenu.parentScript = gui;
 			scene.Wire(subMenu);

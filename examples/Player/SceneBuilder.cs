@@ -1,6 +1,7 @@
 // The host's part of a scene file: the objects a builder makes, and the inspector references of the scripts set as a
 // scene file sets them (a field of a component or GameObject type gets the object of the scene it names, or a new
-// object named after the field; lists and arrays are empty and strings blank rather than null, as Unity leaves them).
+// object named after the field, but the HUD's InGameGUIController is set by the HUD; lists and arrays are empty and
+// strings blank rather than null, as Unity leaves them).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,7 +59,8 @@ public class SceneBuilder
 				Type fieldType = field.FieldType;
 				if (fieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(fieldType))
 				{
-					if (value as Object != null || fieldType.IsAbstract)
+					// the scene's one InGameGUIController is the HUD's, which sets its submenus' reference to it
+					if (value as Object != null || fieldType.IsAbstract || fieldType == typeof(InGameGUIController))
 						continue;
 					GameObject go = Find(field.Name) ?? Make(field.Name, script.gameObject);
 					if (fieldType == typeof(GameObject))
