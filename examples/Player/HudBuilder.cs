@@ -15,6 +15,10 @@ public static class HudBuilder
 
 		InGameGUIController gui = scene.Add<InGameGUIController>("InGameGUIController", root);
 		gui.gameObject.tag = "GUIController";
+		// buttons flash and grey out by swapping their sprite's atlas (ControllerHelper finds it by its tag)
+		AtlasHandler atlasHandler = scene.Add<AtlasHandler>("AtlasHandler", root);
+		atlasHandler.gameObject.tag = "AtlasHandler";
+		scene.Wire(atlasHandler);
 
 		// the HUD corners slide in and out
 		foreach (string corner in new[] { "topMid", "topRightCorner", "topLeftCorner", "botRightCorner", "botLeftCorner", "visitOtherHud" })
