@@ -84,6 +84,11 @@ public static class Scenes
 		scene.Add<GameSceneStarter>("GameSceneStarter");
 		BattleScenes.AddToBattle(scene);
 		BaseWorld.Build(scene);
+		// the building prefabs by type and the pause time, as in the base (InGameGUIController reads it each frame)
+		scene.Add<ResourceGUI>("ResourceGUI");
+		// the same GUI prefab as the base's: its controller's submenus
+		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
+		SocialScenes.Build(scene, scene.Find("SubMenus"));
 		BattleScenes.SetController(HudBuilder.Build(scene));
 		EffectScenes.Build(scene, false);
 	}
