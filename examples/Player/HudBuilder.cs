@@ -113,7 +113,12 @@ public static class HudBuilder
 		GameObject worldGui = scene.Make("BuildingSpritesPanel", root);
 		worldGui.tag = "BuildingSpritesPanel";
 		scene.Add<UILabel>("Timer", scene.Make("timerCloneable", worldGui));
-		scene.Make("harvestButtonCloneable", worldGui);
+		// a harvest button: HarvestHandler shows its "Button" (a collider, NGUI button calling Harvest) and sets its "Icon"
+		GameObject harvestButton = scene.Make("Button", scene.Make("harvestButtonCloneable", worldGui));
+		harvestButton.AddComponent<BoxCollider>();
+		harvestButton.AddComponent<UIButton>();
+		harvestButton.AddComponent<UIButtonMessage>().functionName = "Harvest";
+		scene.Add<UISprite>("Icon", harvestButton);
 		scene.Add<UILabel>("harvestAmountLabelCloneable", worldGui);
 		scene.Add<UILabel>("Label", scene.Make("buildingBubbleCloneable", worldGui));
 		foreach (string bar in new[] { "barFriendliesCloneable", "barEnemiesCloneable" })

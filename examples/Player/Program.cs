@@ -4,6 +4,7 @@
 //   send OBJECT METHOD [ARG]  what an NGUI button does: SendMessage to that object (ARG: a number, an object's name or text)
 //   type OBJECT TEXT       typing into that object's UIInput (or its UILabel), then return
 //   tap X Y                a touch at that screen point, down then up
+//   drag X0 Y0 X1 Y1       a touch held from one screen point to another (moving a building, panning), then up
 //   frames N               runs N frames
 //   seconds S              runs frames for S seconds, at the frame rate of the clock (the server answers in real time)
 //   show                   the active objects with their label texts, and the IMGUI buttons
@@ -73,6 +74,13 @@ public static class Program
 				Host.Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
 				Host.RunFrames(2);
 				break;
+			case "drag":
+				if (words.Count < 5)
+					goto default;
+				Host.Drag(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture),
+					float.Parse(words[3], CultureInfo.InvariantCulture), float.Parse(words[4], CultureInfo.InvariantCulture));
+				Host.RunFrames(17);
+				break;
 			case "frames":
 				Host.RunFrames(words.Count > 1 ? int.Parse(words[1]) : 1);
 				break;
@@ -85,7 +93,7 @@ public static class Program
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("Commands: click TEXT | send OBJECT METHOD [ARG] | type OBJECT TEXT | tap X Y | frames N | seconds S | show | quit");
+				Console.WriteLine("Commands: click TEXT | send OBJECT METHOD [ARG] | type OBJECT TEXT | tap X Y | drag X0 Y0 X1 Y1 | frames N | seconds S | show | quit");
 				break;
 		}
 		return true;

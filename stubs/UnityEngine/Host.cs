@@ -50,6 +50,19 @@ namespace UnityEngine
 			Input.queued.Enqueue(new Input.Step { touch = true, point = point, phase = TouchPhase.Ended });
 		}
 
+		// A touch held for half a second that moves from one screen point to another: down, moved each frame, up.
+		public static void Drag(float x0, float y0, float x1, float y1)
+		{
+			int moves = 15;
+			Input.queued.Enqueue(new Input.Step { touch = true, point = new Vector2(x0, y0), phase = TouchPhase.Began });
+			for (int i = 1; i <= moves; i++)
+			{
+				Vector2 point = new Vector2(x0 + (x1 - x0) * i / moves, y0 + (y1 - y0) * i / moves);
+				Input.queued.Enqueue(new Input.Step { touch = true, point = point, phase = TouchPhase.Moved });
+			}
+			Input.queued.Enqueue(new Input.Step { touch = true, point = new Vector2(x1, y1), phase = TouchPhase.Ended });
+		}
+
 		// A key pressed on the next frame and released on the one after.
 		public static void PressKey(KeyCode key)
 		{

@@ -72,6 +72,9 @@ public class BaseRulesTests : IDisposable {
 		Assert.Equal(ActionResult.Ok, vault.Upgrade());
 		Assert.Equal(before - cost.amount, user.GetResourceAmount(cost.type));
 		Assert.True(vault.IsUpgradeUnderWork());
+		// The new game's one engineer works on it (engineers are checked first); with a second one free, the building
+		// under upgrade is what refuses.
+		AddReady(Base.BuildingType.ConstructionYard);
 		Assert.Equal(ActionResult.RequirementsNotMet, vault.Upgrade());
 
 		Wait(seconds + 1);

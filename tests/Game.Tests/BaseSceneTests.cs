@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 using Vector2i = BasicTypes.Vector2i;
 
-// The home base scene as the Player builds it (J7, J8, J10, J13, J14, J19): "New local game" from the start menu, then
-// taps on the map (TouchClicker), the context menu's buttons and the OK button of a new building.
+// The home base scene as the Player builds it (J7, J8, J9, J10, J13, J14, J19): "New local game" from the start menu, then
+// taps and drags on the map (TouchClicker), the context menu's buttons and the OK button of a new building.
 [Collection("Engine")]
 public class BaseSceneTests : IDisposable {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "base-tests-" + Guid.NewGuid().ToString("N"));
@@ -21,12 +21,7 @@ public class BaseSceneTests : IDisposable {
 		Program.Run("click New local game");
 		Host.RunFrames(10);
 		Assert.Equal(SceneHelper.GetNameOfNextSceneToLoad(), Application.loadedLevelName);
-		// No first-commit code reads doCleanStart ("New local game"): the new game is made here, after the scene's start,
-		// and BuildingController puts it into the scene.
-		Assert.True(GVar.Instance.doCleanStart);
-		GVar.Instance.doCleanStart = false;
-		GVar.Instance.InitNewGame();
-		Host.RunFrames(2);
+		// The scene's GameSceneStarter made the new game and BuildingController put it into the scene.
 		Assert.True(ControllerHelper.buildingController.AreBaseObjectsCreated());
 		if (GVar.Instance.user.tutorial.tutorialStatus == TutorialStatus.Started)
 			GVar.Instance.user.tutorial.EndTutorial();
@@ -61,6 +56,15 @@ public class BaseSceneTests : IDisposable {
 		return new Vector2i(building.pos % HqMap.worldSideSize, building.pos / HqMap.worldSideSize);
 	}
 
+	// A touch held on the middle of a building's blocks and moved to put them at another map block.
+	static void Drag(Vector2i from, Vector2i to, int size) {
+		Vector3 offset = new Vector3(size / 2f, 0f, size / 2f);
+		Vector3 start = ControllerHelper.mainCamera.WorldToScreenPoint(Positioner.GetWorldCoordinateFromMapPosition(from) + offset);
+		Vector3 end = ControllerHelper.mainCamera.WorldToScreenPoint(Positioner.GetWorldCoordinateFromMapPosition(to) + offset);
+		Program.Run(FormattableString.Invariant($"drag {start.x} {start.y} {end.x} {end.y}"));
+		Host.RunFrames(2);
+	}
+
 	static void TapOn(BuildingBase building) {
 		TapOn(MapPosition(building), G.GetBuildingSize(building.buildingType));
 	}
@@ -86,12 +90,16 @@ public class BaseSceneTests : IDisposable {
 		throw new InvalidOperationException("No context button " + textKey + " among " + string.Join(", ", ContextButtonTexts()));
 	}
 
-	// What the shop does for a new building, then the OK button.
+	// What the shop does for a new building (it stands in the middle of the screen, on the HQ of a new game), the player
+	// drags it to the nearest free spot, then the OK button.
 	static bool BuildNew(Base.BuildingType type) {
 		int before = G.playerBase.CountBuildingsOfType(type);
+		int size = G.GetBuildingSize(type);
 		Gui.SetNewBuildingType(type);
-		Touch.SetupNewBuilding(ControllerHelper.resourceGUI.GetPrefabByType(type), G.GetBuildingSize(type), type);
+		Touch.SetupNewBuilding(ControllerHelper.resourceGUI.GetPrefabByType(type), size, type);
 		Host.RunFrames(1);
+		Vector2i at = Positioner.GetMapPositionFromWorldCoordinate(Positioner.GetBuildingTargetPositionFromPivot(Touch.GetPotentialBuilding().transform, type));
+		Drag(at, G.playerMap.GetCurrentMap().FindNearestSuitablePositionOfLocation(at, size), size);
 		Gui.OkButtonClicked();
 		Host.RunFrames(1);
 		return G.playerBase.CountBuildingsOfType(type) == before + 1;
@@ -137,6 +145,31 @@ public class BaseSceneTests : IDisposable {
 	}
 
 	[Fact]
+	public void DraggingASelectedBuildingMovesItAndLettingGoKeepsItThere() {
+		BuildingBase hq = G.playerBase.GetHQ();
+		int size = G.GetBuildingSize(hq.buildingType);
+		HqMap map = G.playerMap.GetCurrentMap();
+		Vector2i from = MapPosition(hq);
+		Vector2i to = map.FindNearestSuitablePositionOfLocation(from, size);
+
+		TapOn(hq);
+		Assert.Equal(TouchClicker.SelectMode.BuildingMove, Touch.GetCurrentSelectMode());
+		Drag(from, to, size);
+
+		Assert.Equal(hq.id, map.GetBuildingIdAt(to));
+		Assert.Equal(HqMap.BlockType.Empty, map.GetBlockTypeAt(from));
+		Vector2i shown = Positioner.GetMapPositionFromWorldCoordinate(Positioner.GetBuildingTargetPositionFromPivot(Touch.GetBuildingWithId(hq.id).transform, hq.buildingType));
+		Assert.Equal(to.x, shown.x);
+		Assert.Equal(to.y, shown.y);
+
+		// A tap on the ground lets the building go where it stands.
+		TapOn(new Vector2i(60, 40), 1);
+		Assert.Equal(-1, Touch.GetSelectedBuildingId());
+		Assert.Equal(to.x, MapPosition(hq).x);
+		Assert.Equal(to.y, MapPosition(hq).y);
+	}
+
+	[Fact]
 	public void BuildingANewBuildingPlacesItAndSpendsItsCost() {
 		Base.BuildingType type = Base.BuildingType.OilWell;
 		GameResource cost = G.GetBuildingBuildCost(type);
@@ -164,10 +197,13 @@ public class BaseSceneTests : IDisposable {
 		Assert.False(BuildNew(type));
 		Assert.Equal(TouchClicker.SelectMode.BuildingPlace, Touch.GetCurrentSelectMode());
 
+		// OK and Cancel take one press in a button's cooldown.
+		Host.RunSeconds(0.5f);
 		Gui.CancelButtonClicked();
 		Host.RunFrames(2);
 		Assert.Equal(TouchClicker.SelectMode.Free, Touch.GetCurrentSelectMode());
-		Assert.Null(Touch.GetPotentialBuilding());
+		// Destroyed, as Unity's null.
+		Assert.True(Touch.GetPotentialBuilding() == null);
 		Assert.Equal(count, G.playerBase.CountBuildingsOfType(type));
 	}
 
@@ -177,6 +213,7 @@ public class BaseSceneTests : IDisposable {
 		oilWell.lastTimeHarvested = G.timestamp.AddDays(-30);
 		int canStillCollect = G.user.HowMuchCanStillCollect(GameResource.ResourceType.Coins);
 		int coins = G.user.coins;
+		Assert.True(canStillCollect > 0);
 		Assert.True(oilWell.GetHarvestAmount() > canStillCollect);
 
 		TapOn(oilWell);
@@ -223,6 +260,8 @@ public class BaseSceneTests : IDisposable {
 
 	[Fact]
 	public void RearmingAMineThatWentOffSpendsItsCost() {
+		// Mines come with HQ level 2.
+		G.playerBase.GetHQ().level = 2;
 		BuildingBase mine = BuildReady(Base.BuildingType.APMine);
 		mine.needRearming = true;
 		GameResource cost = G.GetBuildingRearmCost(mine.buildingType, mine.level);

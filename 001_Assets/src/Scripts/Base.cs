@@ -12,6 +12,8 @@ using BasicTypes;
 public class Base
 {
 	public const int maxHqLevel = 10;
+	// The coins and the supplies that the HQ holds (InfoBuildingSubMenu shows its capacity as 1000 of each).
+	public const int hqStoreAmount = 1000;
 
 	#region enums
 	// NONE is 0 (GVar's per-type caches keep NONE at index 0), then the buildings and the decorations
@@ -843,7 +845,7 @@ public class Base
 
 	/// <summary>
 	/// The storage of each resource: what the store buildings (vaults, supply depots, alliance building) hold,
-	/// and what the HQ holds of coins and supplies.
+	/// and what the HQ holds of coins and supplies (on every level, as the HQ's info shows).
 	/// </summary>
 	public void RecalculateStorage()
 	{
@@ -855,9 +857,8 @@ public class Base
 			BuildingBase building = baseBuildings[i];
 			if (building.buildingType == BuildingType.HQ)
 			{
-				int hqCapacity = GVar.Instance.GetBuildingMaxCapacity(building.buildingType, building.level);
-				coins += hqCapacity;
-				supplies += hqCapacity;
+				coins += hqStoreAmount;
+				supplies += hqStoreAmount;
 				continue;
 			}
 			int amount = building.GetStoreAmount();
