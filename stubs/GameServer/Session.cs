@@ -47,16 +47,19 @@ public class Session
 					break;
 				List<string> names = new List<string>();
 				List<byte[]> datas = new List<byte[]>();
+				bool kickSent = kickedOut;
 				Handle(container, names, datas);
 				if (closing)
 					break;
+				// After the kick-out nothing more is answered; the connection stays open (the client reads the kick
+				// only while it is) until the client closes it.
+				if (kickSent)
+					continue;
 				if (names.Count == 0)
 					System.Threading.Thread.Sleep(beat);
 				Social.UpdateWars(DateTime.UtcNow);
 				TakePushed(names, datas);
 				Send(names, datas);
-				if (kickedOut)
-					break;
 			}
 		}
 		catch (Exception e)

@@ -31,7 +31,7 @@ public class EditorTests : IDisposable {
 	static HqMap Map { get { return GVar.Instance.playerMap.GetCurrentMap(); } }
 	static EditorController Editor { get { return ControllerHelper.GetEditorController(); } }
 
-	// "New local game", made after the scene's start as BaseSceneTests do.
+	// "New local game": the base scene's GameSceneStarter makes the new game.
 	void StartLocalGame() {
 		Host.Reset();
 		Host.SetDataPath(Path.Combine(folder, "client"));
@@ -41,11 +41,7 @@ public class EditorTests : IDisposable {
 		Host.RunFrames(1);
 		Program.Run("click New local game");
 		Host.RunFrames(10);
-		G.doCleanStart = false;
-		G.InitNewGame();
-		Host.RunFrames(2);
 		Assert.True(ControllerHelper.buildingController.AreBaseObjectsCreated());
-		G.loadFromNet = false;
 		EndTutorial();
 	}
 
@@ -77,7 +73,7 @@ public class EditorTests : IDisposable {
 		throw new TimeoutException("The game server did not start");
 	}
 
-	// From the start menu: Play on server as the player, until the server's save is in the base scene.
+	// From the start menu: Play on server as the player; the base scene's GameSceneStarter connects and applies the server's save.
 	void PlayOnServer(string player) {
 		NetClient.Reset();
 		Host.Reset();
@@ -89,12 +85,7 @@ public class EditorTests : IDisposable {
 		Program.Run("type NameInput " + player);
 		Program.Run("click Play on server");
 		Host.RunFrames(10);
-		Assert.True(NetClient.Connect(false));
-		NetClient.LoadSaveFile(G.userToLoadFromServer, G.userToLoadFromServer, false);
-		for (int i = 0; i < 100 && !G.netLoaded; i++)
-			Program.RunRealSeconds(0.1f);
 		Assert.True(G.netLoaded);
-		Host.RunFrames(2);
 		Assert.True(ControllerHelper.buildingController.AreBaseObjectsCreated());
 		EndTutorial();
 	}

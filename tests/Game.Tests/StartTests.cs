@@ -58,15 +58,11 @@ public class StartTests : IDisposable {
 		throw new TimeoutException("The game server did not start");
 	}
 
-	// Play on server: the next scene, then NetClient's connect and "load" until the server's save is applied.
+	// Play on server: the base scene, whose GameSceneStarter connects and applies the server's save.
 	void PlayOnServer() {
 		Program.Run("click Play on server");
 		Host.RunFrames(10);
 		Assert.Equal(SceneHelper.GetNameOfNextSceneToLoad(), Application.loadedLevelName);
-		Assert.True(NetClient.Connect(false));
-		NetClient.LoadSaveFile(GVar.Instance.userToLoadFromServer, GVar.Instance.userToLoadFromServer, false);
-		for (int i = 0; i < 100 && !GVar.Instance.netLoaded; i++)
-			Program.RunRealSeconds(0.1f);
 	}
 
 	[Fact]
@@ -108,7 +104,6 @@ public class StartTests : IDisposable {
 		Program.Run("type NameInput dave");
 		PlayOnServer();
 
-		GVar.Instance.isPlaying = true;
 		UserActiveCheck.lastActivityTime = GVar.Instance.timestamp.AddHours(-1);
 		for (int i = 0; i < 50 && !GVar.Instance.tooLongInactive; i++)
 			Program.RunRealSeconds(0.1f);
