@@ -30,6 +30,8 @@ public static class Scenes
 		UIInput nameInput = scene.Add<UIInput>("NameInput", root);
 		nameInput.label = scene.Add<UILabel>("Label", nameInput.gameObject);
 		scene.Add<UILabel>("ServerAddress", root);
+		// the Asian fonts that labels switch to (MainMenuInfoPopup, LabelTimeUpdater find it by name)
+		scene.Add<AsianFontLoader>("AsianFontLoader");
 
 		SubMenuScenes.BuildMainMenuInfoPopup(scene, root);
 		Main main = scene.Add<Main>("Main");
@@ -68,6 +70,7 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		scene.Add<GameSceneStarter>("GameSceneStarter");
+		scene.Add<AsianFontLoader>("AsianFontLoader");
 		BattleScenes.AddToBase(scene);
 		BaseWorld.Build(scene);
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
@@ -82,6 +85,7 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		scene.Add<GameSceneStarter>("GameSceneStarter");
+		scene.Add<AsianFontLoader>("AsianFontLoader");
 		BattleScenes.AddToBattle(scene);
 		BaseWorld.Build(scene);
 		// the building prefabs by type and the pause time, as in the base (InGameGUIController reads it each frame)

@@ -26,12 +26,7 @@ public class SocialTests : IDisposable {
 		Program.Run("type NameInput alice");
 		Program.Run("click Play on server");
 		Host.RunFrames(10);
-		Assert.True(NetClient.Connect(false));
-		NetClient.LoadSaveFile(GVar.Instance.userToLoadFromServer, GVar.Instance.userToLoadFromServer, false);
-		WaitFor(() => GVar.Instance.netLoaded);
-		GVar.Instance.isPlaying = true;
-		if (ControllerHelper.atlasHandler == null)
-			new GameObject("AtlasHandler").AddComponent<AtlasHandler>();
+		Assert.True(GVar.Instance.netLoaded);
 	}
 
 	public void Dispose() {
@@ -121,6 +116,7 @@ public class SocialTests : IDisposable {
 		Assert.Contains("Iron Wolves", listed.names);
 		Assert.Equal(new[] { "Iron Wolves" }, found.names);
 		Assert.Equal(Player.allianceId, joined.id);
+		ServerGUIBridge.allianceUsers = null;
 		NetClient.SendRequestAllianceUserList(Player.allianceId);
 		WaitFor(() => ServerGUIBridge.allianceUsers != null && ServerGUIBridge.allianceUsers.names.Length == 2);
 		Assert.Contains("bob", ServerGUIBridge.allianceUsers.names);
