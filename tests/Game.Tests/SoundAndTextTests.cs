@@ -87,17 +87,6 @@ public class SoundAndTextTests : IDisposable {
 		SoundManager soundManager = LoadBase();
 		AudioSource music = Source(soundManager, "MusicAudioSource");
 
-		GVar.Instance.playerMap.ChangeMapModeTo(PlayerMap.MapMode.EnemyHq);
-		GVar.Instance.battleController.currentBattleState = BattleController.BattleState.Planning;
-		Host.RunFrames(1);
-		Assert.Equal("AttackPlanning", music.clip.name);
-
-		GVar.Instance.battleController.currentBattleState = BattleController.BattleState.Started;
-		Host.RunFrames(1);
-		Assert.Equal("Attack", music.clip.name);
-
-		GVar.Instance.playerMap.ChangeMapModeTo(PlayerMap.MapMode.OurHq);
-		Host.RunFrames(1);
 		soundManager.EditorMusicIn();
 		Assert.False(music.isPlaying);
 		Assert.True(Source(soundManager, "SecondaryMusicAudioSource").isPlaying);
@@ -105,6 +94,23 @@ public class SoundAndTextTests : IDisposable {
 		Assert.Equal("OwnBase", music.clip.name);
 		Assert.True(music.isPlaying);
 		Assert.False(Source(soundManager, "SecondaryMusicAudioSource").isPlaying);
+
+		GVar.Instance.user.tutorial.EndTutorial();
+		BattleSetup.LocalEnemy();
+		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 2);
+		BattleSetup.OpenBattleScene();
+		Assert.Equal("AttackPlanning", music.clip.name);
+
+		Program.Run("send BattleSubMenu UnitSlotButtonClicked \"UnitSlot 1\"");
+		ControllerHelper.touchClicker.MoveUnits(BattleSetup.MapPositionOf(Base.BuildingType.HQ));
+		Host.RunFrames(1);
+		Assert.Equal(BattleController.BattleState.Started, GVar.Instance.battleController.currentBattleState);
+		Assert.Equal("Attack", music.clip.name);
+
+		Host.RunSeconds(1f);
+		Program.Run("send BattleSubMenu EndBattleButtonClicked");
+		Assert.Equal("Defeat", music.clip.name);
+		Assert.False(music.loop);
 	}
 
 	[Fact]
