@@ -99,6 +99,44 @@ public class StartTests : IDisposable {
 	}
 
 	[Fact]
+	public void WithTheServerDownPlayOnServerGoesBackToTheMenuAndPlaysOnceItIsUp() {
+		Program.Run("type NameInput erin");
+
+		Program.Run("click Play on server");
+		Host.RunFrames(10);
+		Assert.Equal(Scenes.StartMenu, Application.loadedLevelName);
+		Assert.False(GVar.Instance.netLoaded);
+
+		StartServer();
+		PlayOnServer();
+		Assert.True(GVar.Instance.netLoaded);
+		Assert.Equal("erin", GVar.Instance.user.name);
+	}
+
+	// The editor watches the connection each frame (NetClient.IsConnected): a beat missing for 7 seconds makes the client
+	// connect again and send its user id; the server, back up with its data, takes the connection as the player's.
+	[Fact]
+	public void TheClientReconnectsWhenTheServerIsBack() {
+		StartServer();
+		Program.Run("type NameInput fay");
+		PlayOnServer();
+		GVar.Instance.user.tutorial.EndTutorial();
+		ControllerHelper.inGameGUIController.SendMessage("EditorButtonClicked");
+		Host.RunSeconds(1f);
+		Assert.NotNull(ControllerHelper.GetEditorController());
+
+		server.Kill();
+		server.WaitForExit();
+		StartServer();
+		for (int i = 0; i < 150 && !NetClient.justReconnected; i++)
+			Program.RunRealSeconds(0.1f);
+
+		Assert.True(NetClient.justReconnected);
+		Assert.True(NetClient.IsConnected());
+		Assert.NotEqual(EditorPopup.ActionType.TooLongInactive, ControllerHelper.GetEditorController().doWithMedalsPopup.GetComponent<EditorPopup>().actionType);
+	}
+
+	[Fact]
 	public void ServerKicksOutAPlayerAwayTooLong() {
 		StartServer();
 		Program.Run("type NameInput dave");
