@@ -58,15 +58,11 @@ public class StartTests : IDisposable {
 		throw new TimeoutException("The game server did not start");
 	}
 
-	// Play on server: the next scene, then NetClient's connect and "load" until the server's save is applied.
+	// Play on server: the base scene, whose GameSceneStarter connects and applies the server's save.
 	void PlayOnServer() {
 		Program.Run("click Play on server");
 		Host.RunFrames(10);
 		Assert.Equal(SceneHelper.GetNameOfNextSceneToLoad(), Application.loadedLevelName);
-		Assert.True(NetClient.Connect(false));
-		NetClient.LoadSaveFile(GVar.Instance.userToLoadFromServer, GVar.Instance.userToLoadFromServer, false);
-		for (int i = 0; i < 100 && !GVar.Instance.netLoaded; i++)
-			Program.RunRealSeconds(0.1f);
 	}
 
 	[Fact]
@@ -103,12 +99,49 @@ public class StartTests : IDisposable {
 	}
 
 	[Fact]
+	public void WithTheServerDownPlayOnServerGoesBackToTheMenuAndPlaysOnceItIsUp() {
+		Program.Run("type NameInput erin");
+
+		Program.Run("click Play on server");
+		Host.RunFrames(10);
+		Assert.Equal(Scenes.StartMenu, Application.loadedLevelName);
+		Assert.False(GVar.Instance.netLoaded);
+
+		StartServer();
+		PlayOnServer();
+		Assert.True(GVar.Instance.netLoaded);
+		Assert.Equal("erin", GVar.Instance.user.name);
+	}
+
+	// The editor watches the connection each frame (NetClient.IsConnected): a beat missing for 7 seconds makes the client
+	// connect again and send its user id; the server, back up with its data, takes the connection as the player's.
+	[Fact]
+	public void TheClientReconnectsWhenTheServerIsBack() {
+		StartServer();
+		Program.Run("type NameInput fay");
+		PlayOnServer();
+		GVar.Instance.user.tutorial.EndTutorial();
+		ControllerHelper.inGameGUIController.SendMessage("EditorButtonClicked");
+		Host.RunSeconds(1f);
+		Assert.NotNull(ControllerHelper.GetEditorController());
+
+		server.Kill();
+		server.WaitForExit();
+		StartServer();
+		for (int i = 0; i < 150 && !NetClient.justReconnected; i++)
+			Program.RunRealSeconds(0.1f);
+
+		Assert.True(NetClient.justReconnected);
+		Assert.True(NetClient.IsConnected());
+		Assert.NotEqual(EditorPopup.ActionType.TooLongInactive, ControllerHelper.GetEditorController().doWithMedalsPopup.GetComponent<EditorPopup>().actionType);
+	}
+
+	[Fact]
 	public void ServerKicksOutAPlayerAwayTooLong() {
 		StartServer();
 		Program.Run("type NameInput dave");
 		PlayOnServer();
 
-		GVar.Instance.isPlaying = true;
 		UserActiveCheck.lastActivityTime = GVar.Instance.timestamp.AddHours(-1);
 		for (int i = 0; i < 50 && !GVar.Instance.tooLongInactive; i++)
 			Program.RunRealSeconds(0.1f);
