@@ -142,13 +142,15 @@ public static class HudBuilder
 
 		scene.Wire(gui);
 
-		// each submenu shows its objects under targetParent and calls back the controller
+		// each submenu shows its own objects under its own targetParent and calls back the controller
 		List<SubMenuBase> subMenus = new List<SubMenuBase>(root.GetComponentsInChildren<SubMenuBase>(true));
 		if (scene.Find("SubMenus") != null)
 			subMenus.AddRange(scene.Find("SubMenus").GetComponentsInChildren<SubMenuBase>(true));
 		foreach (SubMenuBase subMenu in subMenus)
 		{
 			subMenu.parentScript = gui;
+			if (subMenu.targetParent == null)
+				subMenu.targetParent = scene.Make(subMenu.name + " targetParent", subMenu.gameObject);
 			scene.Wire(subMenu);
 		}
 

@@ -70,6 +70,8 @@ public static class Scenes
 		scene.Add<GameSceneStarter>("GameSceneStarter");
 		BattleScenes.AddToBase(scene);
 		BaseWorld.Build(scene);
+		// the civilians of the own base, that run off from a touch on the ground (TouchClicker) and hide in the editor
+		scene.Wire(scene.Add<CivilianController>("CivilianController"));
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 		SocialScenes.Build(scene, scene.Find("SubMenus"));
 		BattleScenes.SetController(HudBuilder.Build(scene));

@@ -44,9 +44,11 @@ public class HudTests : IDisposable {
 		return GVar.Instance.playerBase.baseBuildings.First(b => b.buildingType == type);
 	}
 
-	// A tap on the building where the camera shows it: the touch clicker selects it and opens the context menu.
+	// A tap on the middle of the building's blocks where the camera shows them: the touch clicker selects it and opens
+	// the context menu.
 	static void TapBuilding(BuildingBase building) {
-		Vector3 world = ControllerHelper.touchClicker.GetBuildingGuiTargetWithId(building.id).position;
+		int size = GVar.Instance.GetBuildingSize(building.buildingType);
+		Vector3 world = ControllerHelper.touchClicker.GetBuildingWithId(building.id).transform.position + new Vector3(size / 2f, 0f, size / 2f);
 		Vector3 screen = ControllerHelper.mainCamera.WorldToScreenPoint(world);
 		Program.Run("tap " + (int)screen.x + " " + (int)screen.y);
 		Host.RunFrames(5);
@@ -80,6 +82,8 @@ public class HudTests : IDisposable {
 	[Fact]
 	public void TappingTheHqOpensItsContextMenuWithInfoAndUpgrade() {
 		InGameGUIController gui = NewLocalGame();
+		// the tutorial offers the HQ's upgrade only at its own step
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
 
 		TapBuilding(Building(Base.BuildingType.HQ));
 

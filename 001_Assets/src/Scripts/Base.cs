@@ -855,7 +855,9 @@ public class Base
 			BuildingBase building = baseBuildings[i];
 			if (building.buildingType == BuildingType.HQ)
 			{
-				int hqCapacity = GVar.Instance.GetBuildingMaxCapacity(building.buildingType, building.level);
+				// the HQ's info shows it holding 1000 coins and 1000 supplies (InfoBuildingSubMenu); the capacity data
+				// (GetBuildingMaxCapacity) is the producers' only and gives -1 for it
+				int hqCapacity = 1000;
 				coins += hqCapacity;
 				supplies += hqCapacity;
 				continue;
