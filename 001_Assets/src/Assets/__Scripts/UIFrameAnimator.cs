@@ -37,7 +37,15 @@ public class UIFrameAnimator : MonoBehaviour
 	{
 		SetShowPositionIfNeeded();
 		StopAllCoroutines();
-		StartCoroutine(Animate(show ? showLocalPosition : showLocalPosition + hideOffset, animationTime / Mathf.Max(speed, 0.01f), delay));
+		Vector3 target = show ? showLocalPosition : showLocalPosition + hideOffset;
+		float duration = animationTime / Mathf.Max(speed, 0.01f);
+		if (delay <= 0f)
+		{
+			// at once, also while the part is hidden (the tutorial hides HUD corners): it is in place when shown
+			TweenPosition.Begin(gameObject, duration, target);
+			return;
+		}
+		StartCoroutine(Animate(target, duration, delay));
 	}
 
 	private IEnumerator Animate(Vector3 target, float duration, float delay)
