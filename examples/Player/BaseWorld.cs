@@ -47,6 +47,8 @@ public static class BaseWorld
 			return particle;
 		});
 		scene.Wire(buildingController);
+		// the pooled particles of the buildings: explosions, collected loot, mines
+		scene.Wire(scene.Add<ParticleManager>("ParticleManager"));
 
 		// The ground (a plane of 10 x 10 scaled to the world) that the touches hit, and the obstacles.
 		WorldCreator3 worldCreator = scene.Add<WorldCreator3>("WorldCreator");

@@ -135,7 +135,10 @@ public static class BattleScenes
 		GameObject rank = scene.Make("RankWithWreaths - Player", item);
 		scene.Add<UISprite>("Sprite (HD_battlerank_frames_big)", rank);
 		scene.Make("RankWithWreaths", item);
-		scene.Make("Expression", scene.Make("Panel - Expression", item));
+		// the attacker's expression on a defence entry: its face and its text (Expression.setExpression)
+		GameObject expression = scene.Make("Expression", scene.Make("Panel - Expression", item));
+		scene.Add<UISprite>("Sprite - character", expression);
+		scene.Add<UILabel>("Label", expression);
 		scene.Make("0", scene.Make("ReplayID", item));
 		foreach (string button in new string[] { "Button - Replay", "Button - Revenge", "Button - Info" })
 			scene.Add<UILabel>("Label", scene.Make(button, item));

@@ -64,7 +64,12 @@ public static class HudBuilder
 		scene.Add<UISprite>("shieldIcon", shield);
 
 		GameObject botRight = scene.Find("botRightCorner");
-		scene.Add<UILabel>("Label", scene.Make("battleButton", botRight));
+		// the attack button opens the find-match menu
+		GameObject battleButton = scene.Make("battleButton", botRight);
+		scene.Add<UILabel>("Label", battleButton);
+		UIButtonMessage attack = battleButton.AddComponent<UIButtonMessage>();
+		attack.target = scene.Find("FindMatchSubMenu");
+		attack.functionName = "AttackButtonClicked";
 		GameObject vip = scene.Make("vipButton", botRight);
 		scene.Make("BtnDis", vip);
 		scene.Make("BtnShine", vip);

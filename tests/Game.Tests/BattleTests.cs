@@ -106,8 +106,12 @@ public class BattleTests : IDisposable {
 		PlayOnServer(attacker);
 		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 6);
 
-		BattleSetup.OpenBattleScene();
+		// the HUD's attack button (hidden by the tutorial), then the find-match menu's button
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
+		Program.Run("send battleButton OnClick");
+		Program.Run("send \"Button - FindMatch\" OnClick");
 		WaitFor(() => GVar.Instance.enemyLoadedFromServer, 10f);
+		Assert.Equal(SceneHelper.GetNameOfNextSceneToLoad(), Application.loadedLevelName);
 		Assert.Equal(defender, GVar.Instance.enemyName);
 		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
 
@@ -128,18 +132,15 @@ public class BattleTests : IDisposable {
 		return GVar.Instance.user.battleLog.Last();
 	}
 
-	// From the start menu to one's base on the server (as StartTests does).
+	// From the start menu to one's base on the server: the base scene loads the server's save.
 	internal static void PlayOnServer(string name) {
 		Host.LoadScene(Scenes.StartMenu);
 		Host.RunFrames(1);
 		Program.Run("type NameInput " + name);
 		Program.Run("click Play on server");
 		Host.RunFrames(10);
-		Assert.True(NetClient.Connect(false));
-		NetClient.LoadSaveFile(name, name, false);
-		for (int i = 0; i < 100 && !GVar.Instance.netLoaded; i++)
-			Program.RunRealSeconds(0.1f);
 		Assert.True(GVar.Instance.netLoaded);
+		Assert.Equal(name, GVar.Instance.user.name);
 	}
 
 	internal static void WaitFor(Func<bool> condition, float seconds) {

@@ -30,12 +30,19 @@ public class ReplayTests : IDisposable {
 		try { Directory.Delete(folder, true); } catch (IOException) { }
 	}
 
-	// A battle of four riflemen against the local enemy's HQ, ended by retreat after some seconds.
+	// In one's new local game, a battle of four riflemen against the local enemy's HQ, ended by retreat after some seconds.
 	static BattleLogEntry FightLocalBattle(float seconds) {
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+		Program.Run("click New local game");
+		Host.RunSeconds(1f);
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
 		BattleSetup.LocalEnemy();
 		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 4);
-		BattleSetup.OpenBattleScene();
-		Host.RunFrames(5);
+		// the HUD's attack button, then the find-match menu's button
+		Program.Run("send battleButton OnClick");
+		Program.Run("send \"Button - FindMatch\" OnClick");
+		Host.RunSeconds(2f);
 		Program.Run("send BattleSubMenu UnitSlotButtonClicked \"UnitSlot 1\"");
 		ControllerHelper.touchClicker.MoveUnits(BattleSetup.MapPositionOf(Base.BuildingType.HQ));
 		Host.RunSeconds(seconds);
@@ -54,6 +61,7 @@ public class ReplayTests : IDisposable {
 		Host.RunFrames(1);
 		if (attackTab)
 			Program.Run("send AttackDefenceLogSubMenu AttackLogTabButtonClicked");
+		Host.RunSeconds(0.5f);
 	}
 
 	[Fact]
@@ -61,8 +69,9 @@ public class ReplayTests : IDisposable {
 		BattleLogEntry attack = FightLocalBattle(15f);
 		List<Vector3> positions = UnitPositions();
 		int destroyed = GVar.Instance.battleController.GetBuildingsDestroyedPercentageInt();
-		Assert.True(positions.Count == 4);
+		Assert.Equal(4, positions.Count);
 
+		Host.RunSeconds(1f);
 		Program.Run("send BattleSubMenu ReturnHomeButtonClicked");
 		Host.RunSeconds(2f);
 		ShowLog(true);
@@ -73,7 +82,9 @@ public class ReplayTests : IDisposable {
 		Assert.Equal(attack.replayId, GVar.Instance.playerBase.playReplayId);
 		Program.Run("send ReplaySubMenu ReplaySpeedButtonClicked");
 		Assert.Equal(2f, Time.timeScale);
+		Host.RunSeconds(0.5f);
 		Program.Run("send ReplaySubMenu ReplaySpeedButtonClicked");
+		Host.RunSeconds(0.5f);
 		Program.Run("send ReplaySubMenu ReplaySpeedButtonClicked");
 		Assert.Equal(1f, Time.timeScale);
 

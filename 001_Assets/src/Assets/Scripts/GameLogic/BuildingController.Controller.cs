@@ -100,6 +100,11 @@ public partial class BuildingController : MonoBehaviour
 		for (int i = 0; i < buildings.Length; i++)
 		{
 			BuildingBase buildingBase = buildings[i];
+			if (mapMode == PlayerMap.MapMode.EnemyHq || mapMode == PlayerMap.MapMode.ReplayHq)
+			{
+				// the attacked base's buildings start the battle with their health and armour
+				buildingBase.battleStats.InitializeForBattle(buildingBase);
+			}
 			int buildingSize = GVar.Instance.GetBuildingSize(buildingBase.buildingType);
 			Vector2i mapPosition = new Vector2i(buildingBase.pos % HqMap.worldSideSize, buildingBase.pos / HqMap.worldSideSize);
 			if (currentMap.GetBuildingIdAt(mapPosition) != buildingBase.id)
