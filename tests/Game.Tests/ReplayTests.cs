@@ -152,9 +152,12 @@ public class ReplayTests : IDisposable {
 
 		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 2);
 		Program.Run("send AttackDefenceLogSubMenu RevengeButtonClicked \"" + revenge.name + "\"");
+		// a new player's shield: the warning that revenge ends it, then OK
+		Assert.True(GVar.Instance.user.shieldEndTime > GVar.Instance.timestamp);
+		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
 		BattleTests.WaitFor(() => GVar.Instance.enemyLoadedFromServer, 10f);
 
-		Assert.True(defence.hasBeenRevenged);
+		Assert.True(GVar.Instance.revengeBattle);
 		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
 		Assert.Equal("abe", GVar.Instance.enemyName);
 	}

@@ -628,6 +628,11 @@ public class FinishWithMedalsPopup : SubMenuBase
 				NetClient.SendRequestLeaveFromAlliance();
 				return false;
 			
+			case ActionType.LosingShieldRevengeWarning:
+				// the player takes the loss of the shield: on to the revenge battle
+				parentScript.attackDefenceLogSubMenu.FadeInBlackCloudsAndWaitForRevengeBattleLoad();
+				return false;
+			
 			case ActionType.Confirmation:
 				return positiveAction != null && positiveAction();
 			
