@@ -64,7 +64,12 @@ public static class HudBuilder
 		scene.Add<UISprite>("shieldIcon", shield);
 
 		GameObject botRight = scene.Find("botRightCorner");
-		scene.Add<UILabel>("Label", scene.Make("battleButton", botRight));
+		// the attack button opens the find-match menu
+		GameObject battleButton = scene.Make("battleButton", botRight);
+		scene.Add<UILabel>("Label", battleButton);
+		UIButtonMessage attack = battleButton.AddComponent<UIButtonMessage>();
+		attack.target = scene.Find("FindMatchSubMenu");
+		attack.functionName = "AttackButtonClicked";
 		GameObject vip = scene.Make("vipButton", botRight);
 		scene.Make("BtnDis", vip);
 		scene.Make("BtnShine", vip);
@@ -147,13 +152,15 @@ public static class HudBuilder
 
 		scene.Wire(gui);
 
-		// each submenu shows its objects under targetParent and calls back the controller
+		// each submenu shows its own objects under its own targetParent and calls back the controller
 		List<SubMenuBase> subMenus = new List<SubMenuBase>(root.GetComponentsInChildren<SubMenuBase>(true));
 		if (scene.Find("SubMenus") != null)
 			subMenus.AddRange(scene.Find("SubMenus").GetComponentsInChildren<SubMenuBase>(true));
 		foreach (SubMenuBase subMenu in subMenus)
 		{
 			subMenu.parentScript = gui;
+			if (subMenu.targetParent == null)
+				subMenu.targetParent = scene.Make(subMenu.name + " targetParent", subMenu.gameObject);
 			scene.Wire(subMenu);
 		}
 
