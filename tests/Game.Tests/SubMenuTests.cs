@@ -17,6 +17,10 @@ public class SubMenuTests : IDisposable {
 		Host.RunFrames(1);
 		Program.Run("click New local game");
 		Host.RunFrames(10);
+		// the new game's tutorial locks training and unit upgrades: the player skips it
+		NextClick();
+		Menu<TutorialSubMenu>("TutorialSubMenu").TutorialSkipClicked();
+		Host.RunFrames(2);
 	}
 
 	public void Dispose() {
@@ -39,9 +43,57 @@ public class SubMenuTests : IDisposable {
 		Player.GiveResource(new GameResource(amount, type));
 	}
 
-	static BuildingBase AddBuilding(Base.BuildingType type) {
-		GVar.Instance.playerBase.AddBuildingImmediately(type);
-		return GVar.Instance.playerBase.GetLatestAddedBuilding();
+	static InGameGUIController Gui { get { return ControllerHelper.inGameGUIController; } }
+	static TouchClicker Touch { get { return ControllerHelper.touchClicker; } }
+
+	// What the shop does for a new building, dragged to a free place, the OK button, the build finished at once; the new
+	// building stays selected.
+	static BuildingBase BuildReady(Base.BuildingType type) {
+		GameResource cost = GVar.Instance.GetBuildingBuildCost(type);
+		Give(cost.type, cost.amount);
+		int size = GVar.Instance.GetBuildingSize(type);
+		BasicTypes.Vector2i free = GVar.Instance.playerMap.GetCurrentMap().FindNearestSuitablePositionOfLocation(new BasicTypes.Vector2i(60, 40), size);
+		Gui.SetNewBuildingType(type);
+		Touch.SetupNewBuildingToPosition(ControllerHelper.resourceGUI.GetPrefabByType(type), size, type, Positioner.GetWorldCoordinateFromMapPosition(free));
+		Host.RunFrames(1);
+		Gui.OkButtonClicked();
+		Host.RunFrames(1);
+		BuildingBase building = GVar.Instance.playerBase.GetLatestAddedBuilding();
+		Assert.Equal(type, building.buildingType);
+		building.ForceFinishBuildingNow();
+		Touch.ResetBuildingPositionIfBuildingIsSelected();
+		Host.RunFrames(1);
+		Assert.Same(building, Touch.GetLastClickedBuilding());
+		return building;
+	}
+
+	// The HQ upgraded and finished with medals until it allows the building.
+	static void RaiseHqUntilItAllows(Base.BuildingType type) {
+		BuildingBase hq = GVar.Instance.playerBase.GetHQ();
+		while (GVar.Instance.GetBuildingMaxAmountInHqLevel(type, hq.level) == 0) {
+			GameResource cost = hq.GetUpgradeCost();
+			Give(cost.type, cost.amount);
+			Assert.Equal(ActionResult.OK, hq.Upgrade());
+			Give(GameResource.ResourceType.Medals, hq.GetUpgradeNowMedalsNeed());
+			Assert.Equal(ActionResult.OK, hq.FinishUpgradeNow());
+		}
+	}
+
+	// The train menu of a new barracks, as its context button opens it; its list of units is filled on the next frame.
+	static TrainSubMenu OpenTraining() {
+		BuildReady(Base.BuildingType.Barracks);
+		Gui.GotoTrain();
+		Host.RunFrames(2);
+		return Menu<TrainSubMenu>("TrainSubMenu");
+	}
+
+	// A list item's child, the item named "<prefix> ... <number>" as the menus name their clones.
+	static GameObject ItemChild(Component menu, string prefix, int number, string child) {
+		foreach (Transform t in menu.GetComponentsInChildren<Transform>()) {
+			if (t.name.StartsWith(prefix + " ") && t.name.EndsWith(" " + number))
+				return t.Find(child).gameObject;
+		}
+		throw new InvalidOperationException("No item " + prefix + " " + number);
 	}
 
 	[Fact]
@@ -84,13 +136,15 @@ public class SubMenuTests : IDisposable {
 		Assert.Equal(ActionResult.OK, hq.FinishUpgradeNow());
 		Assert.Equal(level + 1, hq.level);
 
+		// the refund fits in the storage the spent price leaves
 		cost = hq.GetUpgradeCost();
+		Player.UseResource(new GameResource(Player.GetResourceAmount(cost.type), cost.type));
 		Give(cost.type, cost.amount);
-		int before = Player.GetResourceAmount(cost.type);
 		Assert.Equal(ActionResult.OK, hq.Upgrade());
+		Assert.Equal(0, Player.GetResourceAmount(cost.type));
 		hq.CancelUpgrade();
 		Assert.False(hq.IsUpgradeUnderWork());
-		Assert.True(Player.GetResourceAmount(cost.type) > before - cost.amount);
+		Assert.True(Player.GetResourceAmount(cost.type) > 0);
 	}
 
 	[Fact]
@@ -153,31 +207,27 @@ public class SubMenuTests : IDisposable {
 
 	[Fact]
 	public void TrainingQueuesTheUnitInTheFirstSlotAndSpendsItsPrice() {
-		TrainSubMenu train = Menu<TrainSubMenu>("TrainSubMenu");
-		BuildingBase barracks = AddBuilding(Base.BuildingType.Barracks);
+		TrainSubMenu train = OpenTraining();
 		UnitBase.UnitType rifleman = UnitBase.UnitType.Rifleman;
 		byte level = GVar.Instance.playerBase.GetUnitSizeLevelOfUnit(rifleman, 1);
 		GameResource price = new GameResource(GVar.Instance.GetUnitTrainingPriceAtLevel(rifleman, level), GVar.Instance.GetUnitTrainingCostType(rifleman));
 		Give(price.type, price.amount);
 		int before = Player.GetResourceAmount(price.type);
 
-		train.UpdateTrainingMenuItems(barracks, true);
-		Host.RunFrames(2);
-		train.DoTrainingButtonAction(rifleman, (byte)GVar.Instance.GetUnitSizeAtLevel(rifleman, level));
+		train.TrainButtonClicked(ItemChild(train, "Train", (int)rifleman, "NormalButton"));
 
 		Assert.Equal(rifleman, GVar.Instance.playerBase.GetUnitTypeInSlot(1));
 		Assert.Equal(before - price.amount, Player.GetResourceAmount(price.type));
 		Assert.True(GVar.Instance.playerBase.GetCompletionTimeOfSlot(1) > GVar.Instance.timestamp);
+		Assert.Empty(Host.Exceptions);
 	}
 
 	[Fact]
 	public void TrainingRefusesWhenEverySlotIsTaken() {
-		TrainSubMenu train = Menu<TrainSubMenu>("TrainSubMenu");
-		BuildingBase barracks = AddBuilding(Base.BuildingType.Barracks);
+		TrainSubMenu train = OpenTraining();
 		UnitBase.UnitType rifleman = UnitBase.UnitType.Rifleman;
-		train.UpdateTrainingMenuItems(barracks, true);
-		Host.RunFrames(2);
 		Give(GVar.Instance.GetUnitTrainingCostType(rifleman), 1000000);
+		int before = Player.GetResourceAmount(GVar.Instance.GetUnitTrainingCostType(rifleman));
 
 		int slots = GVar.Instance.playerBase.GetMaxUnitSlots();
 		for (int i = 0; i <= slots; i++)
@@ -186,43 +236,54 @@ public class SubMenuTests : IDisposable {
 		Assert.Equal(0, GVar.Instance.playerBase.GetAmountOfEmptySlots());
 		for (int slot = 1; slot <= slots; slot++)
 			Assert.Equal(rifleman, GVar.Instance.playerBase.GetUnitTypeInSlot(slot));
+		int price = GVar.Instance.GetUnitTrainingPriceAtLevel(rifleman, GVar.Instance.playerBase.GetUnitSizeLevelOfUnit(rifleman, 1));
+		Assert.Equal(before - slots * price, Player.GetResourceAmount(GVar.Instance.GetUnitTrainingCostType(rifleman)));
 	}
 
 	[Fact]
-	public void UnitUpgradeRaisesTheDamageLevelAndRefusesPastTheHqLimit() {
+	public void UnitUpgradeRaisesTheDamageLevelUpToTheHqLimitThenHidesItsButton() {
+		TrainSubMenu train = OpenTraining();
 		UnitBase.UnitType rifleman = UnitBase.UnitType.Rifleman;
-		byte hqLevel = GVar.Instance.playerBase.GetHQ().level;
-		int available = GVar.Instance.GetUnitDamageUpgradeLevelsAvailable(rifleman, hqLevel);
+		int available = GVar.Instance.GetUnitDamageUpgradeLevelsAvailable(rifleman, GVar.Instance.playerBase.GetHQ().level);
 		Give(GameResource.ResourceType.Coins, 10000000);
 		Give(GameResource.ResourceType.Supplies, 10000000);
+		NextClick();
+		train.UpgradeButtonClicked(ItemChild(train, "Train", (int)rifleman, "UpgradeButton"));
+		Assert.True(train.upgradeMenu.activeSelf);
 
-		for (int i = 0; i < available + 2; i++)
-			GVar.Instance.playerBase.UpgradeUnitDamage(rifleman);
+		while (train.damageUpgradeButton.activeSelf) {
+			NextClick();
+			train.DamageUpgradeClicked(train.damageUpgradeButton);
+		}
 
 		Assert.Equal(available, GVar.Instance.playerBase.GetDamageLevelOfUnit(rifleman, 1));
+		Assert.Empty(Host.Exceptions);
 	}
 
 	[Fact]
 	public void ABattleCardIsDevelopedAndUpgraded() {
+		RaiseHqUntilItAllows(Base.BuildingType.TechnologyCenter);
+		BuildReady(Base.BuildingType.TechnologyCenter);
+		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.Develop);
+		Host.RunFrames(2);
 		TechCenterSubMenu tech = Menu<TechCenterSubMenu>("TechCenterSubMenu");
-		AddBuilding(Base.BuildingType.TechnologyCenter);
 		BattleCardBase.CardType card = BattleCardBase.CardType.ArtilleryStrike;
 		Give(GameResource.ResourceType.Coins, 10000000);
 		Give(GameResource.ResourceType.Supplies, 10000000);
 		Give(GameResource.ResourceType.AllianceMoney, 10000000);
 		byte level = GVar.Instance.playerBase.GetBattleCardLevel(card);
 
-		tech.DoDevelopmentButtonAction(card);
+		tech.DevelopBattleCard(ItemChild(tech, "Tech", (int)card, "Front/Buy"));
 		Assert.Equal(card, GVar.Instance.playerBase.GetBattleCardTypeInSlot(1));
 
-		Assert.Equal(ActionResult.OK, GVar.Instance.playerBase.UpgradeBattleCard(card));
+		tech.BuyBattleCardUpgradeClicked(ItemChild(tech, "Tech", (int)card, "Back/BuyUpgrade"));
 		Assert.Equal(level + 1, GVar.Instance.playerBase.GetBattleCardLevel(card));
+		Assert.Empty(Host.Exceptions);
 	}
 
 	[Fact]
 	public void ABlueprintBoostWithoutBlueprintsIsRefused() {
 		ResearchCenterSubMenu research = Menu<ResearchCenterSubMenu>("ResearchCenterSubMenu");
-		BuildingBase center = AddBuilding(Base.BuildingType.ResearchCenter);
 		BlueprintBonusType bonus = BlueprintBonusType.GoldMineBoost;
 		BlueprintBoost boost = Player.GetBlueprintBoostData(bonus);
 		int price = GVar.Instance.blueprintBonusProperties[bonus].GetPrice();

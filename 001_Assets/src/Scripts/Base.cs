@@ -567,6 +567,8 @@ public class Base
 		{
 			RecalculateStorage();
 		}
+		// a new technology center brings its card slots (its level's; only an upgrade adds more)
+		AddEmptyBattleCardSlotsIfNeeded();
 	}
 
 	/// <summary>
@@ -855,7 +857,8 @@ public class Base
 			BuildingBase building = baseBuildings[i];
 			if (building.buildingType == BuildingType.HQ)
 			{
-				int hqCapacity = GVar.Instance.GetBuildingMaxCapacity(building.buildingType, building.level);
+				// 1000 of each at every level, as the HQ's info and upgrade menus show (GetBuildingMaxCapacity is a producer's)
+				int hqCapacity = 1000;
 				coins += hqCapacity;
 				supplies += hqCapacity;
 				continue;
@@ -1773,7 +1776,7 @@ public class Base
 	public int GetMaxBattleCardSlots()
 	{
 		TechnologyCenter technologyCenter = GetTechnologyCenter();
-		if (technologyCenter == null || technologyCenter.IsBuildingUnderWork())
+		if (technologyCenter == null)
 		{
 			return 0;
 		}
