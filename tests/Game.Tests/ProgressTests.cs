@@ -33,6 +33,18 @@ public class ProgressTests : IDisposable {
 
 	static InGameGUIController Gui { get { return ControllerHelper.inGameGUIController; } }
 
+	// The HQ upgraded and finished with medals, level by level.
+	static void RaiseHqTo(int level) {
+		BuildingBase hq = GVar.Instance.playerBase.GetHQ();
+		while (hq.level < level) {
+			GameResource cost = hq.GetUpgradeCost();
+			GVar.Instance.user.GiveResource(cost);
+			Assert.Equal(ActionResult.OK, hq.Upgrade());
+			GVar.Instance.user.GiveResource(new GameResource(hq.GetUpgradeNowMedalsNeed(), GameResource.ResourceType.Medals));
+			Assert.Equal(ActionResult.OK, hq.FinishUpgradeNow());
+		}
+	}
+
 	[Fact]
 	public void AReachedAchievementIsClaimedAndPaysItsMedals() {
 		NewLocalGame();
@@ -45,7 +57,7 @@ public class ProgressTests : IDisposable {
 		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.Achievements);
 		Host.RunSeconds(1f);
 		GameObject claim = GameObject.Find("Achievement " + ((int)AchievementType.HighCommand).ToString("D2")).transform.Find("Button - Claim").gameObject;
-		claim.SendMessage("ClaimButtonClicked", claim);
+		Menu<AchievementsSubMenu>("AchievementsSubMenu").ClaimButtonClicked(claim);
 
 		Assert.Equal(medals + reward, GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Medals));
 		Assert.False(item.IsPossibleToClaim());
@@ -54,6 +66,8 @@ public class ProgressTests : IDisposable {
 	[Fact]
 	public void DailyMissionsStartWhenTheMenuOpensAndCountPlay() {
 		NewLocalGame();
+		// the HUD shows the daily missions' button from HQ level 3 on
+		RaiseHqTo(3);
 		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.DailyTasks);
 		Host.RunSeconds(1f);
 
@@ -69,13 +83,12 @@ public class ProgressTests : IDisposable {
 	[Fact]
 	public void TheHqLevelUpPopupShowsAndIsReportedSeen() {
 		NewLocalGame();
-		LevelUpSubMenu levelUp = Menu<LevelUpSubMenu>("LevelUpSubMenu");
+		// from level 3 on, an HQ level-up pops up once the HUD is back to its basic state
+		RaiseHqTo(3);
+		Host.RunSeconds(2f);
 
-		levelUp.SetLevelUpMode(LevelUpSubMenu.LevelUpMode.Hq);
-		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.LevelUp);
-		Host.RunSeconds(1f);
-
-		Assert.Equal(GVar.Instance.playerBase.GetHQ().level, GVar.Instance.user.lastHqLevelUpLevel);
+		Assert.Equal(InGameGUIController.InGameGUIState.LevelUp, Gui.GetCurrentState());
+		Assert.Equal(3, GVar.Instance.user.lastHqLevelUpLevel);
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -134,6 +147,11 @@ public class ProgressTests : IDisposable {
 		bool suppliesGiven = false;
 
 		while (tutorial.tutorialStatus == TutorialStatus.Started) {
+			// what the player builds at these steps: the MG tower, then the gold mine whose gold the tutorial ages
+			if (tutorial.currentStep == TutorialStep.MgTower1)
+				GVar.Instance.playerBase.AddBuildingImmediately(Base.BuildingType.Turret);
+			if (tutorial.currentStep == TutorialStep.GoldMine1)
+				GVar.Instance.playerBase.AddBuildingImmediately(Base.BuildingType.OilWell);
 			tutorial.GoToNextPhase();
 			Assert.Equal(previous + 1, tutorial.currentStep);
 			previous = tutorial.currentStep;

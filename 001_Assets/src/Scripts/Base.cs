@@ -385,7 +385,8 @@ public class Base
 		gameEventSystem = new GameEventSystem();
 		replayObjects = new List<ReplayObject>();
 		terrainType = TerrainType.Grass;
-		latestAddedBuildingId = 0;
+		// building ids start at 100, above the obstacles' (the tutorial finds the base's fourth building as 103)
+		latestAddedBuildingId = 99;
 		nextUnitId = 1;
 		replayId = 0;
 		currentUnitLevels = new UnitLevelsEntry[0];

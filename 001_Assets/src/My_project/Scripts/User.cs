@@ -75,7 +75,8 @@ public class User
 
 	#region daily missions
 	public List<DailyMissionTask> currentDailyMissionTasks = new List<DailyMissionTask>();
-	public DailyMissionsState currentDailyMissionState = DailyMissionsState.MissionsGenerated;
+	// a new player's cooldown is over: the first check generates missions (the server sends its own)
+	public DailyMissionsState currentDailyMissionState = DailyMissionsState.CooldownOn;
 	public DateTime dailyMissionsCurrentStateEndTime = DateTime.MinValue;
 	public BlueprintType allDailyMissionsCompletedBlueprintReward = BlueprintType.Blue;
 	#endregion
