@@ -387,7 +387,8 @@ public class Base
 		gameEventSystem = new GameEventSystem();
 		replayObjects = new List<ReplayObject>();
 		terrainType = TerrainType.Grass;
-		latestAddedBuildingId = 0;
+		// building ids start at 100, above the obstacles' (the tutorial finds the base's fourth building as 103)
+		latestAddedBuildingId = 99;
 		nextUnitId = 1;
 		replayId = 0;
 		currentUnitLevels = new UnitLevelsEntry[0];
@@ -569,6 +570,8 @@ public class Base
 		{
 			RecalculateStorage();
 		}
+		// a new technology center brings its card slots (its level's; only an upgrade adds more)
+		AddEmptyBattleCardSlotsIfNeeded();
 	}
 
 	/// <summary>
@@ -1774,7 +1777,7 @@ public class Base
 	public int GetMaxBattleCardSlots()
 	{
 		TechnologyCenter technologyCenter = GetTechnologyCenter();
-		if (technologyCenter == null || technologyCenter.IsBuildingUnderWork())
+		if (technologyCenter == null)
 		{
 			return 0;
 		}
