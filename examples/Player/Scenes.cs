@@ -30,8 +30,6 @@ public static class Scenes
 		UIInput nameInput = scene.Add<UIInput>("NameInput", root);
 		nameInput.label = scene.Add<UILabel>("Label", nameInput.gameObject);
 		scene.Add<UILabel>("ServerAddress", root);
-		// the Asian fonts that labels switch to (MainMenuInfoPopup, LabelTimeUpdater find it by name)
-		scene.Add<AsianFontLoader>("AsianFontLoader");
 
 		SubMenuScenes.BuildMainMenuInfoPopup(scene, root);
 		Main main = scene.Add<Main>("Main");
@@ -70,7 +68,6 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		scene.Add<GameSceneStarter>("GameSceneStarter");
-		scene.Add<AsianFontLoader>("AsianFontLoader");
 		BattleScenes.AddToBase(scene);
 		BaseWorld.Build(scene);
 		// the civilians of the own base, that run off from a touch on the ground (TouchClicker) and hide in the editor
@@ -87,7 +84,6 @@ public static class Scenes
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
 		scene.Add<GameSceneStarter>("GameSceneStarter");
-		scene.Add<AsianFontLoader>("AsianFontLoader");
 		BattleScenes.AddToBattle(scene);
 		BaseWorld.Build(scene);
 		// the building prefabs by type and the pause time, as in the base (InGameGUIController reads it each frame)
