@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using Vector2i = BasicTypes.Vector2i;
 
 public class EditorController : MonoBehaviour
 {
