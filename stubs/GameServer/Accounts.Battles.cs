@@ -25,6 +25,7 @@ public static partial class Accounts
 		{
 			try
 			{
+				loadedAccount = null;
 				GVar.Clean();
 				GVar.Instance.Init();
 				GVar.Instance.LoadCsvAndForceInit(null);
@@ -48,6 +49,7 @@ public static partial class Accounts
 		{
 			try
 			{
+				loadedAccount = null;
 				GVar.Clean();
 				GVar.Instance.Init();
 				GVar.Instance.LoadCsvAndForceInit(null);

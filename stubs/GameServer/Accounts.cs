@@ -46,12 +46,16 @@ public static partial class Accounts
 	static readonly Dictionary<long, Account> accounts = new Dictionary<long, Account>();
 	static string folder;
 	static long nextId = 1;
+	// The player whose save GVar holds as it was kept last (see Change).
+	static Account loadedAccount;
+	static byte[] loadedSave;
 
 	public static void Open(string dataFolder)
 	{
 		folder = Path.GetFullPath(dataFolder);
 		Directory.CreateDirectory(folder);
 		UnityEngine.Host.SetDataPath(Path.Combine(folder, "game"));
+		MakeUnseenHud();
 		string list = Path.Combine(folder, "accounts.txt");
 		if (!File.Exists(list))
 			return;
@@ -113,6 +117,7 @@ public static partial class Accounts
 		{
 			try
 			{
+				loadedAccount = null;
 				GVar.Clean();
 				GVar.Instance.Init();
 				GVar.Instance.LoadCsvAndForceInit(null);
@@ -152,30 +157,24 @@ public static partial class Accounts
 		});
 	}
 
-	// As TouchClicker.PlaceNewBuilding does on the client.
+	// As TouchClicker.PlaceNewBuilding does on the client (the map is not in the save).
 	public static void NewBuilding(Account account, NewBuildingAction action)
 	{
-		Change(account, g =>
+		Act(account, action.timestamp, false, g =>
 		{
 			Base.BuildingType type = (Base.BuildingType)action.buildingType;
 			Vector2i position = new Vector2i(action.x, action.y);
 			g.GetCurrentBase().AddBuilding(type);
-			int id = g.GetCurrentBase().GetIdOfLatestAddedBuilding();
-			g.playerMap.GetCurrentMap().SetBuilding(position, g.GetBuildingSize(type), id);
-			g.GetCurrentBase().SetBuildingPos(id, position);
+			g.GetCurrentBase().SetBuildingPos(g.GetCurrentBase().GetIdOfLatestAddedBuilding(), position);
 		});
 	}
 
-	// As HqMap.MoveBuilding and the base do on the client.
+	// As the base does on the client after HqMap.MoveBuilding (the map is not in the save: the client makes it from the positions).
 	public static void Move(Account account, MoveAction action)
 	{
 		if (action.moveType != "building")
 			return;
-		Change(account, g =>
-		{
-			g.playerMap.GetCurrentMap().MoveBuilding(action.x, action.y, action.id, true);
-			g.GetCurrentBase().SetBuildingPos(action.id, new Vector2i(action.x, action.y));
-		});
+		Change(account, g => g.GetCurrentBase().SetBuildingPos(action.id, new Vector2i(action.x, action.y)));
 	}
 
 	// As the base editor leaves the base on the client when it saves (EditorController.RealSaveMapButtonClicked): the layout
@@ -259,19 +258,27 @@ public static partial class Accounts
 		return false;
 	}
 
-	// Loads the player's save into the game's GVar, applies the change and keeps the save that comes out.
+	// Loads the player's save into the game's GVar, applies the change and keeps the save that comes out. The GVar stays as
+	// it is for the player's next change (loading takes long) until another save is loaded into it.
 	static void Change(Account account, Action<GVar> change)
 	{
 		lock (gameLock)
 		{
 			try
 			{
-				GVar.Clean();
-				GVar.Instance.Init();
-				GVar.Instance.LoadCsvAndForceInit(null);
-				GVar.Instance.saveSystem.Load(account.save, false);
+				if (loadedAccount != account || loadedSave != account.save)
+				{
+					loadedAccount = null;
+					GVar.Clean();
+					GVar.Instance.Init();
+					GVar.Instance.LoadCsvAndForceInit(null);
+					GVar.Instance.saveSystem.Load(account.save, false);
+				}
+				loadedAccount = null;
 				change(GVar.Instance);
 				account.save = GVar.Instance.saveSystem.GetCryptedArray(false);
+				loadedAccount = account;
+				loadedSave = account.save;
 			}
 			catch (Exception e)
 			{
@@ -311,6 +318,7 @@ public static partial class Accounts
 			{
 				if (account.save != null)
 				{
+					loadedAccount = null;
 					GVar.Clean();
 					GVar.Instance.Init();
 					GVar.Instance.LoadCsvAndForceInit(null);

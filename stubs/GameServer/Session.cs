@@ -239,8 +239,28 @@ public class Session
 					Command command = Read<Command>(data);
 					if (command.name == "Close")
 						closing = true;
-					else if (account == null || !Accounts.HandleEditorCommand(account, command))
+					else if (account == null || !(Accounts.HandleEditorCommand(account, command) || Accounts.HandleBaseCommand(account, command)))
 						Social.HandleCommand(account, command, names, datas);
+					break;
+				case "BuildingAction":
+					if (account != null)
+						Accounts.BuildingAction(account, Read<BuildingAction>(data));
+					break;
+				case "DestroyableAction":
+					if (account != null)
+						Accounts.DestroyableAction(account, Read<DestroyableAction>(data));
+					break;
+				case "TrainUnit":
+					if (account != null)
+						Accounts.TrainUnit(account, Read<TrainUnit>(data));
+					break;
+				case "FinishUnitTrainingAction":
+					if (account != null)
+						Accounts.FinishUnitTraining(account, Read<FinishUnitTrainingAction>(data));
+					break;
+				case "ResearchUnitAction":
+					if (account != null)
+						Accounts.ResearchUnit(account, Read<ResearchUnitAction>(data));
 					break;
 				case "NewLayoutAction":
 					if (account != null)

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -10,6 +11,7 @@ using Vector2i = BasicTypes.Vector2i;
 [Collection("Engine")]
 public class BaseSceneTests : IDisposable {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "base-tests-" + Guid.NewGuid().ToString("N"));
+	Process server;
 
 	public BaseSceneTests() {
 		Host.Reset();
@@ -30,8 +32,13 @@ public class BaseSceneTests : IDisposable {
 	}
 
 	public void Dispose() {
+		NetClient.Reset();
 		GVar.Clean();
 		Host.Reset();
+		if (server != null && !server.HasExited) {
+			server.Kill();
+			server.WaitForExit();
+		}
 		try { Directory.Delete(folder, true); } catch (IOException) { }
 	}
 
@@ -273,5 +280,120 @@ public class BaseSceneTests : IDisposable {
 
 		Assert.False(mine.needRearming);
 		Assert.Equal(100000 - cost.amount, G.user.GetResourceAmount(cost.type));
+	}
+
+	// Closed and started again: "Play on server" as the same player, the server's save in the base scene.
+	static void PlayOnServerAgain(string name) {
+		NetClient.Reset();
+		GVar.Clean();
+		BattleTests.PlayOnServer(name);
+		Assert.True(ControllerHelper.buildingController.AreBaseObjectsCreated());
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
+		Host.RunFrames(2);
+	}
+
+	[Fact]
+	public void WhatIsDoneInTheBaseReachesTheServerAndIsThereAfterStartingAgain() {
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		PlayOnServerAgain("kim");
+		G.user.coins = G.user.supplies = 100000;
+		G.user.medals = 10000;
+		// the coins of an alliance of one's own; the server learns them with the sync
+		Program.RunRealSeconds(2.5f);
+		NetClient.SendRequestCreateAlliance("Kim Guard", 0, 0, 0, 0, string.Empty);
+		BattleTests.WaitFor(() => G.user.allianceId != 0, 10f);
+
+		// upgrade and finish now: HQ level 2 allows mines
+		BuildingBase hq = G.playerBase.GetHQ();
+		Assert.Equal(ActionResult.Ok, hq.Upgrade());
+		Assert.Equal(ActionResult.Ok, hq.FinishUpgradeNow());
+		// move
+		Vector2i hqAt = G.playerMap.GetCurrentMap().FindNearestSuitablePositionOfLocation(MapPosition(hq), G.GetBuildingSize(hq.buildingType));
+		TapOn(hq);
+		Drag(MapPosition(hq), hqAt, G.GetBuildingSize(hq.buildingType));
+		TapOn(new Vector2i(60, 40), 1);
+		// build and finish now; build and cancel
+		Assert.True(BuildNew(Base.BuildingType.OilWell));
+		BuildingBase oilWell = Building(Base.BuildingType.OilWell);
+		Assert.Equal(ActionResult.Ok, oilWell.FinishBuildingNow());
+		Touch.ResetBuildingPositionIfBuildingIsSelected();
+		Assert.True(BuildNew(Base.BuildingType.OilWell));
+		Touch.ResetBuildingPositionIfBuildingIsSelected();
+		TapOn(Building(Base.BuildingType.OilWell));
+		PressContextButton("CONTEXT_CANCEL");
+		Host.RunSeconds(1f);
+		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
+		Assert.Equal(1, G.playerBase.CountBuildingsOfType(Base.BuildingType.OilWell));
+		// a mine that went off, rearmed
+		Assert.True(BuildNew(Base.BuildingType.APMine));
+		BuildingBase mine = Building(Base.BuildingType.APMine);
+		Assert.Equal(ActionResult.Ok, mine.FinishBuildingNow());
+		Touch.ResetBuildingPositionIfBuildingIsSelected();
+		mine.needRearming = true;
+		TapOn(mine);
+		PressContextButton("CONTEXT_REARM");
+		Assert.False(mine.needRearming);
+		// a day later, the coins spent: harvest and boost
+		G.user.coins = 0;
+		G.SetTime(G.timestamp.AddDays(1));
+		Host.RunFrames(2);
+		TapOn(oilWell);
+		DateTime harvested = oilWell.lastTimeHarvested;
+		Assert.True(harvested > G.timestamp.AddHours(-1));
+		G.user.allianceMoney = oilWell.GetBoostPrice();
+		Assert.Equal(ActionResult.Ok, oilWell.StartBoostNow());
+		G.user.coins = 100000;
+		// a barracks: a unit in training, a unit upgrade, a troop request
+		Assert.True(BuildNew(Base.BuildingType.Barracks));
+		Assert.Equal(ActionResult.Ok, Building(Base.BuildingType.Barracks).FinishBuildingNow());
+		Touch.ResetBuildingPositionIfBuildingIsSelected();
+		TapOn(Building(Base.BuildingType.Barracks));
+		Gui.GotoTrain();
+		Host.RunFrames(2);
+		TrainSubMenu train = GameObject.Find("TrainSubMenu").GetComponent<TrainSubMenu>();
+		train.DoTrainingButtonAction(UnitBase.UnitType.Rifleman, 1);
+		Assert.Equal(ActionResult.Success, G.playerBase.UpgradeUnitDamage(UnitBase.UnitType.Rifleman));
+		train.RequestButtonClicked();
+		DateTime requestEnd = G.playerBase.GetRequestSlotRequestEndTime();
+		Assert.True(requestEnd > G.timestamp);
+		// an obstacle's removal (the engineer is free again)
+		DestroyableBase obstacle = G.playerBase.baseDestroyables[0];
+		TapOn(obstacle);
+		PressContextButton("CONTEXT_REMOVE");
+		Assert.True(obstacle.IsDestructionUnderWork());
+		// blueprints from the debug menu, a boost of them
+		Program.Run("send InGameGUIController DebugButtonClicked");
+		Host.RunFrames(1);
+		Program.Run("click GET BLUEPRINTS");
+		Host.RunFrames(1);
+		Assert.Equal(ActionResult.Success, G.user.ActivateBlueprintBoost(BlueprintBonusType.GoldMineBoost));
+		int[] blueprints = Enum.GetValues<BlueprintType>().Select(t => G.user.GetAmountOfBlueprints(t)).ToArray();
+		int coins = G.user.coins, supplies = G.user.supplies, medals = G.user.medals;
+		// every message answered with a receipt, then a sync with the resources
+		BattleTests.WaitFor(() => !NetClient.containerNames.Concat(NetClient.backupContainerNames).Any(n => n != "sync"), 30f);
+		Program.RunRealSeconds(2.5f);
+
+		PlayOnServerAgain("kim");
+
+		hq = G.playerBase.GetHQ();
+		Assert.Equal(2, hq.level);
+		Assert.Equal(hqAt.x, MapPosition(hq).x);
+		Assert.Equal(hqAt.y, MapPosition(hq).y);
+		Assert.Equal(hq.id, G.playerMap.GetCurrentMap().GetBuildingIdAt(hqAt));
+		oilWell = Building(Base.BuildingType.OilWell);
+		Assert.Equal(1, G.playerBase.CountBuildingsOfType(Base.BuildingType.OilWell));
+		Assert.False(oilWell.IsBuildingUnderWork());
+		Assert.Equal(harvested, oilWell.lastTimeHarvested);
+		Assert.True(oilWell.boostCompletedTime > harvested);
+		Assert.False(Building(Base.BuildingType.APMine).needRearming);
+		Assert.True(G.playerBase.GetDestroyableWithId(obstacle.id).IsDestructionUnderWork());
+		Assert.Equal(UnitBase.UnitType.Rifleman, G.playerBase.GetUnitTypeInSlot(1));
+		Assert.Equal(2, G.playerBase.GetDamageLevelOfUnit(UnitBase.UnitType.Rifleman, 1));
+		Assert.Equal(requestEnd, G.playerBase.GetRequestSlotRequestEndTime());
+		Assert.Equal(blueprints, Enum.GetValues<BlueprintType>().Select(t => G.user.GetAmountOfBlueprints(t)).ToArray());
+		Assert.True(G.user.GetBlueprintBoostEndTime(BlueprintBonusType.GoldMineBoost) > harvested);
+		Assert.Equal(coins, G.user.coins);
+		Assert.Equal(supplies, G.user.supplies);
+		Assert.Equal(medals, G.user.medals);
 	}
 }
