@@ -74,11 +74,12 @@ public static class BaseWorld
 		// The GUI root prefab for the device and the mode comes from GUISpawner.
 		scene.Add<GUISpawner>("GUISpawner");
 
-		// The building prefabs that ResourceGUI loads by type.
+		// The building and decoration prefabs that ResourceGUI loads by type.
 		foreach (Base.BuildingType type in Enum.GetValues(typeof(Base.BuildingType)))
 		{
 			Base.BuildingType buildingType = type;
 			Host.RegisterResource(ResourceGUI.buildingPrefabsPath + "Building" + buildingType, () => Building(buildingType));
+			Host.RegisterResource(ResourceGUI.decorationPrefabsPath + buildingType, () => Building(buildingType));
 		}
 
 		// The marker that follows the selected building.

@@ -282,6 +282,47 @@ public class BaseSceneTests : IDisposable {
 		Assert.Equal(100000 - cost.amount, G.user.GetResourceAmount(cost.type));
 	}
 
+	// The context menu's cancel and sell, confirmed in the popup: half the price of a build or an upgrade comes back, a
+	// tenth of a decoration's.
+	[Fact]
+	public void CancellingABuildOrAnUpgradeGivesHalfThePriceBackAndSellingADecorationATenth() {
+		GameResource cost = G.GetBuildingBuildCost(Base.BuildingType.OilWell);
+		G.user.coins = G.user.supplies = cost.amount;
+		Assert.True(BuildNew(Base.BuildingType.OilWell));
+		Touch.ResetBuildingPositionIfBuildingIsSelected();
+		BuildingBase oilWell = Building(Base.BuildingType.OilWell);
+		TapOn(oilWell);
+		PressContextButton("CONTEXT_CANCEL");
+		Host.RunSeconds(1f);
+		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
+		Assert.Equal(0, G.playerBase.CountBuildingsOfType(Base.BuildingType.OilWell));
+		Assert.Null(ControllerHelper.buildingController.GetBuildingObject(oilWell.id));
+		Assert.Equal(cost.amount / 2, G.user.GetResourceAmount(cost.type));
+
+		BuildingBase hq = G.playerBase.GetHQ();
+		cost = hq.GetUpgradeCost();
+		G.user.coins = G.user.supplies = cost.amount;
+		Assert.Equal(ActionResult.Ok, hq.Upgrade());
+		TapOn(hq);
+		PressContextButton("CONTEXT_CANCEL");
+		Host.RunSeconds(1f);
+		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
+		Assert.False(hq.IsUpgradeUnderWork());
+		Assert.Equal(cost.amount / 2, G.user.GetResourceAmount(cost.type));
+
+		Base.BuildingType decorationType = Base.BuildingType.DecorationFountain;
+		cost = G.GetBuildingBuildCost(decorationType);
+		G.user.GiveResource(cost);
+		int before = G.user.GetResourceAmount(cost.type) - cost.amount;
+		BuildingBase decoration = BuildReady(decorationType);
+		TapOn(decoration);
+		PressContextButton("CONTEXT_SELL");
+		Host.RunSeconds(1f);
+		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
+		Assert.Equal(0, G.playerBase.CountBuildingsOfType(decorationType));
+		Assert.Equal(before + cost.amount / 10, G.user.GetResourceAmount(cost.type));
+	}
+
 	// Closed and started again: "Play on server" as the same player, the server's save in the base scene.
 	static void PlayOnServerAgain(string name) {
 		NetClient.Reset();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -206,7 +207,7 @@ public class SubMenuTests : IDisposable {
 	}
 
 	[Fact]
-	public void TrainingQueuesTheUnitInTheFirstSlotAndSpendsItsPrice() {
+	public void TrainingQueuesTheUnitInTheFirstSlotSpendsItsPriceAndGivesTheUnitWhenItsTimeIsOver() {
 		TrainSubMenu train = OpenTraining();
 		UnitBase.UnitType rifleman = UnitBase.UnitType.Rifleman;
 		byte level = GVar.Instance.playerBase.GetUnitSizeLevelOfUnit(rifleman, 1);
@@ -219,6 +220,13 @@ public class SubMenuTests : IDisposable {
 		Assert.Equal(rifleman, GVar.Instance.playerBase.GetUnitTypeInSlot(1));
 		Assert.Equal(before - price.amount, Player.GetResourceAmount(price.type));
 		Assert.True(GVar.Instance.playerBase.GetCompletionTimeOfSlot(1) > GVar.Instance.timestamp);
+		Assert.Empty(GVar.Instance.playerBase.baseUnits);
+
+		// the game's clock runs past the training time
+		GVar.Instance.SetTime(GVar.Instance.playerBase.GetCompletionTimeOfSlot(1).AddSeconds(1));
+		Host.RunSeconds(2f);
+		Assert.True(GVar.Instance.playerBase.GetIsTrainingCompletedOfSlot(1));
+		Assert.Equal(GVar.Instance.playerBase.UnitAmountInSlot(1), GVar.Instance.playerBase.baseUnits.Count(u => u.unitType == rifleman));
 		Assert.Empty(Host.Exceptions);
 	}
 
