@@ -402,12 +402,14 @@ public class BaseSceneTests : IDisposable {
 		TapOn(obstacle);
 		PressContextButton("CONTEXT_REMOVE");
 		Assert.True(obstacle.IsDestructionUnderWork());
-		// blueprints from the debug menu, a boost of them
+		// blueprints from the debug menu: a boost of them, upgraded; ten red ones for a gold one
 		Program.Run("send InGameGUIController DebugButtonClicked");
 		Host.RunFrames(1);
 		Program.Run("click GET BLUEPRINTS");
 		Host.RunFrames(1);
 		Assert.Equal(ActionResult.Success, G.user.ActivateBlueprintBoost(BlueprintBonusType.GoldMineBoost));
+		Assert.Equal(ActionResult.OK, G.user.UpgradeBlueprintBoost(BlueprintBonusType.GoldMineBoost));
+		Assert.Equal(ActionResult.Success, G.user.ConvertBlueprintsToGold(BlueprintType.Red));
 		int[] blueprints = Enum.GetValues<BlueprintType>().Select(t => G.user.GetAmountOfBlueprints(t)).ToArray();
 		int coins = G.user.coins, supplies = G.user.supplies, medals = G.user.medals;
 		// every message answered with a receipt, then a sync with the resources
@@ -433,6 +435,7 @@ public class BaseSceneTests : IDisposable {
 		Assert.Equal(requestEnd, G.playerBase.GetRequestSlotRequestEndTime());
 		Assert.Equal(blueprints, Enum.GetValues<BlueprintType>().Select(t => G.user.GetAmountOfBlueprints(t)).ToArray());
 		Assert.True(G.user.GetBlueprintBoostEndTime(BlueprintBonusType.GoldMineBoost) > harvested);
+		Assert.Equal(2, G.user.GetBlueprintBoostData(BlueprintBonusType.GoldMineBoost).currentLevel);
 		Assert.Equal(coins, G.user.coins);
 		Assert.Equal(supplies, G.user.supplies);
 		Assert.Equal(medals, G.user.medals);

@@ -303,6 +303,54 @@ public class SubMenuTests : IDisposable {
 		Assert.False(Player.IsBlueprintBoostActive(bonus, GVar.Instance.timestamp));
 	}
 
+	// Blueprints come from the debug menu's "GET BLUEPRINTS" (the server is told to give the same); the research menu of a
+	// research center starts a boost for its price in blueprints, upgrades it for resources and combines blueprints of a
+	// colour into a gold one.
+	[Fact]
+	public void ABlueprintBoostIsActivatedUpgradedAndBlueprintsCombined() {
+		RaiseHqUntilItAllows(Base.BuildingType.ResearchCenter);
+		BuildReady(Base.BuildingType.ResearchCenter);
+		Program.Run("send InGameGUIController DebugButtonClicked");
+		Host.RunFrames(1);
+		Program.Run("click GET BLUEPRINTS");
+		Host.RunFrames(1);
+		Program.Run("click Back");
+		Host.RunFrames(1);
+		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.Research);
+		Host.RunFrames(2);
+		ResearchCenterSubMenu research = Menu<ResearchCenterSubMenu>("ResearchCenterSubMenu");
+		BlueprintBonusType bonus = BlueprintBonusType.GoldMineBoost;
+		BlueprintBoost boost = Player.GetBlueprintBoostData(bonus);
+		int blueprints = Player.GetAmountOfBlueprints(boost.costType);
+		Assert.Equal(10, blueprints);
+
+		NextClick();
+		research.BoostElementButtonClicked(research.targetParent.transform.Find("LeftButtons/Button - " + bonus).gameObject);
+		NextClick();
+		research.StartBoostButtonClicked();
+		Assert.True(Player.IsBlueprintBoostActive(bonus, GVar.Instance.timestamp));
+		Assert.Equal(blueprints - GVar.Instance.blueprintBonusProperties[bonus].GetPrice(), Player.GetAmountOfBlueprints(boost.costType));
+
+		GameResource upgradeCost = GVar.Instance.blueprintBonusProperties[bonus].GetUpgradeCost((byte)(boost.currentLevel + 1));
+		Give(upgradeCost.type, upgradeCost.amount);
+		int resource = Player.GetResourceAmount(upgradeCost.type);
+		byte level = boost.currentLevel;
+		NextClick();
+		research.RealUpgrade();
+		Assert.Equal(level + 1, Player.GetBlueprintBoostData(bonus).currentLevel);
+		Assert.Equal(resource - upgradeCost.amount, Player.GetResourceAmount(upgradeCost.type));
+
+		int gold = Player.GetAmountOfBlueprints(BlueprintType.Gold);
+		int blue = Player.GetAmountOfBlueprints(BlueprintType.Blue);
+		NextClick();
+		research.StartBlueprintCombine();
+		NextClick();
+		research.RealCombine(research.targetParent.transform.Find("GoldConversion/BlueConversion/ConvertButton").gameObject);
+		Assert.Equal(gold + 1, Player.GetAmountOfBlueprints(BlueprintType.Gold));
+		Assert.Equal(blue - GVar.Instance.blueprintsNeededForConvertingToGold, Player.GetAmountOfBlueprints(BlueprintType.Blue));
+		Assert.Empty(Host.Exceptions);
+	}
+
 	[Fact]
 	public void TheFinishNowPriceGrowsWithTheTimeLeft() {
 		int fiveMinutes = GVar.Instance.ConvertTimeToMedals(TimeSpan.FromMinutes(5));
