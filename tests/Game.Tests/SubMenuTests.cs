@@ -56,7 +56,7 @@ public class SubMenuTests : IDisposable {
 		BasicTypes.Vector2i free = GVar.Instance.playerMap.GetCurrentMap().FindNearestSuitablePositionOfLocation(new BasicTypes.Vector2i(60, 40), size);
 		Gui.SetNewBuildingType(type);
 		Touch.SetupNewBuildingToPosition(ControllerHelper.resourceGUI.GetPrefabByType(type), size, type, Positioner.GetWorldCoordinateFromMapPosition(free));
-		Host.RunFrames(1);
+		NextClick();
 		Gui.OkButtonClicked();
 		Host.RunFrames(1);
 		BuildingBase building = GVar.Instance.playerBase.GetLatestAddedBuilding();
@@ -348,6 +348,52 @@ public class SubMenuTests : IDisposable {
 		research.RealCombine(research.targetParent.transform.Find("GoldConversion/BlueConversion/ConvertButton").gameObject);
 		Assert.Equal(gold + 1, Player.GetAmountOfBlueprints(BlueprintType.Gold));
 		Assert.Equal(blue - GVar.Instance.blueprintsNeededForConvertingToGold, Player.GetAmountOfBlueprints(BlueprintType.Blue));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	// With no coins nor supplies, reinforcing, training, a unit upgrade and a battle card are refused: nothing changes and
+	// the medals popup offers what is missing.
+	[Fact]
+	public void WhatCannotBeAffordedIsRefusedAndOfferedForMedals() {
+		TrainSubMenu train = OpenTraining();
+		RaiseHqUntilItAllows(Base.BuildingType.TechnologyCenter);
+		BuildReady(Base.BuildingType.TechnologyCenter);
+		FinishWithMedalsPopup popup = Menu<FinishWithMedalsPopup>("FinishWithMedalsPopup");
+		foreach (GameResource.ResourceType type in new[] { GameResource.ResourceType.Coins, GameResource.ResourceType.Supplies, GameResource.ResourceType.AllianceMoney })
+			Player.UseResource(new GameResource(Player.GetResourceAmount(type), type));
+		BuildingBase hq = GVar.Instance.playerBase.GetHQ();
+		// the first armour level costs nothing
+		Assert.Equal(ActionResult.Success, hq.DoOneLevelArmourUpgrade());
+		int armour = hq.armourLevel;
+		Assert.True(hq.GetNextArmourUpdateCost().amount > 0);
+
+		BuildingReinforcementSubMenu reinforce = Menu<BuildingReinforcementSubMenu>("BuildingReinforcementSubMenu");
+		reinforce.DoReinforceButtonAction(hq);
+		NextClick();
+		reinforce.ReinforceBuildingButtonClicked();
+		Assert.Equal(armour, hq.armourLevel);
+		Assert.Equal(FinishWithMedalsPopup.ActionType.ArmourLevelIncrease, popup.actionType);
+
+		UnitBase.UnitType rifleman = UnitBase.UnitType.Rifleman;
+		train.DoTrainingButtonAction(rifleman, 1);
+		Assert.Equal(GVar.Instance.playerBase.GetMaxUnitSlots(), GVar.Instance.playerBase.GetAmountOfEmptySlots());
+		Assert.Equal(FinishWithMedalsPopup.ActionType.BuildTroops, popup.actionType);
+
+		NextClick();
+		train.UpgradeButtonClicked(ItemChild(train, "Train", (int)rifleman, "UpgradeButton"));
+		byte damage = GVar.Instance.playerBase.GetDamageLevelOfUnit(rifleman, 1);
+		NextClick();
+		train.DamageUpgradeClicked(train.damageUpgradeButton);
+		Assert.Equal(damage, GVar.Instance.playerBase.GetDamageLevelOfUnit(rifleman, 1));
+		Assert.Equal(FinishWithMedalsPopup.ActionType.UpgradeTroops, popup.actionType);
+
+		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.Develop);
+		Host.RunFrames(2);
+		TechCenterSubMenu tech = Menu<TechCenterSubMenu>("TechCenterSubMenu");
+		BattleCardBase.CardType card = BattleCardBase.CardType.ArtilleryStrike;
+		tech.DevelopBattleCard(ItemChild(tech, "Tech", (int)card, "Front/Buy"));
+		Assert.Equal(GVar.Instance.playerBase.GetMaxBattleCardSlots(), GVar.Instance.playerBase.GetAmountOfEmptyBattleCardSlots());
+		Assert.Equal(FinishWithMedalsPopup.ActionType.BuildCard, popup.actionType);
 		Assert.Empty(Host.Exceptions);
 	}
 
