@@ -412,8 +412,8 @@ public class BaseSceneTests : IDisposable {
 		Assert.Equal(ActionResult.Success, G.user.ConvertBlueprintsToGold(BlueprintType.Red));
 		int[] blueprints = Enum.GetValues<BlueprintType>().Select(t => G.user.GetAmountOfBlueprints(t)).ToArray();
 		int coins = G.user.coins, supplies = G.user.supplies, medals = G.user.medals;
-		// every message answered with a receipt, then a sync with the resources
-		BattleTests.WaitFor(() => !NetClient.containerNames.Concat(NetClient.backupContainerNames).Any(n => n != "sync"), 30f);
+		// every message applied by the server, then a sync with the resources
+		BattleTests.WaitForReceipts();
 		Program.RunRealSeconds(2.5f);
 
 		PlayOnServerAgain("kim");

@@ -128,7 +128,8 @@ public class BattleTests : IDisposable {
 
 		Program.Run("send BattleSubMenu EndBattleButtonClicked");
 		Assert.Equal(BattleController.BattleState.Ended, GVar.Instance.battleController.currentBattleState);
-		Program.RunRealSeconds(2f);
+		// the server's receipt of the end comes once the end is kept
+		WaitForReceipts();
 		return GVar.Instance.user.battleLog.Last();
 	}
 
@@ -141,6 +142,11 @@ public class BattleTests : IDisposable {
 		Host.RunFrames(10);
 		Assert.True(GVar.Instance.netLoaded);
 		Assert.Equal(name, GVar.Instance.user.name);
+	}
+
+	// Every message the client sent (besides the sync) has the server's receipt: the server has applied it.
+	internal static void WaitForReceipts() {
+		WaitFor(() => !NetClient.containerNames.Concat(NetClient.backupContainerNames).Any(n => n != "sync"), 30f);
 	}
 
 	internal static void WaitFor(Func<bool> condition, float seconds) {
