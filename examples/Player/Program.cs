@@ -8,7 +8,7 @@
 //   frames N               runs N frames
 //   seconds S              runs frames for S seconds, at the frame rate of the clock (the server answers in real time)
 //   show                   the active objects with their label texts, and the IMGUI buttons
-//   quit
+//   quit                   the game ends: its scripts get OnApplicationQuit and the scene is unloaded
 // Commands come from standard input (a file can be piped in); the loop ends at quit or at the end of the input.
 using System;
 using System.Collections.Generic;
@@ -34,6 +34,7 @@ public static class Program
 			if (!Run(line))
 				break;
 		}
+		Host.Quit();
 		return 0;
 	}
 

@@ -1,5 +1,6 @@
-// Stand-in of the game's server: the game data (one CSV text for each CSVType) that it hands out, read from the
-// shipped data folder (files named <CSVType>.csv), and their MD5 that tells the client whether its data are current.
+// Stand-in of the game's server: the game data (one CSV text for each CSVType) that it hands out: the game's shipped
+// texts (CSVDefaultValues), or the files of a data folder (named <CSVType>.csv) in their place, and their MD5 that
+// tells the client whether its data are current.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,18 +14,14 @@ public static class ShippedData
 
 	public static void Open(string folder)
 	{
-		if (folder == null || !Directory.Exists(folder))
-		{
-			Console.WriteLine("No game data folder: CSVDataUpdate and downloads are not answered");
-			return;
-		}
 		StringBuilder all = new StringBuilder();
 		foreach (CSVType type in Enum.GetValues(typeof(CSVType)))
 		{
-			string path = Path.Combine(folder, type + ".csv");
-			if (!File.Exists(path))
-				continue;
-			files[type] = File.ReadAllText(path);
+			string path = folder == null ? null : Path.Combine(folder, type + ".csv");
+			string name = type.ToString();
+			// the shipped text of a table is CSVDefaultValues' field named after it (Units: unitsCSV)
+			files[type] = path != null && File.Exists(path) ? File.ReadAllText(path)
+				: (string)typeof(CSVDefaultValues).GetField(char.ToLowerInvariant(name[0]) + name.Substring(1) + "CSV").GetValue(null);
 			all.Append(files[type]);
 		}
 		md5 = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(all.ToString()))).ToLowerInvariant();

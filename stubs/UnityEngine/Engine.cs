@@ -270,6 +270,19 @@ namespace UnityEngine
 		}
 
 		// Destroys every object and forgets all state, as a fresh start of the player.
+		// The application quits: OnApplicationQuit to every script of an active object, then every object is destroyed
+		// (OnDisable, OnDestroy), as the player does on exit.
+		internal static void Quit()
+		{
+			foreach (GameObject go in SceneObjects())
+				if (go.activeInHierarchy)
+					foreach (MonoBehaviour mb in Scripts(go))
+						if (mb.awoken && !mb.destroyed) Messages.Lifecycle(mb, "OnApplicationQuit");
+			foreach (GameObject go in SceneObjects())
+				if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+			objects.RemoveAll(go => go.destroyed);
+		}
+
 		internal static void Reset()
 		{
 			foreach (GameObject go in SceneObjects())

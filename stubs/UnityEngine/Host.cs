@@ -84,6 +84,9 @@ namespace UnityEngine
 		// Whether a script called Application.Quit.
 		public static bool QuitRequested { get { return Application.quitRequested; } }
 
+		// The application's end (the player quits): OnApplicationQuit to the scripts, then the scene is unloaded.
+		public static void Quit() { Engine.Quit(); }
+
 		// The folder of Application.persistentDataPath and of the PlayerPrefs file.
 		public static void SetDataPath(string folder)
 		{

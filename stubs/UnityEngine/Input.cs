@@ -42,7 +42,8 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 
-		public static bool multiTouchEnabled { get; set; }
+		// true, as Unity's default on phones
+		public static bool multiTouchEnabled { get; set; } = true;
 		public static Touch[] touches { get { return (Touch[])m_touches.Clone(); } }
 		public static int touchCount { get { return m_touches.Length; } }
 		public static Touch GetTouch(int index) { return m_touches[index]; }
@@ -96,7 +97,7 @@ namespace UnityEngine
 			held.Clear();
 			down.Clear();
 			up.Clear();
-			multiTouchEnabled = false;
+			multiTouchEnabled = true;
 		}
 	}
 }

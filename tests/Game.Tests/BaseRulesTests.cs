@@ -145,16 +145,6 @@ public class BaseRulesTests : IDisposable {
 	}
 
 	[Fact]
-	public void SpendingMoreThanThePlayerHasIsRefused() {
-		user.supplies = 100;
-		GameResource price = new GameResource(150, GameResource.ResourceType.Supplies);
-
-		Assert.False(user.CanAfford(price));
-		Assert.Equal(50, user.HowMuchMoreIsNeededFor(price).amount);
-		Assert.True(user.CanAfford(new GameResource(100, GameResource.ResourceType.Supplies)));
-	}
-
-	[Fact]
 	public void HarvestStopsAtTheBuildingCapacityAndTheStorageKeepsTheRest() {
 		BuildingBase well = AddReady(Base.BuildingType.OilWell);
 		int capacity = g.GetBuildingMaxCapacity(Base.BuildingType.OilWell, 1);

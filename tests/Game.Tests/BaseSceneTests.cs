@@ -65,6 +65,12 @@ public class BaseSceneTests : IDisposable {
 		Host.RunFrames(2);
 	}
 
+	// A block of the play area that the map says is free, amid free blocks (the new game places its obstacles at random).
+	static Vector2i FreeGround() {
+		Vector2i corner = G.playerMap.GetCurrentMap().FindNearestSuitablePositionOfLocation(new Vector2i(60, 40), 3);
+		return new Vector2i(corner.x + 1, corner.y + 1);
+	}
+
 	static void TapOn(BuildingBase building) {
 		TapOn(MapPosition(building), G.GetBuildingSize(building.buildingType));
 	}
@@ -137,8 +143,7 @@ public class BaseSceneTests : IDisposable {
 		Assert.Same(obstacle, Touch.GetLastClickedDestroyable());
 		Assert.Contains(TextManager.GetText("CONTEXT_REMOVE"), ContextButtonTexts());
 
-		// An empty block of the play area.
-		TapOn(new Vector2i(60, 40), 1);
+		TapOn(FreeGround(), 1);
 		Assert.Equal(TouchClicker.SelectedType.Grounds, Touch.GetLastHitType());
 		Assert.Null(Touch.GetLastClickedDestroyable());
 		Assert.Equal(-1, Touch.GetSelectedBuildingId());
@@ -163,7 +168,7 @@ public class BaseSceneTests : IDisposable {
 		Assert.Equal(to.y, shown.y);
 
 		// A tap on the ground lets the building go where it stands.
-		TapOn(new Vector2i(60, 40), 1);
+		TapOn(FreeGround(), 1);
 		Assert.Equal(-1, Touch.GetSelectedBuildingId());
 		Assert.Equal(to.x, MapPosition(hq).x);
 		Assert.Equal(to.y, MapPosition(hq).y);

@@ -1,13 +1,16 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game data (CSV) as the game's own parsers read it into GVar.
+// The game data (CSV) as the game's own parsers read it into GVar (J4), and the newer data that the server hands out:
+// "Download Game data" in the start menu, and the server's CSVDataUpdate on Play on server.
 [Collection("Engine")]
 public class GameDataTests : IDisposable {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "gamedata-tests-" + Guid.NewGuid().ToString("N"));
+	Process server;
 
 	public GameDataTests() {
 		Host.Reset();
@@ -16,8 +19,13 @@ public class GameDataTests : IDisposable {
 	}
 
 	public void Dispose() {
+		NetClient.Reset();
 		GVar.Clean();
 		Host.Reset();
+		if (server != null && !server.HasExited) {
+			server.Kill();
+			server.WaitForExit();
+		}
 		try { Directory.Delete(folder, true); } catch (IOException) { }
 	}
 
@@ -116,15 +124,48 @@ public class GameDataTests : IDisposable {
 		Assert.Equal("100", new CSVArrayElement(new[] { "Name", " price " }, new[] { "HQ", "100" }).GetWithId("Price"));
 	}
 
-	[Fact]
-	public void DownloadedTableReplacesTheBuiltInOne() {
+	// A data file the client got once, older than the server's: another start count of the Tree01 obstacles.
+	static void HoldStaleDestroyablesFile() {
 		Directory.CreateDirectory(Application.persistentDataPath);
-		CSVCheckAndUpdateFiles.UpdateFile(CSVType.Destroyables, "Id,Size,XP,Start count,Price,Currency,Destruct time\nTree01,2,1,9,10,c,5s\n");
+		CSVCheckAndUpdateFiles.UpdateFile(CSVType.Destroyables, CSVDefaultValues.destroyablesCSV.Replace("\nTree01,3,5,4,", "\nTree01,3,5,9,"));
+	}
 
-		GVar g = GVar.Instance;
+	static string HeldFile(CSVType type) {
+		return File.ReadAllText(CSVCheckAndUpdateFiles.GetFilePath(type));
+	}
 
-		Assert.Equal(2, g.GetDestroyableSize(DestroyableBase.DestroyableType.Tree01));
-		Assert.Equal(9, g.GetDestroyableStartCount(DestroyableBase.DestroyableType.Tree01));
-		Assert.Equal(-1, g.GetDestroyableSize(DestroyableBase.DestroyableType.Rock01));
+	[Fact]
+	public void DownloadGameDataFromTheStartMenuFetchesEveryTableAndReloadsWithThem() {
+		HoldStaleDestroyablesFile();
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		Scenes.RegisterAll();
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+		Assert.Equal(9, GVar.Instance.GetDestroyableStartCount(DestroyableBase.DestroyableType.Tree01));
+
+		Program.Run("click Download Game data");
+		// each table comes from the server's HTTP port; when all are in, Main starts the menu again on them
+		for (int i = 0; i < 100 && GVar.Instance.GetDestroyableStartCount(DestroyableBase.DestroyableType.Tree01) != 4; i++)
+			Program.RunRealSeconds(0.1f);
+		Host.RunFrames(2);
+
+		Assert.Equal(4, GVar.Instance.GetDestroyableStartCount(DestroyableBase.DestroyableType.Tree01));
+		Assert.Equal(Scenes.StartMenu, Application.loadedLevelName);
+		Assert.Contains("Play on server", Host.GuiButtons());
+		Assert.Equal(CSVDefaultValues.destroyablesCSV, HeldFile(CSVType.Destroyables));
+		Assert.Equal(CSVDefaultValues.buildingsCSV, HeldFile(CSVType.Buildings));
+		Assert.False(File.Exists(CSVCheckAndUpdateFiles.GetFilePath(CSVType.Profanity)));
+	}
+
+	[Fact]
+	public void PlayOnServerReplacesAStaleDataFileWithTheServers() {
+		HoldStaleDestroyablesFile();
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		Scenes.RegisterAll();
+
+		BattleTests.PlayOnServer("gus");
+
+		Assert.Equal(CSVDefaultValues.destroyablesCSV, HeldFile(CSVType.Destroyables));
+		Assert.Equal(CSVDefaultValues.profanityCSV, HeldFile(CSVType.Profanity));
 	}
 }

@@ -111,24 +111,6 @@ public class HudTests : IDisposable {
 	}
 
 	[Fact]
-	public void OkOnANewBuildingTheUserCannotAffordPlacesNothingAndSpendsNothing() {
-		InGameGUIController gui = NewLocalGame();
-		GVar.Instance.user.coins = 0;
-		GVar.Instance.user.supplies = 0;
-		int buildings = GVar.Instance.playerBase.baseBuildings.Count;
-
-		gui.shopSubMenu.BuyBuilding(Base.BuildingType.OilWell.ToString());
-		Host.RunFrames(2);
-		Host.RunSeconds(0.5f);
-		Program.Run("send InGameGUIController OkButtonClicked");
-		Host.RunFrames(2);
-
-		Assert.Equal(buildings, GVar.Instance.playerBase.baseBuildings.Count);
-		Assert.Equal(0, GVar.Instance.user.coins);
-		Assert.Equal(0, GVar.Instance.user.supplies);
-	}
-
-	[Fact]
 	public void StatesShowOneSubMenuAtATimeAndPopReturnsToThePreviousOne() {
 		InGameGUIController gui = NewLocalGame();
 

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game model (J3, J4): a new game from the shipped game data, and the local save file round trip.
+// The game model (J3): a new game from the shipped game data, and the local save that "Continue local game" loads.
 [Collection("Engine")]
 public class NewGameAndSaveTests : IDisposable {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "newgame-tests-" + Guid.NewGuid().ToString("N"));
@@ -57,33 +57,39 @@ public class NewGameAndSaveTests : IDisposable {
 		Assert.Equal(g.playerBase.baseDestroyables.Count, g.playerBase.baseDestroyables.Select(d => d.id).Distinct().Count());
 	}
 
+	// J3 through the start menu: a new local game, played and left (the game saves its base when the scene goes), then
+	// at the next start "Continue local game" loads it back.
 	[Fact]
-	public void SavedGameLoadsBackTheSameUserAndBase() {
-		GVar g = NewGame();
-		g.user.name = "saver";
+	public void ContinueLocalGameLoadsBackTheGameThePlayerLeft() {
+		Scenes.RegisterAll();
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+		Program.Run("click New local game");
+		Host.RunFrames(10);
+		GVar g = GVar.Instance;
+		Assert.Equal(SceneHelper.GetNameOfNextSceneToLoad(), Application.loadedLevelName);
 		g.user.coins = 1234;
-		BuildingBase hq = Building(g.playerBase, Base.BuildingType.HQ);
 		var buildings = g.playerBase.baseBuildings.Select(b => Tuple.Create(b.id, b.buildingType, b.level, b.pos)).ToList();
 		var destroyables = g.playerBase.baseDestroyables.Select(d => Tuple.Create(d.id, d.destroyableType, d.pos.x, d.pos.y)).ToList();
 
-		g.saveSystem.Save(false);
+		Host.Quit();
 		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, g.saveSystem.GetCurrentSaveFileName(false))));
-
-		// a fresh start of the game reads the file back
-		GVar.Clean();
-		GVar.Instance.Init();
+		// the next start
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
 		Assert.NotEqual(1234, GVar.Instance.user.coins);
-		Assert.True(GVar.Instance.saveSystem.Load(null, false));
+		Program.Run("click Continue local game");
+		Host.RunFrames(10);
 
 		GVar loaded = GVar.Instance;
-		Assert.Equal("saver", loaded.user.name);
+		Assert.Equal(SceneHelper.GetNameOfNextSceneToLoad(), Application.loadedLevelName);
 		Assert.Equal(1234, loaded.user.coins);
 		Assert.Equal(750, loaded.user.supplies);
 		Assert.Equal(300, loaded.user.medals);
 		Assert.Equal("default_level", loaded.user.currentLayout);
 		Assert.Equal(buildings, loaded.playerBase.baseBuildings.Select(b => Tuple.Create(b.id, b.buildingType, b.level, b.pos)).ToList());
 		Assert.Equal(destroyables, loaded.playerBase.baseDestroyables.Select(d => Tuple.Create(d.id, d.destroyableType, d.pos.x, d.pos.y)).ToList());
-		Assert.Equal(hq.level, Building(loaded.playerBase, Base.BuildingType.HQ).level);
+		Assert.True(ControllerHelper.buildingController.AreBaseObjectsCreated());
 	}
 
 	[Fact]

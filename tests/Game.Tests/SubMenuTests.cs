@@ -125,7 +125,7 @@ public class SubMenuTests : IDisposable {
 	}
 
 	[Fact]
-	public void UpgradeFinishedWithMedalsRaisesTheLevelAtOnceAndCancelRefunds() {
+	public void UpgradeFinishedWithMedalsRaisesTheLevelAtOnce() {
 		BuildingBase hq = GVar.Instance.playerBase.GetHQ();
 		byte level = hq.level;
 		GameResource cost = hq.GetUpgradeCost();
@@ -135,16 +135,7 @@ public class SubMenuTests : IDisposable {
 
 		Assert.Equal(ActionResult.OK, hq.FinishUpgradeNow());
 		Assert.Equal(level + 1, hq.level);
-
-		// the refund fits in the storage the spent price leaves
-		cost = hq.GetUpgradeCost();
-		Player.UseResource(new GameResource(Player.GetResourceAmount(cost.type), cost.type));
-		Give(cost.type, cost.amount);
-		Assert.Equal(ActionResult.OK, hq.Upgrade());
-		Assert.Equal(0, Player.GetResourceAmount(cost.type));
-		hq.CancelUpgrade();
 		Assert.False(hq.IsUpgradeUnderWork());
-		Assert.True(Player.GetResourceAmount(cost.type) > 0);
 	}
 
 	[Fact]

@@ -22,7 +22,9 @@ public class GameSceneStarter : MonoBehaviour
 
 		if (gVar.loadFromNet)
 		{
-			// as a loading screen: the scene's scripts start with the server's save in place
+			// as a loading screen: the scene's scripts start with the server's save in place; the server also replaces
+			// game data files that are not its own
+			NetClient.CheckCsvData(CSVCheckAndUpdateFiles.GetMD5());
 			NetClient.LoadSaveFile(gVar.userToLoadFromServer, gVar.userToLoadFromServer, false);
 			DateTime giveUpTime = DateTime.UtcNow.AddSeconds(loadTimeoutSeconds);
 			if (NetClient.Connect(false))

@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using UnityEngine;
 
 // The game data files (one CSV file for each CSVType) that the server or "Download Game data" replaces;
@@ -22,6 +25,22 @@ public static class CSVCheckAndUpdateFiles
 			return;
 		}
 		File.WriteAllText(GetFilePath(type), data);
+	}
+
+	// The MD5 of the files held (in CSVType order) that NetClient.CheckCsvData sends: the server answers with its data
+	// when they differ.
+	public static string GetMD5()
+	{
+		StringBuilder all = new StringBuilder();
+		foreach (CSVType type in Enum.GetValues(typeof(CSVType)))
+		{
+			if (File.Exists(GetFilePath(type)))
+			{
+				all.Append(File.ReadAllText(GetFilePath(type)));
+			}
+		}
+		byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(all.ToString()));
+		return BitConverter.ToString(hash).Replace("-", "").ToLowerInvariant();
 	}
 
 	// CSV data from the server: each file that came with the message is written over the old one.
