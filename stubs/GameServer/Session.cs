@@ -301,7 +301,8 @@ public class Session
 		{
 			account = Accounts.GetOrCreate(request.user);
 			account.session = this;
-			answer = new ProtoSaveFile(account.name, account.name, account.save, versionNumber, DateTime.UtcNow);
+			// the save as it stands once a change in work (a battle's end on another connection) is done
+			answer = new ProtoSaveFile(account.name, account.name, Accounts.Read(g => account.save), versionNumber, DateTime.UtcNow);
 		}
 		else
 		{
@@ -347,7 +348,7 @@ public class Session
 		account = found;
 		account.session = this;
 		names.Add("LoadWithUserId");
-		datas.Add(Serialize(new ProtoSaveFileWithUserId(account.id, account.name, account.save, versionNumber, DateTime.UtcNow, account.additionalId)));
+		datas.Add(Serialize(new ProtoSaveFileWithUserId(account.id, account.name, Accounts.Read(g => account.save), versionNumber, DateTime.UtcNow, account.additionalId)));
 		SendLayoutRandomSeeds(names, datas);
 	}
 
