@@ -57,10 +57,18 @@ public static class Scenes
 		scene.Add<UISprite>("Sprite (HD_window_base)", dlgExit);
 		scene.Add<UILabel>("Label - Topic", dlgExit);
 		scene.Add<UILabel>("Label - Body", dlgExit);
-		scene.Add<UILabel>("Label", scene.Make("Button - Claim", dlgExit));
+		GameObject exitButton = scene.Make("Button - Claim", dlgExit);
+		scene.Add<UILabel>("Label", exitButton);
 
 		LoginLogic login = scene.Add<LoginLogic>("LoginLogic", root);
 		scene.Wire(login);
+		// the buttons' On Click in the inspector: the exit dialog's button and the login button
+		UIButtonMessage exit = exitButton.AddComponent<UIButtonMessage>();
+		exit.target = login.gameObject;
+		exit.functionName = "onExit";
+		UIButtonMessage signIn = login.btnLogin.AddComponent<UIButtonMessage>();
+		signIn.target = login.gameObject;
+		signIn.functionName = "onClickLogin";
 	}
 
 	static void BuildBase()

@@ -266,6 +266,13 @@ public class Session
 					if (battle != null)
 						battle.commands.Add(Read<ReplayCommandMessage>(data));
 					break;
+				case "InAppPurchaseAndroid":
+					if (account != null)
+					{
+						names.Add("InAppPurchaseAndroid");
+						datas.Add(Serialize(Accounts.ValidatePurchase(account, Read<InAppPurchaseAndroid>(data))));
+					}
+					break;
 				case "BattleEndAction":
 					if (battle != null && account != null)
 						Accounts.EndBattle(battle);

@@ -51,6 +51,16 @@ public class ShopSubMenu : SubMenuBase
 		Base.BuildingType.ATGun, Base.BuildingType.AABattery, Base.BuildingType.Tesla, Base.BuildingType.APMine,
 		Base.BuildingType.ATMine, Base.BuildingType.AAMine, Base.BuildingType.EMPMine };
 
+	// a purchase asked for (a treasure item, the VIP or a gift) goes to the store once IAPAgent says to start it
+	void Update()
+	{
+		if (IAPAgent.shouldWeStartPurchase)
+		{
+			IAPAgent.shouldWeStartPurchase = false;
+			IAPAgent.StartPurchaseFromShopSubMenu();
+		}
+	}
+
 	protected override void PopulateSubMenu()
 	{
 		isCategoryOpen = false;

@@ -153,6 +153,11 @@ public class PaySDK : MonoBehaviour
 			Init();	
 		}
 		
+		if(Application.platform != RuntimePlatform.Android)	// no pay SDK off Android: ends as a cancelled payment (onPayCancel)
+		{
+			IAPAgent.PurchaseFail(string.Empty, 1);
+			return false;
+		}
 		int ret = currActivity.Call<int>("showPaySDK", (int)(PaySDK.GetProductPrice(product)*100), product);
 			
 		return true;

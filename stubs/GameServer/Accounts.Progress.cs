@@ -1,0 +1,47 @@
+// Stand-in of the game's server: the player's progress kept in the save besides the base — the paid purchases it
+// validates (InAppPurchaseAndroid), the daily missions it gives and their claims, and the level-up popups seen.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+public static partial class Accounts
+{
+	// The pay SDK's orders already granted (orders.txt in the data folder): an order is granted once.
+	static HashSet<string> grantedOrders;
+
+	// A paid order as the client keeps it (PaySDK.addPayID's JSON), sent on the player's connection: granted when it is
+	// one of the game's products and not granted before; a medal pack's medals go into the player's save. Answered with NetClient's reasons: 1 granted,
+	// 2 not valid, 3 granted before.
+	public static InAppPurchaseAndroid ValidatePurchase(Account account, InAppPurchaseAndroid purchase)
+	{
+		InAppPurchaseAndroid answer = new InAppPurchaseAndroid(purchase.itemID, purchase.purchaseData, purchase.signature, DateTime.UtcNow, purchase.isSpecialOfferPurchase, purchase.channelid);
+		Hashtable order = JsonParser.jsonDecode(purchase.purchaseData ?? string.Empty) as Hashtable;
+		string orderId = order != null && order["orderId"] != null ? order["orderId"].ToString() : null;
+		bool valid = orderId != null && purchase.itemID != null && purchase.itemID.Equals(order["itemName"])
+			&& Array.IndexOf(GVar.Products, purchase.itemID) >= 0;
+		lock (accounts)
+		{
+			if (grantedOrders == null)
+			{
+				string path = Path.Combine(folder, "orders.txt");
+				grantedOrders = new HashSet<string>(File.Exists(path) ? File.ReadAllLines(path) : new string[0]);
+			}
+			if (!valid)
+			{
+				answer.reason = 2;
+				return answer;
+			}
+			if (!grantedOrders.Add(orderId))
+			{
+				answer.reason = 3;
+				return answer;
+			}
+			File.AppendAllLines(Path.Combine(folder, "orders.txt"), new[] { orderId });
+		}
+		Change(account, g => g.AddMedalsToPlayer(purchase.itemID, purchase.isSpecialOfferPurchase));
+		answer.success = true;
+		answer.reason = 1;
+		return answer;
+	}
+}

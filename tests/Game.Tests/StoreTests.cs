@@ -1,0 +1,130 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The store (J38) and the SDK login scene (J5): a medal pack bought in the shop goes to the store, which answers unpaid
+// off Android; a purchase that the test itself marks paid (as the pay SDK's answer) is validated by the game-server
+// stand-in, which gives the medals. The Login scene waits for the SDK, which is not there.
+[Collection("Engine")]
+public class StoreTests : IDisposable {
+	readonly string folder = Path.Combine(Path.GetTempPath(), "store-tests-" + Guid.NewGuid().ToString("N"));
+	Process server;
+
+	public StoreTests() {
+		Host.Reset();
+		Host.SetDataPath(Path.Combine(folder, "client"));
+		GVar.Clean();
+		Scenes.RegisterAll();
+	}
+
+	public void Dispose() {
+		NetClient.Reset();
+		Host.Reset();
+		GVar.Clean();
+		if (server != null && !server.HasExited) {
+			server.Kill();
+			server.WaitForExit();
+		}
+		try { Directory.Delete(folder, true); } catch (IOException) { }
+	}
+
+	static int Medals { get { return GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Medals); } }
+
+	// What the game writes to its log while the action runs.
+	static string Log(Action action) {
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try {
+			action();
+		}
+		finally {
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
+	[Fact]
+	public void AMedalPackBoughtInTheShopEndsUnpaid() {
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		BattleTests.PlayOnServer("gus");
+		int medals = Medals;
+
+		Program.Run("send ShopSubMenu BuyMedalsButtonClicked");
+		string log = Log(() => {
+			Program.Run("send MedalPack3 OnClick");
+			Host.RunFrames(3);
+		});
+
+		Assert.Contains("Purchase failed because: ", log);
+		Assert.False(IAPAgent.IsPurchaseHappening());
+		Assert.False(NetClient.waitingForInAppPurchase);
+		Program.RunRealSeconds(2f);
+		Assert.Equal(medals, Medals);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void APaidPurchaseIsValidatedByTheServerAndGivesItsMedals() {
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		BattleTests.PlayOnServer("hal");
+		int medals = Medals;
+
+		// the pay SDK's answer for a paid order (result 0), as its Java side sends it to the PaySDK object
+		new GameObject("PaySDK").AddComponent<PaySDK>().onPayResult("0|1001|order-1001|Medal2");
+		Assert.Equal(medals, Medals);
+		BattleTests.WaitFor(() => Medals != medals, 10f);
+		Host.RunFrames(2);
+
+		Assert.Equal(medals + GVar.Instance.GetMedalsAmountWithIapBundleId("Medal2"), Medals);
+		Assert.Equal("{}", PlayerPrefs.GetString("PayList"));
+	}
+
+	[Fact]
+	public void AnOrderIsGrantedOnlyOnce() {
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		BattleTests.PlayOnServer("ida");
+		PaySDK sdk = new GameObject("PaySDK").AddComponent<PaySDK>();
+		int medals = Medals;
+		sdk.onPayResult("0|1002|order-1002|Medal1");
+		BattleTests.WaitFor(() => Medals != medals, 10f);
+		medals = Medals;
+
+		// the same order answered paid again: the server has granted it, the client drops it
+		sdk.onPayResult("0|1002|order-1002|Medal1");
+		BattleTests.WaitFor(() => PlayerPrefs.GetString("PayList") == "{}", 10f);
+		Program.RunRealSeconds(1f);
+
+		Assert.Equal("{}", PlayerPrefs.GetString("PayList"));
+		Assert.Equal(medals, Medals);
+	}
+
+	[Fact]
+	public void TheLoginSceneStaysOnItsScreenWithoutTheSdkAndItsExitDialogWorks() {
+		Host.LoadScene(Scenes.Login);
+		Host.RunSeconds(2f);
+		GameObject exitDialog = GameObject.Find("LoginLogic").GetComponent<LoginLogic>().dlgExit;
+		Assert.False(exitDialog.activeSelf);
+
+		// the login button: the SDK's sign-in is not there, the scene waits on its screen
+		Program.Run("send btnLogin OnClick");
+		Host.RunSeconds(2f);
+		Assert.Equal(Scenes.Login, Application.loadedLevelName);
+
+		// back opens the exit dialog, back again closes it; its button ends the game
+		Host.PressKey(KeyCode.Escape);
+		Host.RunFrames(2);
+		Assert.True(exitDialog.activeSelf);
+		Assert.Equal(TextManager.GetText("CONFIRM_EXIT_TOPIC").ToUpper(), exitDialog.transform.Find("Label - Topic").GetComponent<UILabel>().text);
+		Host.PressKey(KeyCode.Escape);
+		Host.RunFrames(2);
+		Assert.False(exitDialog.activeSelf);
+		Host.PressKey(KeyCode.Escape);
+		Host.RunFrames(2);
+		Program.Run("send \"Button - Claim\" OnClick");
+		Assert.True(Host.QuitRequested);
+		Assert.Empty(Host.Exceptions);
+	}
+}
