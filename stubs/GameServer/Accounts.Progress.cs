@@ -44,4 +44,63 @@ public static partial class Accounts
 		answer.reason = 1;
 		return answer;
 	}
+
+	// The daily missions and the level-up popups: the Commands the client sends about them, kept in the save as the client
+	// keeps them (the missions' progress is the client's: it claims what it completed, the sync brings the rewards).
+	public static bool HandleProgressCommand(Account account, Command command)
+	{
+		switch (command.name)
+		{
+			case "StartDailyMissions":
+				Change(account, g =>
+				{
+					g.user.currentDailyMissionState = DailyMissionsState.MissionsStarted;
+					g.user.dailyMissionsCurrentStateEndTime = command.timestamp.AddHours(g.dailyMissionsLengthHours);
+				});
+				return true;
+			case "ClaimSingleDailyMissionReward":
+				Change(account, g =>
+				{
+					if (command.parameter >= 0 && command.parameter < g.user.currentDailyMissionTasks.Count)
+						g.user.currentDailyMissionTasks[command.parameter].isClaimed = true;
+				});
+				return true;
+			case "ClaimAllDailyMissionsReward":
+				Change(account, g => g.user.TryToClaimAllDailyMissionsReward(command.timestamp));
+				return true;
+			case "XpLevelUpSeen":
+				Change(account, g => g.user.lastLevelUpLevel = g.user.level);
+				return true;
+			case "HqLevelUpSeen":
+				Change(account, g => g.user.lastHqLevelUpLevel = g.playerBase.GetHQ().level);
+				return true;
+			case "WarmasterSeen":
+				return true;
+		}
+		return false;
+	}
+
+	// New daily missions when the player's cooldown is over and its HQ level has missions (from HQ 2 on): generated with
+	// the game's own DailyMissionAgent into the save, and sent as the client reads them ("NewDailyMissions").
+	public static DailyMissionsMessage NewDailyMissions(Account account, DateTime now)
+	{
+		DailyMissionsMessage message = null;
+		Change(account, g =>
+		{
+			User user = g.user;
+			int hqLevel = g.playerBase.GetHQ().level;
+			if (user.currentDailyMissionState != DailyMissionsState.CooldownOn || now < user.dailyMissionsCurrentStateEndTime || hqLevel < 2)
+				return;
+			user.currentDailyMissionTasks = g.dailyMissionAgent.GenerateDailyTasks(hqLevel);
+			user.currentDailyMissionState = DailyMissionsState.MissionsGenerated;
+			lock (random)
+				user.allDailyMissionsCompletedBlueprintReward = (BlueprintType)random.Next(4);
+			message = new DailyMissionsMessage();
+			message.hqLevel = hqLevel;
+			message.taskTypes = user.currentDailyMissionTasks.ConvertAll(t => (int)t.taskType).ToArray();
+			message.taskCounters = user.currentDailyMissionTasks.ConvertAll(t => t.taskCounter).ToArray();
+			message.allCompletedRewardBlueprintType = (int)user.allDailyMissionsCompletedBlueprintReward;
+		});
+		return message;
+	}
 }

@@ -239,7 +239,7 @@ public class Session
 					Command command = Read<Command>(data);
 					if (command.name == "Close")
 						closing = true;
-					else if (account == null || !Accounts.HandleEditorCommand(account, command))
+					else if (account == null || !(Accounts.HandleEditorCommand(account, command) || Accounts.HandleProgressCommand(account, command)))
 						Social.HandleCommand(account, command, names, datas);
 					break;
 				case "NewLayoutAction":
@@ -319,7 +319,10 @@ public class Session
 		names.Add("load");
 		datas.Add(Serialize(answer));
 		if (request.saveFileUser == null || request.saveFileUser == request.user)
+		{
 			SendLayoutRandomSeeds(names, datas);
+			SendNewDailyMissions(names, datas);
+		}
 	}
 
 	// Another player's base to attack: the battle starts with the two saves as they are now.
@@ -356,6 +359,17 @@ public class Session
 		names.Add("LoadWithUserId");
 		datas.Add(Serialize(new ProtoSaveFileWithUserId(account.id, account.name, account.save, versionNumber, DateTime.UtcNow, account.additionalId)));
 		SendLayoutRandomSeeds(names, datas);
+		SendNewDailyMissions(names, datas);
+	}
+
+	// After the player's own save: new daily missions when they are due.
+	void SendNewDailyMissions(List<string> names, List<byte[]> datas)
+	{
+		DailyMissionsMessage missions = Accounts.NewDailyMissions(account, DateTime.UtcNow);
+		if (missions == null)
+			return;
+		names.Add("NewDailyMissions");
+		datas.Add(Serialize(missions));
 	}
 
 	// After the player's own save: the seeds with which the base editor scatters the obstacles on each layout
