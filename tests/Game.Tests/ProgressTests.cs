@@ -106,7 +106,7 @@ public class ProgressTests : IDisposable {
 	}
 
 	[Fact]
-	public void PromotionsOpenAndAGiftIsNotGivenWithoutMedals() {
+	public void PromotionsOpenAndNeitherAGiftWithoutMedalsNorAnUnpaidRechargeRewardIsGiven() {
 		NewLocalGame();
 		EventSubMenu events = Menu<EventSubMenu>("EventMenu");
 		GVar.Instance.user.UseResource(new GameResource(GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Medals), GameResource.ResourceType.Medals));
@@ -117,6 +117,11 @@ public class ProgressTests : IDisposable {
 
 		Assert.False(GVar.Instance.NeedToPopUpBuyRookieGift);
 		Assert.Equal(FinishWithMedalsPopup.ActionType.GoToShop, Menu<FinishWithMedalsPopup>("FinishWithMedalsPopup").actionType);
+
+		// the first recharge's reward: nothing was paid, nothing is given
+		Host.RunSeconds(1f);
+		events.getFirstRecharge(events.targetParent.transform.Find("Panel - RechangeFirst/btnGoRechage").gameObject);
+		Assert.Empty(GVar.Instance.user.bagItems);
 	}
 
 	[Fact]
