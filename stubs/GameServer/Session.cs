@@ -239,7 +239,8 @@ public class Session
 					Command command = Read<Command>(data);
 					if (command.name == "Close")
 						closing = true;
-					else if (account == null || !(Accounts.HandleEditorCommand(account, command) || Accounts.HandleBaseCommand(account, command)))
+					else if (account == null || !(Accounts.HandleEditorCommand(account, command) || Accounts.HandleBaseCommand(account, command)
+						|| Accounts.HandleProgressCommand(account, command)))
 						Social.HandleCommand(account, command, names, datas);
 					break;
 				case "BuildingAction":
@@ -286,6 +287,13 @@ public class Session
 					if (battle != null)
 						battle.commands.Add(Read<ReplayCommandMessage>(data));
 					break;
+				case "InAppPurchaseAndroid":
+					if (account != null)
+					{
+						names.Add("InAppPurchaseAndroid");
+						datas.Add(Serialize(Accounts.ValidatePurchase(account, Read<InAppPurchaseAndroid>(data))));
+					}
+					break;
 				case "BattleEndAction":
 					if (battle != null && account != null)
 						Accounts.EndBattle(battle);
@@ -321,7 +329,8 @@ public class Session
 		{
 			account = Accounts.GetOrCreate(request.user);
 			account.session = this;
-			answer = new ProtoSaveFile(account.name, account.name, account.save, versionNumber, DateTime.UtcNow);
+			// the save as it stands once a change in work (a battle's end on another connection) is done
+			answer = new ProtoSaveFile(account.name, account.name, Accounts.Read(g => account.save), versionNumber, DateTime.UtcNow);
 		}
 		else
 		{
@@ -332,7 +341,10 @@ public class Session
 		names.Add("load");
 		datas.Add(Serialize(answer));
 		if (request.saveFileUser == null || request.saveFileUser == request.user)
+		{
 			SendLayoutRandomSeeds(names, datas);
+			SendNewDailyMissions(names, datas);
+		}
 	}
 
 	// Another player's base to attack: the battle starts with the two saves as they are now.
@@ -367,8 +379,19 @@ public class Session
 		account = found;
 		account.session = this;
 		names.Add("LoadWithUserId");
-		datas.Add(Serialize(new ProtoSaveFileWithUserId(account.id, account.name, account.save, versionNumber, DateTime.UtcNow, account.additionalId)));
+		datas.Add(Serialize(new ProtoSaveFileWithUserId(account.id, account.name, Accounts.Read(g => account.save), versionNumber, DateTime.UtcNow, account.additionalId)));
 		SendLayoutRandomSeeds(names, datas);
+		SendNewDailyMissions(names, datas);
+	}
+
+	// After the player's own save: new daily missions when they are due.
+	void SendNewDailyMissions(List<string> names, List<byte[]> datas)
+	{
+		DailyMissionsMessage missions = Accounts.NewDailyMissions(account, DateTime.UtcNow);
+		if (missions == null)
+			return;
+		names.Add("NewDailyMissions");
+		datas.Add(Serialize(missions));
 	}
 
 	// After the player's own save: the seeds with which the base editor scatters the obstacles on each layout
