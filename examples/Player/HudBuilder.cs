@@ -12,6 +12,9 @@ public static class HudBuilder
 		root.AddComponent<UIRoot>();
 		Camera uiCamera = scene.Add<Camera>("UICamera", root);
 		uiCamera.gameObject.tag = "SecondCamera";
+		// NGUI's camera of the interface: it sees the UI layer and tells the menus which camera a touch came through
+		uiCamera.cullingMask = 1 << LayerMask.NameToLayer("UI");
+		uiCamera.gameObject.AddComponent<UICamera>();
 
 		InGameGUIController gui = scene.Add<InGameGUIController>("InGameGUIController", root);
 		gui.gameObject.tag = "GUIController";
@@ -40,9 +43,27 @@ public static class HudBuilder
 		scene.Add<UILabel>("engineersLabel", engineers);
 		scene.Add<UILabel>("Label - EngineersText", engineers);
 
+		// the visited player's corner: name, level, xp bar, battle rank and alliance banner, and the way back
 		GameObject visit = scene.Find("visitOtherHud");
-		scene.Add<UILabel>("Label", scene.Make("Button - ReturnToBase", scene.Make("BotLeft", visit)));
-		scene.Add<UILabel>("Label - RankTitle", scene.Make("NameLevelParent", scene.Make("TopLeft", visit)));
+		GameObject returnButton = scene.Make("Button - ReturnToBase", scene.Make("BotLeft", visit));
+		scene.Add<UILabel>("Label", returnButton);
+		UIButtonMessage back = returnButton.AddComponent<UIButtonMessage>();
+		back.target = gui.gameObject;
+		back.functionName = "BackToBaseButtonClicked";
+		GameObject visitTopLeft = scene.Make("TopLeft", visit);
+		GameObject visitNameLevel = scene.Make("NameLevelParent", visitTopLeft);
+		scene.Add<UILabel>("Label - RankTitle", visitNameLevel);
+		gui.visitPlayerName = scene.Add<UILabel>("visitPlayerName", visitNameLevel);
+		gui.visitLevel = scene.Add<UILabel>("visitLevel", visitNameLevel);
+		gui.visitRank = scene.Add<UILabel>("Label - Rank", visitNameLevel);
+		gui.visitXpSliderParent = scene.Make("visitXpSliderParent", visitNameLevel).transform;
+		ThreePartBar(scene, gui.visitXpSliderParent.gameObject);
+		scene.Add<UISprite>("Sprite (HD_hud2_barPointy) 2", visitNameLevel);
+		scene.Add<UISprite>("Sprite (HD_hud2_battleRank_icon)", visitNameLevel);
+		GameObject visitAlliance = scene.Make("AllianceParent", visitTopLeft);
+		gui.visitAllianceName = scene.Add<UILabel>("visitAllianceName", visitAlliance);
+		scene.Add<UISprite>("Sprite - Banner", visitAlliance);
+		scene.Add<UISprite>("Sprite - Frame", visitAlliance);
 
 		GameObject topLeft = scene.Find("topLeftCorner");
 		GameObject nameLevel = scene.Make("nameLevelParent", topLeft);

@@ -339,8 +339,17 @@ public class Session
 	}
 
 	// A new player (user id 0, or an id and additional id that do not match) gets a new account and a new game.
+	// A player already here asking for another's id visits that player's base: its save as it is now, without an
+	// additional id (the client takes the ids of an answer that has one as its own).
 	void LoadWithUserId(ProtoSaveFileWithUserId request, List<string> names, List<byte[]> datas)
 	{
+		if (account != null && request.userId != account.id)
+		{
+			Account visited = Accounts.Find(request.userId);
+			names.Add("LoadWithUserId");
+			datas.Add(Serialize(new ProtoSaveFileWithUserId(request.userId, visited != null ? visited.name : string.Empty, visited != null ? visited.save : null, versionNumber, DateTime.UtcNow, 0)));
+			return;
+		}
 		Account found = Accounts.Find(request.userId);
 		if (found == null || found.additionalId != request.additionalId)
 			found = Accounts.Create(request.userName);

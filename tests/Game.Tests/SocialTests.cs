@@ -69,6 +69,12 @@ public class SocialTests : IDisposable {
 		Assert.True(done());
 	}
 
+	static void WaitForTheNextScene() {
+		GameObject starter = GameObject.Find("GameSceneStarter");
+		WaitFor(() => starter == null && GameObject.Find("GameSceneStarter") != null);
+		Host.RunFrames(2);
+	}
+
 	static T Menu<T>(string name) where T : Component {
 		return GameObject.Find(name).GetComponent<T>();
 	}
@@ -233,6 +239,36 @@ public class SocialTests : IDisposable {
 		Assert.Equal(ranks.OrderByDescending(r => r).ToArray(), ranks);
 		Assert.Equal(Array.FindIndex(ServerGUIBridge.topList, t => t.id == Player.userID) + 1, ServerGUIBridge.myPosition);
 		Assert.Equal(ServerGUIBridge.myPosition.ToString(), top.topPlayersTab.transform.parent.Find("PlayerOwnPosition/PlayerPosition").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void VisitingAPlayerFromTheTopListShowsThatPlayersBaseUntilTheWayBack() {
+		OtherPlayer fred = Other("fred");
+		TopListSubMenu top = Menu<TopListSubMenu>("TopListSubmenu");
+		ControllerHelper.inGameGUIController.ChangeStateTo(InGameGUIController.InGameGUIState.TopList);
+		WaitFor(() => ServerGUIBridge.topList != null && ServerGUIBridge.topList.Any(t => t.id == fred.id));
+		Host.RunFrames(2);
+		int ownBuildings = GVar.Instance.playerBase.baseBuildings.Count;
+		long ownId = Player.userID;
+
+		UILabel fredsRow = top.topPlayersTab.GetComponentsInChildren<UILabel>().First(l => l.name == "PlayerName" && l.text == "fred");
+		Host.RunSeconds(1f);
+		top.TopListPlayerInfoClicked(fredsRow.gameObject);
+		Host.RunSeconds(1f);
+		top.TopListVisitButtonClicked();
+		WaitForTheNextScene();
+
+		Assert.Equal("fred", GVar.Instance.enemyUser.name);
+		Assert.Same(GVar.Instance.enemyBase, GVar.Instance.GetCurrentBase());
+		Assert.Equal("fred", ControllerHelper.inGameGUIController.visitPlayerName.text);
+		Assert.Equal(ownId, Player.userID);
+
+		ControllerHelper.inGameGUIController.BackToBaseButtonClicked();
+		WaitForTheNextScene();
+		Assert.Same(GVar.Instance.playerBase, GVar.Instance.GetCurrentBase());
+		Assert.Equal(ownBuildings, GVar.Instance.playerBase.baseBuildings.Count);
+		Assert.True(top.gameObject == null);
+		Assert.True(Menu<TopListSubMenu>("TopListSubmenu").gameObject.activeInHierarchy);
 	}
 
 	[Fact]

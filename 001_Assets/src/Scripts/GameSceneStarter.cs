@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The start of the base and battle scenes. When the player comes from the start menu, what it chose there (Main: "New local
 /// game" doCleanStart, "New local dev game" doDevCleanStart, "Play on server" loadFromNet, else "Continue local game") is
-/// made into the game: a new game, the local save, or the save the game server sends. Then the game's own clock and model
+/// made into the game: a new game, the local save, or the save the game server sends; a visit shows the visited player's
+/// base that the server sends. Then the game's own clock and model
 /// run each frame (GVar.Update): timers, buildings built and upgraded, obstacles removed.
 /// </summary>
 public class GameSceneStarter : MonoBehaviour
@@ -15,6 +16,28 @@ public class GameSceneStarter : MonoBehaviour
 	void Awake()
 	{
 		GVar gVar = GVar.Instance;
+		if (gVar.loadFromNet && gVar.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.VisitHq)
+		{
+			// the visited player's base (LoadVisitLevelAfterDelay): NetClient's "LoadWithUserId" answer loads it as the shown base
+			gVar.netLoaded = false;
+			NetClient.LoadSaveFileWithUserId(gVar.visitPlayerId, gVar.user.name, true, 0, DateTime.MinValue);
+			DateTime visitGiveUpTime = DateTime.UtcNow.AddSeconds(loadTimeoutSeconds);
+			while (!gVar.netLoaded && DateTime.UtcNow < visitGiveUpTime)
+			{
+				Thread.Sleep(20);
+			}
+			lock (NetClient.netClientLock)
+			{
+				// NetClient marks the visit loaded before it loads the save, both under this lock
+			}
+			if (!gVar.netLoaded)
+			{
+				Debug.Log("Cannot load the visited base " + gVar.visitPlayerId);
+				gVar.netLoaded = true;
+				gVar.playerMap.ChangeMapModeTo(PlayerMap.MapMode.OurHq);
+			}
+			return;
+		}
 		if (gVar.playerBase.baseBuildings.Count > 0 || gVar.goingToBattle || gVar.goingToWarBattle || gVar.goingToRevengeBattle)
 		{
 			return;   // the base is loaded already: back from a battle, a visit or a replay, or on the way to a battle
