@@ -43,7 +43,27 @@ public static class HudBuilder
 		scene.Add<UILabel>("engineersLabel", engineers);
 		scene.Add<UILabel>("Label - EngineersText", engineers);
 
-		// the visited player's corner: name, level, xp bar, battle rank and alliance banner, and the way back
+		GameObject topLeft = scene.Find("topLeftCorner");
+		GameObject nameLevel = scene.Make("nameLevelParent", topLeft);
+		nameLevel.AddComponent<Animation>();
+		scene.Add<UILabel>("playerName", nameLevel);
+		scene.Add<UILabel>("levelNumber", nameLevel);
+		GameObject xpBar = scene.Make("experienceSliderParent", nameLevel);
+		ThreePartBar(scene, xpBar);
+		scene.Add<UISprite>("Background", xpBar);
+		GameObject allianceParent = scene.Make("allianceParent", topLeft);
+		allianceParent.AddComponent<Animation>();
+		scene.Add<UILabel>("allianceName", allianceParent);
+		GameObject battleRank = scene.Make("battleRankParent", topLeft);
+		scene.Add<UILabel>("rankLabel", battleRank);
+		scene.Add<UILabel>("Label - RankTitle", battleRank);
+		GameObject shield = scene.Make("ShieldParent", scene.Find("topRightCorner"));
+		scene.Add<UILabel>("shieldDuration", shield);
+		scene.Add<UILabel>("Label - ShieldText", shield);
+		scene.Add<UISprite>("shieldIcon", shield);
+
+		// the visited player's corner: name, level, xp bar, battle rank, alliance banner and the way back (made after the
+		// own corner, whose parts the controller's fields name alike)
 		GameObject visit = scene.Find("visitOtherHud");
 		GameObject returnButton = scene.Make("Button - ReturnToBase", scene.Make("BotLeft", visit));
 		scene.Add<UILabel>("Label", returnButton);
@@ -64,25 +84,6 @@ public static class HudBuilder
 		gui.visitAllianceName = scene.Add<UILabel>("visitAllianceName", visitAlliance);
 		scene.Add<UISprite>("Sprite - Banner", visitAlliance);
 		scene.Add<UISprite>("Sprite - Frame", visitAlliance);
-
-		GameObject topLeft = scene.Find("topLeftCorner");
-		GameObject nameLevel = scene.Make("nameLevelParent", topLeft);
-		nameLevel.AddComponent<Animation>();
-		scene.Add<UILabel>("playerName", nameLevel);
-		scene.Add<UILabel>("levelNumber", nameLevel);
-		GameObject xpBar = scene.Make("experienceSliderParent", nameLevel);
-		ThreePartBar(scene, xpBar);
-		scene.Add<UISprite>("Background", xpBar);
-		GameObject allianceParent = scene.Make("allianceParent", topLeft);
-		allianceParent.AddComponent<Animation>();
-		scene.Add<UILabel>("allianceName", allianceParent);
-		GameObject battleRank = scene.Make("battleRankParent", topLeft);
-		scene.Add<UILabel>("rankLabel", battleRank);
-		scene.Add<UILabel>("Label - RankTitle", battleRank);
-		GameObject shield = scene.Make("ShieldParent", scene.Find("topRightCorner"));
-		scene.Add<UILabel>("shieldDuration", shield);
-		scene.Add<UILabel>("Label - ShieldText", shield);
-		scene.Add<UISprite>("shieldIcon", shield);
 
 		GameObject botRight = scene.Find("botRightCorner");
 		// the attack button opens the find-match menu

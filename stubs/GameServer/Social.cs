@@ -119,22 +119,10 @@ public static class Social
 					AllianceAction action = Read<AllianceAction>(data);
 					if (action.actionType == 1)
 						Kick(player, action.targetUserId);
+					else if (action.actionType == 2)
+						Promote(player, action.targetUserId, (AllianceAction.PromotionStatusType)action.promotionStatus);
 					else if (action.actionType == 4)
 						Demote(player, action.targetUserId);
-					return true;
-				case "AndroidPushNotificationIDMessage":
-					// NetClient.SendAlliancePromotionAction sends its AllianceAction under this name (push ids come as a string).
-					AllianceAction promotion;
-					try
-					{
-						promotion = Read<AllianceAction>(data);
-					}
-					catch (Exception)
-					{
-						return true;
-					}
-					if (promotion.actionType == 2)
-						Promote(player, promotion.targetUserId, (AllianceAction.PromotionStatusType)promotion.promotionStatus);
 					return true;
 				case "GetAllianceBoardMessages":
 					Alliance boardAlliance = Find(player.allianceId);

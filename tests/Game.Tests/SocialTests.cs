@@ -33,6 +33,10 @@ public class SocialTests : IDisposable {
 		foreach (OtherPlayer other in others)
 			other.Dispose();
 		NetClient.Reset();
+		// what the server's answers left for the next player
+		ServerGUIBridge.topList = null;
+		ServerGUIBridge.myPosition = -1;
+		ServerGUIBridge.allianceUsers = null;
 		Host.Reset();
 		if (server != null && !server.HasExited) {
 			server.Kill();
@@ -72,7 +76,7 @@ public class SocialTests : IDisposable {
 	static void WaitForTheNextScene() {
 		GameObject starter = GameObject.Find("GameSceneStarter");
 		WaitFor(() => starter == null && GameObject.Find("GameSceneStarter") != null);
-		Host.RunFrames(2);
+		Host.RunSeconds(1f);
 	}
 
 	static T Menu<T>(string name) where T : Component {
@@ -169,6 +173,44 @@ public class SocialTests : IDisposable {
 		Assert.Equal(new[] { "Muster" }, board.messageTopics);
 		Assert.Equal(new[] { "Attack at dawn" }, board.messageContents);
 		Assert.Equal(new[] { "alice" }, board.posterNames);
+	}
+
+	[Fact]
+	public void TheLeaderPromotesAndDemotesAMemberThroughTheMembersList() {
+		AllianceSubMenu menu = CreateAllianceInTheMenu("Chain of Command");
+		OtherPlayer bob = Other("bob");
+		bob.Ask<ListByID>("JoinAlliance", new JoinAllianceAction(Player.allianceId, DateTime.UtcNow));
+		Func<int> bobsRank = () => {
+			AllianceUsersUpdate7 users = bob.Ask<AllianceUsersUpdate7>("ListAllianceUsers", new ListByID(Player.allianceId));
+			return users.statuses[Array.IndexOf(users.ids, bob.id)];
+		};
+		Func<GameObject> bobsInfoButton = () => {
+			Transform found = menu.allianceViewTab.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == bob.id + " bob");
+			return found != null ? found.gameObject : null;
+		};
+		Host.RunSeconds(1f);
+		menu.TabButtonClicked(Named("Tab 1"));
+		Program.RunRealSeconds(2f);
+		WaitFor(() => bobsInfoButton() != null);
+
+		Host.RunSeconds(1f);
+		menu.PlayerInInfoButtonClicked(bobsInfoButton());
+		Host.RunSeconds(1f);
+		menu.PlayerContextMenuButtonClicked(menu.playerContextMenu.transform.Find("PlayerContextMenuButton 3").gameObject);
+		Host.RunSeconds(1f);
+		menu.RankUpgradeButtonClicked(menu.rankUpgradeContextMenu.transform.Find("Button - Rank2").gameObject);
+		WaitFor(() => bobsRank() == (int)AllianceAction.PromotionStatusType.CaptainOrCoLeader);
+
+		WaitFor(() => ServerGUIBridge.allianceUsers.statuses[Array.IndexOf(ServerGUIBridge.allianceUsers.ids, bob.id)] != 0 && bobsInfoButton() != null);
+		// bob's menu is still open from the promotion: a tap on his info closes it, the next opens it for his new rank
+		Host.RunSeconds(1f);
+		menu.PlayerInInfoButtonClicked(bobsInfoButton());
+		Host.RunSeconds(1f);
+		menu.PlayerInInfoButtonClicked(bobsInfoButton());
+		Host.RunSeconds(1f);
+		Assert.Equal(TextManager.GetText("BUTTON_DEMOTE"), menu.playerContextMenu.transform.Find("PlayerContextMenuButton 3/Label").GetComponent<UILabel>().text);
+		menu.PlayerContextMenuButtonClicked(menu.playerContextMenu.transform.Find("PlayerContextMenuButton 3").gameObject);
+		WaitFor(() => bobsRank() == (int)AllianceAction.PromotionStatusType.Ordinary);
 	}
 
 	[Fact]
@@ -301,6 +343,35 @@ public class SocialTests : IDisposable {
 		Assert.Contains(File.ReadAllLines(Path.Combine(folder, "server", "reports.txt")), l => l.Contains("\tgina\t") && l.EndsWith("hi alice"));
 	}
 
+	// J42: the profanity list masks a chat message before it is sent and refuses such an alliance name.
+	[Fact]
+	public void AChatMessageWithAListedWordReachesTheOthersMaskedAndSuchAnAllianceNameIsRefused() {
+		OtherPlayer gina = Other("gina");
+		ChatSubMenu chat = Menu<ChatSubMenu>("ChatSubMenu");
+		chat.ShowSubMenu(false);
+		Host.RunFrames(2);
+		chat.chatInput.value = "what the fuck";
+		chat.SendChatMessageClicked();
+		Program.RunRealSeconds(2f);
+		Assert.Contains(gina.Received("ChatMessage").Select(d => OtherPlayer.Read<ChatMessage>(d).message), m => m == "what the ****");
+
+		Player.coins += GVar.Instance.priceToCreateAlliance;
+		Program.RunRealSeconds(2.5f);
+		AllianceSubMenu menu = Menu<AllianceSubMenu>("AllianceSubMenu");
+		ControllerHelper.inGameGUIController.ChangeStateTo(InGameGUIController.InGameGUIState.Alliance);
+		Host.RunSeconds(1f);
+		menu.TabButtonClicked(Named("Tab 2"));
+		menu.allianceNameInput.value = "Shit Storm";
+		menu.descriptionInput.value = "We mean well";
+		Host.RunSeconds(1f);
+		menu.CreateAllianceClicked();
+		Program.RunRealSeconds(2f);
+
+		Assert.Equal(0, Player.allianceId);
+		Assert.Contains(GameObject.Find("notificationParent").GetComponentsInChildren<UILabel>(), l => l.text == TextManager.GetText("ALLIANCE_NAME_NOT_SUITABLE"));
+		Assert.Null(gina.Ask<AllianceListMessage>("ListAlliances", new AllianceListMessage()).names);
+	}
+
 	// The server's rules: anyone may join an open alliance with its minimum battle rank, an invitation-only alliance
 	// takes a join request but no member; the leader (only) gives and takes ranks, never to or from the leader; the
 	// leader and co-leaders write the board, at most 5 messages, and a co-leader edits and deletes any of them.
@@ -339,13 +410,13 @@ public class SocialTests : IDisposable {
 			return users.statuses[Array.IndexOf(users.ids, p.id)];
 		};
 
-		anna.Tell("AndroidPushNotificationIDMessage", new AllianceAction(ben.id, 2, (byte)AllianceAction.PromotionStatusType.Sniper, DateTime.UtcNow));
+		anna.Tell("AllianceAction", new AllianceAction(ben.id, 2, (byte)AllianceAction.PromotionStatusType.Sniper, DateTime.UtcNow));
 		Assert.Equal(0, status(ben));
-		leader.Tell("AndroidPushNotificationIDMessage", new AllianceAction(anna.id, 2, (byte)AllianceAction.PromotionStatusType.CommanderOrLeader, DateTime.UtcNow));
+		leader.Tell("AllianceAction", new AllianceAction(anna.id, 2, (byte)AllianceAction.PromotionStatusType.CommanderOrLeader, DateTime.UtcNow));
 		Assert.Equal(0, status(anna));
-		leader.Tell("AndroidPushNotificationIDMessage", new AllianceAction(anna.id, 2, (byte)AllianceAction.PromotionStatusType.CaptainOrCoLeader, DateTime.UtcNow));
+		leader.Tell("AllianceAction", new AllianceAction(anna.id, 2, (byte)AllianceAction.PromotionStatusType.CaptainOrCoLeader, DateTime.UtcNow));
 		Assert.Equal(2, status(anna));
-		leader.Tell("AndroidPushNotificationIDMessage", new AllianceAction(anna.id, 2, (byte)AllianceAction.PromotionStatusType.Engineer, DateTime.UtcNow));
+		leader.Tell("AllianceAction", new AllianceAction(anna.id, 2, (byte)AllianceAction.PromotionStatusType.Engineer, DateTime.UtcNow));
 		Assert.Equal(2, status(anna));
 		anna.Tell("AllianceAction", new AllianceAction(leader.id, 4, DateTime.UtcNow));
 		anna.Tell("AllianceAction", new AllianceAction(leader.id, 1, DateTime.UtcNow));
@@ -376,7 +447,7 @@ public class SocialTests : IDisposable {
 		Assert.Equal(5, board().messageTopics.Length);
 		Assert.Equal("news 1", board().messageTopics[0]);
 
-		leader.Tell("AndroidPushNotificationIDMessage", new AllianceAction(member.id, 2, (byte)AllianceAction.PromotionStatusType.CaptainOrCoLeader, DateTime.UtcNow));
+		leader.Tell("AllianceAction", new AllianceAction(member.id, 2, (byte)AllianceAction.PromotionStatusType.CaptainOrCoLeader, DateTime.UtcNow));
 		member.Tell("AllianceBoardMessageItem", item("changed", 101, 1));
 		member.Tell("AllianceBoardMessageItem", item(string.Empty, 102, 2));
 		Assert.Equal(new[] { "changed", "news 3", "news 4", "news 5" }, board().messageTopics);
