@@ -1,8 +1,9 @@
 // The sound and the small behaviours of the base and battle scenes, as their scene files and prefabs hold them:
 // MyDeviceOrientation (the HUD's, or its own) with the SoundManager prefab it makes once (tagged "SoundManager", kept
-// over scene loads), the local notifications, the vulture circling over the base, the FPS text; the assets the game loads by path (the
-// music, the particles played once that remove themselves) and, added to the world's prefabs when the scene has them,
-// the swaying sprites of the trees (WorldCreator3) and the crater a mortar bomb leaves (BuildingController).
+// over scene loads), the local notifications, the vulture circling over the base, the FPS text, the battle's unit drop grid;
+// the assets the game loads by path (the music, the particles played once that remove themselves, the pooled ones) and,
+// added to the world's prefabs when the scene has them, the swaying sprites of the trees (WorldCreator3) and the crater a
+// mortar bomb leaves (BuildingController).
 using UnityEngine;
 
 public static class EffectScenes
@@ -30,6 +31,13 @@ public static class EffectScenes
 		// played once where the game shows them, then gone
 		Host.RegisterResource(ParticleManager.claimParticle, () => OneShotParticle("ClaimParticle", 0));
 		Host.RegisterResource(ParticleManager.buildingUpgradeArmor, () => OneShotParticle("BuildingUpgradeArmor", 1));
+		// pooled by ParticleManager: played where it happens, then back to the pool (ParticleSetInactive)
+		foreach (string path in new string[] { ParticleManager.buildingExplosionSmall, ParticleManager.buildingExplosionLarge, ParticleManager.mineExplosion,
+			ParticleManager.empMineExplosion, ParticleManager.missileExplosion, ParticleManager.collectCoins, ParticleManager.collectSupplies })
+		{
+			string name = path.Substring(path.LastIndexOf('/') + 1);
+			Host.RegisterResource(path, () => PooledParticle(name));
+		}
 	}
 
 	// The scene's own objects; the base has the vulture and the notifications.
@@ -49,6 +57,15 @@ public static class EffectScenes
 		{
 			scene.Add<LocalNotificationHandler>("LocalNotificationHandler");
 			scene.Add<Vulture>("Vulture_01");
+		}
+		else
+		{
+			// the grid units are dropped on in an attack (DragDropUnitsGrid: coloured for the attacked base's terrain, its
+			// first child the plane, shown while it is active)
+			DragDropUnitsGrid dropGrid = scene.Add<DragDropUnitsGrid>("DragDropUnitsGrid");
+			GameObject plane = scene.Make("GridPlane", dropGrid.gameObject);
+			plane.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Grid"));
+			plane.SetActive(false);
 		}
 
 		// the world's trees sway, a mortar bomb leaves a crater
@@ -129,6 +146,19 @@ public static class EffectScenes
 			child.transform.SetParent(go.transform, false);
 			child.AddComponent<ParticleSystem>().loop = false;
 		}
+		return go;
+	}
+
+	// A particle of ParticleManager's pools: its system, the renderer whose queue a hit aircraft raises, ParticleSetInactive.
+	static GameObject PooledParticle(string name)
+	{
+		GameObject go = new GameObject(name);
+		ParticleSystem particle = go.AddComponent<ParticleSystem>();
+		particle.loop = false;
+		particle.duration = 1f;
+		particle.startLifetime = 1f;
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<ParticleSetInactive>();
 		return go;
 	}
 

@@ -146,7 +146,8 @@ public static class HudBuilder
 		harvestButton.AddComponent<UIButton>();
 		harvestButton.AddComponent<UIButtonMessage>().functionName = "Harvest";
 		scene.Add<UISprite>("Icon", harvestButton);
-		scene.Add<UILabel>("harvestAmountLabelCloneable", worldGui);
+		// an amount rising over a building: its tween calls DestroyItself at the end (SetupHarvestAmount)
+		scene.Add<UILabel>("harvestAmountLabelCloneable", worldGui).gameObject.AddComponent<UILabelMover>();
 		scene.Add<UILabel>("Label", scene.Make("buildingBubbleCloneable", worldGui));
 		foreach (string bar in new[] { "barFriendliesCloneable", "barEnemiesCloneable" })
 		{

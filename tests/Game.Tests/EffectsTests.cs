@@ -87,6 +87,26 @@ public class EffectsTests : IDisposable {
 	}
 
 	[Fact]
+	public void AnExplosionPlaysWhereItHappensAndGoesBackToItsPoolForTheNext() {
+		Host.LoadScene(StringHelper.GetIphoneBattleSceneName());
+		Host.RunFrames(2);
+		ParticleSetInactive explosion = ControllerHelper.particleManager.GetMissileExplosionParticle();
+		Assert.False(explosion.gameObject.activeSelf);
+
+		explosion.PlayNormalParticle(new Vector3(10f, 0f, 20f));
+		Assert.Equal(new Vector3(10f, 0f, 20f), explosion.transform.position);
+		Assert.True(explosion.GetComponent<ParticleSystem>().isPlaying);
+		Assert.Null(ControllerHelper.particleManager.GetMissileExplosionParticle());   // busy: the pool grows for the next
+		Host.RunSeconds(2.9f);
+		Assert.True(explosion.gameObject.activeSelf);
+
+		Host.RunSeconds(0.2f);
+		Assert.False(explosion.gameObject.activeSelf);
+		Assert.Equal(ParticleManager.particleInactivePosition, explosion.transform.position);
+		Assert.Same(explosion, ControllerHelper.particleManager.GetMissileExplosionParticle());
+	}
+
+	[Fact]
 	public void TheFpsTextShowsTheFrameRateEachHalfSecond() {
 		Host.LoadScene(StringHelper.GetIphoneBattleSceneName());
 

@@ -36,6 +36,15 @@ public class ParticleManager : MonoBehaviour
 		ControllerHelper.particleManager = this;
 	}
 
+	// each pool starts with one particle, which hides itself when it starts (ParticleSetInactive.Start) and waits to be played
+	void Start() 
+	{
+		foreach (string path in new string[] { buildingExplosionSmall, buildingExplosionLarge, mineExplosion, empMineExplosion, missileExplosion, collectCoins, collectSupplies }) 
+		{
+			GetParticle(path);
+		}
+	}
+
 	public ParticleSetInactive GetBuildingExplosionParticle(Base.BuildingType buildingType) 
 	{
 		return GetParticle(GVar.Instance.GetBuildingSize(buildingType) > 4 ? buildingExplosionLarge : buildingExplosionSmall);
@@ -61,7 +70,7 @@ public class ParticleManager : MonoBehaviour
 		return GetParticle(missileExplosion);
 	}
 
-	// a particle of the pool that is not playing, or a new one when all are busy
+	// a particle of the pool that is not playing; when all are busy the pool gets a new one
 	private ParticleSetInactive GetParticle(string path) 
 	{
 		List<ParticleSetInactive> pool;
@@ -93,6 +102,7 @@ public class ParticleManager : MonoBehaviour
 			particleSetInactive = particle.AddComponent<ParticleSetInactive>();
 		}
 		pool.Add(particleSetInactive);
-		return particleSetInactive;
+		// a new particle starts (and hides itself) on the next frame: it is played from the next call on
+		return null;
 	}
 }
