@@ -301,7 +301,9 @@ public class Session
 		{
 			account = Accounts.GetOrCreate(request.user);
 			account.session = this;
-			answer = new ProtoSaveFile(account.name, account.name, account.save, versionNumber, DateTime.UtcNow);
+			// a battle against this player that is being ended (Accounts.EndBattle) is in the save first
+			lock (Accounts.gameLock)
+				answer = new ProtoSaveFile(account.name, account.name, account.save, versionNumber, DateTime.UtcNow);
 		}
 		else
 		{
