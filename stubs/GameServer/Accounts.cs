@@ -41,7 +41,7 @@ public class PlayerStats
 
 public static partial class Accounts
 {
-	internal static readonly object gameLock = new object();
+	static readonly object gameLock = new object();
 	static readonly Random random = new Random();
 	static readonly Dictionary<long, Account> accounts = new Dictionary<long, Account>();
 	static string folder;
