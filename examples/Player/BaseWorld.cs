@@ -37,8 +37,22 @@ public static class BaseWorld
 
 		// The buildings of the base.
 		BuildingController buildingController = scene.Add<BuildingController>("BuildingController");
-		buildingController.projectileAAMissile = Prefab("AAMissile", () => new GameObject("AAMissile"));
-		buildingController.projectileMortarBomb = Prefab("MortarBomb", () => new GameObject("MortarBomb"));
+		buildingController.projectileAAMissile = Prefab("AAMissile", () =>
+		{
+			GameObject missile = new GameObject("AAMissile");
+			missile.AddComponent<MeshRenderer>();
+			missile.AddComponent<AAMissile>();
+			return missile;
+		});
+		buildingController.projectileMortarBomb = Prefab("MortarBomb", () =>
+		{
+			GameObject bomb = new GameObject("MortarBomb");
+			GameObject bombWrapper = Child("Wrapper", bomb);
+			Child("Bomb", bombWrapper).AddComponent<MeshRenderer>();
+			Child("Bomb_trail", bombWrapper).AddComponent<ParticleSystem>();
+			bomb.AddComponent<MortarBomb>();
+			return bomb;
+		});
 		buildingController.buildingBoostParticlePrefab = Prefab("BuildingBoostParticle", () => BoostParticle());
 		buildingController.buildingStartBoostParticlePrefab = Prefab("BuildingStartBoostParticle", () =>
 		{
@@ -128,6 +142,8 @@ public static class BaseWorld
 				Child(glow, wrapper);
 		}
 
+		AddWeapon(type, building, wrapper.transform.Find("Part_01").gameObject);
+
 		GameObject area = Child("Area", building);
 		area.tag = "BuildingArea";
 		area.AddComponent<MeshRenderer>();
@@ -136,6 +152,74 @@ public static class BaseWorld
 		Child("Ruins", building).SetActive(false);
 		Child("GUITarget", building);
 		return building;
+	}
+
+	static readonly string[] directions = { "N", "NNE", "NE", "ENE", "E", "ESE", "SE", "SSE", "S", "SSW", "SW", "WSW", "W", "WNW", "NW", "NNW" };
+
+	// The defences' weapons as BuildingObject finds them: a muzzle (and its positions for the 16 directions) of the
+	// turret, two of the sniper tower and the AT gun, the bunker's eight loopholes, where the AA battery's missiles and the
+	// mortar's bombs start, the Tesla's bolts, the AA mine's launcher.
+	static void AddWeapon(Base.BuildingType type, GameObject building, GameObject part01)
+	{
+		switch (type)
+		{
+			case Base.BuildingType.Turret:
+				Muzzle(part01, "MuzzleSingleBarrel", "MuzzlePosition_");
+				break;
+			case Base.BuildingType.SniperTower:
+			case Base.BuildingType.ATGun:
+				Muzzle(part01, "MuzzleDoubleBarrel_01", "MuzzlePosition_");
+				Muzzle(part01, "MuzzleDoubleBarrel_02", "MuzzlePosition_");
+				break;
+			case Base.BuildingType.Bunker:
+				GameObject loopholes = Child("MuzzleRandomize", part01);
+				for (int i = 0; i < directions.Length; i += 2)
+					Child("Muzzle", Positioned("MuzzlePosition_" + directions[i], loopholes, i)).AddComponent<MeshRenderer>();
+				break;
+			case Base.BuildingType.AABattery:
+				Positions(Child("ProjectileRandomize", part01), "ProjectilePosition_");
+				break;
+			case Base.BuildingType.Mortar:
+				GameObject projectile = Child("Projectile", part01);
+				Child("Particle", projectile).AddComponent<ParticleSystem>();
+				Positions(projectile, "ProjectilePosition_");
+				break;
+			case Base.BuildingType.Tesla:
+				Child("ElectricStart", building);
+				GameObject single = Child("LightningBoltSingle", building);
+				Child("Wrapper", single);
+				Child("HitElectricLarge", single);
+				for (int i = 1; i <= 5; i++)
+				{
+					GameObject bolt = Child("LightningBoltMultiple" + i, building);
+					Child("Wrapper", bolt);
+					Child("HitElectricSmall", bolt);
+				}
+				break;
+			case Base.BuildingType.AAMine:
+				Child("ProjectilePosition", building).transform.localPosition = Vector3.up * 0.5f;
+				break;
+		}
+	}
+
+	static void Muzzle(GameObject part01, string name, string prefix)
+	{
+		GameObject barrel = Child(name, part01);
+		Child("Muzzle", Child("Muzzle", barrel)).AddComponent<MeshRenderer>();
+		Positions(barrel, prefix);
+	}
+
+	static void Positions(GameObject parent, string prefix)
+	{
+		for (int i = 0; i < directions.Length; i++)
+			Positioned(prefix + directions[i], parent, i);
+	}
+
+	static GameObject Positioned(string name, GameObject parent, int direction)
+	{
+		GameObject part = Child(name, parent);
+		part.transform.localPosition = Quaternion.AngleAxis(direction * 22.5f, Vector3.up) * Vector3.forward * 0.6f + Vector3.up * 0.8f;
+		return part;
 	}
 
 	static GameObject SpritePart(string name, GameObject parent)

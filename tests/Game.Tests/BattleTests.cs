@@ -128,7 +128,8 @@ public class BattleTests : IDisposable {
 
 		Program.Run("send BattleSubMenu EndBattleButtonClicked");
 		Assert.Equal(BattleController.BattleState.Ended, GVar.Instance.battleController.currentBattleState);
-		Program.RunRealSeconds(2f);
+		// the server's receipt of the end: it has the battle in both logs
+		WaitFor(() => !NetClient.containerNames.Contains("BattleEndAction") && !NetClient.backupContainerNames.Contains("BattleEndAction"), 30f);
 		return GVar.Instance.user.battleLog.Last();
 	}
 

@@ -195,7 +195,7 @@ public partial class GVar
 	public int teslaSingleHitLoadDecrease = 1;
 	public int teslaMultipleHitLoadDecrease = 3;
 	public int teslaLoadedAmountMax = 100;
-	public int teslaMultipleLightningBoltsCount = 3;
+	public int teslaMultipleLightningBoltsCount = 5;
 	public float showThisManySecondsAsTeslaMaxDamage = 1f;
 	
 	public int maxBlueprintsInBattle = 3;

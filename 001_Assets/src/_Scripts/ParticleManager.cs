@@ -31,9 +31,25 @@ public class ParticleManager : MonoBehaviour
 
 	private Dictionary<string, List<ParticleSetInactive>> pools = new Dictionary<string, List<ParticleSetInactive>>();
 
+	// the battle particles are made before they are needed: each sets itself inactive at its start, ready to play
+	private const int poolSize = 5;
+	private static readonly string[] pooledParticles = { buildingExplosionSmall, buildingExplosionLarge, mineExplosion, empMineExplosion,
+		missileExplosion, collectCoins, collectSupplies };
+
 	void Awake() 
 	{
 		ControllerHelper.particleManager = this;
+	}
+
+	void Start() 
+	{
+		foreach (string path in pooledParticles) 
+		{
+			for (int i = 0; i < poolSize; i++) 
+			{
+				AddParticle(path);
+			}
+		}
 	}
 
 	public ParticleSetInactive GetBuildingExplosionParticle(Base.BuildingType buildingType) 
@@ -61,14 +77,13 @@ public class ParticleManager : MonoBehaviour
 		return GetParticle(missileExplosion);
 	}
 
-	// a particle of the pool that is not playing, or a new one when all are busy
+	// a particle of the pool that is not playing (none when all are busy)
 	private ParticleSetInactive GetParticle(string path) 
 	{
 		List<ParticleSetInactive> pool;
 		if (!pools.TryGetValue(path, out pool)) 
 		{
-			pool = new List<ParticleSetInactive>();
-			pools[path] = pool;
+			return null;
 		}
 
 		for (int i = 0; i < pool.Count; i++) 
@@ -78,11 +93,22 @@ public class ParticleManager : MonoBehaviour
 				return pool[i];
 			}
 		}
+		return null;
+	}
+
+	private void AddParticle(string path) 
+	{
+		List<ParticleSetInactive> pool;
+		if (!pools.TryGetValue(path, out pool)) 
+		{
+			pool = new List<ParticleSetInactive>();
+			pools[path] = pool;
+		}
 
 		GameObject prefab = Resources.Load(path) as GameObject;
 		if (prefab == null) 
 		{
-			return null;
+			return;
 		}
 
 		GameObject particle = Instantiate(prefab, particleInactivePosition, prefab.transform.rotation) as GameObject;
@@ -93,6 +119,5 @@ public class ParticleManager : MonoBehaviour
 			particleSetInactive = particle.AddComponent<ParticleSetInactive>();
 		}
 		pool.Add(particleSetInactive);
-		return particleSetInactive;
 	}
 }

@@ -35,6 +35,11 @@ public class Replay : MonoBehaviour
 
 	void FixedUpdate()
 	{
+		// The battle's first frame comes when its buildings are in the scene, so that the seeds reach them.
+		if (ControllerHelper.buildingController != null && !ControllerHelper.buildingController.AreBaseObjectsCreated())
+		{
+			return;
+		}
 		if (!isRecording && !isPlaying && recordingReplayObject == null &&
 		    GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.EnemyHq &&
 		    GVar.Instance.battleController.currentBattleState == BattleController.BattleState.Planning &&
@@ -223,7 +228,9 @@ public class Replay : MonoBehaviour
 		GVar.Instance.enemyUser.allianceMoney = playingReplayObject.targetAllianceMoney;
 		GVar.Instance.enemyUser.currentLayout = playingReplayObject.targetCurrentLayout;
 
+		// The attacker's army in the player's own base: the game reads the player's base (its HQ) in every map mode.
 		Base attackerBase = new Base();
+		attackerBase.baseBuildings = ownBase.baseBuildings;
 		for (int i = 0; i < playingReplayObject.attackerBaseUnits.Count; i++)
 		{
 			attackerBase.baseUnits.Add(Base.CopyUnitBase(playingReplayObject.attackerBaseUnits[i]));

@@ -169,6 +169,12 @@ public partial class BuildingController : MonoBehaviour {
 		AudioSource lightningBoltMultipleAudio;
 		float[] lightningBoltCooldownCounterBetweenRepeatingFire;
 		float teslaSingleTargetTimeCounter;
+		GameObject lastShootingTarget;
+		float observeCooldownCounter;
+
+		// A mine in a battle.
+		Mine mine;
+		bool isMineIgnited;
 
 		// Particles.
 		Transform partDynamicParticleSystem01;
@@ -539,6 +545,161 @@ public partial class BuildingController : MonoBehaviour {
 
 		public bool IsBuildingBoostParticleOn() {
 			return isBuildingBoostParticleOn;
+		}
+		#endregion
+
+		#region Shooting
+		// Called each fixed frame by the BuildingController. In a battle and its replay a defence keeps the attacker's
+		// units in its range in its sights (looked for again each observeCooldown) and shoots the first of them; a mine
+		// lies hidden until a unit that it can hurt comes into its range.
+		public void FixedUpdateBuilding() {
+			PlayerMap.MapMode mapMode = GVar.Instance.playerMap.GetCurrentMapMode ();
+			if ((mapMode != PlayerMap.MapMode.EnemyHq && mapMode != PlayerMap.MapMode.ReplayHq) || battleRandom == null
+				|| buildingBase.GetBuildingState () == BuildingBase.BuildingState.Destroyed) {
+				return;
+			}
+			if (IsMine ()) {
+				UpdateMine ();
+				return;
+			}
+			if (!isDefensiveBuilding || buildingBase.buildingType == Base.BuildingType.Reserve) {
+				return;
+			}
+
+			float deltaTime = Time.fixedDeltaTime;
+			singleBarrelCooldownCounterBetweenRepeatingFire += deltaTime;
+			doubleBarrelCooldownBetweenRepeatingFire += deltaTime;
+			randomizeCooldownCounterBetweenRepeatingFire += deltaTime;
+			projectileCooldownCounterBetweenRepeatingFire += deltaTime;
+			for (int i = 0; i < lightningBoltCooldownCounterBetweenRepeatingFire.Length; i++) {
+				lightningBoltCooldownCounterBetweenRepeatingFire [i] += deltaTime;
+			}
+
+			observeCooldownCounter -= deltaTime;
+			if (observeCooldownCounter <= 0f) {
+				observeCooldownCounter = observeCooldown;
+				ObserveShootingTargets ();
+			} else {
+				shootingTargets.RemoveAll (target => !IsInShootingRange (target.targetGameObject));
+			}
+
+			bool isTeslaEmpty = buildingBase.buildingType == Base.BuildingType.Tesla && ((Tesla)buildingBase).loadedAmount <= 0;
+			if (shootingTargets.Count == 0 || isBuildingEMPOn || isTeslaEmpty || GVar.Instance.battleController.currentBattleState == BattleController.BattleState.Ended) {
+				HideMuzzleFlames ();
+				DeactivateLightningBolt ();
+				lastShootingTarget = null;
+				return;
+			}
+
+			if (useMultipleTargets) {
+				// each bolt of the Tesla takes a unit of its own
+				for (int i = 0; i < targetIndexMultiple.Length; i++) {
+					foundTargetMultiple [i] = i < shootingTargets.Count;
+					if (foundTargetMultiple [i]) {
+						targetIndexMultiple [i] = i;
+						ShootAt (shootingTargets [i], i);
+					} else {
+						SetActiveIfThere (lightningBoltMultiple [i], false);
+						SetActiveIfThere (lightningBoltMultipleHitSmall [i], false);
+					}
+				}
+				return;
+			}
+
+			// the single bolt of the Tesla hits harder the longer it stays on a unit
+			if (lastShootingTarget != shootingTargets [0].targetGameObject) {
+				lastShootingTarget = shootingTargets [0].targetGameObject;
+				teslaSingleTargetTimeCounter = 0f;
+			} else {
+				teslaSingleTargetTimeCounter += deltaTime;
+			}
+			ShootAt (shootingTargets [0], 0);
+		}
+
+		void ShootAt(ShootingTarget target, int multipleTargetLightningIndex) {
+			PeopleController.Direction direction = PeopleController.CalculateNewDirectionZ (GetBuildingCenterPoint (), target.targetGameObject.transform.position);
+			int d = (int)direction;
+			// the turret stays turned to where it shot
+			idleDirection = d;
+			idleChangeDirectionTimeCounter = idleCooldown;
+
+			if (isThereMuzzleRandomize) {
+				// the bunker's eight loopholes
+				Transform[] muzzles = { muzzleRandomizeN, muzzleRandomizeNE, muzzleRandomizeE, muzzleRandomizeSE, muzzleRandomizeS, muzzleRandomizeSW, muzzleRandomizeW, muzzleRandomizeNW };
+				ShootWithRandomize (muzzles [((d + 1) / 2) % 8], target.targetGameObject, target.targetWrapper, direction, PeopleController.DirectionEnumToString (direction));
+				return;
+			}
+			ShootTargetHelper (direction, target.targetGameObject, target.targetWrapper, target.targetUnitBase, "Shoot", Sprite3dAnimated.AnimationPrefixPart.Shoot,
+				muzzleSingleBarrelPositions [d], muzzleDoubleBarrelPositions_01 [d], muzzleDoubleBarrelPositions_02 [d], projectileRandomizePositions [d], projectilePositions [d],
+				multipleTargetLightningIndex);
+		}
+
+		// The attacker's units in range that the building hurts, nearest first; the unit it shot at stays first.
+		void ObserveShootingTargets() {
+			GameObject currentTarget = (shootingTargets.Count > 0) ? shootingTargets [0].targetGameObject : null;
+			shootingTargets.Clear ();
+			List<PeopleController.UnitObject> units = ControllerHelper.peopleController.GetPlayerUnitObjects ();
+			List<float> distances = new List<float> ();
+			for (int i = 0; i < units.Count; i++) {
+				GameObject unitGameObject = units [i].GetUnitGameObject ();
+				if (!CanHurt (units [i]) || !IsInShootingRange (unitGameObject)) {
+					continue;
+				}
+				float distance = (unitGameObject == currentTarget) ? -1f : Vector3.Distance (GetBuildingCenterPoint (), units [i].GetCenterPosition ());
+				int index = 0;
+				while (index < distances.Count && distances [index] <= distance) {
+					index++;
+				}
+				distances.Insert (index, distance);
+				ShootingTarget shootingTarget = new ShootingTarget ();
+				shootingTarget.targetGameObject = unitGameObject;
+				shootingTarget.targetWrapper = unitGameObject.transform.FindChild ("MovingPlane/Wrapper/Part_01") ?? unitGameObject.transform.FindChild ("MovingPlane/Wrapper");
+				shootingTarget.targetUnitBase = units [i].GetUnitBase ();
+				shootingTargets.Insert (index, shootingTarget);
+			}
+		}
+
+		bool CanHurt(PeopleController.UnitObject unit) {
+			return unit.IsAlive () && GVar.Instance.GetDamageFromShooterDamageTypeAndTargetObjectType (buildingDamage, buildingDamageType, unit.GetObjectClassType ()) > 0f;
+		}
+
+		bool IsInShootingRange(GameObject unitGameObject) {
+			PeopleController.UnitObject unit = ControllerHelper.peopleController.GetUnitObjectOfGameObject (unitGameObject);
+			return unit != null && unit.IsAlive () && Vector3.Distance (GetBuildingCenterPoint (), unit.GetCenterPosition ()) <= shootingDistance;
+		}
+
+		Vector3 GetBuildingCenterPoint() {
+			return Functions.GetBuildingCenterPoint (buildingTransform.position, buildingBase.buildingType);
+		}
+
+		bool IsMine() {
+			return buildingBase.buildingType == Base.BuildingType.APMine || buildingBase.buildingType == Base.BuildingType.ATMine
+				|| buildingBase.buildingType == Base.BuildingType.AAMine || buildingBase.buildingType == Base.BuildingType.EMPMine;
+		}
+
+		// An armed mine is hidden when the battle starts and goes off under the first unit it can hurt; the AA mine's
+		// launcher arises from the ground to fire.
+		void UpdateMine() {
+			if (buildingBase.needRearming || isMineIgnited) {
+				return;
+			}
+			if (mine == null) {
+				mine = buildingGameObject.AddComponent<Mine> ();
+				mine.ActivateMine (buildingGameObject, buildingArea, part_01, wrapper, shadow, ruins, buildingBase, areaDamageRadius, battleRandom.Range (int.MinValue, int.MaxValue));
+				return;
+			}
+			List<PeopleController.UnitObject> units = ControllerHelper.peopleController.GetPlayerUnitObjects ();
+			for (int i = 0; i < units.Count; i++) {
+				if (CanHurt (units [i]) && IsInShootingRange (units [i].GetUnitGameObject ())) {
+					isMineIgnited = true;
+					bool isAAMine = buildingBase.buildingType == Base.BuildingType.AAMine;
+					if (isAAMine) {
+						buildingGameObject.AddComponent<TurretArise> ().ActivateTurret (part_01, part_02, part_03, shadow);
+					}
+					mine.IgniteMine (isAAMine, units [i].GetUnitGameObject ());
+					return;
+				}
+			}
 		}
 		#endregion
 

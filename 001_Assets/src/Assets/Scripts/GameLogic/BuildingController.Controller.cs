@@ -53,6 +53,18 @@ public partial class BuildingController : MonoBehaviour
 		}
 	}
 
+	// The defences and mines act in fixed frames, as the units do (a replay gives the same battle again).
+	void FixedUpdate()
+	{
+		for (int i = 0; i < buildingObjects.Count; i++)
+		{
+			if (buildingObjects[i].buildingGameObject != null)
+			{
+				buildingObjects[i].FixedUpdateBuilding();
+			}
+		}
+	}
+
 	#region Base in the scene
 	// The base to show is loaded: our base (from the server when the game is on the net), the enemy's when the battle has it.
 	private bool IsCurrentBaseReady()
