@@ -89,6 +89,28 @@ public static partial class Accounts
 		});
 	}
 
+	// A campaign mission's end, as the attacker's game keeps it (BattleController.EndBattle): the mission's best stars and
+	// the next mission unlocked.
+	public static void EndMission(Battle battle)
+	{
+		int[] result = battle.GetResult();
+		Change(battle.attacker, g =>
+		{
+			g.user.GenerateCampaigns();
+			foreach (SinglePlayerCampaign campaign in g.user.singlePlayerCampaigns)
+			{
+				int index = campaign.missions.FindIndex(m => m.levelName == battle.levelName);
+				if (index < 0)
+					continue;
+				int stars = g.TurnDestroyPercentageToBullets(result[2] / 100f);
+				BattleController.SetMissionResult(campaign.missions[index], stars, result[0], result[1]);
+				if (stars > 0)
+					campaign.UnlockNextMission(index);
+			}
+		});
+		Console.WriteLine("Mission " + battle.levelName + " of " + battle.attacker.name + ": " + result[2] + "%");
+	}
+
 	// The battle's start (the attacker as the player, the defender as the enemy) with the attacker's commands.
 	static ReplayObject MakeReplay(Battle battle)
 	{

@@ -159,6 +159,8 @@ public static partial class Accounts
 		{
 			Base.BuildingType type = (Base.BuildingType)action.buildingType;
 			Vector2i position = new Vector2i(action.x, action.y);
+			// the map is not in the save: a new one takes the new building's blocks
+			g.playerMap.InitCurrentMap(g.worldDimension);
 			g.GetCurrentBase().AddBuilding(type);
 			int id = g.GetCurrentBase().GetIdOfLatestAddedBuilding();
 			g.playerMap.GetCurrentMap().SetBuilding(position, g.GetBuildingSize(type), id);

@@ -1,5 +1,5 @@
-// Stand-in of the game's server: one battle of a player against another player's base, from the "load" of the enemy's
-// base to the battle's end: the two saves as they were at its start and the replay commands the attacker sends.
+// Stand-in of the game's server: one battle of a player against another player's base (or a campaign mission's), from
+// the "load" of the enemy's base to the battle's end: the two saves as they were at its start and the replay commands the attacker sends.
 using System;
 using System.Collections.Generic;
 
@@ -10,6 +10,8 @@ public class Battle
 	public byte[] attackerSave;
 	public byte[] defenderSave;
 	public DateTime startTime;
+	// A campaign mission's battle: the mission's level (no defender).
+	public string levelName;
 	public List<ReplayCommandMessage> commands = new List<ReplayCommandMessage>();
 
 	public Battle(Account attacker, Account defender)
@@ -17,7 +19,7 @@ public class Battle
 		this.attacker = attacker;
 		this.defender = defender;
 		attackerSave = attacker.save;
-		defenderSave = defender.save;
+		defenderSave = (defender != null) ? defender.save : null;
 		startTime = DateTime.UtcNow;
 	}
 

@@ -267,7 +267,9 @@ public class Session
 						battle.commands.Add(Read<ReplayCommandMessage>(data));
 					break;
 				case "BattleEndAction":
-					if (battle != null && account != null)
+					if (battle != null && account != null && battle.levelName != null)
+						Accounts.EndMission(battle);
+					else if (battle != null && account != null)
 						Accounts.EndBattle(battle);
 					battle = null;
 					break;
@@ -330,10 +332,12 @@ public class Session
 		datas.Add(Serialize(answer));
 	}
 
-	// A campaign mission's base, answered as a "load" of an enemy; its battle is not kept.
+	// A campaign mission's base, answered as a "load" of an enemy; its end gives the mission's result.
 	void LoadSinglePlayerLevel(ProtoSaveFile request, List<string> names, List<byte[]> datas)
 	{
-		battle = null;
+		battle = (account != null) ? new Battle(account, null) : null;
+		if (battle != null)
+			battle.levelName = request.saveFileUser;
 		names.Add("load");
 		datas.Add(Serialize(new ProtoSaveFile(request.user, request.saveFileUser, Accounts.GetLevelSave(request.saveFileUser), versionNumber, DateTime.UtcNow)));
 	}

@@ -101,6 +101,7 @@ public class BattleTests : IDisposable {
 	// her HQ, fights for a while and retreats. Returns the attack's log entry.
 	internal static BattleLogEntry AttackOnServer(string attacker, string defender) {
 		PlayOnServer(defender);
+		BuildBesideTheHq(Base.BuildingType.Turret);
 		NetClient.Reset();
 		GVar.Clean();
 		PlayOnServer(attacker);
@@ -116,21 +117,36 @@ public class BattleTests : IDisposable {
 		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
 
 		Program.Run("send BattleSubMenu UnitSlotButtonClicked \"UnitSlot 1\"");
-		BuildingBase hq = GVar.Instance.GetCurrentBase().GetHQ();
-		float hqHealth = hq.battleStats.GetHealth() + hq.battleStats.GetArmor();
+		BuildingBase turret = GVar.Instance.GetCurrentBase().baseBuildings.Single(b => b.buildingType == Base.BuildingType.Turret);
+		float turretHealth = turret.battleStats.GetHealth() + turret.battleStats.GetArmor();
 		ControllerHelper.touchClicker.MoveUnits(BattleSetup.MapPositionOf(Base.BuildingType.HQ));
-		Host.RunSeconds(20f);
+		Host.RunSeconds(8f);
 
 		Assert.Equal(BattleController.BattleState.Started, GVar.Instance.battleController.currentBattleState);
 		Assert.True(GVar.Instance.playerBase.IsUnitSlotDeployed(1));
-		Assert.Equal(6, ControllerHelper.peopleController.GetPlayerUnitObjects().Count);
-		Assert.True(hq.battleStats.GetHealth() + hq.battleStats.GetArmor() < hqHealth);
+		// the troops take on the turret beside the HQ, which fires back
+		Assert.True(turret.battleStats.GetHealth() + turret.battleStats.GetArmor() < turretHealth);
+		Assert.Contains(ControllerHelper.peopleController.GetPlayerUnitObjects(), u => u.GetHealth() < GVar.Instance.GetUnitHealth(UnitBase.UnitType.Rifleman, 1));
 
 		Program.Run("send BattleSubMenu EndBattleButtonClicked");
 		Assert.Equal(BattleController.BattleState.Ended, GVar.Instance.battleController.currentBattleState);
 		// the server's receipt of the end: it has the battle in both logs
 		WaitFor(() => !NetClient.containerNames.Contains("BattleEndAction") && !NetClient.backupContainerNames.Contains("BattleEndAction"), 30f);
 		return GVar.Instance.user.battleLog.Last();
+	}
+
+	// What the shop does for a new building: placed on the free blocks nearest the HQ, then OK (sent to the server).
+	internal static void BuildBesideTheHq(Base.BuildingType type) {
+		int size = GVar.Instance.GetBuildingSize(type);
+		Vector2i hq = Positioner.GetMapPositionFromWorldCoordinate(ControllerHelper.touchClicker.GetBuildingWithId(GVar.Instance.playerBase.GetHQ().id).transform.position);
+		Vector2i free = GVar.Instance.playerMap.GetCurrentMap().FindNearestSuitablePositionOfLocation(hq, size);
+		ControllerHelper.inGameGUIController.SetNewBuildingType(type);
+		ControllerHelper.touchClicker.SetupNewBuildingToPosition(ControllerHelper.resourceGUI.GetPrefabByType(type), size, type, Positioner.GetWorldCoordinateFromMapPosition(free));
+		Host.RunFrames(1);
+		ControllerHelper.inGameGUIController.OkButtonClicked();
+		Host.RunFrames(1);
+		Assert.Equal(type, GVar.Instance.playerBase.GetLatestAddedBuilding().buildingType);
+		WaitFor(() => !NetClient.containerNames.Contains("NewBuildingBuilt") && !NetClient.backupContainerNames.Contains("NewBuildingBuilt"), 10f);
 	}
 
 	// From the start menu to one's base on the server: the base scene loads the server's save.
@@ -165,6 +181,42 @@ public class BattleTests : IDisposable {
 		Assert.Equal("abe", defence.attackerName);
 		Assert.Equal(attack.victoryPercentage, defence.victoryPercentage);
 		Assert.NotNull(GVar.Instance.playerBase.GetReplayObject(defence.replayId));
+	}
+
+	[Fact]
+	public void ACampaignMissionFromTheFindMatchMenuIsPlayedAndItsStarsAndUnlockAreKeptOnTheServer() {
+		server = StartServer(Path.Combine(folder, "server"));
+		PlayOnServer("cara");
+		Assert.False(GVar.Instance.user.singlePlayerCampaigns[0].missions[1].unlocked);
+		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.MainBattleTank, 8);
+
+		// the HUD's attack button, then the first campaign's button of the find-match menu
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
+		Program.Run("send battleButton OnClick");
+		Program.Run("send \"Button - Campaign 1\" OnClick");
+		WaitFor(() => GVar.Instance.enemyLoadedFromServer, 10f);
+		Assert.True(GVar.Instance.singlePlayerBattle);
+		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
+
+		Program.Run("send BattleSubMenu UnitSlotButtonClicked \"UnitSlot 1\"");
+		ControllerHelper.touchClicker.MoveUnits(BattleSetup.MapPositionOf(Base.BuildingType.HQ));
+		for (int i = 0; i < 120 && GVar.Instance.battleController.buildingsDestroyedPercentage < GVar.Instance.oneBulletPercentage; i++)
+			Host.RunSeconds(1f);
+		Program.Run("send BattleSubMenu ReturnHomeButtonClicked");
+		WaitFor(() => !NetClient.containerNames.Contains("BattleEndAction") && !NetClient.backupContainerNames.Contains("BattleEndAction"), 30f);
+		SinglePlayerCampaign campaign = GVar.Instance.user.singlePlayerCampaigns[0];
+		Assert.True(campaign.missions[0].stars > 0);
+		Assert.True(campaign.missions[1].unlocked);
+
+		// the server keeps them
+		int stars = campaign.missions[0].stars;
+		NetClient.Reset();
+		GVar.Clean();
+		PlayOnServer("cara");
+		campaign = GVar.Instance.user.singlePlayerCampaigns[0];
+		Assert.Equal(stars, campaign.missions[0].stars);
+		Assert.True(campaign.missions[1].unlocked);
+		Assert.Empty(GVar.Instance.user.battleLog);
 	}
 
 	[Fact]

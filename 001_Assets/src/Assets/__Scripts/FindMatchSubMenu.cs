@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The attack menu opened by the HUD's attack button: a match against an enemy the server finds (the battle scene asks
-/// for it), or closing it returns to the base.
+/// for it) or a campaign's mission, or closing it returns to the base.
 /// </summary>
 public class FindMatchSubMenu : SubMenuBase
 {
@@ -54,6 +54,18 @@ public class FindMatchSubMenu : SubMenuBase
 
 		parentScript.FadeInBlackClouds(true);
 		Invoke("GoToBattle", parentScript.GetSceneChangeFadeInTime());
+	}
+
+	/// <summary>
+	/// A campaign's button (named after the campaign's number): its highest unlocked mission, against the mission's base.
+	/// </summary>
+	public void CampaignButtonClicked(GameObject button)
+	{
+		int campaignIndex = int.Parse(button.name.Substring(button.name.LastIndexOf(' ') + 1)) - 1;
+		GVar.Instance.singlePlayerBattle = true;
+		GVar.Instance.battleController.singlePlayerCampaignIndex = campaignIndex;
+		GVar.Instance.battleController.singlePlayerMissionIndex = GVar.Instance.user.singlePlayerCampaigns[campaignIndex].FindHighestUnlockedMission();
+		FindMatchButtonClicked();
 	}
 
 	public void GoToBattle()
