@@ -23,6 +23,14 @@ static class BattleSetup {
 		}
 	}
 
+	// A battle card developed, in the attacker's first card slot.
+	public static void GiveCard(Base attacker, BattleCardBase.CardType cardType) {
+		Base.CardSlot slot = new Base.CardSlot();
+		slot.cardType = cardType;
+		slot.isCardCompleted = true;
+		attacker.cardSlots.Insert(0, slot);
+	}
+
 	// An enemy base of its own (no server): an HQ, a vault and a supply depot; the enemy's stored resources.
 	public static void LocalEnemy() {
 		GVar.Instance.loadFromNet = false;
@@ -97,8 +105,9 @@ public class BattleTests : IDisposable {
 		throw new TimeoutException("The game server did not start");
 	}
 
-	// The defender plays once; the attacker with six riflemen attacks her base from the server, sends his troops to
-	// her HQ, fights for a while and retreats. Returns the attack's log entry.
+	// The defender plays once and builds a turret beside her HQ; the attacker with six riflemen and an EMP card attacks
+	// her base from the server, sends his troops to her HQ, fights the turret for a while, stops it with the card and
+	// retreats. Returns the attack's log entry.
 	internal static BattleLogEntry AttackOnServer(string attacker, string defender) {
 		PlayOnServer(defender);
 		BuildBesideTheHq(Base.BuildingType.Turret);
@@ -106,6 +115,7 @@ public class BattleTests : IDisposable {
 		GVar.Clean();
 		PlayOnServer(attacker);
 		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 6);
+		BattleSetup.GiveCard(GVar.Instance.playerBase, BattleCardBase.CardType.EMP);
 
 		// the HUD's attack button (hidden by the tutorial), then the find-match menu's button
 		Program.Run("send InGameGUIController EndTutorialButtonClicked");
@@ -120,13 +130,20 @@ public class BattleTests : IDisposable {
 		BuildingBase turret = GVar.Instance.GetCurrentBase().baseBuildings.Single(b => b.buildingType == Base.BuildingType.Turret);
 		float turretHealth = turret.battleStats.GetHealth() + turret.battleStats.GetArmor();
 		ControllerHelper.touchClicker.MoveUnits(BattleSetup.MapPositionOf(Base.BuildingType.HQ));
-		Host.RunSeconds(8f);
+		Host.RunSeconds(5f);
 
 		Assert.Equal(BattleController.BattleState.Started, GVar.Instance.battleController.currentBattleState);
 		Assert.True(GVar.Instance.playerBase.IsUnitSlotDeployed(1));
 		// the troops take on the turret beside the HQ, which fires back
 		Assert.True(turret.battleStats.GetHealth() + turret.battleStats.GetArmor() < turretHealth);
 		Assert.Contains(ControllerHelper.peopleController.GetPlayerUnitObjects(), u => u.GetHealth() < GVar.Instance.GetUnitHealth(UnitBase.UnitType.Rifleman, 1));
+
+		// the EMP card where the troops are: the turret stops firing
+		Program.Run("send BattleSubMenu BattleCardButtonClicked \"BattleCard 1\"");
+		Assert.True(GVar.Instance.playerBase.cardSlots[0].IsEmpty());
+		float troopsHealth = ControllerHelper.peopleController.GetPlayerUnitObjects().Sum(u => u.GetHealth());
+		Host.RunSeconds(3f);
+		Assert.Equal(troopsHealth, ControllerHelper.peopleController.GetPlayerUnitObjects().Sum(u => u.GetHealth()));
 
 		Program.Run("send BattleSubMenu EndBattleButtonClicked");
 		Assert.Equal(BattleController.BattleState.Ended, GVar.Instance.battleController.currentBattleState);
@@ -173,6 +190,12 @@ public class BattleTests : IDisposable {
 
 		Assert.Equal("dora", attack.defenderName);
 		Assert.NotNull(GVar.Instance.playerBase.GetReplayObject(attack.replayId));
+		// back at the base, the attack log shows the battle
+		Program.Run("send BattleSubMenu ReturnHomeButtonClicked");
+		Host.RunSeconds(2f);
+		Assert.Equal(PlayerMap.MapMode.OurHq, GVar.Instance.playerMap.GetCurrentMapMode());
+		ReplayTests.ShowLog(true);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.name == "PlayerName" && l.text == "dora");
 		// The end reached the server: the defender finds the battle in her log, with its replay.
 		NetClient.Reset();
 		GVar.Clean();

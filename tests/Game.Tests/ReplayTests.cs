@@ -55,7 +55,7 @@ public class ReplayTests : IDisposable {
 	}
 
 	// The log as the base's menu shows it, on the tab asked.
-	static void ShowLog(bool attackTab) {
+	internal static void ShowLog(bool attackTab) {
 		AttackDefenceLogSubMenu log = GameObject.Find("AttackDefenceLogSubMenu").GetComponent<AttackDefenceLogSubMenu>();
 		log.ShowSubMenu(false);
 		Host.RunFrames(1);
