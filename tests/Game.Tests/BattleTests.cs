@@ -121,7 +121,7 @@ public class BattleTests : IDisposable {
 		Program.Run("send InGameGUIController EndTutorialButtonClicked");
 		Program.Run("send battleButton OnClick");
 		Program.Run("send \"Button - FindMatch\" OnClick");
-		WaitFor(() => GVar.Instance.enemyLoadedFromServer, 10f);
+		WaitForTheEnemyBase();
 		Assert.Equal(SceneHelper.GetNameOfNextSceneToLoad(), Application.loadedLevelName);
 		Assert.Equal(defender, GVar.Instance.enemyName);
 		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
@@ -177,6 +177,12 @@ public class BattleTests : IDisposable {
 		Assert.Equal(name, GVar.Instance.user.name);
 	}
 
+	// The enemy's base from the server, in the battle scene (its buildings there, the battle's recording started).
+	internal static void WaitForTheEnemyBase() {
+		WaitFor(() => GVar.Instance.enemyLoadedFromServer && ControllerHelper.buildingController.AreBaseObjectsCreated(), 30f);
+		Host.RunFrames(2);
+	}
+
 	internal static void WaitFor(Func<bool> condition, float seconds) {
 		for (int i = 0; i < seconds * 10 && !condition(); i++)
 			Program.RunRealSeconds(0.1f);
@@ -217,7 +223,7 @@ public class BattleTests : IDisposable {
 		Program.Run("send InGameGUIController EndTutorialButtonClicked");
 		Program.Run("send battleButton OnClick");
 		Program.Run("send \"Button - Campaign 1\" OnClick");
-		WaitFor(() => GVar.Instance.enemyLoadedFromServer, 10f);
+		WaitForTheEnemyBase();
 		Assert.True(GVar.Instance.singlePlayerBattle);
 		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
 
@@ -347,6 +353,49 @@ public class BattleTests : IDisposable {
 			hq.battleStats.TakeHit(rifleman, 0f, BattleCardBase.CardType.NONE, -1f);
 		hq.battleStats.TakeHit(rifleman, 0f, BattleCardBase.CardType.NONE, -1f);
 		Assert.True(hq.battleStats.GetHealth() < health);
+	}
+
+	// A defence of the local enemy base below its HQ; troops of a type in the first slot deployed a few blocks from it
+	// through the HUD's attack button, the find-match menu and the battle menu; the troops after some seconds.
+	static System.Collections.Generic.List<PeopleController.UnitObject> FightBesideADefence(Base.BuildingType defence, UnitBase.UnitType unitType) {
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+		Program.Run("click New local game");
+		Host.RunSeconds(1f);
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
+		BattleSetup.LocalEnemy();
+		GVar.Instance.enemyBase.AddBuildingImmediately(defence);
+		GVar.Instance.enemyBase.SetBuildingPos(GVar.Instance.enemyBase.GetIdOfLatestAddedBuilding(), new Vector2i(46, 38));
+		BattleSetup.GiveTroops(GVar.Instance.playerBase, unitType, 4);
+		Program.Run("send battleButton OnClick");
+		Program.Run("send \"Button - FindMatch\" OnClick");
+		Host.RunSeconds(2f);
+		Program.Run("send BattleSubMenu UnitSlotButtonClicked \"UnitSlot 1\"");
+		ControllerHelper.touchClicker.MoveUnits(new Vector2i(47, 34));
+		Host.RunSeconds(6f);
+		Assert.Empty(Host.Exceptions);
+		return ControllerHelper.peopleController.GetPlayerUnitObjects();
+	}
+
+	[Theory]
+	[InlineData(Base.BuildingType.Turret, UnitBase.UnitType.Rifleman, true)]
+	[InlineData(Base.BuildingType.SniperTower, UnitBase.UnitType.Rifleman, true)]
+	[InlineData(Base.BuildingType.Bunker, UnitBase.UnitType.Rifleman, true)]
+	[InlineData(Base.BuildingType.Tesla, UnitBase.UnitType.Rifleman, true)]
+	[InlineData(Base.BuildingType.Mortar, UnitBase.UnitType.Rifleman, true)]
+	[InlineData(Base.BuildingType.Mortar, UnitBase.UnitType.Gunship, false)]
+	[InlineData(Base.BuildingType.AABattery, UnitBase.UnitType.Gunship, true)]
+	[InlineData(Base.BuildingType.APMine, UnitBase.UnitType.Rifleman, true)]
+	[InlineData(Base.BuildingType.APMine, UnitBase.UnitType.Gunship, false)]
+	[InlineData(Base.BuildingType.EMPMine, UnitBase.UnitType.Rifleman, true)]
+	public void DefencesFireAtTheTroopsInTheirRangeThatTheyHurtAndMinesGoOffUnderThem(Base.BuildingType defence, UnitBase.UnitType unitType, bool hurts) {
+		System.Collections.Generic.List<PeopleController.UnitObject> troops = FightBesideADefence(defence, unitType);
+
+		float fullHealth = GVar.Instance.GetUnitHealth(unitType, 1);
+		bool isHit = troops.Any(u => u.GetHealth() < fullHealth || u.unitState == PeopleController.UnitObject.UnitState.EMP);
+		Assert.Equal(hurts, isHit);
+		if (defence == Base.BuildingType.APMine || defence == Base.BuildingType.EMPMine)
+			Assert.Equal(hurts, GVar.Instance.enemyBase.baseBuildings.Single(b => b.buildingType == defence).needRearming);
 	}
 
 	[Fact]

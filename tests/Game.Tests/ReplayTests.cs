@@ -155,7 +155,7 @@ public class ReplayTests : IDisposable {
 		// a new player's shield: the warning that revenge ends it, then OK
 		Assert.True(GVar.Instance.user.shieldEndTime > GVar.Instance.timestamp);
 		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
-		BattleTests.WaitFor(() => GVar.Instance.enemyLoadedFromServer, 10f);
+		BattleTests.WaitForTheEnemyBase();
 
 		Assert.True(GVar.Instance.revengeBattle);
 		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
