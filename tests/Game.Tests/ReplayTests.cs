@@ -80,6 +80,8 @@ public class ReplayTests : IDisposable {
 
 		Assert.Equal(PlayerMap.MapMode.ReplayHq, GVar.Instance.playerMap.GetCurrentMapMode());
 		Assert.Equal(attack.replayId, GVar.Instance.playerBase.playReplayId);
+		// the attacker's army in the player's base: the HUD finds its HQ
+		Assert.Empty(Host.Exceptions);
 		Program.Run("send ReplaySubMenu ReplaySpeedButtonClicked");
 		Assert.Equal(2f, Time.timeScale);
 		Host.RunSeconds(0.5f);
