@@ -23,6 +23,14 @@ static class BattleSetup {
 		}
 	}
 
+	// A battle card developed, in the attacker's first card slot.
+	public static void GiveCard(Base attacker, BattleCardBase.CardType cardType) {
+		Base.CardSlot slot = new Base.CardSlot();
+		slot.cardType = cardType;
+		slot.isCardCompleted = true;
+		attacker.cardSlots.Insert(0, slot);
+	}
+
 	// An enemy base of its own (no server): an HQ, a vault and a supply depot; the enemy's stored resources.
 	public static void LocalEnemy() {
 		GVar.Instance.loadFromNet = false;
@@ -97,40 +105,65 @@ public class BattleTests : IDisposable {
 		throw new TimeoutException("The game server did not start");
 	}
 
-	// The defender plays once; the attacker with six riflemen attacks her base from the server, sends his troops to
-	// her HQ, fights for a while and retreats. Returns the attack's log entry.
+	// The defender plays once and builds a turret beside her HQ; the attacker with six riflemen and an EMP card attacks
+	// her base from the server, sends his troops to her HQ, fights the turret for a while, stops it with the card and
+	// retreats. Returns the attack's log entry.
 	internal static BattleLogEntry AttackOnServer(string attacker, string defender) {
 		PlayOnServer(defender);
+		BuildBesideTheHq(Base.BuildingType.Turret);
 		NetClient.Reset();
 		GVar.Clean();
 		PlayOnServer(attacker);
 		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 6);
+		BattleSetup.GiveCard(GVar.Instance.playerBase, BattleCardBase.CardType.EMP);
 
 		// the HUD's attack button (hidden by the tutorial), then the find-match menu's button
 		Program.Run("send InGameGUIController EndTutorialButtonClicked");
 		Program.Run("send battleButton OnClick");
 		Program.Run("send \"Button - FindMatch\" OnClick");
-		WaitFor(() => GVar.Instance.enemyLoadedFromServer, 10f);
+		WaitForTheEnemyBase();
 		Assert.Equal(SceneHelper.GetNameOfNextSceneToLoad(), Application.loadedLevelName);
 		Assert.Equal(defender, GVar.Instance.enemyName);
 		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
 
 		Program.Run("send BattleSubMenu UnitSlotButtonClicked \"UnitSlot 1\"");
-		BuildingBase hq = GVar.Instance.GetCurrentBase().GetHQ();
-		float hqHealth = hq.battleStats.GetHealth() + hq.battleStats.GetArmor();
+		BuildingBase turret = GVar.Instance.GetCurrentBase().baseBuildings.Single(b => b.buildingType == Base.BuildingType.Turret);
+		float turretHealth = turret.battleStats.GetHealth() + turret.battleStats.GetArmor();
 		ControllerHelper.touchClicker.MoveUnits(BattleSetup.MapPositionOf(Base.BuildingType.HQ));
-		Host.RunSeconds(20f);
+		Host.RunSeconds(5f);
 
 		Assert.Equal(BattleController.BattleState.Started, GVar.Instance.battleController.currentBattleState);
 		Assert.True(GVar.Instance.playerBase.IsUnitSlotDeployed(1));
-		Assert.Equal(6, ControllerHelper.peopleController.GetPlayerUnitObjects().Count);
-		Assert.True(hq.battleStats.GetHealth() + hq.battleStats.GetArmor() < hqHealth);
+		// the troops take on the turret beside the HQ, which fires back
+		Assert.True(turret.battleStats.GetHealth() + turret.battleStats.GetArmor() < turretHealth);
+		Assert.Contains(ControllerHelper.peopleController.GetPlayerUnitObjects(), u => u.GetHealth() < GVar.Instance.GetUnitHealth(UnitBase.UnitType.Rifleman, 1));
+
+		// the EMP card where the troops are: the turret stops firing
+		Program.Run("send BattleSubMenu BattleCardButtonClicked \"BattleCard 1\"");
+		Assert.True(GVar.Instance.playerBase.cardSlots[0].IsEmpty());
+		float troopsHealth = ControllerHelper.peopleController.GetPlayerUnitObjects().Sum(u => u.GetHealth());
+		Host.RunSeconds(3f);
+		Assert.Equal(troopsHealth, ControllerHelper.peopleController.GetPlayerUnitObjects().Sum(u => u.GetHealth()));
 
 		Program.Run("send BattleSubMenu EndBattleButtonClicked");
 		Assert.Equal(BattleController.BattleState.Ended, GVar.Instance.battleController.currentBattleState);
 		// the server's receipt of the end comes once the end is kept
 		WaitForReceipts();
 		return GVar.Instance.user.battleLog.Last();
+	}
+
+	// What the shop does for a new building: placed on the free blocks nearest the HQ, then OK (sent to the server).
+	internal static void BuildBesideTheHq(Base.BuildingType type) {
+		int size = GVar.Instance.GetBuildingSize(type);
+		Vector2i hq = Positioner.GetMapPositionFromWorldCoordinate(ControllerHelper.touchClicker.GetBuildingWithId(GVar.Instance.playerBase.GetHQ().id).transform.position);
+		Vector2i free = GVar.Instance.playerMap.GetCurrentMap().FindNearestSuitablePositionOfLocation(hq, size);
+		ControllerHelper.inGameGUIController.SetNewBuildingType(type);
+		ControllerHelper.touchClicker.SetupNewBuildingToPosition(ControllerHelper.resourceGUI.GetPrefabByType(type), size, type, Positioner.GetWorldCoordinateFromMapPosition(free));
+		Host.RunFrames(1);
+		ControllerHelper.inGameGUIController.OkButtonClicked();
+		Host.RunFrames(1);
+		Assert.Equal(type, GVar.Instance.playerBase.GetLatestAddedBuilding().buildingType);
+		WaitFor(() => !NetClient.containerNames.Contains("NewBuildingBuilt") && !NetClient.backupContainerNames.Contains("NewBuildingBuilt"), 10f);
 	}
 
 	// From the start menu to one's base on the server: the base scene loads the server's save.
@@ -149,6 +182,12 @@ public class BattleTests : IDisposable {
 		WaitFor(() => !NetClient.containerNames.Concat(NetClient.backupContainerNames).Any(n => n != "sync"), 30f);
 	}
 
+	// The enemy's base from the server, in the battle scene (its buildings there, the battle's recording started).
+	internal static void WaitForTheEnemyBase() {
+		WaitFor(() => GVar.Instance.enemyLoadedFromServer && ControllerHelper.buildingController.AreBaseObjectsCreated(), 30f);
+		Host.RunFrames(2);
+	}
+
 	internal static void WaitFor(Func<bool> condition, float seconds) {
 		for (int i = 0; i < seconds * 10 && !condition(); i++)
 			Program.RunRealSeconds(0.1f);
@@ -162,6 +201,12 @@ public class BattleTests : IDisposable {
 
 		Assert.Equal("dora", attack.defenderName);
 		Assert.NotNull(GVar.Instance.playerBase.GetReplayObject(attack.replayId));
+		// back at the base, the attack log shows the battle
+		Program.Run("send BattleSubMenu ReturnHomeButtonClicked");
+		Host.RunSeconds(2f);
+		Assert.Equal(PlayerMap.MapMode.OurHq, GVar.Instance.playerMap.GetCurrentMapMode());
+		ReplayTests.ShowLog(true);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.name == "PlayerName" && l.text == "dora");
 		// The end reached the server: the defender finds the battle in her log, with its replay.
 		NetClient.Reset();
 		GVar.Clean();
@@ -170,6 +215,42 @@ public class BattleTests : IDisposable {
 		Assert.Equal("abe", defence.attackerName);
 		Assert.Equal(attack.victoryPercentage, defence.victoryPercentage);
 		Assert.NotNull(GVar.Instance.playerBase.GetReplayObject(defence.replayId));
+	}
+
+	[Fact]
+	public void ACampaignMissionFromTheFindMatchMenuIsPlayedAndItsStarsAndUnlockAreKeptOnTheServer() {
+		server = StartServer(Path.Combine(folder, "server"));
+		PlayOnServer("cara");
+		Assert.False(GVar.Instance.user.singlePlayerCampaigns[0].missions[1].unlocked);
+		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.MainBattleTank, 8);
+
+		// the HUD's attack button, then the first campaign's button of the find-match menu
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
+		Program.Run("send battleButton OnClick");
+		Program.Run("send \"Button - Campaign 1\" OnClick");
+		WaitForTheEnemyBase();
+		Assert.True(GVar.Instance.singlePlayerBattle);
+		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
+
+		Program.Run("send BattleSubMenu UnitSlotButtonClicked \"UnitSlot 1\"");
+		ControllerHelper.touchClicker.MoveUnits(BattleSetup.MapPositionOf(Base.BuildingType.HQ));
+		for (int i = 0; i < 120 && GVar.Instance.battleController.buildingsDestroyedPercentage < GVar.Instance.oneBulletPercentage; i++)
+			Host.RunSeconds(1f);
+		Program.Run("send BattleSubMenu ReturnHomeButtonClicked");
+		WaitFor(() => !NetClient.containerNames.Contains("BattleEndAction") && !NetClient.backupContainerNames.Contains("BattleEndAction"), 30f);
+		SinglePlayerCampaign campaign = GVar.Instance.user.singlePlayerCampaigns[0];
+		Assert.True(campaign.missions[0].stars > 0);
+		Assert.True(campaign.missions[1].unlocked);
+
+		// the server keeps them
+		int stars = campaign.missions[0].stars;
+		NetClient.Reset();
+		GVar.Clean();
+		PlayOnServer("cara");
+		campaign = GVar.Instance.user.singlePlayerCampaigns[0];
+		Assert.Equal(stars, campaign.missions[0].stars);
+		Assert.True(campaign.missions[1].unlocked);
+		Assert.Empty(GVar.Instance.user.battleLog);
 	}
 
 	[Fact]
@@ -277,6 +358,49 @@ public class BattleTests : IDisposable {
 			hq.battleStats.TakeHit(rifleman, 0f, BattleCardBase.CardType.NONE, -1f);
 		hq.battleStats.TakeHit(rifleman, 0f, BattleCardBase.CardType.NONE, -1f);
 		Assert.True(hq.battleStats.GetHealth() < health);
+	}
+
+	// A defence of the local enemy base below its HQ; troops of a type in the first slot deployed a few blocks from it
+	// through the HUD's attack button, the find-match menu and the battle menu; the troops after some seconds.
+	static System.Collections.Generic.List<PeopleController.UnitObject> FightBesideADefence(Base.BuildingType defence, UnitBase.UnitType unitType) {
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+		Program.Run("click New local game");
+		Host.RunSeconds(1f);
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
+		BattleSetup.LocalEnemy();
+		GVar.Instance.enemyBase.AddBuildingImmediately(defence);
+		GVar.Instance.enemyBase.SetBuildingPos(GVar.Instance.enemyBase.GetIdOfLatestAddedBuilding(), new Vector2i(46, 38));
+		BattleSetup.GiveTroops(GVar.Instance.playerBase, unitType, 4);
+		Program.Run("send battleButton OnClick");
+		Program.Run("send \"Button - FindMatch\" OnClick");
+		Host.RunSeconds(2f);
+		Program.Run("send BattleSubMenu UnitSlotButtonClicked \"UnitSlot 1\"");
+		ControllerHelper.touchClicker.MoveUnits(new Vector2i(47, 34));
+		Host.RunSeconds(6f);
+		Assert.Empty(Host.Exceptions);
+		return ControllerHelper.peopleController.GetPlayerUnitObjects();
+	}
+
+	[Theory]
+	[InlineData(Base.BuildingType.Turret, UnitBase.UnitType.Rifleman, true)]
+	[InlineData(Base.BuildingType.SniperTower, UnitBase.UnitType.Rifleman, true)]
+	[InlineData(Base.BuildingType.Bunker, UnitBase.UnitType.Rifleman, true)]
+	[InlineData(Base.BuildingType.Tesla, UnitBase.UnitType.Rifleman, true)]
+	[InlineData(Base.BuildingType.Mortar, UnitBase.UnitType.Rifleman, true)]
+	[InlineData(Base.BuildingType.Mortar, UnitBase.UnitType.Gunship, false)]
+	[InlineData(Base.BuildingType.AABattery, UnitBase.UnitType.Gunship, true)]
+	[InlineData(Base.BuildingType.APMine, UnitBase.UnitType.Rifleman, true)]
+	[InlineData(Base.BuildingType.APMine, UnitBase.UnitType.Gunship, false)]
+	[InlineData(Base.BuildingType.EMPMine, UnitBase.UnitType.Rifleman, true)]
+	public void DefencesFireAtTheTroopsInTheirRangeThatTheyHurtAndMinesGoOffUnderThem(Base.BuildingType defence, UnitBase.UnitType unitType, bool hurts) {
+		System.Collections.Generic.List<PeopleController.UnitObject> troops = FightBesideADefence(defence, unitType);
+
+		float fullHealth = GVar.Instance.GetUnitHealth(unitType, 1);
+		bool isHit = troops.Any(u => u.GetHealth() < fullHealth || u.unitState == PeopleController.UnitObject.UnitState.EMP);
+		Assert.Equal(hurts, isHit);
+		if (defence == Base.BuildingType.APMine || defence == Base.BuildingType.EMPMine)
+			Assert.Equal(hurts, GVar.Instance.enemyBase.baseBuildings.Single(b => b.buildingType == defence).needRearming);
 	}
 
 	[Fact]

@@ -55,7 +55,7 @@ public class ReplayTests : IDisposable {
 	}
 
 	// The log as the base's menu shows it, on the tab asked.
-	static void ShowLog(bool attackTab) {
+	internal static void ShowLog(bool attackTab) {
 		AttackDefenceLogSubMenu log = GameObject.Find("AttackDefenceLogSubMenu").GetComponent<AttackDefenceLogSubMenu>();
 		log.ShowSubMenu(false);
 		Host.RunFrames(1);
@@ -80,6 +80,8 @@ public class ReplayTests : IDisposable {
 
 		Assert.Equal(PlayerMap.MapMode.ReplayHq, GVar.Instance.playerMap.GetCurrentMapMode());
 		Assert.Equal(attack.replayId, GVar.Instance.playerBase.playReplayId);
+		// the attacker's army in the player's base: the HUD finds its HQ
+		Assert.Empty(Host.Exceptions);
 		Program.Run("send ReplaySubMenu ReplaySpeedButtonClicked");
 		Assert.Equal(2f, Time.timeScale);
 		Host.RunSeconds(0.5f);
@@ -155,7 +157,7 @@ public class ReplayTests : IDisposable {
 		// a new player's shield: the warning that revenge ends it, then OK
 		Assert.True(GVar.Instance.user.shieldEndTime > GVar.Instance.timestamp);
 		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
-		BattleTests.WaitFor(() => GVar.Instance.enemyLoadedFromServer, 10f);
+		BattleTests.WaitForTheEnemyBase();
 
 		Assert.True(GVar.Instance.revengeBattle);
 		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
