@@ -20,20 +20,6 @@ public static class BattleScenes
 		}
 		Host.RegisterResource("Prefabs/Projectiles/TroopMissile", MakeTroopMissile);
 		Host.RegisterResource("Prefabs/Projectiles/AAMissile", MakeAAMissile);
-		// the pooled battle particles (ParticleManager): a particle system on the root that ParticleSetInactive plays
-		foreach (string path in new string[] { ParticleManager.buildingExplosionSmall, ParticleManager.buildingExplosionLarge, ParticleManager.mineExplosion,
-			ParticleManager.empMineExplosion, ParticleManager.missileExplosion, ParticleManager.collectCoins, ParticleManager.collectSupplies })
-		{
-			string name = path.Substring(path.LastIndexOf('/') + 1);
-			Host.RegisterResource(path, () =>
-			{
-				GameObject particle = new GameObject(name);
-				particle.AddComponent<MeshRenderer>();
-				particle.AddComponent<ParticleSystem>();
-				particle.AddComponent<ParticleSetInactive>();
-				return particle;
-			});
-		}
 	}
 
 	// The battle scene: Replay first, so that its fixed frame comes before the people's. Built before the HUD, whose

@@ -145,7 +145,9 @@ public class Session
 		for (int i = 0; i < orderNumbers.Length; i++)
 			orderNumbers[i] = serverOrderNumber++;
 		byte[] container = Serialize(new Container(names.ToArray(), datas.ToArray(), orderNumbers));
-		byte[] frame = new byte[4 + container.Length];
+		// NetClient takes the first 1024 bytes that it reads as the frame's first block: a frame fills whole blocks, so that
+		// the next frame's start is never read with this one's end.
+		byte[] frame = new byte[(4 + container.Length + 1023) / 1024 * 1024];
 		BitConverter.GetBytes(container.Length).CopyTo(frame, 0);
 		container.CopyTo(frame, 4);
 		stream.Write(frame, 0, frame.Length);

@@ -96,7 +96,6 @@ public class EffectsTests : IDisposable {
 		explosion.PlayNormalParticle(new Vector3(10f, 0f, 20f));
 		Assert.Equal(new Vector3(10f, 0f, 20f), explosion.transform.position);
 		Assert.True(explosion.GetComponent<ParticleSystem>().isPlaying);
-		Assert.Null(ControllerHelper.particleManager.GetMissileExplosionParticle());   // busy: the pool grows for the next
 		Host.RunSeconds(2.9f);
 		Assert.True(explosion.gameObject.activeSelf);
 

@@ -527,6 +527,7 @@ public class SocialTests : IDisposable {
 		void ReadFrame() {
 			int length = BitConverter.ToInt32(ReadExactly(4), 0);
 			Container container = Read<Container>(ReadExactly(length));
+			ReadExactly((4 + length + 1023) / 1024 * 1024 - 4 - length);   // the frame fills whole blocks of 1024 bytes
 			if (container.name == null)
 				return;
 			for (int i = 0; i < container.name.Length; i++)
