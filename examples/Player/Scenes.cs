@@ -31,7 +31,6 @@ public static class Scenes
 		nameInput.label = scene.Add<UILabel>("Label", nameInput.gameObject);
 		scene.Add<UILabel>("ServerAddress", root);
 
-		SubMenuScenes.BuildMainMenuInfoPopup(scene, root);
 		Main main = scene.Add<Main>("Main");
 		scene.Wire(main);
 		// The input's "On Submit" in the inspector.
@@ -75,13 +74,14 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
-		scene.Add<GameSceneStarter>("GameSceneStarter");
+		GameSceneStarter starter = scene.Add<GameSceneStarter>("GameSceneStarter");
 		BattleScenes.AddToBase(scene);
 		BaseWorld.Build(scene);
 		// the civilians of the own base, that run off from a touch on the ground (TouchClicker) and hide in the editor
 		scene.Wire(scene.Add<CivilianController>("CivilianController"));
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 		SocialScenes.Build(scene, scene.Find("SubMenus"));
+		scene.Wire(starter);
 		BattleScenes.SetController(HudBuilder.Build(scene));
 		EffectScenes.Build(scene, true);
 		EditorScenes.Build(scene);
@@ -91,7 +91,7 @@ public static class Scenes
 	{
 		SceneBuilder scene = new SceneBuilder();
 		scene.Add<UserActiveCheck>("UserActiveCheck");
-		scene.Add<GameSceneStarter>("GameSceneStarter");
+		GameSceneStarter starter = scene.Add<GameSceneStarter>("GameSceneStarter");
 		BattleScenes.AddToBattle(scene);
 		BaseWorld.Build(scene);
 		// the building prefabs by type and the pause time, as in the base (InGameGUIController reads it each frame)
@@ -99,6 +99,7 @@ public static class Scenes
 		// the same GUI prefab as the base's: its controller's submenus
 		SubMenuScenes.Build(scene, scene.Make("SubMenus"));
 		SocialScenes.Build(scene, scene.Find("SubMenus"));
+		scene.Wire(starter);
 		BattleScenes.SetController(HudBuilder.Build(scene));
 		EffectScenes.Build(scene, false);
 	}

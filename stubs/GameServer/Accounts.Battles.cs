@@ -1,6 +1,7 @@
 // Stand-in of the game's server: the battles between the players' saves. A random enemy is another player with a save;
-// at a battle's end the defender loses what was stolen and both get an entry in their battle log with the battle's
-// replay, made with the game's own ReplayObject from the two saves as they were when the battle started.
+// at a battle's end the defender loses what was stolen, its mines that went off need rearming, and both get an entry in
+// their battle log with the battle's replay, made with the game's own ReplayObject from the two saves as they were when
+// the battle started.
 using System;
 using System.Collections.Generic;
 
@@ -64,6 +65,8 @@ public static partial class Accounts
 				User defenderUser = GVar.Instance.enemyUser;
 				defenderUser.coins = Math.Max(0, defenderUser.coins - result[0]);
 				defenderUser.supplies = Math.Max(0, defenderUser.supplies - result[1]);
+				foreach (int mineId in battle.explodedMines)
+					GVar.Instance.enemyBase.GetBuildingWithId(mineId).needRearming = true;
 				BattleLogEntry entry = MakeLogEntry(battle, result, defenderReplay.replayId);
 				entry.defenderXpLevel = defenderUser.level;
 				entry.attackerXpLevel = GVar.Instance.user.level;

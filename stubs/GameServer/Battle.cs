@@ -13,6 +13,8 @@ public class Battle
 	// A campaign mission's battle: the mission's level (no defender).
 	public string levelName;
 	public List<ReplayCommandMessage> commands = new List<ReplayCommandMessage>();
+	// The defender's mines that went off (Mine: "MineExploded"): they need rearming after the battle.
+	public List<int> explodedMines = new List<int>();
 
 	public Battle(Account attacker, Account defender)
 	{

@@ -241,6 +241,8 @@ public class Session
 					Command command = Read<Command>(data);
 					if (command.name == "Close")
 						closing = true;
+					else if (command.name == "MineExploded" && battle != null)
+						battle.explodedMines.Add(command.parameter);
 					else if (account == null || !(Accounts.HandleEditorCommand(account, command) || Accounts.HandleBaseCommand(account, command)
 						|| Accounts.HandleProgressCommand(account, command)))
 						Social.HandleCommand(account, command, names, datas);

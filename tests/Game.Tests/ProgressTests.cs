@@ -193,20 +193,6 @@ public class ProgressTests : IDisposable {
 	}
 
 	[Fact]
-	public void TheMainMenuInfoPopupShowsALostConnectionAndGoesBackToTheMenu() {
-		MainMenuInfoPopup popup = Menu<MainMenuInfoPopup>("MainMenuInfoPopup");
-
-		popup.SetConnectionLostAction();
-		Assert.Equal(TextManager.GetText("CONNECTION_LOST").ToUpper(), popup.topicTextLabel.text);
-		Assert.Equal(MainMenuInfoPopup.ActionType.TooLongInactive, popup.actionType);
-
-		popup.FinishWithMedalsOkClicked();
-		Host.RunFrames(5);
-		Assert.Equal(MainMenuInfoPopup.ActionType.NONE, popup.actionType);
-		Assert.False(NetClient.IsConnected());
-	}
-
-	[Fact]
 	public void ATimerWaitsForItsStartThenCountsDownWithItsText() {
 		NewLocalGame();
 		GameObject go = new GameObject("Timer");

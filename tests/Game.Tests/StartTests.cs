@@ -149,5 +149,13 @@ public class StartTests : IDisposable {
 		Assert.True(GVar.Instance.tooLongInactive);
 		Assert.False(NetClient.outOfSyncMessageReceived);
 		Assert.False(NetClient.IsConnected());
+
+		// the popup tells it; its button goes back to the start menu
+		Host.RunFrames(1);
+		MainMenuInfoPopup popup = GameObject.Find("MainMenuInfoPopup").GetComponent<MainMenuInfoPopup>();
+		Assert.Equal(TextManager.GetText("CONNECTION_LOST").ToUpper(), popup.topicTextLabel.text);
+		Program.Run("send MainMenuInfoPopup FinishWithMedalsOkClicked");
+		Host.RunFrames(2);
+		Assert.Equal(Scenes.StartMenu, Application.loadedLevelName);
 	}
 }

@@ -7,11 +7,14 @@ using UnityEngine;
 /// game" doCleanStart, "New local dev game" doDevCleanStart, "Play on server" loadFromNet, else "Continue local game") is
 /// made into the game: a new game, the local save, or the save the game server sends; a visit shows the visited player's
 /// base that the server sends. Then the game's own clock and model
-/// run each frame (GVar.Update): timers, buildings built and upgraded, obstacles removed.
+/// run each frame (GVar.Update): timers, buildings built and upgraded, obstacles removed. While playing on the server it
+/// watches the connection (NetClient.IsConnected, which also reconnects) and shows in MainMenuInfoPopup why the play
+/// stops: a login that the server refused, a kick-out or a lost connection; the popup's button goes back to the menu.
 /// </summary>
 public class GameSceneStarter : MonoBehaviour
 {
 	public float loadTimeoutSeconds = 10f;
+	public MainMenuInfoPopup mainMenuInfoPopup;
 
 	void Awake()
 	{
@@ -80,6 +83,27 @@ public class GameSceneStarter : MonoBehaviour
 		{
 			gVar.isPlaying = true;   // the server's save is applied: from now on the client keeps the sync beat
 		}
+		if (gVar.loadFromNet && gVar.ownBaseLoadedFromNet)
+		{
+			ShowWhyThePlayStops(gVar);
+		}
 		gVar.Update(gVar.timestamp);
+	}
+
+	// NetClient's flags of the server's answer to the login, then the connection (as the editor does with its own popup)
+	void ShowWhyThePlayStops(GVar gVar)
+	{
+		if (gVar.olderVersionThanServer)
+			mainMenuInfoPopup.SetOldVersionAction();
+		else if (gVar.bannedUserConnecting)
+			mainMenuInfoPopup.SetBannedAction();
+		else if (gVar.attackedUserConnecting)
+			mainMenuInfoPopup.SetUnderAttackAction();
+		else if (gVar.lockedUserConnecting)
+			mainMenuInfoPopup.SetLockedAction();
+		else if (gVar.personalBreakActive)
+			mainMenuInfoPopup.SetPersonalBreakLoginAction();
+		else if (!NetClient.IsConnected())
+			mainMenuInfoPopup.SetConnectionLostAction();
 	}
 }
