@@ -1,7 +1,7 @@
 // Stand-in of the game's server: the battles between the players' saves. A random enemy is another player with a save;
-// at a battle's end the defender loses what was stolen, its mines that went off need rearming, and both get an entry in
-// their battle log with the battle's replay, made with the game's own ReplayObject from the two saves as they were when
-// the battle started.
+// at a battle's end the defender loses what was stolen, its mines that went off need rearming, its Teslas keep the
+// charge left, and both get an entry in their battle log with the battle's replay, made with the game's own
+// ReplayObject from the two saves as they were when the battle started.
 using System;
 using System.Collections.Generic;
 
@@ -67,6 +67,8 @@ public static partial class Accounts
 				defenderUser.supplies = Math.Max(0, defenderUser.supplies - result[1]);
 				foreach (int mineId in battle.explodedMines)
 					GVar.Instance.enemyBase.GetBuildingWithId(mineId).needRearming = true;
+				foreach (KeyValuePair<int, int> charge in battle.teslaChargesLeft)
+					((Tesla)GVar.Instance.enemyBase.GetBuildingWithId(charge.Key)).loadedAmount = charge.Value;
 				BattleLogEntry entry = MakeLogEntry(battle, result, defenderReplay.replayId);
 				entry.defenderXpLevel = defenderUser.level;
 				entry.attackerXpLevel = GVar.Instance.user.level;

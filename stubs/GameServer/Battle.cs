@@ -15,6 +15,8 @@ public class Battle
 	public List<ReplayCommandMessage> commands = new List<ReplayCommandMessage>();
 	// The defender's mines that went off (Mine: "MineExploded"): they need rearming after the battle.
 	public List<int> explodedMines = new List<int>();
+	// The charge that the defender's Teslas have left after firing at the attacker (TeslaTowerChargeLeft), by building id.
+	public Dictionary<int, int> teslaChargesLeft = new Dictionary<int, int>();
 
 	public Battle(Account attacker, Account defender)
 	{

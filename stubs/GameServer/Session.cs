@@ -291,6 +291,13 @@ public class Session
 					if (battle != null)
 						battle.commands.Add(Read<ReplayCommandMessage>(data));
 					break;
+				case "TeslaTowerChargeLeft":
+					if (battle != null)
+					{
+						TeslaTowerChargeLeft charge = Read<TeslaTowerChargeLeft>(data);
+						battle.teslaChargesLeft[charge.buildingId] = charge.chargeLeft;
+					}
+					break;
 				case "InAppPurchaseAndroid":
 					if (account != null)
 					{

@@ -179,6 +179,14 @@ public class BattleController
 
         if (GVar.Instance.loadFromNet)
         {
+            // the enemy's Teslas keep only the charge that they did not fire
+            foreach (BuildingBase building in GVar.Instance.enemyBase.baseBuildings)
+            {
+                if (building is Tesla)
+                {
+                    NetClient.SendTeslaChargeLeftMessage(building.id, ((Tesla)building).loadedAmount);
+                }
+            }
             NetClient.SendBattleEndCommand();
         }
     }
