@@ -56,7 +56,8 @@ public static class EffectScenes
 		if (isBase)
 		{
 			scene.Add<LocalNotificationHandler>("LocalNotificationHandler");
-			scene.Add<Vulture>("Vulture_01");
+			// eye candy, gone on a low iPhone as the trees' sway and the craters are
+			scene.Add<Vulture>("Vulture_01").gameObject.AddComponent<DestroyIfLowiPhone>();
 		}
 		else
 		{
