@@ -69,6 +69,16 @@ public static class EffectScenes
 			plane.SetActive(false);
 		}
 
+		// what the scene file holds and no script refers to: the screen capture's holder, the labels' iPhone fonts, a HUD
+		// label that takes the level label's font on an old iPad, a button's highlight that flashes once and is gone
+		scene.Add<ScreenCapture>("ScreenCapture");
+		BitmapFontHandler fonts = scene.Add<BitmapFontHandler>("BitmapFontHandler");
+		fonts.iphoneBitmapFontPrefabs = new GameObject[] { new GameObject("TinyFont_28_iPhone"), new GameObject("TinyFont_17_iPhone"), new GameObject("Header_iPhone") };
+		foreach (GameObject font in fonts.iphoneBitmapFontPrefabs)
+			font.AddComponent<UIFont>().transform.SetParent(fonts.transform, false);
+		scene.Find("playerName").AddComponent<DynamicFontChange>().fontObject = scene.Find("levelNumber");
+		scene.Add<UISprite>("Highlight", scene.Find("UI Root - HUD")).gameObject.AddComponent<HighlightFlasher>();
+
 		// the world's trees sway, a mortar bomb leaves a crater
 		WorldCreator3 worldCreator = Object.FindObjectOfType<WorldCreator3>();
 		if (worldCreator != null)
