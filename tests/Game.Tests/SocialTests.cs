@@ -114,7 +114,7 @@ public class SocialTests : IDisposable {
 	[Fact]
 	public void AllianceMadeInTheMenuIsListedFoundAndJoinedByAnother() {
 		int coins = Player.coins + GVar.Instance.priceToCreateAlliance;
-		CreateAllianceInTheMenu("Iron Wolves");
+		AllianceSubMenu menu = CreateAllianceInTheMenu("Iron Wolves");
 		Assert.Equal(coins - GVar.Instance.priceToCreateAlliance, Player.coins);
 		Assert.Equal((byte)AllianceAction.PromotionStatusType.CommanderOrLeader, Player.allianceStatus);
 
@@ -130,6 +130,15 @@ public class SocialTests : IDisposable {
 		NetClient.SendRequestAllianceUserList(Player.allianceId);
 		WaitFor(() => ServerGUIBridge.allianceUsers != null && ServerGUIBridge.allianceUsers.names.Length == 2);
 		Assert.Contains("bob", ServerGUIBridge.allianceUsers.names);
+
+		// the leader leaves through the popup's OK: bob leads the rest
+		menu.LeaveAllianceButtonClicked();
+		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
+		WaitFor(() => Player.allianceId == 0);
+		AllianceUsersUpdate7 rest = bob.Ask<AllianceUsersUpdate7>("ListAllianceUsers", new ListByID(joined.id));
+		Assert.Equal(0, Player.allianceId);
+		Assert.Equal(new[] { "bob" }, rest.names);
+		Assert.Equal(new[] { (int)AllianceAction.PromotionStatusType.CommanderOrLeader }, rest.statuses);
 	}
 
 	[Fact]
@@ -173,6 +182,17 @@ public class SocialTests : IDisposable {
 		Assert.Equal(new[] { "Muster" }, board.messageTopics);
 		Assert.Equal(new[] { "Attack at dawn" }, board.messageContents);
 		Assert.Equal(new[] { "alice" }, board.posterNames);
+
+		// the leader reads it from the front page and edits it: the member reads the new text
+		Host.RunSeconds(1f);
+		menu.ReadBoardMessageButtonClicked(menu.clonableBoardMessage.transform.parent.Find("BoardMessage 1/Button - Read").gameObject);
+		Host.RunSeconds(1f);
+		menu.EditBoardMessageButtonClicked();
+		menu.currentMessageContentInput.value = "Attack at noon";
+		Host.RunSeconds(1f);
+		menu.SaveBoardMessageButtonClicked();
+		Program.RunRealSeconds(2f);
+		Assert.Equal(new[] { "Attack at noon" }, bob.Ask<AllianceBoardMessages>("GetAllianceBoardMessages", new AllianceBoardMessages()).messageContents);
 	}
 
 	[Fact]
