@@ -1,5 +1,5 @@
 using System;
-// using Assets._Scripts.Misc.Extensions; (a namespace that exists nowhere: nothing here calls an extension method)
+using Assets._Scripts.Misc.Extensions;
 using UnityEngine;
 
 

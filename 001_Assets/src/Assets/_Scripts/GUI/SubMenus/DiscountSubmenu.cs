@@ -1,4 +1,4 @@
-// using Assets._Scripts.Misc.Extensions; (a namespace that exists nowhere: nothing here calls an extension method)
+using Assets._Scripts.Misc.Extensions;
 using UnityEngine;
 
 
