@@ -376,9 +376,9 @@ public class BattleTests : IDisposable {
 		Program.Run("send \"Button - FindMatch\" OnClick");
 		Host.RunSeconds(2f);
 		Program.Run("send BattleSubMenu UnitSlotButtonClicked \"UnitSlot 1\"");
-		// the troops spread around the tap: a mine's is nearer, within its range whatever the spread
+		// the troops spread around the tap: a mine's is on it, within its range whatever the spread
 		bool isMine = defence == Base.BuildingType.APMine || defence == Base.BuildingType.EMPMine;
-		ControllerHelper.touchClicker.MoveUnits(isMine ? new Vector2i(46, 36) : new Vector2i(47, 34));
+		ControllerHelper.touchClicker.MoveUnits(isMine ? new Vector2i(46, 38) : new Vector2i(47, 34));
 		Host.RunSeconds(6f);
 		Assert.Empty(Host.Exceptions);
 		return ControllerHelper.peopleController.GetPlayerUnitObjects();

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 using Vector2i = BasicTypes.Vector2i;
@@ -52,25 +51,7 @@ public class EditorTests : IDisposable {
 	}
 
 	void StartServer() {
-		ProcessStartInfo start = new ProcessStartInfo("dotnet");
-		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
-		start.ArgumentList.Add("--data");
-		start.ArgumentList.Add(Path.Combine(folder, "server"));
-		start.RedirectStandardOutput = true;
-		server = Process.Start(start);
-		server.OutputDataReceived += (s, e) => { };
-		server.BeginOutputReadLine();
-		for (int i = 0; i < 100; i++) {
-			try {
-				using (new TcpClient("127.0.0.1", 10001)) {
-					return;
-				}
-			}
-			catch (SocketException) {
-				System.Threading.Thread.Sleep(100);
-			}
-		}
-		throw new TimeoutException("The game server did not start");
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
 	}
 
 	// From the start menu: Play on server as the player; the base scene's GameSceneStarter connects and applies the server's save.

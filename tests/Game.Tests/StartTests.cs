@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -37,25 +36,7 @@ public class StartTests : IDisposable {
 
 	// The stand-in at NetClient's port, with its own data folder; waits until it listens.
 	void StartServer() {
-		ProcessStartInfo start = new ProcessStartInfo("dotnet");
-		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
-		start.ArgumentList.Add("--data");
-		start.ArgumentList.Add(Path.Combine(folder, "server"));
-		start.RedirectStandardOutput = true;
-		server = Process.Start(start);
-		server.OutputDataReceived += (s, e) => { };
-		server.BeginOutputReadLine();
-		for (int i = 0; i < 100; i++) {
-			try {
-				using (new TcpClient("127.0.0.1", 10001)) {
-					return;
-				}
-			}
-			catch (SocketException) {
-				System.Threading.Thread.Sleep(100);
-			}
-		}
-		throw new TimeoutException("The game server did not start");
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
 	}
 
 	// Play on server: the base scene, whose GameSceneStarter connects and applies the server's save.

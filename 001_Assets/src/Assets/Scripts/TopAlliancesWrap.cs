@@ -44,10 +44,16 @@ public class TopAlliancesWrap : MonoBehaviour
 			row.gameObject.SetActive(true);
 			row.Find("AlliancePosition").GetComponent<UILabel>().text = (i + 1).ToString();
 			row.Find("AllianceName").GetComponent<UILabel>().text = topAlliances.names[i];
-			row.Find("AllianceRank").GetComponent<UILabel>().text = StringHelper.GetSpaceToResourceAmount(topAlliances.battleRanks[i]);
+			ShowScore(row, topAlliances, i);
 			GUIHelper.ChangeToAsianFontIfNeeded(row.Find("MembersCount").GetComponent<UILabel>(), asianFont);
 			row.Find("MembersCount").GetComponent<UILabel>().text = topAlliances.playerCounts[i] + "/50";
 			GUIHelper.SetBannerAndFrame(row.Find("Sprite - Banner").GetComponent<UISprite>(), row.Find("Sprite - AllianceFrame").GetComponent<UISprite>(), topAlliances.flagBanners[i], topAlliances.flagFrames[i], false);
 		}
+	}
+
+	// the alliance's battle rank
+	protected virtual void ShowScore(Transform row, AllianceListMessage alliances, int i)
+	{
+		row.Find("AllianceRank").GetComponent<UILabel>().text = StringHelper.GetSpaceToResourceAmount(alliances.battleRanks[i]);
 	}
 }
