@@ -400,9 +400,11 @@ public class BattleTests : IDisposable {
 
 		float fullHealth = GVar.Instance.GetUnitHealth(unitType, 1);
 		bool isHit = troops.Any(u => u.GetHealth() < fullHealth || u.unitState == PeopleController.UnitObject.UnitState.EMP);
-		Assert.Equal(hurts, isHit);
+		// a mine goes off when such troops come near; those that walked on in its blinking are not hit
 		if (defence == Base.BuildingType.APMine || defence == Base.BuildingType.EMPMine)
 			Assert.Equal(hurts, GVar.Instance.enemyBase.baseBuildings.Single(b => b.buildingType == defence).needRearming);
+		else
+			Assert.Equal(hurts, isHit);
 	}
 
 	[Fact]
