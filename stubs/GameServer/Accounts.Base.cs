@@ -204,14 +204,18 @@ public static partial class Accounts
 		return true;
 	}
 
-	// The game's model speaks to the base's HUD in places (an HQ upgrade done sets the shop's and the editor's badges): the
-	// server has one that nobody sees.
+	// The game's model speaks to the base's HUD in places (an HQ upgrade done sets the shop's and the editor's badges, the
+	// tutorial's end shows it all): the server has one that nobody sees.
 	static void MakeUnseenHud()
 	{
 		InGameGUIController hud = new GameObject("InGameGUIController").AddComponent<InGameGUIController>();
 		hud.newBuildingsBadge = new GameObject("newBuildingsBadge").AddComponent<UISprite>();
 		hud.newBuildingsBadgeNumber = new GameObject("newBuildingsBadgeNumber").AddComponent<UILabel>();
 		hud.shopSubMenu = new GameObject("shopSubMenu").AddComponent<ShopSubMenu>();
+		// and the tutorial's end shows the HUD's parts (Tutorial.GoToNextPhase and EndTutorial)
+		foreach (string part in new[] { "topMid", "topLeftCorner", "botRightCorner", "nameLevelParent", "allianceParent", "allianceMoneyParent",
+			"battleRankParent", "medalsParent", "warParent", "battleButton", "leaderBoardButton", "chatButton", "bagButton", "settingsButton" })
+			typeof(InGameGUIController).GetField(part).SetValue(hud, new GameObject(part));
 	}
 
 	static void RemoveBuilding(GVar g, int id, float refund)

@@ -1,7 +1,8 @@
 // Stand-in of the game's server: the battles between the players' saves. A random enemy is another player with a save;
 // at a battle's end the defender loses what was stolen, its mines that went off need rearming, its Teslas keep the
-// charge left, and both get an entry in their battle log with the battle's replay, made with the game's own
-// ReplayObject from the two saves as they were when the battle started.
+// charge left, the attacker's daily missions count what it destroyed and stole, and both get an entry in their battle
+// log with the battle's replay, made with the game's own ReplayObject from the two saves as they were when the battle
+// started.
 using System;
 using System.Collections.Generic;
 
@@ -46,6 +47,7 @@ public static partial class Accounts
 	{
 		int[] result = battle.GetResult();
 		ReplayObject attackerReplay = null;
+		List<DailyMissionType> missions = new List<DailyMissionType>();
 		lock (gameLock)
 		{
 			try
@@ -69,6 +71,19 @@ public static partial class Accounts
 					GVar.Instance.enemyBase.GetBuildingWithId(mineId).needRearming = true;
 				foreach (KeyValuePair<int, int> charge in battle.teslaChargesLeft)
 					((Tesla)GVar.Instance.enemyBase.GetBuildingWithId(charge.Key)).loadedAmount = charge.Value;
+				// the attacker's missions that the destroyed buildings count for, as BuildingBase counts them in the battle
+				foreach (int id in battle.destroyedBuildings)
+				{
+					BuildingBase building = GVar.Instance.enemyBase.GetBuildingWithId(id);
+					if (building.DoesSupport(BuildingBase.BuildingActions.Harvest))
+						missions.Add(DailyMissionType.DestroyCollectors);
+					else if (building.DoesSupport(BuildingBase.BuildingActions.Store))
+						missions.Add(DailyMissionType.DestroyStorageBuildings);
+					else if (building.buildingType == Base.BuildingType.HQ)
+						missions.Add(DailyMissionType.DestroyHQs);
+					else if (GVar.Instance.GetBuildingMaxDamage(building.buildingType) > 0.1f)
+						missions.Add(DailyMissionType.DestroyDefenciveBuildings);
+				}
 				BattleLogEntry entry = MakeLogEntry(battle, result, defenderReplay.replayId);
 				entry.defenderXpLevel = defenderUser.level;
 				entry.attackerXpLevel = GVar.Instance.user.level;
@@ -93,6 +108,10 @@ public static partial class Accounts
 			BattleLogEntry entry = MakeLogEntry(battle, result, attackerReplay.replayId);
 			entry.attackerXpLevel = g.user.level;
 			g.user.battleLog.Add(entry);
+			foreach (DailyMissionType mission in missions)
+				g.dailyMissionAgent.RemoveOneCounterFromTask(mission, false);
+			g.dailyMissionAgent.RemoveXCounterFromTask(DailyMissionType.StealCoins, result[0]);
+			g.dailyMissionAgent.RemoveXCounterFromTask(DailyMissionType.StealSteel, result[1]);
 		});
 	}
 

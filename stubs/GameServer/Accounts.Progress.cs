@@ -1,5 +1,6 @@
 // Stand-in of the game's server: the player's progress kept in the save besides the base — the paid purchases it
-// validates (InAppPurchaseAndroid), the daily missions it gives and their claims, and the level-up popups seen.
+// validates (InAppPurchaseAndroid), the daily missions it gives and their claims, the level-up popups seen, the
+// achievements claimed, the tutorial's steps and the bag's items.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -45,8 +46,8 @@ public static partial class Accounts
 		return answer;
 	}
 
-	// The daily missions and the level-up popups: the Commands the client sends about them, kept in the save as the client
-	// keeps them (the missions' progress is the client's: it claims what it completed, the sync brings the rewards).
+	// The daily missions, the level-up popups, the achievements claimed and the tutorial's steps: the Commands the client
+	// sends about them, kept in the save as the client keeps them (the sync brings the rewards' coins, supplies and medals).
 	public static bool HandleProgressCommand(Account account, Command command)
 	{
 		switch (command.name)
@@ -76,8 +77,33 @@ public static partial class Accounts
 				return true;
 			case "WarmasterSeen":
 				return true;
+			case "ClaimAchievement":
+				// the claim says that the achievement's current level was reached
+				Change(account, g =>
+				{
+					AchievementType type = (AchievementType)command.parameter;
+					g.achievementAgent.SetXToAchievementIfHigherThanCurrent(type, g.achievementAgent.GetAchievementItem(type).GetCurrentUnclaimedLevelLimit());
+					g.achievementAgent.ClaimAchievement(type);
+				});
+				return true;
+			case "GoToNextTutorialStep":
+				Change(account, g => g.user.tutorial.GoToNextPhase());
+				return true;
+			case "DebugEndTutorial":
+				Change(account, g => g.user.tutorial.EndTutorial());
+				return true;
+			case "JumpBackToTutorialStep":
+				Change(account, g => g.user.tutorial.JumpBackToStep((TutorialStep)command.parameter));
+				return true;
 		}
 		return false;
+	}
+
+	// A bag item that the player got (User.addBagItem sends it with the building id -100: a promotion's gift).
+	public static void UseBagItem(Account account, BagItemMessage message)
+	{
+		if (message.buildingId == -100)
+			Change(account, g => g.user.addBagItem((BagManager.BagItemType)message.type, message.amount));
 	}
 
 	// New daily missions when the player's cooldown is over and its HQ level has missions (from HQ 2 on): generated with

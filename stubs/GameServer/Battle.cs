@@ -15,6 +15,8 @@ public class Battle
 	public List<ReplayCommandMessage> commands = new List<ReplayCommandMessage>();
 	// The defender's mines that went off (Mine: "MineExploded"): they need rearming after the battle.
 	public List<int> explodedMines = new List<int>();
+	// The defender's buildings that the attacker destroyed (BuildingBase: "BuildingDestroyed"), for the attacker's missions.
+	public List<int> destroyedBuildings = new List<int>();
 	// The charge that the defender's Teslas have left after firing at the attacker (TeslaTowerChargeLeft), by building id.
 	public Dictionary<int, int> teslaChargesLeft = new Dictionary<int, int>();
 

@@ -243,6 +243,8 @@ public class Session
 						closing = true;
 					else if (command.name == "MineExploded" && battle != null)
 						battle.explodedMines.Add(command.parameter);
+					else if (command.name == "BuildingDestroyed" && battle != null)
+						battle.destroyedBuildings.Add(command.parameter);
 					else if (account == null || !(Accounts.HandleEditorCommand(account, command) || Accounts.HandleBaseCommand(account, command)
 						|| Accounts.HandleProgressCommand(account, command)))
 						Social.HandleCommand(account, command, names, datas);
@@ -273,6 +275,10 @@ public class Session
 						Accounts.NewLayout(account, Read<NewLayoutAction>(data));
 						SendLayoutRandomSeeds(names, datas);
 					}
+					break;
+				case "UseBagItem":
+					if (account != null)
+						Accounts.UseBagItem(account, Read<BagItemMessage>(data));
 					break;
 				case "TerrainChange":
 					if (account != null)

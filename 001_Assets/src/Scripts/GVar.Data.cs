@@ -364,7 +364,7 @@ public partial class GVar
 			return;
 		}
 		
-		achievementAgent.AddNewAchievementToDictionary((AchievementType)(id - 1), new AchievementItem(levelOne, levelTwo, levelThree));
+		achievementAgent.AddNewAchievementToDictionary((AchievementType)(id - 1), new AchievementItem((AchievementType)(id - 1), levelOne, levelTwo, levelThree));
 	}
 	
 	public void SetStorageStealPercentageOnHqLevel(int hqLevel, float percentage)

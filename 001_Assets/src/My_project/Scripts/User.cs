@@ -73,6 +73,12 @@ public class User
 	public DateTime nextPossibleBRBoostTime = DateTime.MinValue;
 	#endregion
 
+	#region achievements
+	// each achievement's counter and levels claimed, by AchievementType (the AchievementAgent's items keep them here)
+	public List<int> achievementCounters = new List<int>();
+	public List<int> achievementLevelsClaimed = new List<int>();
+	#endregion
+
 	#region daily missions
 	public List<DailyMissionTask> currentDailyMissionTasks = new List<DailyMissionTask>();
 	// a new player's cooldown is over: the first check generates missions (the server sends its own)
@@ -475,13 +481,13 @@ public class User
 	}
 
 	/// <summary>
-	/// Claimable missions with nothing left to claim end and cool down.
+	/// Claimable missions with nothing left to claim end and cool down; when every mission is claimed the day's prize
+	/// is offered first (TryToClaimAllDailyMissionsReward starts the cooldown).
 	/// </summary>
 	public void CheckIfWeShouldEndClaimableState(DateTime time)
 	{
 		bool nothingToClaim = !currentDailyMissionTasks.Exists(t => t.IsTaskCompleted() && !t.IsTaskClaimed());
-		if ((currentDailyMissionState == DailyMissionsState.MissionsTimeEndedButClaimable && nothingToClaim)
-			|| (currentDailyMissionState == DailyMissionsState.MissionsStarted && AreAllDailyMissionsClaimed()))
+		if (currentDailyMissionState == DailyMissionsState.MissionsTimeEndedButClaimable && nothingToClaim && !AreAllDailyMissionsClaimed())
 		{
 			StartDailyMissionsCooldown(time);
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -32,6 +33,15 @@ public class TutorialSubMenu : SubMenuBase
 	private string[] randomNameSecondParts = { "Wolves", "Eagles", "Legion", "Raiders", "Brigade", "Hammers", "Guard", "Tigers" };
 	
 	private float tutorialSubMenuLastClickTime;
+	
+	// The steps at which the player finishes the building that the step's part teaches (the steps that let a build be
+	// finished now): the tutorial goes on once the building is there
+	private static readonly Dictionary<TutorialStep, Base.BuildingType> buildingSteps = new Dictionary<TutorialStep, Base.BuildingType>
+	{
+		{ TutorialStep.MgTower7, Base.BuildingType.Turret }, { TutorialStep.GoldMine8, Base.BuildingType.OilWell },
+		{ TutorialStep.SteelMill8, Base.BuildingType.SupplyFactory }, { TutorialStep.Barracks7, Base.BuildingType.Barracks },
+		{ TutorialStep.Vault7, Base.BuildingType.Vault }, { TutorialStep.SteelYard6, Base.BuildingType.SupplyDepot }
+	};
 	
 	public override void Init()
 	{
@@ -77,6 +87,11 @@ public class TutorialSubMenu : SubMenuBase
 	public void TutorialContinueClicked()
 	{
 		if (!GUIHelper.IsGoodClickTimeFor(ref tutorialSubMenuLastClickTime))
+		{
+			return;
+		}
+		Base.BuildingType building;
+		if (buildingSteps.TryGetValue(GVar.Instance.user.tutorial.currentStep, out building) && GVar.Instance.playerBase.CountBuildingsOfType(building) == 0)
 		{
 			return;
 		}

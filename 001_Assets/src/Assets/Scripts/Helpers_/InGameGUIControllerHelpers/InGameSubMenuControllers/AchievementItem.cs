@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// One achievement: three levels, each with a counter limit and a medal and experience reward (rows of the achievements CSV)
@@ -8,12 +9,24 @@ public class AchievementItem
 	private readonly int[] limits;
 	private readonly int[] medalRewards;
 	private readonly int[] xpRewards;
+	private readonly int index;
 
-	private int counter;
-	private byte levelsClaimed;
-
-	public AchievementItem(CSVArrayElement levelOne, CSVArrayElement levelTwo, CSVArrayElement levelThree)
+	// the player's counter and levels claimed: kept in the save with the player (User)
+	private int counter
 	{
+		get { return Get(GVar.Instance.user.achievementCounters); }
+		set { Set(GVar.Instance.user.achievementCounters, value); }
+	}
+
+	private byte levelsClaimed
+	{
+		get { return (byte)Get(GVar.Instance.user.achievementLevelsClaimed); }
+		set { Set(GVar.Instance.user.achievementLevelsClaimed, value); }
+	}
+
+	public AchievementItem(AchievementType type, CSVArrayElement levelOne, CSVArrayElement levelTwo, CSVArrayElement levelThree)
+	{
+		index = (int)type;
 		CSVArrayElement[] levels = new CSVArrayElement[] { levelOne, levelTwo, levelThree };
 		limits = new int[levels.Length];
 		medalRewards = new int[levels.Length];
@@ -88,6 +101,20 @@ public class AchievementItem
 			return true;
 		}
 		return false;
+	}
+
+	private int Get(List<int> values)
+	{
+		return index < values.Count ? values[index] : 0;
+	}
+
+	private void Set(List<int> values, int value)
+	{
+		while (values.Count <= index)
+		{
+			values.Add(0);
+		}
+		values[index] = value;
 	}
 
 	/// <summary>
