@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -8,6 +9,7 @@ using Xunit;
 [Collection("Engine")]
 public class ProgressTests : IDisposable {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "progress-tests-" + Guid.NewGuid().ToString("N"));
+	Process server;
 
 	public ProgressTests() {
 		Host.Reset();
@@ -18,13 +20,27 @@ public class ProgressTests : IDisposable {
 	}
 
 	public void Dispose() {
+		NetClient.Reset();
+		GVar.Clean();
 		Host.Reset();
+		if (server != null && !server.HasExited) {
+			server.Kill();
+			server.WaitForExit();
+		}
 		try { Directory.Delete(folder, true); } catch (IOException) { }
 	}
 
 	static void NewLocalGame() {
 		Program.Run("click New local game");
 		Host.RunFrames(10);
+	}
+
+	// Every message applied by the server, then the game closed and "Play on server" again as the same player.
+	static void PlayOnServerAgain(string name) {
+		BattleTests.WaitForReceipts();
+		NetClient.Reset();
+		GVar.Clean();
+		BattleTests.PlayOnServer(name);
 	}
 
 	static T Menu<T>(string name) where T : Component {
@@ -64,6 +80,25 @@ public class ProgressTests : IDisposable {
 	}
 
 	[Fact]
+	public void AnAchievementClaimedOnTheServerIsStillClaimedWhenPlayingAgain() {
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		BattleTests.PlayOnServer("ann");
+		RaiseHqTo(3);
+		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.Achievements);
+		Host.RunSeconds(1f);
+		GameObject claim = GameObject.Find("Achievement " + ((int)AchievementType.HighCommand).ToString("D2")).transform.Find("Button - Claim").gameObject;
+		Menu<AchievementsSubMenu>("AchievementsSubMenu").ClaimButtonClicked(claim);
+		int xp = GVar.Instance.user.xp;
+
+		PlayOnServerAgain("ann");
+
+		AchievementItem item = GVar.Instance.achievementAgent.GetAchievementItem(AchievementType.HighCommand);
+		Assert.Equal(1, item.GetLevelsClaimed());
+		Assert.False(item.IsPossibleToClaim());
+		Assert.Equal(xp, GVar.Instance.user.xp);
+	}
+
+	[Fact]
 	public void DailyMissionsStartWhenTheMenuOpensAndCountPlay() {
 		NewLocalGame();
 		// the HUD shows the daily missions' button from HQ level 3 on
@@ -78,6 +113,29 @@ public class ProgressTests : IDisposable {
 		Assert.False(task.IsTaskCompleted());
 		task.ReduceXFromTask(1);
 		Assert.True(task.IsTaskCompleted());
+	}
+
+	[Fact]
+	public void AfterTheLastClaimTheDaysPrizeIsOfferedThenTheCooldownStarts() {
+		NewLocalGame();
+		RaiseHqTo(3);
+		Gui.ChangeStateTo(InGameGUIController.InGameGUIState.DailyTasks);
+		Host.RunSeconds(1f);
+		DailyTasksSubMenu menu = Menu<DailyTasksSubMenu>("DailyTasksSubMenu");
+		BlueprintType prize = GVar.Instance.user.allDailyMissionsCompletedBlueprintReward;
+		int blueprints = GVar.Instance.user.GetAmountOfBlueprints(prize);
+
+		for (int i = 1; i <= 3; i++) {
+			GVar.Instance.user.currentDailyMissionTasks[i - 1].ReduceXFromTask(1000000);
+			menu.ClaimTaskButtonClicked(menu.targetParent.transform.Find("TaskCard " + i + "/ClaimSection/ClaimButton").gameObject);
+			Host.RunSeconds(1f);
+		}
+
+		Assert.Equal(DailyMissionsState.MissionsStarted, GVar.Instance.user.currentDailyMissionState);
+		Assert.True(menu.targetParent.transform.Find("ClaimDaily").gameObject.activeSelf);
+		menu.ClaimDaily();
+		Assert.Equal(blueprints + 1, GVar.Instance.user.GetAmountOfBlueprints(prize));
+		Assert.Equal(DailyMissionsState.CooldownOn, GVar.Instance.user.currentDailyMissionState);
 	}
 
 	[Fact]
@@ -141,6 +199,44 @@ public class ProgressTests : IDisposable {
 		Assert.Equal(TutorialStatus.Finished, tutorial.tutorialStatus);
 		Assert.Equal(TutorialStep.Ended, tutorial.currentStep);
 		Assert.False(tutorialMenu.tutorialStepInfoObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheTutorialsStepsAndItsEndAreKeptByTheServer() {
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		BattleTests.PlayOnServer("tom");
+		TutorialSubMenu tutorialMenu = Menu<TutorialSubMenu>("TutorialSubMenu");
+		tutorialMenu.TutorialContinueClicked();
+		Host.RunSeconds(1f);
+		tutorialMenu.TutorialContinueClicked();
+
+		PlayOnServerAgain("tom");
+		Assert.Equal(TutorialStatus.Started, GVar.Instance.user.tutorial.tutorialStatus);
+		Assert.Equal(TutorialStep.Step3, GVar.Instance.user.tutorial.currentStep);
+		Host.RunSeconds(1f);
+		Menu<TutorialSubMenu>("TutorialSubMenu").TutorialSkipClicked();
+
+		PlayOnServerAgain("tom");
+		Assert.Equal(TutorialStatus.Finished, GVar.Instance.user.tutorial.tutorialStatus);
+		Assert.False(Menu<TutorialSubMenu>("TutorialSubMenu").tutorialStepInfoObject.activeSelf);
+	}
+
+	[Fact]
+	public void TappingOnAtABuildingStepWaitsForTheBuilding() {
+		NewLocalGame();
+		TutorialSubMenu tutorialMenu = Menu<TutorialSubMenu>("TutorialSubMenu");
+		Tutorial tutorial = GVar.Instance.user.tutorial;
+		tutorial.JumpBackToStep(TutorialStep.GoldMine8);
+
+		// the gold mine is not built: the tap does not pass the step
+		tutorialMenu.TutorialContinueClicked();
+		Assert.Equal(TutorialStep.GoldMine8, tutorial.currentStep);
+
+		GVar.Instance.playerBase.AddBuildingImmediately(Base.BuildingType.OilWell);
+		Host.RunSeconds(1f);
+		tutorialMenu.TutorialContinueClicked();
+		Assert.Equal(TutorialStep.Resources1, tutorial.currentStep);
+		Assert.Empty(Host.Exceptions);
 	}
 
 	[Fact]
