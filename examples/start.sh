@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # The start: builds, starts the game-server stand-in in the background, runs the game from its first scene on the
 # engine stand-in with the player's commands from standard input (or a piped file), then stops the server.
-# Usage: bash examples/start.sh [data folder] < examples/commands.txt
+# Usage: bash examples/start.sh [data folder] [--login] < examples/commands.txt   (--login: the first scene is Login, as on Android)
 set -euo pipefail
 cd "$(dirname "$0")/.."
 data="${1:-run-data}"
@@ -11,4 +11,4 @@ dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --data "$data/server" &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 sleep 1
-dotnet examples/Player/bin/Debug/net10.0/Player.dll "$data/player"
+dotnet examples/Player/bin/Debug/net10.0/Player.dll "$data/player" "${@:2}"

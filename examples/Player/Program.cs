@@ -4,12 +4,14 @@
 //   send OBJECT METHOD [ARG]  what an NGUI button does: SendMessage to that object (ARG: a number, an object's name or text)
 //   type OBJECT TEXT       typing into that object's UIInput (or its UILabel), then return
 //   tap X Y                a touch at that screen point, down then up
+//   key KEY                a key pressed and let go (a KeyCode's name: Escape is the phone's back key)
 //   drag X0 Y0 X1 Y1       a touch held from one screen point to another (moving a building, panning), then up
 //   frames N               runs N frames
 //   seconds S              runs frames for S seconds, at the frame rate of the clock (the server answers in real time)
 //   show                   the active objects with their label texts, and the IMGUI buttons
 //   quit                   the game ends: its scripts get OnApplicationQuit and the scene is unloaded
 // Commands come from standard input (a file can be piped in); the loop ends at quit or at the end of the input.
+// Arguments: [data folder] [--login]; with --login the first scene is the Login scene, as the Android build starts.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -22,11 +24,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		if (args.Length > 0)
-			Host.SetDataPath(args[0]);
-		Scenes.RegisterAll();
-		Host.LoadScene(Scenes.StartMenu);
-		Host.RunFrames(1);
+		Start(args);
 
 		string line;
 		while ((line = Console.ReadLine()) != null && !Host.QuitRequested)
@@ -36,6 +34,22 @@ public static class Program
 		}
 		Host.Quit();
 		return 0;
+	}
+
+	// The data folder set, the scenes registered and the first one loaded.
+	public static void Start(string[] args)
+	{
+		string firstScene = Scenes.StartMenu;
+		foreach (string arg in args)
+		{
+			if (arg == "--login")
+				firstScene = Scenes.Login;
+			else
+				Host.SetDataPath(arg);
+		}
+		Scenes.RegisterAll();
+		Host.LoadScene(firstScene);
+		Host.RunFrames(1);
 	}
 
 	// One command; false for quit.
@@ -75,6 +89,13 @@ public static class Program
 				Host.Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
 				Host.RunFrames(2);
 				break;
+			case "key":
+				KeyCode key;
+				if (words.Count < 2 || !Enum.TryParse(words[1], true, out key))
+					goto default;
+				Host.PressKey(key);
+				Host.RunFrames(2);
+				break;
 			case "drag":
 				if (words.Count < 5)
 					goto default;
@@ -94,7 +115,7 @@ public static class Program
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("Commands: click TEXT | send OBJECT METHOD [ARG] | type OBJECT TEXT | tap X Y | drag X0 Y0 X1 Y1 | frames N | seconds S | show | quit");
+				Console.WriteLine("Commands: click TEXT | send OBJECT METHOD [ARG] | type OBJECT TEXT | tap X Y | key KEY | drag X0 Y0 X1 Y1 | frames N | seconds S | show | quit");
 				break;
 		}
 		return true;

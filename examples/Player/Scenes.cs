@@ -58,13 +58,17 @@ public static class Scenes
 		scene.Add<UILabel>("Label - Body", dlgExit);
 		GameObject exitButton = scene.Make("Button - Claim", dlgExit);
 		scene.Add<UILabel>("Label", exitButton);
+		GameObject closeButton = scene.Make("Button - Close", dlgExit);
 
 		LoginLogic login = scene.Add<LoginLogic>("LoginLogic", root);
 		scene.Wire(login);
-		// the buttons' On Click in the inspector: the exit dialog's button and the login button
+		// the buttons' On Click in the inspector: the exit dialog's buttons and the login button
 		UIButtonMessage exit = exitButton.AddComponent<UIButtonMessage>();
 		exit.target = login.gameObject;
 		exit.functionName = "onExit";
+		UIButtonMessage close = closeButton.AddComponent<UIButtonMessage>();
+		close.target = login.gameObject;
+		close.functionName = "HideExit";
 		UIButtonMessage signIn = login.btnLogin.AddComponent<UIButtonMessage>();
 		signIn.target = login.gameObject;
 		signIn.functionName = "onClickLogin";

@@ -171,12 +171,17 @@ public static partial class Accounts
 		});
 	}
 
-	// As the base does on the client after HqMap.MoveBuilding (the map is not in the save: the client makes it from the positions).
+	// As the base does on the client after HqMap.MoveBuilding (the map is not in the save: the client makes it from the positions;
+	// a new one gives the position its map size, as in NewBuilding).
 	public static void Move(Account account, MoveAction action)
 	{
 		if (action.moveType != "building")
 			return;
-		Change(account, g => g.GetCurrentBase().SetBuildingPos(action.id, new Vector2i(action.x, action.y)));
+		Change(account, g =>
+		{
+			g.playerMap.InitCurrentMap(g.worldDimension);
+			g.GetCurrentBase().SetBuildingPos(action.id, new Vector2i(action.x, action.y));
+		});
 	}
 
 	// As the base editor leaves the base on the client when it saves (EditorController.RealSaveMapButtonClicked): the layout

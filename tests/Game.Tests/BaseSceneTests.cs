@@ -445,4 +445,28 @@ public class BaseSceneTests : IDisposable {
 		Assert.Equal(supplies, G.user.supplies);
 		Assert.Equal(medals, G.user.medals);
 	}
+
+	// The server started again knows the player from its data folder only: a move then stays at its place (J2, J9).
+	[Fact]
+	public void AMoveAfterTheServerStartedAgainIsThereOnTheNextPlay() {
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		PlayOnServerAgain("lou");
+		server.Kill();
+		server.WaitForExit();
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		PlayOnServerAgain("lou");
+
+		BuildingBase hq = G.playerBase.GetHQ();
+		int size = G.GetBuildingSize(hq.buildingType);
+		Vector2i hqAt = G.playerMap.GetCurrentMap().FindNearestSuitablePositionOfLocation(MapPosition(hq), size);
+		TapOn(hq);
+		Drag(MapPosition(hq), hqAt, size);
+		TapOn(FreeGround(), 1);
+		BattleTests.WaitForReceipts();
+
+		PlayOnServerAgain("lou");
+		hq = G.playerBase.GetHQ();
+		Assert.Equal(hqAt.x, MapPosition(hq).x);
+		Assert.Equal(hqAt.y, MapPosition(hq).y);
+	}
 }

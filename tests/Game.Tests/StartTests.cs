@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -115,6 +116,40 @@ public class StartTests : IDisposable {
 		Assert.True(NetClient.justReconnected);
 		Assert.True(NetClient.IsConnected());
 		Assert.NotEqual(EditorPopup.ActionType.TooLongInactive, ControllerHelper.GetEditorController().doWithMedalsPopup.GetComponent<EditorPopup>().actionType);
+	}
+
+	// The server stopped and started again with its data, sooner than the game notices.
+	void RestartServer() {
+		server.Kill();
+		server.WaitForExit();
+		StartServer();
+	}
+
+	static void AssertEveryMessageReachedTheServer() {
+		BattleTests.WaitForReceipts();
+		Assert.Empty(NetClient.containerNames.Concat(NetClient.backupContainerNames).Where(n => n != "sync"));
+	}
+
+	// The base scene watches the connection each frame (GameSceneStarter): the server stopped and started again twice, the
+	// client connects again each time, and what the player did while the connection was down reaches the server.
+	[Fact]
+	public void TheClientReconnectsAfterEachDropAndWhatWasDoneMeanwhileReachesTheServer() {
+		StartServer();
+		Program.Run("type NameInput gil");
+		PlayOnServer();
+
+		RestartServer();
+		BattleTests.BuildBesideTheHq(Base.BuildingType.Turret);
+		AssertEveryMessageReachedTheServer();
+		RestartServer();
+		Assert.Equal(ActionResult.Ok, GVar.Instance.playerBase.baseBuildings.Single(b => b.buildingType == Base.BuildingType.Turret).FinishBuildingNow());
+		AssertEveryMessageReachedTheServer();
+		Assert.True(NetClient.IsConnected());
+
+		NetClient.Reset();
+		GVar.Clean();
+		BattleTests.PlayOnServer("gil");
+		Assert.False(GVar.Instance.playerBase.baseBuildings.Single(b => b.buildingType == Base.BuildingType.Turret).IsBuildingUnderWork());
 	}
 
 	[Fact]

@@ -101,10 +101,13 @@ public class StoreTests : IDisposable {
 		Assert.Equal(medals, Medals);
 	}
 
+	// The Player started as the Android build starts, at the Login scene.
 	[Fact]
 	public void TheLoginSceneStaysOnItsScreenWithoutTheSdkAndItsExitDialogWorks() {
-		Host.LoadScene(Scenes.Login);
+		Program.Start(new[] { Path.Combine(folder, "client"), "--login" });
 		Host.RunSeconds(2f);
+		Assert.Equal(Scenes.Login, Application.loadedLevelName);
+		Assert.Equal(TextManager.GetText("NETGAME_WARNING"), GameObject.Find("Label - word").GetComponent<UILabel>().text);
 		GameObject exitDialog = GameObject.Find("LoginLogic").GetComponent<LoginLogic>().dlgExit;
 		Assert.False(exitDialog.activeSelf);
 
@@ -113,7 +116,7 @@ public class StoreTests : IDisposable {
 		Host.RunSeconds(2f);
 		Assert.Equal(Scenes.Login, Application.loadedLevelName);
 
-		// back opens the exit dialog, back again closes it; its button ends the game
+		// back opens the exit dialog, back again closes it, so does its close button; its exit button ends the game
 		Host.PressKey(KeyCode.Escape);
 		Host.RunFrames(2);
 		Assert.True(exitDialog.activeSelf);
@@ -123,6 +126,11 @@ public class StoreTests : IDisposable {
 		Assert.False(exitDialog.activeSelf);
 		Host.PressKey(KeyCode.Escape);
 		Host.RunFrames(2);
+		Program.Run("send \"Button - Close\" OnClick");
+		Assert.False(exitDialog.activeSelf);
+		Host.PressKey(KeyCode.Escape);
+		Host.RunFrames(2);
+		Assert.True(exitDialog.activeSelf);
 		Program.Run("send \"Button - Claim\" OnClick");
 		Assert.True(Host.QuitRequested);
 		Assert.Empty(Host.Exceptions);

@@ -85,6 +85,7 @@ public class GameSceneStarter : MonoBehaviour
 		}
 		if (gVar.loadFromNet && gVar.ownBaseLoadedFromNet)
 		{
+			NetClient.reconnectTimer -= Time.deltaTime;   // the wait before NetClient's next try to reconnect
 			ShowWhyThePlayStops(gVar);
 		}
 		gVar.Update(gVar.timestamp);

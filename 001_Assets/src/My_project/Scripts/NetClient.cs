@@ -2410,8 +2410,7 @@ public static class NetClient
             // This is how you can determine whether a socket is still connected.
             if (s.Poll(0, SelectMode.SelectRead))
             {
-                var buff = new byte[1];
-                if (s.Receive(buff, SocketFlags.Peek) == 0)
+                if (s.Available == 0)
                 {
                     return false;
                 }
