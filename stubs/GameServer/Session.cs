@@ -55,6 +55,10 @@ public class Session
 				// only while it is) until the client closes it.
 				if (kickSent)
 					continue;
+				// A reconnection's ReconnectWithId is sent with the client's read of the frame the server spoke first with,
+				// which answers it: one frame answered twice would keep two frames in flight from then on.
+				if (container.name != null && container.name.Length == 1 && container.name[0] == "ReconnectWithId")
+					continue;
 				if (names.Count == 0)
 					System.Threading.Thread.Sleep(beat);
 				Social.UpdateWars(DateTime.UtcNow);

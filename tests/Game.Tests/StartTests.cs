@@ -125,9 +125,12 @@ public class StartTests : IDisposable {
 		StartServer();
 	}
 
-	static void AssertEveryMessageReachedTheServer() {
+	// The game is back: every message has the server's receipt, and no popup tells of a lost connection.
+	static void AssertTheGameIsBack() {
 		BattleTests.WaitForReceipts();
 		Assert.Empty(NetClient.containerNames.Concat(NetClient.backupContainerNames).Where(n => n != "sync"));
+		Assert.True(NetClient.IsConnected());
+		Assert.Null(GameObject.Find("MainMenuInfoPopup"));
 	}
 
 	// The base scene watches the connection each frame (GameSceneStarter): the server stopped and started again twice, the
@@ -140,11 +143,10 @@ public class StartTests : IDisposable {
 
 		RestartServer();
 		BattleTests.BuildBesideTheHq(Base.BuildingType.Turret);
-		AssertEveryMessageReachedTheServer();
+		AssertTheGameIsBack();
 		RestartServer();
 		Assert.Equal(ActionResult.Ok, GVar.Instance.playerBase.baseBuildings.Single(b => b.buildingType == Base.BuildingType.Turret).FinishBuildingNow());
-		AssertEveryMessageReachedTheServer();
-		Assert.True(NetClient.IsConnected());
+		AssertTheGameIsBack();
 
 		NetClient.Reset();
 		GVar.Clean();
