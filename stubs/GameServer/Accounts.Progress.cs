@@ -9,10 +9,18 @@ public static partial class Accounts
 {
 	// The pay SDK's orders already granted (orders.txt in the data folder): an order is granted once.
 	static HashSet<string> grantedOrders;
+	// The store's payment check: no order is paid but those a test's own call marks paid, in the server's process.
+	static readonly HashSet<string> paidOrders = new HashSet<string>();
+
+	public static void MarkPaid(string orderId)
+	{
+		lock (accounts)
+			paidOrders.Add(orderId);
+	}
 
 	// A paid order as the client keeps it (PaySDK.addPayID's JSON), sent on the player's connection: granted when it is
-	// one of the game's products and not granted before; a medal pack's medals go into the player's save. Answered with NetClient's reasons: 1 granted,
-	// 2 not valid, 3 granted before.
+	// one of the game's products, paid and not granted before; a medal pack's medals go into the player's save. Answered with NetClient's reasons: 1 granted,
+	// 2 not valid (or not paid), 3 granted before.
 	public static InAppPurchaseAndroid ValidatePurchase(Account account, InAppPurchaseAndroid purchase)
 	{
 		InAppPurchaseAndroid answer = new InAppPurchaseAndroid(purchase.itemID, purchase.purchaseData, purchase.signature, DateTime.UtcNow, purchase.isSpecialOfferPurchase, purchase.channelid);
@@ -27,7 +35,7 @@ public static partial class Accounts
 				string path = Path.Combine(folder, "orders.txt");
 				grantedOrders = new HashSet<string>(File.Exists(path) ? File.ReadAllLines(path) : new string[0]);
 			}
-			if (!valid)
+			if (!valid || !paidOrders.Contains(orderId))
 			{
 				answer.reason = 2;
 				return answer;

@@ -15,6 +15,8 @@ public static class GameServer
 	public static int port = 10001;
 	public static string dataFolder = "server-data";
 	public static string csvFolder = null;
+	static TcpListener listener;
+	static TcpListener http;
 
 	public static int Main(string[] args)
 	{
@@ -30,11 +32,20 @@ public static class GameServer
 		Accounts.Open(dataFolder);
 		ShippedData.Open(csvFolder);
 
-		TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+		listener = new TcpListener(IPAddress.Loopback, port);
 		listener.Start();
-		TcpListener http = new TcpListener(IPAddress.Loopback, port + 1);
+		http = new TcpListener(IPAddress.Loopback, port + 1);
 		http.Start();
-		new Thread(() => ServeFiles(http)) { IsBackground = true }.Start();
+		new Thread(() =>
+		{
+			try
+			{
+				ServeFiles(http);
+			}
+			catch (SocketException)
+			{
+			}
+		}) { IsBackground = true }.Start();
 		Console.WriteLine("Game server stand-in listening on 127.0.0.1:" + port + " (game data on :" + (port + 1) + "), data in " + Path.GetFullPath(dataFolder));
 
 		while (true)
@@ -43,6 +54,13 @@ public static class GameServer
 			Session session = new Session(client);
 			new Thread(session.Run) { IsBackground = true }.Start();
 		}
+	}
+
+	// Stops listening, for a server run inside a test's own process: Main's wait for a client ends in a SocketException.
+	public static void Stop()
+	{
+		listener.Stop();
+		http.Stop();
 	}
 
 	// GET /csv/<CSVType>.csv answers the shipped data file of that type.
