@@ -9,6 +9,8 @@
 //   seconds S              runs frames for S seconds, at the frame rate of the clock (the server answers in real time)
 //   show                   the active objects with their label texts, and the IMGUI buttons
 //   quit                   the game ends: its scripts get OnApplicationQuit and the scene is unloaded
+//   quit background        the game goes to the background and comes back, as a phone's home button: its scripts get
+//                          OnApplicationPause(true), then OnApplicationPause(false)
 // Commands come from standard input (a file can be piped in); the loop ends at quit or at the end of the input.
 using System;
 using System.Collections.Generic;
@@ -92,9 +94,16 @@ public static class Program
 				Show();
 				break;
 			case "quit":
+				if (words.Count > 1 && words[1] == "background")
+				{
+					Host.Pause(true);
+					Host.Pause(false);
+					Host.RunFrames(1);
+					break;
+				}
 				return false;
 			default:
-				Console.WriteLine("Commands: click TEXT | send OBJECT METHOD [ARG] | type OBJECT TEXT | tap X Y | drag X0 Y0 X1 Y1 | frames N | seconds S | show | quit");
+				Console.WriteLine("Commands: click TEXT | send OBJECT METHOD [ARG] | type OBJECT TEXT | tap X Y | drag X0 Y0 X1 Y1 | frames N | seconds S | show | quit [background]");
 				break;
 		}
 		return true;

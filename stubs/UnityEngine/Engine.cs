@@ -283,6 +283,13 @@ namespace UnityEngine
 			objects.RemoveAll(go => go.destroyed);
 		}
 
+		// The application goes to the background (paused) or comes back: OnApplicationPause to every script of an active object.
+		internal static void Pause(bool paused)
+		{
+			foreach (GameObject go in SceneObjects())
+				if (go.activeInHierarchy) Messages.Send(go, "OnApplicationPause", paused);
+		}
+
 		internal static void Reset()
 		{
 			foreach (GameObject go in SceneObjects())

@@ -87,6 +87,9 @@ namespace UnityEngine
 		// The application's end (the player quits): OnApplicationQuit to the scripts, then the scene is unloaded.
 		public static void Quit() { Engine.Quit(); }
 
+		// The application sent to the background (paused) or back to the front: the scripts get OnApplicationPause.
+		public static void Pause(bool paused) { Engine.Pause(paused); }
+
 		// The folder of Application.persistentDataPath and of the PlayerPrefs file.
 		public static void SetDataPath(string folder)
 		{

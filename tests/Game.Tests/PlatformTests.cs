@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // Local notifications (J39): at pause the base scene's LocalNotificationHandler schedules what finishes later, with the
-// times the game computed; back in the game they are taken away.
+// times the game computed; back in the game they are taken away. The game is ready for them once its own base is loaded.
 [Collection("Engine")]
 public class PlatformTests : IDisposable {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "platform-tests-" + Guid.NewGuid().ToString("N"));
@@ -65,6 +65,34 @@ public class PlatformTests : IDisposable {
 
 		Pause(false);
 		Assert.Empty(xaNotification.scheduled);
+	}
+
+	[Fact]
+	public void AQuitFromANewGameSchedulesTheBuildingUnderConstruction() {
+		LocalNotificationHandler.areWeReadyForLocalNotifications = false;
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+		Program.Run("click New local game");
+		Host.RunFrames(10);
+		// a barracks from the shop put on a free place: its construction starts
+		Base.BuildingType type = Base.BuildingType.Barracks;
+		GameResource cost = GVar.Instance.GetBuildingBuildCost(type);
+		GVar.Instance.user.GiveResource(new GameResource(cost.amount, cost.type));
+		int size = GVar.Instance.GetBuildingSize(type);
+		BasicTypes.Vector2i free = GVar.Instance.playerMap.GetCurrentMap().FindNearestSuitablePositionOfLocation(new BasicTypes.Vector2i(60, 40), size);
+		ControllerHelper.inGameGUIController.SetNewBuildingType(type);
+		ControllerHelper.touchClicker.SetupNewBuildingToPosition(ControllerHelper.resourceGUI.GetPrefabByType(type), size, type, Positioner.GetWorldCoordinateFromMapPosition(free));
+		Host.RunSeconds(1f);
+		ControllerHelper.inGameGUIController.OkButtonClicked();
+		Host.RunFrames(1);
+		BuildingBase barracks = GVar.Instance.playerBase.GetLatestAddedBuilding();
+		Assert.True(barracks.buildingCompletedTime > GVar.Instance.timestamp);
+
+		// the player quits the game
+		Host.Quit();
+
+		string title = string.Format(TextManager.GetText("PUSH_BUILDING_READY_TITLE"), LocalizationHelper.GetLocalizedBuildingType(type));
+		Assert.Contains(xaNotification.scheduled, n => n.title == title && n.body == TextManager.GetText("PUSH_BUILDING_READY"));
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
-// Stand-in of the xaNotification Android local-notification plug-in: keeps the notifications scheduled, as the device would until they fire.
+// Stand-in of the xaNotification Android local-notification plug-in: keeps the notifications scheduled, as the device would until they fire,
+// and logs each one scheduled.
 using System.Collections.Generic;
 
 public static class xaNotification
@@ -22,6 +23,7 @@ public static class xaNotification
 		n.body = body;
 		n.delaySeconds = delaySeconds;
 		pending.Add(n);
+		UnityEngine.Debug.Log("Notification scheduled in " + delaySeconds + " s: " + title + " - " + body);
 	}
 
 	public static void clearNotification()

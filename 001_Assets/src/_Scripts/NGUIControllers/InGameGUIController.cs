@@ -278,6 +278,7 @@ public partial class InGameGUIController : MonoBehaviour
 		{
 			rankLabel.text = StringHelper.GetSpaceToResourceAmount(GVar.Instance.user.battleRank);
 			startPayVerificationTimer();
+			LocalNotificationHandler.areWeReadyForLocalNotifications = true;
 		}
 		if (GVar.Instance.useNewUserIdLoading == false)
 		{
