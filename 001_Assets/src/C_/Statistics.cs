@@ -1,5 +1,7 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// Game analytics (what the player got, used and paid); this build sends them nowhere and records nothing.
+/// Game analytics (what the player got, used and paid), reported to TalkingData.
 /// </summary>
 public static class Statistics
 {
@@ -37,17 +39,24 @@ public static class Statistics
     public static readonly string SubID_Guard_Troop = "Guard_Troop";
 
     /// <summary>
-    /// Reports a done action (records nothing)
+    /// Reports a done action
     /// </summary>
     public static void sendSuc(string mainId, string subId, string info)
     {
+        Dictionary<string, object> dict = new Dictionary<string, object>();
+        dict.Add(subId, info);
+        TalkingDataGA.OnEvent(mainId, dict);
     }
 
     /// <summary>
-    /// Reports an event with its value and result (records nothing)
+    /// Reports an event with its value and result
     /// </summary>
     public static void sendMessage(string mainId, string id, string value, string result, string info)
     {
+        Dictionary<string, object> dict = new Dictionary<string, object>();
+        dict.Add(id, value);
+        dict.Add(result, info);
+        TalkingDataGA.OnEvent(mainId, dict);
     }
 
     /// <summary>
