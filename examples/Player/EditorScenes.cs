@@ -55,7 +55,7 @@ public static class EditorScenes
 		prefab.Add<UISprite>("Sprite (HD_baseEditor_blackBG)", buildingScrollParent);
 		editor.buildingScroll = ScrollList(prefab, "BuildingScroll", buildingScrollParent);
 		GameObject buildingItem = prefab.Make("Button - ClonableBuildingItem", editor.buildingScroll.transform.Find("UIGrid/Item 0").gameObject);
-		buildingItem.AddComponent<UIButton>();
+		EventDelegate.Add(buildingItem.AddComponent<UIButton>().onClick, BuildingItemClicked);
 		buildingItem.AddComponent<BoxCollider>();
 		prefab.Add<UILabel>("Label - Level", buildingItem);
 		prefab.Add<UILabel>("Label - Amount", buildingItem);
@@ -135,6 +135,16 @@ public static class EditorScenes
 
 		prefab.Wire(editor);
 		return root;
+	}
+
+	// The event delegate of the list's item (EditorController.BuildingButtonArrayClicked: "Handled by eventdelegate!"): the
+	// building of the item pressed (its name ends in the building's id) comes back to the map where the finger is, to be
+	// put down there.
+	static void BuildingItemClicked()
+	{
+		string item = UIButton.current.transform.parent.name;
+		int buildingId = ControllerHelper.GetEditorController().ReturnBuildingFromScrollToMap(int.Parse(item.Substring(item.LastIndexOf(' ') + 1)));
+		ControllerHelper.touchClicker.TurnOnBuildingPlacementWithCertainBuilding(buildingId);
 	}
 
 	// A panel that slides in and out.

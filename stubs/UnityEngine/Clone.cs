@@ -106,6 +106,8 @@ namespace UnityEngine
 		{
 			if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
 			if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) return false;
+			// a callback that a plug-in keeps as serialized (NGUI's EventDelegate: its target and method) is kept by the copy
+			if (typeof(Delegate).IsAssignableFrom(f.FieldType)) return f.GetCustomAttribute<SerializeField>() != null;
 			return SerializableType(f.FieldType, true);
 		}
 

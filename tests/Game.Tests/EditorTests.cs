@@ -8,7 +8,7 @@ using Vector2i = BasicTypes.Vector2i;
 
 // The base-layout editor (J40): the HUD's editor button opens the editor's UI root (UiRootSwitcher), its buttons are
 // pressed as NGUI does (OnClick on the button), buildings are tapped on the map (TouchClicker) and brought back from the
-// editor's list as its list items do (EditorController.ReturnBuildingFromScrollToMap, then
+// editor's list by pressing their list item (its event delegate: EditorController.ReturnBuildingFromScrollToMap, then
 // TouchClicker.TurnOnBuildingPlacementWithCertainBuilding where the finger is). Saving talks to the game-server stand-in.
 [Collection("Engine")]
 public class EditorTests : IDisposable {
@@ -102,11 +102,14 @@ public class EditorTests : IDisposable {
 		Host.RunFrames(2);
 	}
 
-	// A building of the editor's list put down at a map position: the finger on the spot, the list item pressed, let go.
+	// A building of the editor's list put down at a map position: the finger on the spot, the list item of its kind and
+	// level pressed (the item is named after one of their ids), let go.
 	static void PlaceFromList(BuildingBase building, Vector2i mapPosition) {
 		TapMap(mapPosition, 1);
-		int id = Editor.ReturnBuildingFromScrollToMap(building.id);
-		ControllerHelper.touchClicker.TurnOnBuildingPlacementWithCertainBuilding(id);
+		Transform item = GameObject.Find("BuildingScroll").GetComponentsInChildren<Transform>().First(t => t.name.Contains("BuildingItem ")
+			&& G.playerBase.GetBuildingWithId(int.Parse(t.name.Substring(t.name.LastIndexOf(' ') + 1))) is BuildingBase listed
+			&& listed.buildingType == building.buildingType && listed.level == building.level);
+		item.Find("Button - ClonableBuildingItem").gameObject.SendMessage("OnClick");
 		Host.RunFrames(1);
 		TapMap(mapPosition, 1);
 		Host.RunSeconds(0.5f);

@@ -1,11 +1,14 @@
-// Stand-in of NGUI's EventDelegate: a callback kept in a list that a widget or tween runs when its event happens.
+// Stand-in of NGUI's EventDelegate: a callback kept in a list that a widget or tween runs when its event happens; it is
+// serialized with its widget, so a copy of the widget (Instantiate) keeps it.
 using System.Collections.Generic;
+using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	Callback mCallback;
+	[SerializeField] Callback mCallback;
 
 	public EventDelegate(Callback call)
 	{

@@ -1,8 +1,15 @@
-// Stand-in of NGUI's UIButton: a button that can be switched off and shows its normal sprite and disabled colour on its target sprite.
+// Stand-in of NGUI's UIButton: a button that can be switched off and shows its normal sprite and disabled colour on its target sprite;
+// a click runs its onClick delegates, with the button as UIButton.current.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
+	// The button whose onClick runs now.
+	public static UIButton current;
+
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
 	// The sprite that shows the button's state; the first sprite on the button or below it when not set.
 	public GameObject tweenTarget;
 	public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
@@ -46,6 +53,14 @@ public class UIButton : MonoBehaviour
 				widget.color = mDefaultColor;
 			}
 		}
+	}
+
+	void OnClick()
+	{
+		if (!isEnabled) return;
+		current = this;
+		EventDelegate.Execute(onClick);
+		current = null;
 	}
 
 	UIWidget TargetWidget()
