@@ -32,6 +32,7 @@ public static class BaseWorld
 			ring.AddComponent<MultiSelectionRing>();
 			return ring;
 		});
+		touchClicker.useGrid = true;
 		touchClicker.grids = new GameObject[] { Prefab("Grid", () => Grid()) };
 		scene.Wire(touchClicker);
 
