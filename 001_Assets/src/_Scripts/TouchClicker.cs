@@ -473,6 +473,7 @@ public class TouchClicker : MonoBehaviour
 				if (grid != null)
 				{
 					gridFade = grid.GetComponent<GridFade>();
+					gridFade.SetOriginalColor();
 				}
 			}
 		}
