@@ -22,7 +22,7 @@ public class EventSubMenu : SubMenuBase
 
     #region Lifecycle Methods
 
-    private string defaultSevenRewardData = "2:2|5:2|23:1|39:3|3:1|13:1|7:1;11:1";
+    private string defaultSevenRewardData = "2:2|5:2|23:1|19:3|3:1|13:1|7:1;11:1";
 
 
     void Start()
