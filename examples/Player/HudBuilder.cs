@@ -96,7 +96,12 @@ public static class HudBuilder
 		scene.Make("BtnDis", vip);
 		scene.Make("BtnShine", vip);
 		scene.Make("ParentNew", scene.Make("bagButton", botRight));
-		scene.Add<UILabel>("Label", scene.Make("Button - Shop", scene.Find("botLeftCorner")));
+		// the shop button opens the shop
+		GameObject shopButton = scene.Make("Button - Shop", scene.Find("botLeftCorner"));
+		scene.Add<UILabel>("Label", shopButton);
+		UIButtonMessage shop = shopButton.AddComponent<UIButtonMessage>();
+		shop.target = gui.gameObject;
+		shop.functionName = "OpenRechageShop";
 
 		// the context menu: seven buttons with their labels, sprites and reload bar
 		GameObject contextMenu = scene.Make("contextMenuParent", root);
