@@ -46,7 +46,7 @@ public static class HudBuilder
 		GameObject topLeft = scene.Find("topLeftCorner");
 		GameObject nameLevel = scene.Make("nameLevelParent", topLeft);
 		nameLevel.AddComponent<Animation>();
-		scene.Add<UILabel>("playerName", nameLevel);
+		gui.playerName = scene.Add<UILabel>("playerName", nameLevel);
 		scene.Add<UILabel>("levelNumber", nameLevel);
 		GameObject xpBar = scene.Make("experienceSliderParent", nameLevel);
 		ThreePartBar(scene, xpBar);
