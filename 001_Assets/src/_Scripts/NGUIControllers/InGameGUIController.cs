@@ -277,6 +277,7 @@ public partial class InGameGUIController : MonoBehaviour
 		if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq)
 		{
 			rankLabel.text = StringHelper.GetSpaceToResourceAmount(GVar.Instance.user.battleRank);
+			ShieldTimeUpdated();
 			startPayVerificationTimer();
 		}
 		if (GVar.Instance.useNewUserIdLoading == false)
