@@ -238,7 +238,7 @@ public partial class InGameGUIController : MonoBehaviour
 		SimpleTimer st	= but.transform.FindChild("Label - " + textPos).GetComponent<SimpleTimer>();
 		
 		if(st != null) {
-			Destroy(st);
+			DestroyImmediate(st);
 		}
 	}
 	
