@@ -786,7 +786,7 @@ public class Base
 	}
 
 	/// <summary>
-	/// Completes every construction and upgrade at once (a base seen from outside is shown as it is now).
+	/// Completes each construction and upgrade whose time is up (the base is left as it is now).
 	/// </summary>
 	public void FinishAllConstruction()
 	{
@@ -795,11 +795,10 @@ public class Base
 			BuildingBase building = baseBuildings[i];
 			if (building.IsBuildingUnderWork())
 			{
-				building.ForceFinishBuildingNow();
+				building.CheckIfBuildIsCompleted(true, this);
 			}
 			if (building.IsUpgradeUnderWork())
 			{
-				building.upgradeCompletedTime = GVar.Instance.timestamp.AddSeconds(-1);
 				building.CheckIfUpgradeIsCompleted(this);
 			}
 		}
