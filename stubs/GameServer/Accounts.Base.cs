@@ -204,10 +204,11 @@ public static partial class Accounts
 		return true;
 	}
 
-	// The game's model speaks to the base's HUD in places (an HQ upgrade done sets the shop's and the editor's badges): the
-	// server has one that nobody sees.
+	// The game's model speaks to the base's HUD in places (an HQ upgrade done sets the shop's and the editor's badges, an
+	// obstacle removed has its object taken from the touch clicker): the server has them, and nobody sees them.
 	static void MakeUnseenHud()
 	{
+		ControllerHelper.touchClicker = new GameObject("TouchClicker").AddComponent<TouchClicker>();
 		InGameGUIController hud = new GameObject("InGameGUIController").AddComponent<InGameGUIController>();
 		hud.newBuildingsBadge = new GameObject("newBuildingsBadge").AddComponent<UISprite>();
 		hud.newBuildingsBadgeNumber = new GameObject("newBuildingsBadgeNumber").AddComponent<UILabel>();
