@@ -634,7 +634,8 @@ public class FinishWithMedalsPopup : SubMenuBase
 				return false;
 			
 			case ActionType.Confirmation:
-				return positiveAction != null && positiveAction();
+				// the action may also turn the popup into another offer (the boost's medals for missing alliance money)
+				return (positiveAction != null && positiveAction()) || actionType != ActionType.Confirmation;
 			
 			default:
 				return false;
