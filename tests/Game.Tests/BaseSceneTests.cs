@@ -106,10 +106,14 @@ public class BaseSceneTests : IDisposable {
 	// What the shop does for a new building (it stands in the middle of the screen, on the HQ of a new game), the player
 	// drags it to the nearest free spot, then the OK button.
 	static bool BuildNew(Base.BuildingType type) {
+		Gui.SetNewBuildingType(type);
+		Touch.SetupNewBuilding(ControllerHelper.resourceGUI.GetPrefabByType(type), G.GetBuildingSize(type), type);
+		return PlaceNew(type);
+	}
+
+	static bool PlaceNew(Base.BuildingType type) {
 		int before = G.playerBase.CountBuildingsOfType(type);
 		int size = G.GetBuildingSize(type);
-		Gui.SetNewBuildingType(type);
-		Touch.SetupNewBuilding(ControllerHelper.resourceGUI.GetPrefabByType(type), size, type);
 		Host.RunFrames(1);
 		Vector2i at = Positioner.GetMapPositionFromWorldCoordinate(Positioner.GetBuildingTargetPositionFromPivot(Touch.GetPotentialBuilding().transform, type));
 		Drag(at, G.playerMap.GetCurrentMap().FindNearestSuitablePositionOfLocation(at, size), size);
@@ -219,6 +223,36 @@ public class BaseSceneTests : IDisposable {
 		Assert.Equal(count, G.playerBase.CountBuildingsOfType(type));
 	}
 
+	// The HUD's shop button opens the shop on its treasure; back to the categories, the resources and the supply factory,
+	// placed and built with OK.
+	[Fact]
+	public void TheShopLeadsThroughACategoryToABuildingThatIsPlacedAndBuilt() {
+		Program.Run("send \"Button - Shop\" OnClick");
+		Program.Run("send \"Button - Back\" OnClick");
+		Program.Run("send \"Button - Resources\" OnClick");
+		Program.Run("send SupplyFactory OnClick");
+
+		Assert.Equal(TouchClicker.SelectMode.BuildingPlace, Touch.GetCurrentSelectMode());
+		Assert.True(PlaceNew(Base.BuildingType.SupplyFactory));
+		Assert.True(Building(Base.BuildingType.SupplyFactory).IsBuildingUnderWork());
+	}
+
+	// Going to battle closes the base scene, which completes only the constructions that are due.
+	[Fact]
+	public void ABuildingStartedJustBeforeABattleIsStillUnderConstructionOnReturn() {
+		Assert.True(BuildNew(Base.BuildingType.SupplyFactory));
+		BattleSetup.GiveTroops(G.playerBase, UnitBase.UnitType.Rifleman, 1);
+		Program.Run("send battleButton OnClick");
+		Program.Run("send \"Button - Campaign 1\" OnClick");
+		Host.RunSeconds(3f);
+		Assert.Equal(PlayerMap.MapMode.EnemyHq, G.playerMap.GetCurrentMapMode());
+
+		Program.Run("send BattleSubMenu ReturnHomeButtonClicked");
+		Host.RunSeconds(3f);
+		Assert.Equal(PlayerMap.MapMode.OurHq, G.playerMap.GetCurrentMapMode());
+		Assert.True(Building(Base.BuildingType.SupplyFactory).IsBuildingUnderWork());
+	}
+
 	[Fact]
 	public void TappingAFullOilWellHarvestsUpToTheStorage() {
 		BuildingBase oilWell = BuildReady(Base.BuildingType.OilWell);
@@ -268,6 +302,25 @@ public class BaseSceneTests : IDisposable {
 		Assert.True(oilWell.IsBoostActive());
 		Assert.Equal(0, G.user.allianceMoney);
 		Assert.True(ControllerHelper.buildingController.GetBuildingObject(oilWell.id).IsBuildingBoostParticleOn());
+	}
+
+	// Short of alliance money, OK on the boost's confirmation turns it into the offer of the money for medals, which stays
+	// open and boosts.
+	[Fact]
+	public void TheBoostOfferOfMedalsForMissingAllianceMoneyCanBeTaken() {
+		BuildingBase barracks = BuildReady(Base.BuildingType.Barracks);
+		G.user.allianceMoney = 0;
+		G.user.medals = 10000;
+		TapOn(barracks);
+		PressContextButton("CONTEXT_BOOST");
+		Host.RunSeconds(1f);
+		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
+		Assert.Equal(FinishWithMedalsPopup.ActionType.Boost, Gui.finishWithMedalsPopup.actionType);
+
+		Host.RunSeconds(1f);
+		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
+		Assert.True(barracks.IsBoostActive());
+		Assert.True(G.user.medals < 10000);
 	}
 
 	[Fact]
@@ -336,6 +389,30 @@ public class BaseSceneTests : IDisposable {
 		Assert.True(ControllerHelper.buildingController.AreBaseObjectsCreated());
 		Program.Run("send InGameGUIController EndTutorialButtonClicked");
 		Host.RunFrames(2);
+	}
+
+	// The server removes an obstacle whose time is up with the game's own classes, and the player's later changes still
+	// reach its save.
+	[Fact]
+	public void AnObstacleRemovedOnTheServerIsGoneFromItsSaveAndLaterChangesReachIt() {
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		PlayOnServerAgain("lou");
+		G.user.coins = 100000;
+		DestroyableBase obstacle = G.playerBase.baseDestroyables[0];
+		TapOn(obstacle);
+		PressContextButton("CONTEXT_REMOVE");
+		G.SetTime(G.timestamp.Add(obstacle.GetDestructTimeRemaining()).AddSeconds(1));
+		Host.RunFrames(2);
+		Assert.DoesNotContain(obstacle, G.playerBase.baseDestroyables);
+		// the next obstacle's removal: the server completes the first one before it
+		DestroyableBase next = G.playerBase.baseDestroyables[0];
+		TapOn(next);
+		PressContextButton("CONTEXT_REMOVE");
+		BattleTests.WaitForReceipts();
+
+		PlayOnServerAgain("lou");
+		Assert.Null(G.playerBase.GetDestroyableWithId(obstacle.id));
+		Assert.True(G.playerBase.GetDestroyableWithId(next.id).IsDestructionUnderWork());
 	}
 
 	[Fact]
