@@ -205,9 +205,11 @@ public static partial class Accounts
 	}
 
 	// The game's model speaks to the base's HUD in places (an HQ upgrade done sets the shop's and the editor's badges, the
-	// tutorial's end shows it all): the server has one that nobody sees.
+	// tutorial's end shows it all, an obstacle removed has its object taken from the touch clicker): the server has them,
+	// and nobody sees them.
 	static void MakeUnseenHud()
 	{
+		ControllerHelper.touchClicker = new GameObject("TouchClicker").AddComponent<TouchClicker>();
 		InGameGUIController hud = new GameObject("InGameGUIController").AddComponent<InGameGUIController>();
 		hud.newBuildingsBadge = new GameObject("newBuildingsBadge").AddComponent<UISprite>();
 		hud.newBuildingsBadgeNumber = new GameObject("newBuildingsBadgeNumber").AddComponent<UILabel>();
