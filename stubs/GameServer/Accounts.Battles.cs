@@ -70,6 +70,7 @@ public static partial class Accounts
 				foreach (KeyValuePair<int, int> charge in battle.teslaChargesLeft)
 					((Tesla)GVar.Instance.enemyBase.GetBuildingWithId(charge.Key)).loadedAmount = charge.Value;
 				BattleLogEntry entry = MakeLogEntry(battle, result, defenderReplay.replayId);
+				BattleController.SetUsedUnitsAndCards(entry, GVar.Instance.playerBase, defenderReplay);
 				entry.defenderXpLevel = defenderUser.level;
 				entry.attackerXpLevel = GVar.Instance.user.level;
 				defenderUser.battleLog.Add(entry);
@@ -91,8 +92,10 @@ public static partial class Accounts
 			g.playerBase.replayId++;
 			g.playerBase.AddNewReplayObject(attackerReplay);
 			BattleLogEntry entry = MakeLogEntry(battle, result, attackerReplay.replayId);
+			BattleController.SetUsedUnitsAndCards(entry, g.playerBase, attackerReplay);
 			entry.attackerXpLevel = g.user.level;
 			g.user.battleLog.Add(entry);
+			UseDeployedSlots(g, battle);
 		});
 	}
 
@@ -114,8 +117,29 @@ public static partial class Accounts
 				if (stars > 0)
 					campaign.UnlockNextMission(index);
 			}
+			UseDeployedSlots(g, battle);
 		});
 		Console.WriteLine("Mission " + battle.levelName + " of " + battle.attacker.name + ": " + result[2] + "%");
+	}
+
+	// The troops sent to the battle are used up, as at the battle's end in the attacker's game (BattleController.EndBattle).
+	static void UseDeployedSlots(GVar g, Battle battle)
+	{
+		foreach (int slot in battle.deployedSlots)
+			g.playerBase.SetUnitSlotDeployed(slot);
+		g.playerBase.EmptyDeployedUnitSlots();
+	}
+
+	// A load of the player who attacked one is one's revenge (AttackDefenceLogSubMenu.RevengeButtonClicked): that attack
+	// is revenged, its revenge button gone from the log.
+	public static void MarkRevenged(Account account, Account attacker)
+	{
+		Change(account, g =>
+		{
+			BattleLogEntry entry = g.user.battleLog.FindLast(e => !e.wasWarBattle && e.attackerId == attacker.id && e.defenderId == account.id && !e.hasBeenRevenged);
+			if (entry != null)
+				entry.hasBeenRevenged = true;
+		});
 	}
 
 	// The battle's start (the attacker as the player, the defender as the enemy) with the attacker's commands.

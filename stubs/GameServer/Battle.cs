@@ -17,6 +17,8 @@ public class Battle
 	public List<int> explodedMines = new List<int>();
 	// The charge that the defender's Teslas have left after firing at the attacker (TeslaTowerChargeLeft), by building id.
 	public Dictionary<int, int> teslaChargesLeft = new Dictionary<int, int>();
+	// The attacker's unit slots sent to the battle (DeployUnitAction): used up at its end.
+	public List<int> deployedSlots = new List<int>();
 
 	public Battle(Account attacker, Account defender)
 	{

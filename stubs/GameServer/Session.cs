@@ -291,6 +291,10 @@ public class Session
 					if (battle != null)
 						battle.commands.Add(Read<ReplayCommandMessage>(data));
 					break;
+				case "DeployUnitAction":
+					if (battle != null)
+						battle.deployedSlots.Add(Read<DeployUnitAction>(data).slot);
+					break;
 				case "TeslaTowerChargeLeft":
 					if (battle != null)
 					{
@@ -347,8 +351,11 @@ public class Session
 		}
 		else
 		{
-			// An empty save file user asks for a random enemy.
-			LoadEnemy(request.user, request.saveFileUser == string.Empty ? Accounts.FindRandomEnemy(account) : Accounts.Find(request.saveFileUser), names, datas);
+			// An empty save file user asks for a random enemy; a player named may be one's revenge.
+			Account enemy = request.saveFileUser == string.Empty ? Accounts.FindRandomEnemy(account) : Accounts.Find(request.saveFileUser);
+			if (account != null && enemy != null && request.saveFileUser != string.Empty)
+				Accounts.MarkRevenged(account, enemy);
+			LoadEnemy(request.user, enemy, names, datas);
 			return;
 		}
 		names.Add("load");

@@ -254,6 +254,28 @@ public class BattleTests : IDisposable {
 	}
 
 	[Fact]
+	public void ACampaignClickRefusedForWantOfTroopsLeavesFindMatchToPlayAMatch() {
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+		Program.Run("click New local game");
+		Host.RunSeconds(1f);
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
+		BattleSetup.LocalEnemy();
+		Program.Run("send battleButton OnClick");
+
+		// no troops: the campaign's button is refused
+		Program.Run("send \"Button - Campaign 1\" OnClick");
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.text == LocalizationHelper.GetActionResultText(ActionResult.YouCannotAttackWithoutUnits) + "!");
+		// troops, a while later: Find match is a match, not the mission
+		Host.RunSeconds(1f);
+		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 2);
+		Program.Run("send \"Button - FindMatch\" OnClick");
+		Host.RunSeconds(2f);
+		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
+		Assert.False(GVar.Instance.singlePlayerBattle);
+	}
+
+	[Fact]
 	public void CampaignMissionKeepsItsBestStarsAndUnlocksTheNext() {
 		BattleSetup.LocalEnemy();
 		GVar.Instance.singlePlayerBattle = true;
@@ -405,6 +427,15 @@ public class BattleTests : IDisposable {
 			Assert.Equal(hurts, GVar.Instance.enemyBase.baseBuildings.Single(b => b.buildingType == defence).needRearming);
 		else
 			Assert.Equal(hurts, isHit);
+	}
+
+	[Fact]
+	public void GrenadiersGrenadesHurtTheBuildingTheyAttack() {
+		// an AA battery does not fire at infantry
+		FightBesideADefence(Base.BuildingType.AABattery, UnitBase.UnitType.Grenadier);
+
+		BuildingBase battery = GVar.Instance.enemyBase.baseBuildings.Single(b => b.buildingType == Base.BuildingType.AABattery);
+		Assert.True(battery.battleStats.GetHealth() + battery.battleStats.GetArmor() < battery.battleStats.GetOriginalHealth() + battery.battleStats.GetOriginalArmor());
 	}
 
 	[Fact]

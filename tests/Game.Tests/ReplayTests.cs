@@ -139,7 +139,7 @@ public class ReplayTests : IDisposable {
 	}
 
 	[Fact]
-	public void DefenceLogShowsAnotherPlayersAttackAndRevengeAttacksHim() {
+	public void DefenceLogShowsAnotherPlayersAttackAndRevengeAttacksHimOnceWithTroopsThatAreUsedUp() {
 		server = BattleTests.StartServer(Path.Combine(folder, "server"));
 		BattleTests.AttackOnServer("abe", "dora");
 		NetClient.Reset();
@@ -148,12 +148,23 @@ public class ReplayTests : IDisposable {
 		BattleLogEntry defence = GVar.Instance.user.battleLog.Single(e => e.defenderId == GVar.Instance.user.userID);
 
 		ShowLog(false);
-		GameObject revenge = GameObject.Find("RevengeButton " + defence.attackerId + " " + defence.attackTime.Ticks);
-		Assert.NotNull(revenge);
+		string revengeName = "RevengeButton " + defence.attackerId + " " + defence.attackTime.Ticks;
+		Assert.NotNull(GameObject.Find(revengeName));
 		Assert.NotNull(GameObject.Find("Button - Replay"));
 
-		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 2);
-		Program.Run("send AttackDefenceLogSubMenu RevengeButtonClicked \"" + revenge.name + "\"");
+		// riflemen trained in a new barracks, finished with medals (the server trains them too)
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
+		BattleTests.BuildBesideTheHq(Base.BuildingType.Barracks);
+		GVar.Instance.playerBase.GetLatestAddedBuilding().ForceFinishBuildingNow();
+		ControllerHelper.inGameGUIController.GotoTrain();
+		Host.RunFrames(2);
+		TrainSubMenu train = GameObject.Find("TrainSubMenu").GetComponent<TrainSubMenu>();
+		train.DoTrainingButtonAction(UnitBase.UnitType.Rifleman, 2);
+		train.FinishTrainingButtonClicked();
+		Assert.True(GVar.Instance.playerBase.GetIsTrainingCompletedOfSlot(1));
+		ShowLog(false);
+
+		Program.Run("send AttackDefenceLogSubMenu RevengeButtonClicked \"" + revengeName + "\"");
 		// a new player's shield: the warning that revenge ends it, then OK
 		Assert.True(GVar.Instance.user.shieldEndTime > GVar.Instance.timestamp);
 		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
@@ -162,5 +173,22 @@ public class ReplayTests : IDisposable {
 		Assert.True(GVar.Instance.revengeBattle);
 		Assert.Equal(PlayerMap.MapMode.EnemyHq, GVar.Instance.playerMap.GetCurrentMapMode());
 		Assert.Equal("abe", GVar.Instance.enemyName);
+		Assert.True(defence.hasBeenRevenged);
+
+		// the riflemen sent, then back home: their slot is empty
+		Program.Run("send BattleSubMenu UnitSlotButtonClicked \"UnitSlot 1\"");
+		ControllerHelper.touchClicker.MoveUnits(BattleSetup.MapPositionOf(Base.BuildingType.HQ));
+		Host.RunFrames(5);
+		Program.Run("send BattleSubMenu ReturnHomeButtonClicked");
+		BattleTests.WaitForReceipts();
+		Assert.True(GVar.Instance.playerBase.unitSlots[0].IsEmpty());
+
+		// the server keeps both: no troops, the attack revenged
+		NetClient.Reset();
+		GVar.Clean();
+		BattleTests.PlayOnServer("dora");
+		Assert.True(GVar.Instance.playerBase.unitSlots[0].IsEmpty());
+		ShowLog(false);
+		Assert.Null(GameObject.Find(revengeName));
 	}
 }

@@ -172,6 +172,7 @@ public class BattleController
         {
             user.battleLog.Add(CreateAttackLogEntry(replayId, destroyedPercentage));
         }
+        GVar.Instance.playerBase.EmptyDeployedUnitSlots();
         if (GVar.Instance.revengeBattle)
         {
             GVar.Instance.revengeBattle = false;
@@ -250,7 +251,44 @@ public class BattleController
         entry.wasWarBattle = GVar.Instance.warBattle;
         entry.isCheckedInBattleLog = true;
         entry.isCheckedInMessageLog = true;
+        if (replayId >= 0)
+        {
+            SetUsedUnitsAndCards(entry, GVar.Instance.playerBase, GVar.Instance.playerBase.GetReplayObject(replayId));
+        }
         return entry;
+    }
+
+    /// <summary>
+    /// What the attacker used, as the battle's replay tells it: the units of the slots deployed (by type, with their
+    /// amounts in the attacker's base) and the battle cards.
+    /// </summary>
+    public static void SetUsedUnitsAndCards(BattleLogEntry entry, Base attackerBase, ReplayObject replay)
+    {
+        List<UnitBase.UnitType> units = new List<UnitBase.UnitType>();
+        List<byte> amounts = new List<byte>();
+        List<BattleCardBase.CardType> cards = new List<BattleCardBase.CardType>();
+        foreach (ReplayObject.ReplayCommand command in replay.replayCommands)
+        {
+            if (command.commandType == ReplayObject.ReplayCommandType.SetUnitSlotDeployed)
+            {
+                int slot = command.commandParameters.GetUnitSlotDeployed();
+                int index = units.IndexOf(attackerBase.GetUnitTypeInSlot(slot));
+                if (index < 0)
+                {
+                    units.Add(attackerBase.GetUnitTypeInSlot(slot));
+                    amounts.Add(0);
+                    index = units.Count - 1;
+                }
+                amounts[index] += (byte)attackerBase.UnitAmountInSlot(slot);
+            }
+            else if (command.commandType == ReplayObject.ReplayCommandType.BattleCard)
+            {
+                cards.Add(command.commandParameters.GetBattleCardType());
+            }
+        }
+        entry.usedUnits = units.ToArray();
+        entry.usedUnitsAmounts = amounts.ToArray();
+        entry.usedCards = cards.ToArray();
     }
 
     /// <summary>

@@ -1443,6 +1443,25 @@ public class Base
 		}
 	}
 
+	/// <summary>
+	/// The battle's end: the troops sent to it are used up, their slots empty (the request slot's until the next request).
+	/// </summary>
+	public void EmptyDeployedUnitSlots()
+	{
+		for (int i = 0; i < unitSlots.Count; i++)
+		{
+			if (unitSlots[i].isDeployed)
+			{
+				unitSlots[i].Empty();
+			}
+		}
+		if (requestUnitSlot.isDeployed)
+		{
+			EmptyRequestSlot();
+			requestUnitSlot.SetRequestState(RequestUnitSlot.RequestState.RequestReceivedAndUsed);
+		}
+	}
+
 	public bool GetIsTrainingCompletedOfSlot(int slot)
 	{
 		UnitSlot unitSlot = GetUnitSlot(slot);

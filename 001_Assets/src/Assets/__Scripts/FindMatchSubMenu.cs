@@ -61,6 +61,12 @@ public class FindMatchSubMenu : SubMenuBase
 	/// </summary>
 	public void CampaignButtonClicked(GameObject button)
 	{
+		if (!GVar.Instance.playerBase.IsThereAtLeastOneTrainedUnitSlot())
+		{
+			parentScript.ShowRedNotificationText(ActionResult.YouCannotAttackWithoutUnits);
+			return;
+		}
+
 		int campaignIndex = int.Parse(button.name.Substring(button.name.LastIndexOf(' ') + 1)) - 1;
 		GVar.Instance.singlePlayerBattle = true;
 		GVar.Instance.battleController.singlePlayerCampaignIndex = campaignIndex;

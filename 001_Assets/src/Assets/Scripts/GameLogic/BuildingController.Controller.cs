@@ -344,9 +344,17 @@ public partial class BuildingController : MonoBehaviour
 				continue;
 			}
 
-			if (Functions.IsBuildingInAreaHit(centerPoint, buildingObject.buildingGameObject, buildingObject.buildingBase, areaDamageRadius))
+			// A hit at the height of the buildings' Part_01 (a grenade's, a missile's) is measured from this building's Part_01.
+			Vector3 hitPoint = centerPoint;
+			Transform part01 = buildingObject.buildingGameObject.transform.Find("MovingPlane/Wrapper/Part_01");
+			if (areaDamageHitPositionLevel == Base.AreaDamageHitPositionLevel.Part01Level && part01 != null)
 			{
-				float damageReduction = Functions.GetDamageReductionFromBuildingDistance(centerPoint, buildingObject.buildingGameObject, buildingObject.buildingBase, areaDamageRadius);
+				hitPoint += Functions.GetBuildingCenterPoint(buildingObject.buildingGameObject.transform.position, buildingObject.buildingBase.buildingType) - part01.position;
+			}
+
+			if (Functions.IsBuildingInAreaHit(hitPoint, buildingObject.buildingGameObject, buildingObject.buildingBase, areaDamageRadius))
+			{
+				float damageReduction = Functions.GetDamageReductionFromBuildingDistance(hitPoint, buildingObject.buildingGameObject, buildingObject.buildingBase, areaDamageRadius);
 				buildingObject.TakeHit(unitBase, GetDirectionFromShooter(shooterGameObject, buildingObject), GVar.Instance.battleController, damageBonus,
 					BattleCardBase.CardType.NONE, damageReduction);
 			}

@@ -298,6 +298,12 @@ public partial class PeopleController : MonoBehaviour
             return;
         }
 
+        // While the enemy's base is loading the battle cannot start: it starts with its recording, once the base is there.
+        if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.EnemyHq && ControllerHelper.replay.GetRecordingReplayObject() == null)
+        {
+            return;
+        }
+
         Base attackerBase = GVar.Instance.GetPlayerBase();
         if (attackerBase.IsUnitSlotDeployed(slot))
         {

@@ -631,6 +631,7 @@ public class FinishWithMedalsPopup : SubMenuBase
 			case ActionType.LosingShieldRevengeWarning:
 				// the player takes the loss of the shield: on to the revenge battle
 				parentScript.attackDefenceLogSubMenu.FadeInBlackCloudsAndWaitForRevengeBattleLoad();
+				GVar.Instance.user.FindNonWarBattleLogEntryWithUserId(GVar.Instance.revengeEnemyId, GVar.Instance.revengeEnemyAttackTicks).hasBeenRevenged = true;
 				return false;
 			
 			case ActionType.Confirmation:
