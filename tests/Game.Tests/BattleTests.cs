@@ -46,11 +46,13 @@ static class BattleSetup {
 		GVar.Instance.enemyUser.supplies = 20000;
 	}
 
-	// The battle scene the way the game goes to battle (SceneHelper's goingToBattle).
+	// The battle scene the way the game goes to battle (SceneHelper's goingToBattle), until the battle can start (its
+	// recording has begun once the base is in the scene).
 	public static void OpenBattleScene() {
 		GVar.Instance.goingToBattle = true;
 		Application.LoadLevel(SceneHelper.GetNameOfNextSceneToLoad());
-		Host.RunFrames(2);
+		Host.RunFrames(3);
+		Assert.NotNull(ControllerHelper.replay.GetRecordingReplayObject());
 	}
 
 	public static Vector2i MapPositionOf(Base.BuildingType buildingType) {
