@@ -85,6 +85,7 @@ public static partial class Accounts
 						missions.Add(DailyMissionType.DestroyDefenciveBuildings);
 				}
 				BattleLogEntry entry = MakeLogEntry(battle, result, defenderReplay.replayId);
+				BattleController.SetUsedUnitsAndCards(entry, GVar.Instance.playerBase, defenderReplay);
 				entry.defenderXpLevel = defenderUser.level;
 				entry.attackerXpLevel = GVar.Instance.user.level;
 				defenderUser.battleLog.Add(entry);
@@ -106,12 +107,14 @@ public static partial class Accounts
 			g.playerBase.replayId++;
 			g.playerBase.AddNewReplayObject(attackerReplay);
 			BattleLogEntry entry = MakeLogEntry(battle, result, attackerReplay.replayId);
+			BattleController.SetUsedUnitsAndCards(entry, g.playerBase, attackerReplay);
 			entry.attackerXpLevel = g.user.level;
 			g.user.battleLog.Add(entry);
 			foreach (DailyMissionType mission in missions)
 				g.dailyMissionAgent.RemoveOneCounterFromTask(mission, false);
 			g.dailyMissionAgent.RemoveXCounterFromTask(DailyMissionType.StealCoins, result[0]);
 			g.dailyMissionAgent.RemoveXCounterFromTask(DailyMissionType.StealSteel, result[1]);
+			UseDeployedSlots(g, battle);
 		});
 	}
 
@@ -133,8 +136,29 @@ public static partial class Accounts
 				if (stars > 0)
 					campaign.UnlockNextMission(index);
 			}
+			UseDeployedSlots(g, battle);
 		});
 		Console.WriteLine("Mission " + battle.levelName + " of " + battle.attacker.name + ": " + result[2] + "%");
+	}
+
+	// The troops sent to the battle are used up, as at the battle's end in the attacker's game (BattleController.EndBattle).
+	static void UseDeployedSlots(GVar g, Battle battle)
+	{
+		foreach (int slot in battle.deployedSlots)
+			g.playerBase.SetUnitSlotDeployed(slot);
+		g.playerBase.EmptyDeployedUnitSlots();
+	}
+
+	// A load of the player who attacked one is one's revenge (AttackDefenceLogSubMenu.RevengeButtonClicked): that attack
+	// is revenged, its revenge button gone from the log.
+	public static void MarkRevenged(Account account, Account attacker)
+	{
+		Change(account, g =>
+		{
+			BattleLogEntry entry = g.user.battleLog.FindLast(e => !e.wasWarBattle && e.attackerId == attacker.id && e.defenderId == account.id && !e.hasBeenRevenged);
+			if (entry != null)
+				entry.hasBeenRevenged = true;
+		});
 	}
 
 	// The battle's start (the attacker as the player, the defender as the enemy) with the attacker's commands.
