@@ -53,7 +53,7 @@ public static class HudBuilder
 		scene.Add<UISprite>("Background", xpBar);
 		GameObject allianceParent = scene.Make("allianceParent", topLeft);
 		allianceParent.AddComponent<Animation>();
-		scene.Add<UILabel>("allianceName", allianceParent);
+		gui.allianceName = scene.Add<UILabel>("allianceName", allianceParent);
 		GameObject battleRank = scene.Make("battleRankParent", topLeft);
 		scene.Add<UILabel>("rankLabel", battleRank);
 		scene.Add<UILabel>("Label - RankTitle", battleRank);
