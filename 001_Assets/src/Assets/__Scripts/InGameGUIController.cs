@@ -130,6 +130,12 @@ public partial class InGameGUIController : MonoBehaviour
 				this.settingsSubMenu.HideSubMenu(withAnimation);
 			}
 			break;
+		case InGameGUIController.InGameGUIState.Friends:
+			if (this.friendsSubMenu != null)
+			{
+				this.friendsSubMenu.HideSubMenu(withAnimation);
+			}
+			break;
 		case InGameGUIController.InGameGUIState.TutorialFakeBattle:
 			break;
 		case InGameGUIController.InGameGUIState.Replay:
@@ -372,6 +378,10 @@ public partial class InGameGUIController : MonoBehaviour
 			break;
 		case InGameGUIController.InGameGUIState.Settings:
 			this.settingsSubMenu.ShowSubMenu(withAnimation);
+			this.ShowBlackVeil(withAnimation, false, default(Color));
+			break;
+		case InGameGUIController.InGameGUIState.Friends:
+			this.friendsSubMenu.ShowSubMenu(withAnimation);
 			this.ShowBlackVeil(withAnimation, false, default(Color));
 			break;
 		case InGameGUIController.InGameGUIState.TutorialFakeBattle:

@@ -166,6 +166,10 @@ public partial class InGameGUIController : MonoBehaviour
 		{
 			researchCenterSubMenu.Init();
 		}
+		if (friendsSubMenu != null)
+		{
+			friendsSubMenu.Init();
+		}
 		
 		if (blackVeilParent != null)
 		{

@@ -254,6 +254,7 @@ public partial class InGameGUIController : MonoBehaviour
 	public AttackDefenceLogSubMenu attackDefenceLogSubMenu;
 	public WarStartedEndedSubMenu warStartedEndedSubMenu;
 	public SettingsSubMenu settingsSubMenu;
+	public FriendsSubMenu friendsSubMenu;
 	public ReplaySubMenu replaySubMenu;
 	public CreditsSubMenu creditsSubMenu;
 	public RankTimerSubMenu rankTimerSubMenu;
