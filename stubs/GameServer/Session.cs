@@ -357,7 +357,23 @@ public class Session
 		{
 			SendLayoutRandomSeeds(names, datas);
 			SendNewDailyMissions(names, datas);
+			SendUserInfo(names, datas);
 		}
+	}
+
+	// After the player's own save: its alliance, which the client learns from the UserInfo alone, and the war its alliance
+	// is at (the client takes the war's id from a WarInfo).
+	void SendUserInfo(List<string> names, List<byte[]> datas)
+	{
+		names.Add("UserInfo");
+		datas.Add(Serialize(Social.InfoOf(account)));
+		Alliance alliance = Social.Find(Social.Player(account.id).allianceId);
+		if (alliance == null || alliance.warId < 0)
+			return;
+		WarInfo war = new WarInfo();
+		war.warId = alliance.warId;
+		names.Add("WarInfo");
+		datas.Add(Serialize(war));
 	}
 
 	// Another player's base to attack: the battle starts with the two saves as they are now.
