@@ -1,7 +1,7 @@
 // Stand-in of the game's server: the battles between the players' saves. A random enemy is another player with a save;
 // at a battle's end the defender loses what was stolen, its mines that went off need rearming, its Teslas keep the
-// charge left, and both get an entry in their battle log with the battle's replay, made with the game's own
-// ReplayObject from the two saves as they were when the battle started.
+// charge left, an attack in a war scores its war bullets, and both get an entry in their battle log with the battle's
+// replay, made with the game's own ReplayObject from the two saves as they were when the battle started.
 using System;
 using System.Collections.Generic;
 
@@ -83,6 +83,8 @@ public static partial class Accounts
 		}
 		Store(battle.defender);
 		Console.WriteLine("Battle: " + battle.attacker.name + " against " + battle.defender.name + ", " + result[2] + "%");
+		// against a member of an enemy alliance of the war, the war bullets won score for the attacker's alliance
+		Social.AddWarScore(battle.attacker.id, battle.defender.id, Read(g => g.TurnDestroyPercentageToBullets(result[2] / 100f)));
 
 		// The attacker's copy, as the attacker's game keeps it (Replay.EndRecording, BattleController.EndBattle).
 		Change(battle.attacker, g =>

@@ -15,6 +15,9 @@ public static class GameServer
 	public static int port = 10001;
 	public static string dataFolder = "server-data";
 	public static string csvFolder = null;
+	// The wars' pace: unset, a war lasts two days from each Monday 00:00 UTC; set (--war-length, in seconds), a war lasts
+	// that long and the next starts as long after its end.
+	public static TimeSpan warLength = TimeSpan.Zero;
 
 	public static int Main(string[] args)
 	{
@@ -26,6 +29,8 @@ public static class GameServer
 				dataFolder = args[i + 1];
 			else if (args[i] == "--csv")
 				csvFolder = args[i + 1];
+			else if (args[i] == "--war-length")
+				warLength = TimeSpan.FromSeconds(double.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture));
 		}
 		Accounts.Open(dataFolder);
 		ShippedData.Open(csvFolder);

@@ -52,6 +52,8 @@ public class War
 	public Dictionary<long, int> playerScores = new Dictionary<long, int>();
 	public Dictionary<long, long> playerAlliances = new Dictionary<long, long>();
 	public DateTime endTime;
+	// the war's best scorer, its warmaster
+	public long warMaster;
 }
 
 public static class Social
@@ -61,7 +63,7 @@ public static class Social
 	public const int maxAllianceChatMessages = 50;
 	public const int topListLength = 100;
 	public const int warMinMembers = 5;
-	public static readonly TimeSpan warLength = TimeSpan.FromDays(2);
+	public static readonly TimeSpan warLength = GameServer.warLength > TimeSpan.Zero ? GameServer.warLength : TimeSpan.FromDays(2);
 
 	static readonly object socialLock = new object();
 	static readonly Dictionary<long, Alliance> alliances = new Dictionary<long, Alliance>();
@@ -70,7 +72,7 @@ public static class Social
 	public static readonly List<ReportPlayerMessage> reports = new List<ReportPlayerMessage>();
 	static long nextAllianceId = 1;
 	static int nextWarId = 1;
-	public static DateTime nextWarStartTime = NextMonday(DateTime.UtcNow);
+	public static DateTime nextWarStartTime = NextWarStart(DateTime.UtcNow);
 
 	[ThreadStatic] static MyProtoBuffer protoBuffer;
 
@@ -236,6 +238,7 @@ public static class Social
 				info.allianceName = alliance.name;
 				info.allianceStatus = player.allianceStatus;
 				info.previousScheduledWarId = alliance.previousWarId;
+				info.isWarMaster = IsWarMaster(account.id);
 			}
 			return info;
 		}
@@ -447,7 +450,7 @@ public static class Social
 		users.statuses = members.Select(m => (int)Player(m).allianceStatus).ToArray();
 		users.battleRanks = members.Select(RankOf).ToArray();
 		users.levels = members.Select(m => Stats(Accounts.Find(m)).level).ToArray();
-		users.warMasters = members.Select(m => false).ToArray();
+		users.warMasters = members.Select(IsWarMaster).ToArray();
 		users.unitsDonated = members.Select(m => 0).ToArray();
 		users.unitsReceived = members.Select(m => 0).ToArray();
 		users.lastActivityTimes = members.Select(m => Player(m).lastActivity).ToArray();
@@ -579,7 +582,7 @@ public static class Social
 		list.allianceStatuses = top.Select(a => (short)Player(a.id).allianceStatus).ToArray();
 		list.allianceFrames = top.Select(a => Find(Player(a.id).allianceId) != null ? Find(Player(a.id).allianceId).flagFrame : (short)0).ToArray();
 		list.allianceBanners = top.Select(a => Find(Player(a.id).allianceId) != null ? Find(Player(a.id).allianceId).flagBanner : (short)0).ToArray();
-		list.warMasters = top.Select(a => false).ToArray();
+		list.warMasters = top.Select(a => IsWarMaster(a.id)).ToArray();
 		Add(names, datas, "TopListAction", list);
 		int position = ranked.FindIndex(a => a.id == account.id);
 		Add(names, datas, "OwnRankInToplist", new Command("OwnRankInToplist", position < 0 ? -1 : position + 1, DateTime.UtcNow));
@@ -616,7 +619,8 @@ public static class Social
 	#region Wars
 
 	// Wars start every Monday (00:00 UTC) for the alliances of at least 5 members, three of one league to a war, and last
-	// two days; an alliance's war score is the sum of its members' scores, the winners' scores go to their war bullets.
+	// two days (or at the server's war length, see NextWarStart); an alliance's war score is the sum of its members' scores,
+	// the winners' scores go to their war bullets and the war's best scorer is its warmaster.
 	public static void UpdateWars(DateTime now)
 	{
 		lock (socialLock)
@@ -625,7 +629,7 @@ public static class Social
 				EndWar(war);
 			if (now < nextWarStartTime)
 				return;
-			nextWarStartTime = NextMonday(now);
+			nextWarStartTime = NextWarStart(now);
 			foreach (IGrouping<int, Alliance> league in alliances.Values.Where(a => a.members.Count >= warMinMembers && a.warId < 0).GroupBy(LeagueOf))
 			{
 				List<Alliance> waiting = league.OrderByDescending(BattleRank).ToList();
@@ -666,21 +670,31 @@ public static class Social
 			alliance.previousWarId = war.id;
 			alliance.warId = -1;
 		}
+		war.warMaster = war.playerScores.Where(p => p.Value > 0).OrderByDescending(p => p.Value).Select(p => p.Key).FirstOrDefault();
 		Tell(war, "WarEnded");
 	}
 
 	// A member of an alliance at war scores (a won attack against an enemy of the war).
-	public static void AddWarScore(long playerId, int score)
+	public static void AddWarScore(long playerId, long enemyId, int score)
 	{
 		lock (socialLock)
 		{
 			Alliance alliance = Find(Player(playerId).allianceId);
+			Alliance enemy = Find(Player(enemyId).allianceId);
 			War war;
-			if (alliance == null || !wars.TryGetValue(alliance.warId, out war))
+			if (alliance == null || enemy == null || enemy == alliance || enemy.warId != alliance.warId || !wars.TryGetValue(alliance.warId, out war))
 				return;
 			war.playerAlliances[playerId] = alliance.id;
 			war.playerScores[playerId] = (war.playerScores.ContainsKey(playerId) ? war.playerScores[playerId] : 0) + score;
 		}
+	}
+
+	// The best scorer of the last war of the player's alliance is its warmaster.
+	static bool IsWarMaster(long playerId)
+	{
+		Alliance alliance = Find(Player(playerId).allianceId);
+		War war;
+		return alliance != null && wars.TryGetValue(alliance.previousWarId, out war) && war.warMaster == playerId;
 	}
 
 	static int AllianceScore(War war, long allianceId)
@@ -725,6 +739,14 @@ public static class Social
 			fighters.Select(a => a.flagFrame).ToArray(),
 			fighters.Select(a => a.flagBanner).ToArray(),
 			fighters.Select(a => a.id + ",0,0,0,0").ToArray());
+	}
+
+	// The next Monday, or with the server's war length the end of a war starting now and as long a pause after it.
+	static DateTime NextWarStart(DateTime now)
+	{
+		if (GameServer.warLength > TimeSpan.Zero)
+			return now + warLength + warLength;
+		return NextMonday(now);
 	}
 
 	static DateTime NextMonday(DateTime now)
