@@ -96,6 +96,8 @@ public static class HudBuilder
 		scene.Make("BtnDis", vip);
 		scene.Make("BtnShine", vip);
 		scene.Make("ParentNew", scene.Make("bagButton", botRight));
+		// the war button, shown while the alliance is at war, with the war's time left
+		scene.Add<UILabel>("Label - WarTimeLeft", scene.Make("warButton", botRight));
 		scene.Add<UILabel>("Label", scene.Make("Button - Shop", scene.Find("botLeftCorner")));
 
 		// the context menu: seven buttons with their labels, sprites and reload bar
