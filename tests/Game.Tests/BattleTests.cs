@@ -83,12 +83,14 @@ public class BattleTests : IDisposable {
 		try { Directory.Delete(folder, true); } catch (IOException) { }
 	}
 
-	// The stand-in at NetClient's port, with its own data folder; waits until it listens.
-	internal static Process StartServer(string dataFolder) {
+	// The stand-in at NetClient's port, with its own data folder (and settings); waits until it listens.
+	internal static Process StartServer(string dataFolder, params string[] settings) {
 		ProcessStartInfo start = new ProcessStartInfo("dotnet");
 		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
 		start.ArgumentList.Add("--data");
 		start.ArgumentList.Add(dataFolder);
+		foreach (string setting in settings)
+			start.ArgumentList.Add(setting);
 		start.RedirectStandardOutput = true;
 		Process process = Process.Start(start);
 		process.OutputDataReceived += (s, e) => { };

@@ -73,6 +73,19 @@ public class SocialTests : IDisposable {
 		return other;
 	}
 
+	// Another player (or the same again) from the start menu, as after a quit.
+	static void PlayOnServerAgain(string name) {
+		NetClient.Reset();
+		GVar.Clean();
+		BattleTests.PlayOnServer(name);
+	}
+
+	static void JoinAs(string name, long alliance) {
+		PlayOnServerAgain(name);
+		NetClient.SendRequestJoinAlliance(alliance);
+		WaitFor(() => Player.allianceId == alliance);
+	}
+
 	static GameObject Named(string name) {
 		return new GameObject(name);
 	}
@@ -372,6 +385,90 @@ public class SocialTests : IDisposable {
 		Assert.Equal(0, Player.allianceId);
 		Assert.Contains(GameObject.Find("notificationParent").GetComponentsInChildren<UILabel>(), l => l.text == TextManager.GetText("ALLIANCE_NAME_NOT_SUITABLE"));
 		Assert.Null(gina.Ask<AllianceListMessage>("ListAlliances", new AllianceListMessage()).names);
+	}
+
+	// J24: the server tells a player its alliance at the login, from which alone the client knows it.
+	[Fact]
+	public void TheLeaderIsStillInHerAllianceAtTheNextPlayOnServer() {
+		CreateAllianceInTheMenu("Iron Wolves");
+		long alliance = Player.allianceId;
+
+		PlayOnServerAgain("alice");
+
+		WaitFor(() => Player.allianceId == alliance);
+		Assert.Equal((byte)AllianceAction.PromotionStatusType.CommanderOrLeader, Player.allianceStatus);
+	}
+
+	// J28: the HUD's friends button opens the friends menu, which shows the friends that the server's FriendsData holds:
+	// the players who connected the ids the player sent.
+	[Fact]
+	public void TheFriendsMenuOpensFromTheHudWithTheServersFriendsData() {
+		NetClient.RequestFriendsData(null, new[] { "fb-erin" });
+		BattleTests.WaitForReceipts();
+		PlayOnServerAgain("erin");
+		NetClient.SendFacebookID("fb-erin");
+		BattleTests.WaitForReceipts();
+		PlayOnServerAgain("alice");
+		FriendsSubMenu friends = Menu<FriendsSubMenu>("FriendsSubMenu");
+		Assert.False(friends.targetParent.activeInHierarchy);
+
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
+		Program.Run("send InGameGUIController FriendsButtonClicked");
+		WaitFor(() => friends.clonableFriendItem.transform.parent.GetComponentsInChildren<UILabel>().Any(l => l.name == "PlayerName" && l.text == "erin"));
+
+		Assert.True(friends.targetParent.activeInHierarchy);
+	}
+
+	// J27: at the server's war length, a war starts for the alliances of five members; a member's won attack on a member of
+	// the enemy alliance scores its war bullets in the war's scores, and at the war's end its best scorer is the warmaster.
+	[Fact]
+	public void AWarRunsAtTheServersPaceAndAMembersWonAttackScoresItsBullets() {
+		server.Kill();
+		server.WaitForExit();
+		server = BattleTests.StartServer(Path.Combine(folder, "server"), "--war-length", "10");
+		PlayOnServerAgain("bob");
+		CreateAllianceInTheMenu("Red Hand");
+		long hand = Player.allianceId;
+		for (int i = 1; i <= 4; i++)
+			JoinAs("hand" + i, hand);
+		PlayOnServerAgain("carl");
+		CreateAllianceInTheMenu("Iron Wolves");
+		long wolves = Player.allianceId;
+		for (int i = 1; i <= 3; i++)
+			JoinAs("wolf" + i, wolves);
+		JoinAs("alice", wolves);
+
+		// alice attacks a member of the other alliance and destroys at least half of the base; the battle's end waits
+		// (the game's time stopped) for a war with time left
+		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.MainBattleTank, 8);
+		GVar.Instance.forceLoadEnemyName = "hand1";
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
+		Program.Run("send battleButton OnClick");
+		Program.Run("send \"Button - FindMatch\" OnClick");
+		BattleTests.WaitForTheEnemyBase();
+		Program.Run("send BattleSubMenu UnitSlotButtonClicked \"UnitSlot 1\"");
+		ControllerHelper.touchClicker.MoveUnits(BattleSetup.MapPositionOf(Base.BuildingType.HQ));
+		for (int i = 0; i < 120 && GVar.Instance.battleController.buildingsDestroyedPercentage < GVar.Instance.oneBulletPercentage; i++)
+			Host.RunSeconds(1f);
+		int bullets = GVar.Instance.TurnDestroyPercentageToBullets(GVar.Instance.battleController.buildingsDestroyedPercentage);
+		for (int i = 0; i < 300 && !(Player.allianceWarId > 0 && Player.currentWarEndTime > DateTime.UtcNow.AddSeconds(5)); i++)
+			System.Threading.Thread.Sleep(100);
+		Assert.True(Player.allianceWarId > 0);
+		Program.Run("send BattleSubMenu ReturnHomeButtonClicked");
+		BattleTests.WaitForReceipts();
+
+		// the war ends: its scores list, and the warmaster in the player's info
+		BattleTests.WaitFor(() => Player.allianceWarId < 0, 15f);
+		NetClient.SendRequestUserInfo();
+		AllianceWarSubMenu war = Menu<AllianceWarSubMenu>("AllianceWarSubMenu");
+		ControllerHelper.inGameGUIController.ChangeStateTo(InGameGUIController.InGameGUIState.AllianceWar);
+		Host.RunSeconds(1f);
+		war.AllianceWarTabButtonClicked(war.scoresButton);
+		Func<Transform> alicesScore = () => war.clonablePlayerScoreListItem.transform.parent.GetComponentsInChildren<UILabel>()
+			.Where(l => l.name == "PlayerName" && l.text == "alice").Select(l => l.transform.parent).FirstOrDefault();
+		WaitFor(() => alicesScore() != null && ServerGUIBridge.playerAndAllianceInfo.isWarMaster);
+		Assert.True(bullets > 0);
+		Assert.Equal("+" + bullets, alicesScore().Find("PlayerWarScore").GetComponent<UILabel>().text);
 	}
 
 	// The server's rules: anyone may join an open alliance with its minimum battle rank, an invitation-only alliance
