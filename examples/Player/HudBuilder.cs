@@ -53,7 +53,7 @@ public static class HudBuilder
 		scene.Add<UISprite>("Background", xpBar);
 		GameObject allianceParent = scene.Make("allianceParent", topLeft);
 		allianceParent.AddComponent<Animation>();
-		scene.Add<UILabel>("allianceName", allianceParent);
+		gui.allianceName = scene.Add<UILabel>("allianceName", allianceParent);
 		GameObject battleRank = scene.Make("battleRankParent", topLeft);
 		scene.Add<UILabel>("rankLabel", battleRank);
 		scene.Add<UILabel>("Label - RankTitle", battleRank);
@@ -96,6 +96,8 @@ public static class HudBuilder
 		scene.Make("BtnDis", vip);
 		scene.Make("BtnShine", vip);
 		scene.Make("ParentNew", scene.Make("bagButton", botRight));
+		// the war button, shown while the alliance is at war, with the war's time left
+		scene.Add<UILabel>("Label - WarTimeLeft", scene.Make("warButton", botRight));
 		// the shop button opens the shop
 		GameObject shopButton = scene.Make("Button - Shop", scene.Find("botLeftCorner"));
 		scene.Add<UILabel>("Label", shopButton);
