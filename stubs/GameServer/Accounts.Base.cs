@@ -200,7 +200,9 @@ public static partial class Accounts
 		}
 		if (change == null)
 			return false;
-		Act(account, command.timestamp, true, change);
+		// a cancel or a sale gives back what the storages have room for: nothing is lent that would leave no room
+		bool refunds = command.name == "CancelBuilding" || command.name == "SellDecoration" || command.name == "CancelUpgrade";
+		Act(account, command.timestamp, !refunds, change);
 		return true;
 	}
 

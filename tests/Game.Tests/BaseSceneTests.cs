@@ -445,4 +445,42 @@ public class BaseSceneTests : IDisposable {
 		Assert.Equal(supplies, G.user.supplies);
 		Assert.Equal(medals, G.user.medals);
 	}
+
+	// J12 on the server: the refunds of a build cancelled and of a decoration sold are the server's too, even when the
+	// player quits at once (the quit sends what is left without a sync of the amounts).
+	[Fact]
+	public void RefundsOfACancelledBuildAndASoldDecorationAreKeptOnTheServerAfterQuitting() {
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		PlayOnServerAgain("lea");
+		Assert.True(BuildNew(Base.BuildingType.Barracks));
+		Touch.ResetBuildingPositionIfBuildingIsSelected();
+		BuildingBase decoration = BuildReady(Base.BuildingType.DecorationFlagFinland);
+		BattleTests.WaitForReceipts();
+		int supplies = G.user.supplies, medals = G.user.medals;
+
+		TapOn(Building(Base.BuildingType.Barracks));
+		PressContextButton("CONTEXT_CANCEL");
+		Host.RunSeconds(1f);
+		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
+		TapOn(decoration);
+		PressContextButton("CONTEXT_SELL");
+		Host.RunSeconds(1f);
+		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
+		Assert.True(G.user.supplies > supplies);
+		Assert.True(G.user.medals > medals);
+		supplies = G.user.supplies;
+		medals = G.user.medals;
+		Host.Quit();
+
+		// the server applies what the quit sent at its next beat
+		BattleTests.WaitFor(() => {
+			PlayOnServerAgain("lea");
+			return G.playerBase.GetBuildingWithId(decoration.id) == null;
+		}, 10f);
+		Assert.Null(G.playerBase.GetBuildingWithId(decoration.id));
+		Assert.Equal(0, G.playerBase.CountBuildingsOfType(Base.BuildingType.Barracks));
+		Assert.Equal(supplies, G.user.supplies);
+		Assert.Equal(medals, G.user.medals);
+	}
+
 }
