@@ -483,4 +483,42 @@ public class BaseSceneTests : IDisposable {
 		Assert.Equal(medals, G.user.medals);
 	}
 
+	// The player's troops in the base: their units' ids, each standing beside the building that trained it.
+	static int[] TroopsBeside(BuildingBase building) {
+		Vector3 center = Functions.GetBuildingCenterPoint(Touch.GetBuildingWithId(building.id).transform.position, building.buildingType);
+		foreach (PeopleController.UnitObject unit in ControllerHelper.peopleController.GetPlayerUnitObjects())
+			Assert.True(Vector3.Distance(unit.GetUnitGameObject().transform.position, center) < G.GetBuildingSize(building.buildingType) + 4f);
+		return ControllerHelper.peopleController.GetPlayerUnitObjects().Select(u => u.GetUnitBase().id).OrderBy(id => id).ToArray();
+	}
+
+	// J16 on the server: riflemen trained in a barracks (finished now with medals) come out beside it when their training
+	// ends, and stand there again after the next Play on server.
+	[Fact]
+	public void TrainedTroopsComeOutBesideTheirBarracksAndAreThereAfterStartingAgain() {
+		server = BattleTests.StartServer(Path.Combine(folder, "server"));
+		PlayOnServerAgain("tim");
+		Assert.True(BuildNew(Base.BuildingType.Barracks));
+		BuildingBase barracks = Building(Base.BuildingType.Barracks);
+		Assert.Equal(ActionResult.Ok, barracks.FinishBuildingNow());
+		Touch.ResetBuildingPositionIfBuildingIsSelected();
+		TapOn(barracks);
+		Gui.GotoTrain();
+		Host.RunFrames(2);
+		TrainSubMenu train = GameObject.Find("TrainSubMenu").GetComponent<TrainSubMenu>();
+		train.DoTrainingButtonAction(UnitBase.UnitType.Rifleman, 3);
+		Host.RunFrames(2);
+		Assert.Empty(ControllerHelper.peopleController.GetPlayerUnitObjects());
+
+		Host.RunSeconds(1f);
+		train.FinishTrainingButtonClicked();
+		Host.RunFrames(2);
+		int[] riflemen = G.playerBase.GetUnitIdsFromSlot(1);
+		Assert.Equal(3, riflemen.Length);
+		Assert.Equal(riflemen, TroopsBeside(barracks));
+		BattleTests.WaitForReceipts();
+
+		PlayOnServerAgain("tim");
+		Assert.Equal(riflemen, TroopsBeside(Building(Base.BuildingType.Barracks)));
+		Assert.Empty(Host.Exceptions);
+	}
 }

@@ -1659,6 +1659,8 @@ public class Base
 					if (!baseUnits.Exists(u => u.id == unitSlot.ids[j]))
 					{
 						baseUnits.Add(CreateUnit(unitSlot.ids[j], unitSlot.unitType, i + 1));
+						// the unit walks out of the building that trained it
+						GVar.Instance.AddMovingUnitToBarrack(baseUnits[baseUnits.Count - 1], unitSlot.trainingBuildingId, false);
 					}
 				}
 			}

@@ -30,6 +30,8 @@ public partial class BuildingController : MonoBehaviour
 
 	void Start()
 	{
+		// the base's troops come out once its buildings are in this scene
+		GVar.Instance.resourceGuiDelayedBuildingsAdded = false;
 		if (GVar.Instance.playerMap.GetCurrentMapMode() == PlayerMap.MapMode.OurHq && GVar.Instance.user != null &&
 			GVar.Instance.user.DoesBattleLogContainUnreadMessageLogMessages())
 		{
@@ -167,6 +169,16 @@ public partial class BuildingController : MonoBehaviour
 		if (worldCreator != null)
 		{
 			worldCreator.LoadDestroyables();
+		}
+
+		if (mapMode == PlayerMap.MapMode.OurHq)
+		{
+			// the trained troops stand beside the buildings that trained them; from now on a unit comes out when trained
+			GVar.Instance.resourceGuiDelayedBuildingsAdded = true;
+			foreach (UnitBase unitBase in currentBase.baseUnits)
+			{
+				GVar.Instance.AddMovingUnitToBarrack(unitBase, currentBase.GetTrainingBuildingIdOfSlot(unitBase.slot), true);
+			}
 		}
 
 		if (ControllerHelper.touchClicker != null)
