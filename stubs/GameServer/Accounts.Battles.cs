@@ -1,7 +1,7 @@
 // Stand-in of the game's server: the battles between the players' saves. A random enemy is another player with a save;
 // at a battle's end the defender loses what was stolen, its mines that went off need rearming, its Teslas keep the
-// charge left, and both get an entry in their battle log with the battle's replay, made with the game's own
-// ReplayObject from the two saves as they were when the battle started.
+// charge left, the attacker gets the blueprints found, and both get an entry in their battle log with the battle's
+// replay, made with the game's own ReplayObject from the two saves as they were when the battle started.
 using System;
 using System.Collections.Generic;
 
@@ -46,6 +46,7 @@ public static partial class Accounts
 	{
 		int[] result = battle.GetResult();
 		ReplayObject attackerReplay = null;
+		List<BlueprintType> blueprints = null;
 		lock (gameLock)
 		{
 			try
@@ -74,6 +75,20 @@ public static partial class Accounts
 				entry.attackerXpLevel = GVar.Instance.user.level;
 				defenderUser.battleLog.Add(entry);
 				battle.defender.save = GVar.Instance.saveSystem.GetCryptedArray(true);
+
+				// the blueprints found: the battle's seed rolled as the attacker's BattleController did, building by building
+				GVar.Instance.playerMap.ChangeMapModeTo(PlayerMap.MapMode.EnemyHq);
+				GVar.Instance.battleController.InitBlueprintRandom(battle.blueprintSeed);
+				foreach (int buildingId in battle.destroyedBuildings)
+				{
+					BuildingBase destroyed = GVar.Instance.enemyBase.GetBuildingWithId(buildingId);
+					float coins, supplies;
+					if (destroyed.buildingType == Base.BuildingType.HQ)
+						GVar.Instance.battleController.HQDestroyed(out coins, out supplies);
+					else
+						GVar.Instance.battleController.BuildingDestroyed(destroyed.buildingType, buildingId);
+				}
+				blueprints = GVar.Instance.battleController.GetBlueprintsFoundInBattle();
 			}
 			catch (Exception e)
 			{
@@ -93,6 +108,8 @@ public static partial class Accounts
 			BattleLogEntry entry = MakeLogEntry(battle, result, attackerReplay.replayId);
 			entry.attackerXpLevel = g.user.level;
 			g.user.battleLog.Add(entry);
+			foreach (BlueprintType blueprintType in blueprints)
+				g.user.AddBlueprint(blueprintType, 1);
 		});
 	}
 

@@ -17,6 +17,10 @@ public class Battle
 	public List<int> explodedMines = new List<int>();
 	// The charge that the defender's Teslas have left after firing at the attacker (TeslaTowerChargeLeft), by building id.
 	public Dictionary<int, int> teslaChargesLeft = new Dictionary<int, int>();
+	// The seed of the blueprints that the attacker may find (sent with the enemy's base as "BlueprintRandomSeed") and the
+	// defender's buildings destroyed in their order ("BuildingDestroyed"): the same rolls give the same blueprints.
+	public int blueprintSeed = BattleRandom.NewRandomSeed();
+	public List<int> destroyedBuildings = new List<int>();
 
 	public Battle(Account attacker, Account defender)
 	{

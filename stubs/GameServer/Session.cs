@@ -243,6 +243,8 @@ public class Session
 						closing = true;
 					else if (command.name == "MineExploded" && battle != null)
 						battle.explodedMines.Add(command.parameter);
+					else if (command.name == "BuildingDestroyed" && battle != null)
+						battle.destroyedBuildings.Add(command.parameter);
 					else if (account == null || !(Accounts.HandleEditorCommand(account, command) || Accounts.HandleBaseCommand(account, command)
 						|| Accounts.HandleProgressCommand(account, command)))
 						Social.HandleCommand(account, command, names, datas);
@@ -373,6 +375,14 @@ public class Session
 			answer = new ProtoSaveFile(user, "no_possible_enemies", null, versionNumber, DateTime.UtcNow);
 		names.Add("load");
 		datas.Add(Serialize(answer));
+		if (battle != null)
+		{
+			// the battle's blueprints come from the server's seed (BattleController.InitBlueprintRandom)
+			BlueprintRandomSeed seed = new BlueprintRandomSeed();
+			seed.seed = battle.blueprintSeed;
+			names.Add("BlueprintRandomSeed");
+			datas.Add(Serialize(seed));
+		}
 	}
 
 	// A campaign mission's base, answered as a "load" of an enemy; its end gives the mission's result.

@@ -253,6 +253,49 @@ public class BattleTests : IDisposable {
 		Assert.Empty(GVar.Instance.user.battleLog);
 	}
 
+	static int[] Blueprints() {
+		return Enum.GetValues<BlueprintType>().Select(t => GVar.Instance.user.GetAmountOfBlueprints(t)).ToArray();
+	}
+
+	// J18 from J20: with the enemy's base the server sends the battle's blueprint seed; a destroyed HQ holds a blueprint
+	// half of the times. What the attacker finds is the attacker's, and the server keeps the same.
+	[Fact]
+	public void BlueprintsFoundInAnAttackAreThePlayersAndKeptOnTheServer() {
+		server = StartServer(Path.Combine(folder, "server"));
+		PlayOnServer("dora");
+		int found = 0;
+		int[] blueprints = null;
+		for (int attack = 0; attack < 10 && found == 0; attack++) {
+			NetClient.Reset();
+			GVar.Clean();
+			PlayOnServer("abe");
+			Assert.Equal(blueprints ?? Blueprints(), Blueprints());
+			BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 1);
+			Program.Run("send InGameGUIController EndTutorialButtonClicked");
+			Program.Run("send battleButton OnClick");
+			Program.Run("send \"Button - FindMatch\" OnClick");
+			WaitForTheEnemyBase();
+			blueprints = Blueprints();
+
+			// a nuke on the enemy's HQ, then the retreat
+			BuildingBase hq = GVar.Instance.enemyBase.GetHQ();
+			ControllerHelper.peopleController.UseBattleCard(BattleCardBase.CardType.Nuke,
+				Functions.GetBuildingCenterPoint(ControllerHelper.touchClicker.GetBuildingWithId(hq.id).transform.position, hq.buildingType));
+			Assert.Equal(BuildingBase.BuildingState.Destroyed, hq.GetBuildingState());
+			Program.Run("send BattleSubMenu EndBattleButtonClicked");
+			found = GVar.Instance.battleController.GetBlueprintsFoundInBattle().Count;
+			Assert.Equal(blueprints.Sum() + found, Blueprints().Sum());
+			blueprints = Blueprints();
+			WaitForReceipts();
+		}
+		Assert.True(found > 0);
+
+		NetClient.Reset();
+		GVar.Clean();
+		PlayOnServer("abe");
+		Assert.Equal(blueprints, Blueprints());
+	}
+
 	[Fact]
 	public void CampaignMissionKeepsItsBestStarsAndUnlocksTheNext() {
 		BattleSetup.LocalEnemy();

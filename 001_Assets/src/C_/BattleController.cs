@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The state of the battle against an enemy base: when it starts and ends, what the attacker has destroyed and stolen,
-/// the blueprint boosts in force, and what the end gives (loot, campaign stars, battle log, the end sent to the server).
+/// the blueprint boosts in force, and what the end gives (loot, blueprints found, campaign stars, battle log, the end sent to the server).
 /// </summary>
 public class BattleController
 {
@@ -152,6 +152,10 @@ public class BattleController
         User user = GVar.Instance.user;
         user.GiveResource(new GameResource(coinsGivenToPlayerPlusOverflow, GameResource.ResourceType.Coins));
         user.GiveResource(new GameResource(suppliesGivenToPlayerPlusOverflow, GameResource.ResourceType.Supplies));
+        foreach (BlueprintType blueprintType in blueprintsFoundInBattle)
+        {
+            user.AddBlueprint(blueprintType, 1);
+        }
 
         if (GVar.Instance.singlePlayerBattle)
         {
