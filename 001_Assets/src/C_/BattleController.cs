@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The state of the battle against an enemy base: when it starts and ends, what the attacker has destroyed and stolen,
-/// the blueprint boosts in force, and what the end gives (loot, blueprints found, campaign stars, battle log, the end sent to the server).
+/// the blueprint boosts in force, and what the end gives (loot, blueprints found, campaign stars, battle log, the end
+/// sent to the server).
 /// </summary>
 public class BattleController
 {
