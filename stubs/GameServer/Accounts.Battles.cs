@@ -1,8 +1,8 @@
 // Stand-in of the game's server: the battles between the players' saves. A random enemy is another player with a save;
 // at a battle's end the defender loses what was stolen, its mines that went off need rearming, its Teslas keep the
-// charge left, the attacker's daily missions count what it destroyed and stole, an attack in a war scores its war
-// bullets, and both get an entry in their battle log with the battle's replay, made with the game's own ReplayObject
-// from the two saves as they were when the battle started.
+// charge left, the attacker's daily missions count what it destroyed and stole, the attacker gets the blueprints found,
+// an attack in a war scores its war bullets, and both get an entry in their battle log with the battle's replay, made
+// with the game's own ReplayObject from the two saves as they were when the battle started.
 using System;
 using System.Collections.Generic;
 
@@ -48,6 +48,7 @@ public static partial class Accounts
 		int[] result = battle.GetResult();
 		ReplayObject attackerReplay = null;
 		List<DailyMissionType> missions = new List<DailyMissionType>();
+		List<BlueprintType> blueprints = null;
 		lock (gameLock)
 		{
 			try
@@ -90,6 +91,20 @@ public static partial class Accounts
 				entry.attackerXpLevel = GVar.Instance.user.level;
 				defenderUser.battleLog.Add(entry);
 				battle.defender.save = GVar.Instance.saveSystem.GetCryptedArray(true);
+
+				// the blueprints found: the battle's seed rolled as the attacker's BattleController did, building by building
+				GVar.Instance.playerMap.ChangeMapModeTo(PlayerMap.MapMode.EnemyHq);
+				GVar.Instance.battleController.InitBlueprintRandom(battle.blueprintSeed);
+				foreach (int buildingId in battle.destroyedBuildings)
+				{
+					BuildingBase destroyed = GVar.Instance.enemyBase.GetBuildingWithId(buildingId);
+					float coins, supplies;
+					if (destroyed.buildingType == Base.BuildingType.HQ)
+						GVar.Instance.battleController.HQDestroyed(out coins, out supplies);
+					else
+						GVar.Instance.battleController.BuildingDestroyed(destroyed.buildingType, buildingId);
+				}
+				blueprints = GVar.Instance.battleController.GetBlueprintsFoundInBattle();
 			}
 			catch (Exception e)
 			{
@@ -117,6 +132,8 @@ public static partial class Accounts
 			g.dailyMissionAgent.RemoveXCounterFromTask(DailyMissionType.StealCoins, result[0]);
 			g.dailyMissionAgent.RemoveXCounterFromTask(DailyMissionType.StealSteel, result[1]);
 			UseDeployedSlots(g, battle);
+			foreach (BlueprintType blueprintType in blueprints)
+				g.user.AddBlueprint(blueprintType, 1);
 		});
 	}
 

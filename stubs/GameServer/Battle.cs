@@ -15,12 +15,16 @@ public class Battle
 	public List<ReplayCommandMessage> commands = new List<ReplayCommandMessage>();
 	// The defender's mines that went off (Mine: "MineExploded"): they need rearming after the battle.
 	public List<int> explodedMines = new List<int>();
-	// The defender's buildings that the attacker destroyed (BuildingBase: "BuildingDestroyed"), for the attacker's missions.
+	// The defender's buildings that the attacker destroyed in their order (BuildingBase: "BuildingDestroyed"), for the
+	// attacker's missions and blueprints.
 	public List<int> destroyedBuildings = new List<int>();
 	// The charge that the defender's Teslas have left after firing at the attacker (TeslaTowerChargeLeft), by building id.
 	public Dictionary<int, int> teslaChargesLeft = new Dictionary<int, int>();
 	// The attacker's unit slots sent to the battle (DeployUnitAction): used up at its end.
 	public List<int> deployedSlots = new List<int>();
+	// The seed of the blueprints that the attacker may find (sent with the enemy's base as "BlueprintRandomSeed"): the
+	// same rolls over the destroyed buildings in their order give the same blueprints.
+	public int blueprintSeed = BattleRandom.NewRandomSeed();
 
 	public Battle(Account attacker, Account defender)
 	{
