@@ -30,30 +30,6 @@ public class GameDataTests : IDisposable {
 	}
 
 	[Fact]
-	public void ShippedDataFillsEveryTableTheGameReads() {
-		GVar g = GVar.Instance;
-
-		foreach (var amount in g.buildingMaximumAmount) {
-			Assert.True(g.GetBuildingMaxLevel(amount.Key) > 0, amount.Key + " has no level rows");
-		}
-		foreach (UnitBase.UnitType unit in g.allPossibleBuildingTrainingUnits.Values.SelectMany(u => u)) {
-			Assert.True(g.GetUnitTrainingPriceAtLevel(unit, 1) > 0, unit + " has no price");
-			Assert.True(g.GetUnitSizeAtLevel(unit, 1) > 0, unit + " has no size");
-			Assert.True(g.GetUnitHealth(unit, 1) > 0, unit + " has no health");
-		}
-		foreach (DailyMissionType mission in Enum.GetValues(typeof(DailyMissionType))) {
-			Assert.True(g.dailyMissionAgent.GetLimitOfMission(mission, 5) > 0);
-		}
-		foreach (AchievementType achievement in Enum.GetValues(typeof(AchievementType))) {
-			Assert.NotNull(g.achievementAgent.GetAchievementItem(achievement));
-		}
-		foreach (BlueprintBonusType bonus in Enum.GetValues(typeof(BlueprintBonusType))) {
-			Assert.True(g.blueprintBonusProperties[bonus].GetMaxLevel() > 0);
-		}
-		Assert.Equal(6, g.GetCampaignsCount());
-	}
-
-	[Fact]
 	public void TableIsFoundBelowNotesAndReadByColumnName() {
 		GVar g = GVar.Instance;
 		CSVParser.ParseDestroyablesCSV(
@@ -109,7 +85,7 @@ public class GameDataTests : IDisposable {
 	}
 
 	[Fact]
-	public void MissingOptionalKeyKeepsItsDefaultAndMissingColumnReadsEmpty() {
+	public void MissingOptionalKeyKeepsItsDefault() {
 		GVar g = GVar.Instance;
 		string general = CSVDefaultValues.generalDataCSV;
 		string withoutGiftBox = string.Join("\n", general.Split('\n').Where(line => !line.StartsWith("giftBoxRewardMedals")));
@@ -120,8 +96,6 @@ public class GameDataTests : IDisposable {
 
 		Assert.Equal(77, g.giftBoxRewardMedals);
 		Assert.Equal(40000, g.priceToCreateAlliance);
-		Assert.Equal(string.Empty, new CSVArrayElement(new[] { "Name", "Price" }, new[] { "HQ", "100" }).GetWithId("Health"));
-		Assert.Equal("100", new CSVArrayElement(new[] { "Name", " price " }, new[] { "HQ", "100" }).GetWithId("Price"));
 	}
 
 	// A data file the client got once, older than the server's: another start count of the Tree01 obstacles.

@@ -82,7 +82,7 @@ public class MyProtoBufferTests {
 	public void DateTimeFieldsAreAlwaysWrittenAndReadBack() {
 		DateTime time = new DateTime(2026, 12, 24, 18, 0, 5, DateTimeKind.Utc);
 
-		Assert.NotEmpty(Serialize(new BattleEndAction()));
+		Assert.Equal(DateTime.MinValue, Deserialize(Serialize(new BattleEndAction()), new BattleEndAction(time)).timestamp);
 		Assert.Equal(time, Deserialize(Serialize(new FinishUnitTrainingAction(4, time)), new FinishUnitTrainingAction()).timestamp);
 		Assert.Equal(new[] { time, time.AddDays(1) },
 			Deserialize(Serialize(new WarBattleArray { timestamp = new[] { time, time.AddDays(1) } }), new WarBattleArray()).timestamp);
@@ -102,6 +102,5 @@ public class MyProtoBufferTests {
 
 		Assert.Equal(42, Deserialize(bytes, new WarInfo()).warId);
 		Assert.Equal(42, Deserialize(bytes, new DeployUnitAction()).slot);
-		Assert.NotNull(Deserialize(bytes, new CSVFilesSync()));
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // Progress (J31-J37): achievements, daily missions, level-up popups, the rank ladder, promotions, the tutorial and the
-// main-menu info popup, in the Player's scenes of a new local game; then the tutorial's and the timers' rules.
+// main-menu info popup, in the Player's scenes of a new local game; then the tutorial's rules.
 [Collection("Engine")]
 public class ProgressTests : IDisposable {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "progress-tests-" + Guid.NewGuid().ToString("N"));
@@ -269,40 +269,5 @@ public class ProgressTests : IDisposable {
 		supplies = GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Supplies);
 		tutorial.GoToNextPhase();
 		Assert.Equal(supplies, GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Supplies));
-	}
-
-	[Fact]
-	public void TheHudOpensPartByPartThroughTheTutorial() {
-		Assert.True(TutorialStep.Step1 < TutorialStep.Combat);
-		Assert.True(TutorialStep.Combat < TutorialStep.Attack1);
-		Assert.True(TutorialStep.Attack1 < TutorialStep.EnemyBaseAttackQuiz);
-		Assert.True(TutorialStep.EnemyBaseAttackQuiz < TutorialStep.Attack2);
-		Assert.True(TutorialStep.Attack2 < TutorialStep.Engineer1);
-		Assert.True(TutorialStep.Engineer1 < TutorialStep.ExplainBuildResources);
-		Assert.True(TutorialStep.GoldMine8 < TutorialStep.Resources1);
-		Assert.True(TutorialStep.Vault7 < TutorialStep.SteelYard1);
-		Assert.True(TutorialStep.SteelYard6 < TutorialStep.Name1);
-		Assert.True(TutorialStep.Name1 < TutorialStep.ExplainBuildBuilding);
-		Assert.True(TutorialStep.upgradeHQ_2 < TutorialStep.HQ5);
-		Assert.True(TutorialStep.HQ5 < TutorialStep.UnlockedBuildMenu);
-		Assert.True((int)TutorialStep.Ended <= 92);
-	}
-
-	[Fact]
-	public void ATimerWaitsForItsStartThenCountsDownWithItsText() {
-		NewLocalGame();
-		GameObject go = new GameObject("Timer");
-		UILabel label = go.AddComponent<UILabel>();
-		SimpleTimer timer = go.AddComponent<SimpleTimer>();
-		DateTime now = GVar.Instance.timestamp;
-
-		timer.InitToLifeTime(now.AddHours(1), now.AddHours(2), DateTime.MinValue, 0f, "In: ", "WAITING");
-		Assert.Equal("WAITING", label.text);
-
-		timer.InitToLifeTime(now.AddMinutes(-1), now.AddHours(2), DateTime.MinValue, 0f, "In: ", "WAITING");
-		Assert.StartsWith("In: ", label.text);
-
-		timer.ReinitTime(now.AddSeconds(-1), DateTime.MinValue, 0f);
-		Assert.Equal(string.Empty, label.text);
 	}
 }

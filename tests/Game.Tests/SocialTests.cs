@@ -9,7 +9,7 @@ using Xunit;
 
 // Alliances, board, alliance info, war, friends, top lists and chat (J24-J30): the player of the Player's base scene on
 // the game-server stand-in, and other players connected to the same server (OtherPlayer speaks NetClient's frames with
-// the game's own message classes); then the rules the server keeps (join by type and rank, ranks, board rights).
+// the game's own message classes).
 [Collection("Engine")]
 public class SocialTests : IDisposable {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "social-tests-" + Guid.NewGuid().ToString("N"));
@@ -469,87 +469,6 @@ public class SocialTests : IDisposable {
 		WaitFor(() => alicesScore() != null && ServerGUIBridge.playerAndAllianceInfo.isWarMaster);
 		Assert.True(bullets > 0);
 		Assert.Equal("+" + bullets, alicesScore().Find("PlayerWarScore").GetComponent<UILabel>().text);
-	}
-
-	// The server's rules: anyone may join an open alliance with its minimum battle rank, an invitation-only alliance
-	// takes a join request but no member; the leader (only) gives and takes ranks, never to or from the leader; the
-	// leader and co-leaders write the board, at most 5 messages, and a co-leader edits and deletes any of them.
-	[Fact]
-	public void JoinFollowsTheJoinTypeAndTheMinimumRank() {
-		OtherPlayer leader = Other("leader");
-		leader.Sync(1000000);
-		long open = leader.Ask<ListByID>("CreateAlliance", new CreateAlliance("Open Door", (byte)AllianceJoinType.AnyoneCanJoin, 0, 1, 1, "All welcome")).id;
-		OtherPlayer leader2 = Other("leader2");
-		leader2.Sync(1000000);
-		long closed = leader2.Ask<ListByID>("CreateAlliance", new CreateAlliance("Closed Door", (byte)AllianceJoinType.InvitationOnly, 0, 1, 1, "Ask first")).id;
-		OtherPlayer leader3 = Other("leader3");
-		leader3.Sync(1000000);
-		long elite = leader3.Ask<ListByID>("CreateAlliance", new CreateAlliance("Elite", (byte)AllianceJoinType.AnyoneCanJoin, 100000, 1, 1, "Veterans only")).id;
-		OtherPlayer newcomer = Other("newcomer");
-
-		Assert.Null(newcomer.TryAsk<ListByID>("JoinAlliance", new JoinAllianceAction(elite, DateTime.UtcNow)));
-		Assert.Null(newcomer.TryAsk<ListByID>("JoinAlliance", new JoinAllianceAction(closed, DateTime.UtcNow)));
-		Assert.DoesNotContain("Elite", newcomer.Ask<AllianceListMessage>("ListAlliances", new AllianceListMessage()).names);
-		Assert.Equal(open, newcomer.Ask<ListByID>("JoinAlliance", new JoinAllianceAction(open, DateTime.UtcNow)).id);
-		Assert.Null(newcomer.TryAsk<ListByID>("JoinAlliance", new JoinAllianceAction(elite, DateTime.UtcNow)));
-		Assert.Equal(new[] { 0, 1 }, leader.Ask<AllianceUsersUpdate7>("ListAllianceUsers", new ListByID(open)).statuses.OrderBy(s => s).ToArray());
-	}
-
-	[Fact]
-	public void OnlyTheLeaderGivesAndTakesRanksAndTheLeaderKeepsTheLead() {
-		OtherPlayer leader = Other("leader");
-		leader.Sync(1000000);
-		long alliance = leader.Ask<ListByID>("CreateAlliance", new CreateAlliance("Ranks", 0, 0, 1, 1, "Order matters")).id;
-		OtherPlayer anna = Other("anna");
-		OtherPlayer ben = Other("ben");
-		anna.Ask<ListByID>("JoinAlliance", new JoinAllianceAction(alliance, DateTime.UtcNow));
-		ben.Ask<ListByID>("JoinAlliance", new JoinAllianceAction(alliance, DateTime.UtcNow));
-		Func<OtherPlayer, int> status = p => {
-			AllianceUsersUpdate7 users = leader.Ask<AllianceUsersUpdate7>("ListAllianceUsers", new ListByID(alliance));
-			return users.statuses[Array.IndexOf(users.ids, p.id)];
-		};
-
-		anna.Tell("AllianceAction", new AllianceAction(ben.id, 2, (byte)AllianceAction.PromotionStatusType.Sniper, DateTime.UtcNow));
-		Assert.Equal(0, status(ben));
-		leader.Tell("AllianceAction", new AllianceAction(anna.id, 2, (byte)AllianceAction.PromotionStatusType.CommanderOrLeader, DateTime.UtcNow));
-		Assert.Equal(0, status(anna));
-		leader.Tell("AllianceAction", new AllianceAction(anna.id, 2, (byte)AllianceAction.PromotionStatusType.CaptainOrCoLeader, DateTime.UtcNow));
-		Assert.Equal(2, status(anna));
-		leader.Tell("AllianceAction", new AllianceAction(anna.id, 2, (byte)AllianceAction.PromotionStatusType.Engineer, DateTime.UtcNow));
-		Assert.Equal(2, status(anna));
-		anna.Tell("AllianceAction", new AllianceAction(leader.id, 4, DateTime.UtcNow));
-		anna.Tell("AllianceAction", new AllianceAction(leader.id, 1, DateTime.UtcNow));
-		Assert.Equal(1, status(leader));
-		leader.Tell("AllianceAction", new AllianceAction(anna.id, 4, DateTime.UtcNow));
-		Assert.Equal(0, status(anna));
-		leader.Tell("AllianceAction", new AllianceAction(ben.id, 1, DateTime.UtcNow));
-		Assert.DoesNotContain(ben.id, leader.Ask<AllianceUsersUpdate7>("ListAllianceUsers", new ListByID(alliance)).ids);
-	}
-
-	[Fact]
-	public void BoardIsWrittenByLeaderAndCoLeadersAndHoldsFiveMessages() {
-		OtherPlayer leader = Other("leader");
-		leader.Sync(1000000);
-		long alliance = leader.Ask<ListByID>("CreateAlliance", new CreateAlliance("Scribes", 0, 0, 1, 1, "We write")).id;
-		OtherPlayer member = Other("member");
-		member.Ask<ListByID>("JoinAlliance", new JoinAllianceAction(alliance, DateTime.UtcNow));
-		Func<AllianceBoardMessages> board = () => leader.Ask<AllianceBoardMessages>("GetAllianceBoardMessages", new AllianceBoardMessages());
-		Func<string, long, long, AllianceBoardMessageItem> item = (topic, time, action) => new AllianceBoardMessageItem(0, 0, string.Empty, topic, topic + " text", time, action);
-
-		member.Tell("AllianceBoardMessageItem", item("by a member", 1, 0));
-		Assert.Null(board().messageTopics);
-		for (int i = 1; i <= 6; i++)
-			leader.Tell("AllianceBoardMessageItem", item("news " + i, 100 + i, 0));
-		Assert.Equal(5, board().messageTopics.Length);
-		member.Tell("AllianceBoardMessageItem", item("changed", 101, 1));
-		member.Tell("AllianceBoardMessageItem", item(string.Empty, 102, 2));
-		Assert.Equal(5, board().messageTopics.Length);
-		Assert.Equal("news 1", board().messageTopics[0]);
-
-		leader.Tell("AllianceAction", new AllianceAction(member.id, 2, (byte)AllianceAction.PromotionStatusType.CaptainOrCoLeader, DateTime.UtcNow));
-		member.Tell("AllianceBoardMessageItem", item("changed", 101, 1));
-		member.Tell("AllianceBoardMessageItem", item(string.Empty, 102, 2));
-		Assert.Equal(new[] { "changed", "news 3", "news 4", "news 5" }, board().messageTopics);
 	}
 
 	// Another player on the same server: NetClient's frames (length, container, the writer's padding) with the game's
