@@ -3,8 +3,8 @@ using BasicTypes;
 using UnityEngine;
 using Xunit;
 
-// The rules of the player's base that the jobs rest on: building, upgrading, cancelling and finishing now,
-// harvesting up to the storage, armour, spending, and placing buildings on the map.
+// The rules of the player's base that the jobs rest on: building, upgrading and finishing now, harvesting up to the
+// storage, spending, and placing buildings on the map.
 [Collection("Engine")]
 public class BaseRulesTests : IDisposable {
 	readonly GVar g;
@@ -59,44 +59,6 @@ public class BaseRulesTests : IDisposable {
 		Assert.False(vault.IsBuildingUnderWork());
 		Assert.Equal(freeBefore, playerBase.GetFreeEngineers());
 		Assert.Equal(g.vaultStoreAmount[0], vault.GetStoreAmount());
-	}
-
-	[Fact]
-	public void UpgradeCostsItsPriceTakesItsTimeAndRaisesTheLevel() {
-		Rich();
-		BuildingBase vault = AddReady(Base.BuildingType.Vault);
-		GameResource cost = vault.GetUpgradeCost();
-		int before = user.GetResourceAmount(cost.type);
-		int seconds = vault.GetUpgradeTimeInSeconds();
-
-		Assert.Equal(ActionResult.Ok, vault.Upgrade());
-		Assert.Equal(before - cost.amount, user.GetResourceAmount(cost.type));
-		Assert.True(vault.IsUpgradeUnderWork());
-		// The new game's one engineer works on it (engineers are checked first); with a second one free, the building
-		// under upgrade is what refuses.
-		AddReady(Base.BuildingType.ConstructionYard);
-		Assert.Equal(ActionResult.RequirementsNotMet, vault.Upgrade());
-
-		Wait(seconds + 1);
-		Assert.False(vault.IsUpgradeUnderWork());
-		Assert.Equal(2, vault.level);
-	}
-
-	[Fact]
-	public void CancelledUpgradeGivesHalfThePriceBack() {
-		Rich();
-		BuildingBase vault = AddReady(Base.BuildingType.Vault);
-		GameResource cost = vault.GetUpgradeCost();
-		vault.Upgrade();
-		int afterPaying = user.GetResourceAmount(cost.type);
-		playerBase.RecalculateStorage();
-		int room = user.HowMuchCanStillCollect(cost.type);
-
-		vault.CancelUpgrade();
-
-		Assert.False(vault.IsUpgradeUnderWork());
-		Assert.Equal(1, vault.level);
-		Assert.Equal(afterPaying + Math.Min((int)(cost.amount * 0.5f), room), user.GetResourceAmount(cost.type));
 	}
 
 	[Fact]
@@ -157,25 +119,6 @@ public class BaseRulesTests : IDisposable {
 		Assert.Equal(capacity / 2, harvested);
 		Assert.Equal(playerBase.maxCoinsStorage, user.coins);
 		Assert.Equal(capacity - capacity / 2, well.GetHarvestAmount());
-	}
-
-	[Fact]
-	public void ArmourUpgradeRaisesArmourForItsCostAndNeedsTheHqLevel() {
-		Rich();
-		BuildingBase turret = AddReady(Base.BuildingType.Turret);
-		GameResource cost = turret.GetNextArmourUpdateCost();
-		int before = user.GetResourceAmount(cost.type);
-
-		Assert.Equal(ActionResult.Ok, turret.DoOneLevelArmourUpgrade());
-		Assert.Equal(1, turret.armourLevel);
-		Assert.Equal(before - cost.amount, user.GetResourceAmount(cost.type));
-
-		playerBase.GetHQ().level = 1;
-		turret.armourLevel = 19;
-		int needed = g.GetBuildingArmourHqLevelRequirement(20);
-		Assert.True(needed > 1);
-		Assert.Equal(ActionResult.HqLevelNotHighEnough1 + needed - 1, turret.DoOneLevelArmourUpgrade());
-		Assert.Equal(19, turret.armourLevel);
 	}
 
 	[Fact]

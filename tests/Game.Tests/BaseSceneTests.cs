@@ -142,6 +142,7 @@ public class BaseSceneTests : IDisposable {
 		Assert.Equal(hq.id, Touch.GetSelectedBuildingId());
 		Assert.Same(hq, Touch.GetLastClickedBuilding());
 		Assert.Contains(TextManager.GetText("CONTEXT_INFO"), ContextButtonTexts());
+		Assert.Contains(TextManager.GetText("CONTEXT_UPGRADE"), ContextButtonTexts());
 	}
 
 	[Fact]
@@ -366,6 +367,7 @@ public class BaseSceneTests : IDisposable {
 		Host.RunSeconds(1f);
 		Program.Run("send FinishWithMedalsPopup FinishWithMedalsOkClicked");
 		Assert.False(hq.IsUpgradeUnderWork());
+		Assert.Equal(1, hq.level);
 		Assert.Equal(cost.amount / 2, G.user.GetResourceAmount(cost.type));
 
 		Base.BuildingType decorationType = Base.BuildingType.DecorationFountain;

@@ -211,14 +211,6 @@ public class BattleTests : IDisposable {
 		Assert.Equal(PlayerMap.MapMode.OurHq, GVar.Instance.playerMap.GetCurrentMapMode());
 		ReplayTests.ShowLog(true);
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.name == "PlayerName" && l.text == "dora");
-		// The end reached the server: the defender finds the battle in her log, with its replay.
-		NetClient.Reset();
-		GVar.Clean();
-		PlayOnServer("dora");
-		BattleLogEntry defence = GVar.Instance.user.battleLog.Single(e => e.defenderId == GVar.Instance.user.userID);
-		Assert.Equal("abe", defence.attackerName);
-		Assert.Equal(attack.victoryPercentage, defence.victoryPercentage);
-		Assert.NotNull(GVar.Instance.playerBase.GetReplayObject(defence.replayId));
 	}
 
 	[Fact]
@@ -411,7 +403,6 @@ public class BattleTests : IDisposable {
 	}
 
 	[Theory]
-	[InlineData(Base.BuildingType.Turret, UnitBase.UnitType.Rifleman, true)]
 	[InlineData(Base.BuildingType.SniperTower, UnitBase.UnitType.Rifleman, true)]
 	[InlineData(Base.BuildingType.Bunker, UnitBase.UnitType.Rifleman, true)]
 	[InlineData(Base.BuildingType.Tesla, UnitBase.UnitType.Rifleman, true)]

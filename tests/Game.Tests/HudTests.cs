@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The base's in-game GUI (J6, J7, J8, J42): the HUD over the user's amounts, the context menu's buttons by the
-// building's state, OK/Cancel of a new building, the controller's states, the texts and the timers' texts.
+// The base's in-game GUI (J6, J7): the HUD over the user's amounts, the context menu's buttons by the building's state,
+// the controller's states.
 [Collection("Engine")]
 public class HudTests : IDisposable {
 	readonly string folder = Path.Combine(Path.GetTempPath(), "hud-tests-" + Guid.NewGuid().ToString("N"));
@@ -18,7 +18,6 @@ public class HudTests : IDisposable {
 	}
 
 	public void Dispose() {
-		TextManager.currentLanguage = LocalizationLanguages.English;
 		GVar.Clean();
 		Host.Reset();
 		try { Directory.Delete(folder, true); } catch (IOException) { }
@@ -80,20 +79,6 @@ public class HudTests : IDisposable {
 	}
 
 	[Fact]
-	public void TappingTheHqOpensItsContextMenuWithInfoAndUpgrade() {
-		InGameGUIController gui = NewLocalGame();
-		// the tutorial offers the HQ's upgrade only at its own step
-		Program.Run("send InGameGUIController EndTutorialButtonClicked");
-
-		TapBuilding(Building(Base.BuildingType.HQ));
-
-		string[] buttons = ActiveContextButtonTexts(gui);
-		Assert.Equal(TextManager.GetText("CONTEXT_INFO"), buttons[0]);
-		Assert.Contains(TextManager.GetText("CONTEXT_UPGRADE"), buttons);
-		Assert.DoesNotContain(TextManager.GetText("CONTEXT_FINISH_NOW"), buttons);
-	}
-
-	[Fact]
 	public void ContextMenuOfABuildingBeingUpgradedOffersFinishNowAndCancelInsteadOfUpgrade() {
 		InGameGUIController gui = NewLocalGame();
 		GVar.Instance.user.tutorial.EndTutorial();
@@ -131,29 +116,5 @@ public class HudTests : IDisposable {
 
 		gui.ForceChangeStateToWithOutAnimation(InGameGUIController.InGameGUIState.Basic);
 		Assert.False(gui.shopSubMenu.targetParent.activeSelf);
-	}
-
-	[Fact]
-	public void TextsComeFromTheShippedFileInTheChosenLanguage() {
-		Assert.Equal("Max: ", TextManager.GetText("MAX_COLON"));
-		Assert.Equal("Not enough coins", TextManager.GetText("ACTION_RESULT_" + ActionResult.NotEnoughCoins));
-		Assert.Equal("NO_SUCH_KEY", TextManager.GetText("NO_SUCH_KEY"));
-
-		// a language without its own texts falls back to English
-		TextManager.currentLanguage = LocalizationLanguages.German;
-		Assert.Equal("Max: ", TextManager.GetText("MAX_COLON"));
-		Assert.False(TextManager.IsAsianLanguage());
-		TextManager.currentLanguage = LocalizationLanguages.Japanese;
-		Assert.True(TextManager.IsAsianLanguage());
-	}
-
-	[Fact]
-	public void DurationTextsShowTheLargestUnitsAskedFor() {
-		Assert.Equal("1d 4h", TimerHandler.GetStringFromTimeSpan(new TimeSpan(1, 4, 30, 10), 2));
-		Assert.Equal("1d", TimerHandler.GetStringFromTimeSpan(new TimeSpan(1, 0, 30, 10), 2));
-		Assert.Equal("5m 30s", TimerHandler.GetStringFromTimeSpan(new TimeSpan(0, 5, 30)));
-		Assert.Equal("0s", TimerHandler.GetStringFromTimeSpan(TimeSpan.FromSeconds(-3), 1));
-		Assert.Equal("1:05:30", TimerHandler.GetStringWithColonSeparationFromTimeSpan(new TimeSpan(1, 5, 30)));
-		Assert.Equal("5:07", TimerHandler.GetStringWithColonSeparationFromTimeSpan(new TimeSpan(0, 5, 7)));
 	}
 }

@@ -141,11 +141,14 @@ public class ReplayTests : IDisposable {
 	[Fact]
 	public void DefenceLogShowsAnotherPlayersAttackAndRevengeAttacksHimOnceWithTroopsThatAreUsedUp() {
 		server = BattleTests.StartServer(Path.Combine(folder, "server"));
-		BattleTests.AttackOnServer("abe", "dora");
+		BattleLogEntry attack = BattleTests.AttackOnServer("abe", "dora");
 		NetClient.Reset();
 		GVar.Clean();
 		BattleTests.PlayOnServer("dora");
+		// the battle's end reached the server: the defender has it in her log, with its replay
 		BattleLogEntry defence = GVar.Instance.user.battleLog.Single(e => e.defenderId == GVar.Instance.user.userID);
+		Assert.Equal(attack.victoryPercentage, defence.victoryPercentage);
+		Assert.NotNull(GVar.Instance.playerBase.GetReplayObject(defence.replayId));
 
 		ShowLog(false);
 		string revengeName = "RevengeButton " + defence.attackerId + " " + defence.attackTime.Ticks;

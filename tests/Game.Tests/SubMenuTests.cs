@@ -114,6 +114,7 @@ public class SubMenuTests : IDisposable {
 		BuildingBase hq = GVar.Instance.playerBase.GetHQ();
 		GameResource cost = hq.GetUpgradeCost();
 		Give(cost.type, cost.amount);
+		byte level = hq.level;
 		int before = Player.GetResourceAmount(cost.type);
 
 		upgrade.DoUpgradeButtonAction(hq, hq.buildingType, hq.level + 1);
@@ -123,20 +124,11 @@ public class SubMenuTests : IDisposable {
 		Assert.True(hq.IsUpgradeUnderWork());
 		Assert.Equal(before - cost.amount, Player.GetResourceAmount(cost.type));
 		Assert.True(hq.GetUpgradeTimeRemaining() > TimeSpan.Zero);
-	}
 
-	[Fact]
-	public void UpgradeFinishedWithMedalsRaisesTheLevelAtOnce() {
-		BuildingBase hq = GVar.Instance.playerBase.GetHQ();
-		byte level = hq.level;
-		GameResource cost = hq.GetUpgradeCost();
-		Give(cost.type, cost.amount);
-		Assert.Equal(ActionResult.OK, hq.Upgrade());
-		Give(GameResource.ResourceType.Medals, hq.GetUpgradeNowMedalsNeed());
-
-		Assert.Equal(ActionResult.OK, hq.FinishUpgradeNow());
+		// the game's clock runs past the upgrade's time
+		GVar.Instance.SetTime(GVar.Instance.timestamp.Add(hq.GetUpgradeTimeRemaining()).AddSeconds(1));
+		Host.RunSeconds(2f);
 		Assert.Equal(level + 1, hq.level);
-		Assert.False(hq.IsUpgradeUnderWork());
 	}
 
 	[Fact]
@@ -195,6 +187,13 @@ public class SubMenuTests : IDisposable {
 		reinforce.ReinforceBuildingButtonClicked();
 
 		Assert.Equal(armour + 1, hq.armourLevel);
+
+		// a level that the HQ's level does not allow yet is refused, whatever the resources
+		hq.armourLevel = 19;
+		Player.coins = Player.supplies = 100000000;
+		NextClick();
+		reinforce.ReinforceBuildingButtonClicked();
+		Assert.Equal(19, hq.armourLevel);
 	}
 
 	[Fact]
