@@ -302,7 +302,7 @@ public class BaseSceneTests : IDisposable {
 
 		Assert.True(oilWell.IsBoostActive());
 		Assert.Equal(0, G.user.allianceMoney);
-		Assert.True(ControllerHelper.buildingController.GetBuildingObject(oilWell.id).IsBuildingBoostParticleOn());
+		Assert.NotNull(Touch.GetBuildingWithId(oilWell.id).transform.Find("BuildingBoostParticle(Clone)"));
 	}
 
 	// Short of alliance money, OK on the boost's confirmation turns it into the offer of the money for medals, which stays

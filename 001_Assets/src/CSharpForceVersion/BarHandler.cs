@@ -8,7 +8,6 @@ public class BarHandler : MonoBehaviour
 {
 	public UISprite healthSprite;
 	public UISprite reinforcementSprite;
-	public UISprite backgroundSprite;
 	public int fullWidth = 100;
 	public Vector3 offset = new Vector3(0f, 2f, 0f);
 	public Color healingColor = Color.green;

@@ -34,9 +34,4 @@ public class BuildingBubbleHandler : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 	}
-
-	public BuildingBase GetBuilding()
-	{
-		return building;
-	}
 }

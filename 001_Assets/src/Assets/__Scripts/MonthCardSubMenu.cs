@@ -5,13 +5,4 @@ using UnityEngine;
 /// </summary>
 public class MonthCardSubMenu : SubMenuBase
 {
-	public void BuyMonthCardButtonClicked()
-	{
-		IAPAgent.PurchaseVip();
-	}
-
-	public void CloseMonthCardButtonClicked()
-	{
-		parentScript.ChangeStateTo(InGameGUIController.InGameGUIState.Basic);
-	}
 }

@@ -21,10 +21,4 @@ public class NoActionTips : SubMenuBase
 	{
 		parentScript.ChangeStateTo(InGameGUIController.InGameGUIState.Basic);
 	}
-
-	public void DontShowAgainClicked()
-	{
-		PlayerPrefs.SetInt(PlayerPrefsKeys.ShowNoActionTip, 1);
-		CloseNoActionTipsClicked();
-	}
 }

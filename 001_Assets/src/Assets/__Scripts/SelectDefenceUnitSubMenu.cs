@@ -13,11 +13,6 @@ public class SelectDefenceUnitSubMenu : SubMenuBase
 		parentScript.HideContextMenu(true);
 	}
 
-	public BuildingBase GetReserveBuilding()
-	{
-		return reserveBuilding;
-	}
-
 	public void SelectDefenceUnitCloseButtonClicked()
 	{
 		reserveBuilding = null;

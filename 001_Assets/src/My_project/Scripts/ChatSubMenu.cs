@@ -260,12 +260,6 @@ public class ChatSubMenu : SubMenuBase
 		HidePlayerContextMenu();
 	}
 
-	public void CloseChatClicked()
-	{
-		HidePlayerContextMenu();
-		parentScript.HideChatMenu(true);
-	}
-
 	#endregion
 
 	#region Context menu

@@ -427,11 +427,6 @@ public class Replay : MonoBehaviour
 		return fixedUpdateFrameCounter;
 	}
 
-	public bool IsPlaying()
-	{
-		return isPlaying;
-	}
-
 	public bool IsReplayOk()
 	{
 		return isReplayOk;

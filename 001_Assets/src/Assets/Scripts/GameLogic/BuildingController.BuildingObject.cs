@@ -466,10 +466,6 @@ public partial class BuildingController : MonoBehaviour {
 			battleRandom = new BattleRandom (seed);
 		}
 
-		public bool IsBuildingResurrectionActive() {
-			return isBuildingResurrectionActive;
-		}
-
 		// The Reserve shows the kind of troop that it keeps.
 		public void SetTroopToBuilding() {
 			if (part_Troop == null || buildingBase.buildingType != Base.BuildingType.Reserve) {
@@ -500,10 +496,6 @@ public partial class BuildingController : MonoBehaviour {
 			if (currentMap != null) {
 				buildingBorderAreaCache = currentMap.GetBuildingBorderAreaForCache (buildingBase.id);
 			}
-		}
-
-		public BasicTypes.Vector3[] GetBuildingBorderAreaCache() {
-			return buildingBorderAreaCache;
 		}
 
 		// The ground under a reinforced building shows its armour level: the armour grounds follow the terrain rows of the
@@ -541,10 +533,6 @@ public partial class BuildingController : MonoBehaviour {
 				Destroy (buildingBoostParticle);
 				buildingBoostParticle = null;
 			}
-		}
-
-		public bool IsBuildingBoostParticleOn() {
-			return isBuildingBoostParticleOn;
 		}
 		#endregion
 

@@ -151,11 +151,6 @@ public class TutorialSubMenu : SubMenuBase
 			ForceHideAdditionalInfoPopup();
 		}
 	}
-	
-	public void AdditionalInfoPopupClicked()
-	{
-		ForceHideAdditionalInfoPopup();
-	}
 	#endregion Additional tips
 	
 	public void ShowNoBoardMessagesInBoard(bool show)

@@ -65,10 +65,6 @@ public class SaveSystem
         return saveFilename + "_" + saveSlotNumber;
     }
 
-    public void Save() {
-        Save(false);
-    }
-
     public void Save(Boolean isEnemy) {
         if (BuildHelper.isReleaseMode) {
             return;

@@ -142,11 +142,6 @@ public class Sprite3dAnimated : MonoBehaviour
 		return true;
 	}
 
-	public string GetCurrentAnimation()
-	{
-		return currentAnimation;
-	}
-
 	// (re)starts playing from the frame it is at: a looping animation goes on where it was
 	public void Activate()
 	{

@@ -96,13 +96,6 @@ public class AchievementAgent
 		}
 	}
 
-	public int GetEnemyCounter(AchievementType at)
-	{
-		int current;
-		enemyCounters.TryGetValue(at, out current);
-		return current;
-	}
-
 	/// <summary>
 	/// Claims the current level of the achievement: gives its medals and experience to the player.
 	/// </summary>

@@ -25,11 +25,6 @@ public class SpItemSubMenu : SubMenuBase
 		itemType = type;
 	}
 
-	public SpItemType GetItemType()
-	{
-		return itemType;
-	}
-
 	public void Popup()
 	{
 		parentScript.ChangeStateTo(InGameGUIController.InGameGUIState.SpItemUse);
