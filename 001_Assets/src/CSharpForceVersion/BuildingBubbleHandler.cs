@@ -12,11 +12,7 @@ public class BuildingBubbleHandler : MonoBehaviour
 	public void Init(BuildingBase bb)
 	{
 		building = bb;
-		UILabel label = transform.Find("Label") != null ? transform.Find("Label").GetComponent<UILabel>() : null;
-		if (label != null)
-		{
-			label.text = TextManager.GetText("BUBBLE_" + bb.buildingType);
-		}
+		transform.Find("Label").GetComponent<UILabel>().text = TextManager.GetText("BUBBLE_" + bb.buildingType);
 	}
 
 	public void SetNewTarget(Vector3 target)

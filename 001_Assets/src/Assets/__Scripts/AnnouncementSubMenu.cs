@@ -10,7 +10,7 @@ public class AnnouncementSubMenu : SubMenuBase
 	protected override void PopulateSubMenu()
 	{
 		AnnouncementsMessage announcements = ServerGUIBridge.announcementsMessage;
-		if (topicLabel != null && announcements != null && announcements.mainTopics != null && announcements.mainTopics.Length > 0)
+		if (announcements != null && announcements.mainTopics != null && announcements.mainTopics.Length > 0)
 		{
 			topicLabel.text = announcements.mainTopics[0];
 		}

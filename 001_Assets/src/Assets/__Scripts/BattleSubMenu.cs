@@ -25,38 +25,17 @@ public class BattleSubMenu : SubMenuBase
 	void Update()
 	{
 		BattleController battleController = GVar.Instance.battleController;
-		if (battleTimer != null)
-		{
-			battleTimer.text = TimerHandler.GetStringWithColonSeparationFromTimeSpan(TimeSpan.FromSeconds(Mathf.CeilToInt(battleController.GetRemainingBattleTime())));
-		}
-		if (overallDamageValue != null)
-		{
-			overallDamageValue.text = battleController.GetBuildingsDestroyedPercentageInt() + "%";
-		}
-		if (coinsStolen != null)
-		{
-			coinsStolen.text = StringHelper.GetSpaceToResourceAmount(battleController.coinsGivenToPlayerPlusOverflow);
-		}
-		if (suppliesStolen != null)
-		{
-			suppliesStolen.text = StringHelper.GetSpaceToResourceAmount(battleController.suppliesGivenToPlayerPlusOverflow);
-		}
-		if (coinsAvailable != null)
-		{
-			coinsAvailable.text = StringHelper.GetSpaceToResourceAmount(battleController.GetTotalPossibleCoinsAmount() - battleController.coinsGivenToPlayerPlusOverflow);
-		}
-		if (suppliesAvailable != null)
-		{
-			suppliesAvailable.text = StringHelper.GetSpaceToResourceAmount(battleController.GetTotalPossibleSuppliesAmount() - battleController.suppliesGivenToPlayerPlusOverflow);
-		}
+		battleTimer.text = TimerHandler.GetStringWithColonSeparationFromTimeSpan(TimeSpan.FromSeconds(Mathf.CeilToInt(battleController.GetRemainingBattleTime())));
+		overallDamageValue.text = battleController.GetBuildingsDestroyedPercentageInt() + "%";
+		coinsStolen.text = StringHelper.GetSpaceToResourceAmount(battleController.coinsGivenToPlayerPlusOverflow);
+		suppliesStolen.text = StringHelper.GetSpaceToResourceAmount(battleController.suppliesGivenToPlayerPlusOverflow);
+		coinsAvailable.text = StringHelper.GetSpaceToResourceAmount(battleController.GetTotalPossibleCoinsAmount() - battleController.coinsGivenToPlayerPlusOverflow);
+		suppliesAvailable.text = StringHelper.GetSpaceToResourceAmount(battleController.GetTotalPossibleSuppliesAmount() - battleController.suppliesGivenToPlayerPlusOverflow);
 
-		if (battleEnd != null && battleController.currentBattleState == BattleController.BattleState.Ended && !battleEnd.activeSelf)
+		if (battleController.currentBattleState == BattleController.BattleState.Ended && !battleEnd.activeSelf)
 		{
 			battleEnd.SetActive(true);
-			if (battleEndResult != null)
-			{
-				battleEndResult.text = TextManager.GetText(battleController.GetBuildingsDestroyedAsBullets() > 0 ? "YOU_WON" : "YOU_LOST");
-			}
+			battleEndResult.text = TextManager.GetText(battleController.GetBuildingsDestroyedAsBullets() > 0 ? "YOU_WON" : "YOU_LOST");
 		}
 	}
 	#endregion
@@ -64,10 +43,7 @@ public class BattleSubMenu : SubMenuBase
 	public override void Init()
 	{
 		base.Init();
-		if (battleEnd != null)
-		{
-			battleEnd.SetActive(false);
-		}
+		battleEnd.SetActive(false);
 	}
 
 	#region callbacks

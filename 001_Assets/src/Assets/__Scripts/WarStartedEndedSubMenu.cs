@@ -17,10 +17,7 @@ public class WarStartedEndedSubMenu : SubMenuBase
 
 	protected override void PopulateSubMenu()
 	{
-		if (topicLabel != null)
-		{
-			topicLabel.text = isWarStartedMode ? TextManager.GetText("WAR_STARTED") : TextManager.GetText("WAR_ENDED");
-		}
+		topicLabel.text = isWarStartedMode ? TextManager.GetText("WAR_STARTED") : TextManager.GetText("WAR_ENDED");
 	}
 
 	public void CloseWarStartedEnded()

@@ -124,11 +124,6 @@ public class ShopSubMenu : SubMenuBase
 
 	private void PopulateBuildingList(ShopCategories category)
 	{
-		if (clonableBuildingItem == null || categoryLists == null || (int)category >= categoryLists.Length || categoryLists[(int)category] == null)
-		{
-			return;
-		}
-
 		GameObject list = categoryLists[(int)category];
 		for (int i = list.transform.childCount - 1; i >= 0; i--)
 		{
@@ -142,21 +137,9 @@ public class ShopSubMenu : SubMenuBase
 			item.name = buildingType.ToString();
 			item.SetActive(true);
 
-			UILabel nameLabel = item.transform.Find("Label - Name") != null ? item.transform.Find("Label - Name").GetComponent<UILabel>() : null;
-			if (nameLabel != null)
-			{
-				nameLabel.text = LocalizationHelper.GetLocalizedBuildingType(buildingType);
-			}
-			UILabel amountLabel = item.transform.Find("Label - Amount") != null ? item.transform.Find("Label - Amount").GetComponent<UILabel>() : null;
-			if (amountLabel != null)
-			{
-				amountLabel.text = GVar.Instance.playerBase.CountBuildingsOfType(buildingType) + "/" + GVar.Instance.GetBuildingMaxAmountInHqLevel(buildingType, hqLevel);
-			}
-			UILabel costLabel = item.transform.Find("Label - Cost") != null ? item.transform.Find("Label - Cost").GetComponent<UILabel>() : null;
-			if (costLabel != null)
-			{
-				costLabel.text = GVar.Instance.GetBuildingBuildCost(buildingType).ToString();
-			}
+			item.transform.Find("Label - Name").GetComponent<UILabel>().text = LocalizationHelper.GetLocalizedBuildingType(buildingType);
+			item.transform.Find("Label - Amount").GetComponent<UILabel>().text = GVar.Instance.playerBase.CountBuildingsOfType(buildingType) + "/" + GVar.Instance.GetBuildingMaxAmountInHqLevel(buildingType, hqLevel);
+			item.transform.Find("Label - Cost").GetComponent<UILabel>().text = GVar.Instance.GetBuildingBuildCost(buildingType).ToString();
 		}
 	}
 
@@ -242,20 +225,10 @@ public class ShopSubMenu : SubMenuBase
 
 	private void ShowCategoryLists(bool showCurrent)
 	{
-		if (categoriesParent != null)
-		{
-			categoriesParent.SetActive(!showCurrent);
-		}
-		if (categoryLists == null)
-		{
-			return;
-		}
+		categoriesParent.SetActive(!showCurrent);
 		for (int i = 0; i < categoryLists.Length; i++)
 		{
-			if (categoryLists[i] != null)
-			{
-				categoryLists[i].SetActive(showCurrent && i == (int)currentCategory);
-			}
+			categoryLists[i].SetActive(showCurrent && i == (int)currentCategory);
 		}
 	}
 }

@@ -32,10 +32,6 @@ public class SpItemSubMenu : SubMenuBase
 
 	protected override void PopulateSubMenu()
 	{
-		if (topicLabel == null)
-		{
-			return;
-		}
 		switch (itemType)
 		{
 		case SpItemType.GoldUp:
