@@ -25,11 +25,6 @@ public class SpItemSubMenu : SubMenuBase
 		itemType = type;
 	}
 
-	public SpItemType GetItemType()
-	{
-		return itemType;
-	}
-
 	public void Popup()
 	{
 		parentScript.ChangeStateTo(InGameGUIController.InGameGUIState.SpItemUse);
@@ -37,10 +32,6 @@ public class SpItemSubMenu : SubMenuBase
 
 	protected override void PopulateSubMenu()
 	{
-		if (topicLabel == null)
-		{
-			return;
-		}
 		switch (itemType)
 		{
 		case SpItemType.GoldUp:
