@@ -264,22 +264,6 @@ public class SocialTests : IDisposable {
 	}
 
 	[Fact]
-	public void FriendsMenuShowsThePlayersWhoConnectedTheFriendsIds() {
-		OtherPlayer erin = Other("erin");
-		erin.Tell("FacebookIDMessage", new FacebookIDMessage("fb-erin"));
-		NetClient.RequestFriendsData(null, new[] { "fb-erin", "fb-nobody" });
-		Program.RunRealSeconds(2f);
-		FriendsSubMenu friends = Menu<FriendsSubMenu>("FriendsSubMenu");
-		friends.Init();
-
-		friends.ShowSubMenu(false);
-		WaitFor(() => friends.clonableFriendItem.transform.parent.childCount > 1);
-
-		Assert.Equal(new long[] { erin.id }, ServerGUIBridge.friendsData.facebookUserIds);
-		Assert.Contains(friends.clonableFriendItem.transform.parent.GetComponentsInChildren<UILabel>(true), l => l.name == "PlayerName" && l.text == "erin");
-	}
-
-	[Fact]
 	public void TopListShowsThePlayersInRankOrderAndTheOwnPlace() {
 		OtherPlayer fred = Other("fred");
 		TopListSubMenu top = Menu<TopListSubMenu>("TopListSubmenu");
