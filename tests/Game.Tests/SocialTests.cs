@@ -414,12 +414,12 @@ public class SocialTests : IDisposable {
 		CreateAllianceInTheMenu("Red Hand");
 		long hand = Player.allianceId;
 		for (int i = 1; i <= 4; i++)
-			JoinAs("hand" + i, hand);
+			Other("hand" + i).Tell("JoinAlliance", new JoinAllianceAction(hand, DateTime.UtcNow));
 		PlayOnServerAgain("carl");
 		CreateAllianceInTheMenu("Iron Wolves");
 		long wolves = Player.allianceId;
 		for (int i = 1; i <= 3; i++)
-			JoinAs("wolf" + i, wolves);
+			Other("wolf" + i).Tell("JoinAlliance", new JoinAllianceAction(wolves, DateTime.UtcNow));
 		JoinAs("alice", wolves);
 
 		// alice attacks a member of the other alliance and destroys at least half of the base; the battle's end waits
