@@ -191,6 +191,7 @@ public class ReplayTests : IDisposable {
 		GVar.Clean();
 		BattleTests.PlayOnServer("dora");
 		Assert.True(GVar.Instance.playerBase.unitSlots[0].IsEmpty());
+		Assert.Empty(GVar.Instance.playerBase.baseUnits);
 		ShowLog(false);
 		Assert.Null(GameObject.Find(revengeName));
 	}

@@ -1443,7 +1443,8 @@ public class Base
 	}
 
 	/// <summary>
-	/// The battle's end: the troops sent to it are used up, their slots empty (the request slot's until the next request).
+	/// The battle's end: the troops sent to it are used up, gone from the base and their slots empty (the request slot's
+	/// until the next request).
 	/// </summary>
 	public void EmptyDeployedUnitSlots()
 	{
@@ -1451,6 +1452,7 @@ public class Base
 		{
 			if (unitSlots[i].isDeployed)
 			{
+				baseUnits.RemoveAll(u => unitSlots[i].ids.Contains(u.id));
 				unitSlots[i].Empty();
 			}
 		}
