@@ -49,12 +49,14 @@ public class BattleSubMenu : SubMenuBase
 	#region callbacks
 	/// <summary>
 	/// A unit slot's card ("UnitSlot N"): the slot is selected, a second click soon after selects every slot of its unit type.
-	/// The next tap on the map deploys the slot there, or gives its units their target.
+	/// The next tap on the map deploys the slot there, or gives its units their target. While the enemy's base is loading
+	/// (the battle's recording not started yet) no slot is taken.
 	/// </summary>
 	public void UnitSlotButtonClicked(GameObject caller)
 	{
 		int slot = GetNumberFromName(caller);
-		if (slot < 1 || ControllerHelper.touchClicker == null || GVar.Instance.battleController.currentBattleState == BattleController.BattleState.Ended)
+		if (slot < 1 || ControllerHelper.touchClicker == null || GVar.Instance.battleController.currentBattleState == BattleController.BattleState.Ended
+			|| ControllerHelper.replay.GetRecordingReplayObject() == null)
 		{
 			return;
 		}
