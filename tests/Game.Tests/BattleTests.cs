@@ -31,6 +31,16 @@ static class BattleSetup {
 		attacker.cardSlots.Insert(0, slot);
 	}
 
+	// A new local game from the start menu, past the tutorial, against an enemy base of its own.
+	public static void NewLocalGameAgainstTheLocalEnemy() {
+		Host.LoadScene(Scenes.StartMenu);
+		Host.RunFrames(1);
+		Program.Run("click New local game");
+		Host.RunSeconds(1f);
+		Program.Run("send InGameGUIController EndTutorialButtonClicked");
+		LocalEnemy();
+	}
+
 	// An enemy base of its own (no server): an HQ, a vault and a supply depot; the enemy's stored resources.
 	public static void LocalEnemy() {
 		GVar.Instance.loadFromNet = false;
@@ -294,12 +304,7 @@ public class BattleTests : IDisposable {
 
 	[Fact]
 	public void ACampaignClickRefusedForWantOfTroopsLeavesFindMatchToPlayAMatch() {
-		Host.LoadScene(Scenes.StartMenu);
-		Host.RunFrames(1);
-		Program.Run("click New local game");
-		Host.RunSeconds(1f);
-		Program.Run("send InGameGUIController EndTutorialButtonClicked");
-		BattleSetup.LocalEnemy();
+		BattleSetup.NewLocalGameAgainstTheLocalEnemy();
 		Program.Run("send battleButton OnClick");
 
 		// no troops: the campaign's button is refused
@@ -424,12 +429,7 @@ public class BattleTests : IDisposable {
 	// A defence of the local enemy base below its HQ; troops of a type in the first slot deployed a few blocks from it
 	// through the HUD's attack button, the find-match menu and the battle menu; the troops after some seconds.
 	static System.Collections.Generic.List<PeopleController.UnitObject> FightBesideADefence(Base.BuildingType defence, UnitBase.UnitType unitType) {
-		Host.LoadScene(Scenes.StartMenu);
-		Host.RunFrames(1);
-		Program.Run("click New local game");
-		Host.RunSeconds(1f);
-		Program.Run("send InGameGUIController EndTutorialButtonClicked");
-		BattleSetup.LocalEnemy();
+		BattleSetup.NewLocalGameAgainstTheLocalEnemy();
 		GVar.Instance.enemyBase.AddBuildingImmediately(defence);
 		GVar.Instance.enemyBase.SetBuildingPos(GVar.Instance.enemyBase.GetIdOfLatestAddedBuilding(), new Vector2i(46, 38));
 		BattleSetup.GiveTroops(GVar.Instance.playerBase, unitType, 4);

@@ -32,12 +32,7 @@ public class ReplayTests : IDisposable {
 
 	// In one's new local game, a battle of four riflemen against the local enemy's HQ, ended by retreat after some seconds.
 	static BattleLogEntry FightLocalBattle(float seconds) {
-		Host.LoadScene(Scenes.StartMenu);
-		Host.RunFrames(1);
-		Program.Run("click New local game");
-		Host.RunSeconds(1f);
-		Program.Run("send InGameGUIController EndTutorialButtonClicked");
-		BattleSetup.LocalEnemy();
+		BattleSetup.NewLocalGameAgainstTheLocalEnemy();
 		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 4);
 		// the HUD's attack button, then the find-match menu's button
 		Program.Run("send battleButton OnClick");
