@@ -182,6 +182,22 @@ public class ProgressTests : IDisposable {
 		Assert.Empty(GVar.Instance.user.bagItems);
 	}
 
+	// The developer menu's "Show FB like": the popup tells the like's medals; its close button goes back to the base.
+	[Fact]
+	public void TheFacebookLikePopupShowsItsRewardAndCloses() {
+		NewLocalGame();
+		Program.Run("send InGameGUIController DebugButtonClicked");
+		Host.RunFrames(1);
+		Program.Run("click Show FB like");
+		Host.RunSeconds(1f);
+
+		Assert.Equal(string.Format(TextManager.GetText("FACEBOOK_LIKE_DESCRIPTION"), GVar.Instance.likeUsInFacebookRewardMedals),
+			GameObject.Find("FacebookLikeText").GetComponent<UILabel>().text);
+		Assert.Equal(1, GVar.Instance.user.howManyTimesFacebookLikeHasBeenShown);
+		Program.Run("send \"Button - FacebookLikeClose\" OnClick");
+		Assert.Equal(InGameGUIController.InGameGUIState.Basic, Gui.GetCurrentState());
+	}
+
 	[Fact]
 	public void TheTutorialRunsItsStepsFromANewGameAndCanBeEnded() {
 		NewLocalGame();

@@ -136,6 +136,12 @@ public partial class InGameGUIController : MonoBehaviour
 				this.friendsSubMenu.HideSubMenu(withAnimation);
 			}
 			break;
+		case InGameGUIController.InGameGUIState.FacebookLike:
+			if (this.facebookLikeSubMenu != null)
+			{
+				this.facebookLikeSubMenu.HideSubMenu(withAnimation);
+			}
+			break;
 		case InGameGUIController.InGameGUIState.TutorialFakeBattle:
 			break;
 		case InGameGUIController.InGameGUIState.Replay:
@@ -382,6 +388,10 @@ public partial class InGameGUIController : MonoBehaviour
 			break;
 		case InGameGUIController.InGameGUIState.Friends:
 			this.friendsSubMenu.ShowSubMenu(withAnimation);
+			this.ShowBlackVeil(withAnimation, false, default(Color));
+			break;
+		case InGameGUIController.InGameGUIState.FacebookLike:
+			this.facebookLikeSubMenu.ShowSubMenu(withAnimation);
 			this.ShowBlackVeil(withAnimation, false, default(Color));
 			break;
 		case InGameGUIController.InGameGUIState.TutorialFakeBattle:

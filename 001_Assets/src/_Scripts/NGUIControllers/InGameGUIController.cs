@@ -170,6 +170,10 @@ public partial class InGameGUIController : MonoBehaviour
 		{
 			friendsSubMenu.Init();
 		}
+		if (facebookLikeSubMenu != null)
+		{
+			facebookLikeSubMenu.Init();
+		}
 		
 		if (blackVeilParent != null)
 		{

@@ -255,6 +255,7 @@ public partial class InGameGUIController : MonoBehaviour
 	public WarStartedEndedSubMenu warStartedEndedSubMenu;
 	public SettingsSubMenu settingsSubMenu;
 	public FriendsSubMenu friendsSubMenu;
+	public FacebookLikeSubMenu facebookLikeSubMenu;
 	public ReplaySubMenu replaySubMenu;
 	public CreditsSubMenu creditsSubMenu;
 	public RankTimerSubMenu rankTimerSubMenu;
