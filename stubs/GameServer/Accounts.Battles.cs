@@ -160,12 +160,15 @@ public static partial class Accounts
 		Console.WriteLine("Mission " + battle.levelName + " of " + battle.attacker.name + ": " + result[2] + "%");
 	}
 
-	// The troops sent to the battle are used up, as at the battle's end in the attacker's game (BattleController.EndBattle).
+	// The troops sent to the battle are used up, as at the battle's end in the attacker's game (BattleController.EndBattle),
+	// and the battle cards used leave their slots (developed by the battle's start), as in the battle (BattleSubMenu.BattleCardButtonClicked).
 	static void UseDeployedSlots(GVar g, Battle battle)
 	{
 		foreach (int slot in battle.deployedSlots)
 			g.playerBase.SetUnitSlotDeployed(slot);
 		g.playerBase.EmptyDeployedUnitSlots();
+		foreach (int cardType in battle.usedCards)
+			g.playerBase.cardSlots.Find(s => s.cardType == (BattleCardBase.CardType)cardType && s.completionTime <= battle.startTime).Empty();
 	}
 
 	// A load of the player who attacked one is one's revenge (AttackDefenceLogSubMenu.RevengeButtonClicked): that attack

@@ -22,6 +22,8 @@ public class Battle
 	public Dictionary<int, int> teslaChargesLeft = new Dictionary<int, int>();
 	// The attacker's unit slots sent to the battle (DeployUnitAction): used up at its end.
 	public List<int> deployedSlots = new List<int>();
+	// The attacker's battle cards used (BattleSubMenu: "BattleCardUsed", the card's type): their slots are emptied at its end.
+	public List<int> usedCards = new List<int>();
 	// The seed of the blueprints that the attacker may find (sent with the enemy's base as "BlueprintRandomSeed"): the
 	// same rolls over the destroyed buildings in their order give the same blueprints.
 	public int blueprintSeed = BattleRandom.NewRandomSeed();

@@ -249,6 +249,8 @@ public class Session
 						battle.explodedMines.Add(command.parameter);
 					else if (command.name == "BuildingDestroyed" && battle != null)
 						battle.destroyedBuildings.Add(command.parameter);
+					else if (command.name == "BattleCardUsed" && battle != null)
+						battle.usedCards.Add(command.parameter);
 					else if (account == null || !(Accounts.HandleEditorCommand(account, command) || Accounts.HandleBaseCommand(account, command)
 						|| Accounts.HandleProgressCommand(account, command)))
 						Social.HandleCommand(account, command, names, datas);

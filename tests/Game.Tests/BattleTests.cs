@@ -23,14 +23,6 @@ static class BattleSetup {
 		}
 	}
 
-	// A battle card developed, in the attacker's first card slot.
-	public static void GiveCard(Base attacker, BattleCardBase.CardType cardType) {
-		Base.CardSlot slot = new Base.CardSlot();
-		slot.cardType = cardType;
-		slot.isCardCompleted = true;
-		attacker.cardSlots.Insert(0, slot);
-	}
-
 	// A new local game from the start menu, past the tutorial, against an enemy base of its own.
 	public static void NewLocalGameAgainstTheLocalEnemy() {
 		Host.LoadScene(Scenes.StartMenu);
@@ -129,7 +121,7 @@ public class BattleTests : IDisposable {
 		GVar.Clean();
 		PlayOnServer(attacker);
 		BattleSetup.GiveTroops(GVar.Instance.playerBase, UnitBase.UnitType.Rifleman, 6);
-		BattleSetup.GiveCard(GVar.Instance.playerBase, BattleCardBase.CardType.EMP);
+		DevelopCard(BattleCardBase.CardType.EMP);
 
 		// the HUD's attack button (hidden by the tutorial), then the find-match menu's button
 		Program.Run("send InGameGUIController EndTutorialButtonClicked");
@@ -164,6 +156,26 @@ public class BattleTests : IDisposable {
 		// the server's receipt of the end comes once the end is kept
 		WaitForReceipts();
 		return GVar.Instance.user.battleLog.Last();
+	}
+
+	// A battle card developed in a technology center beside the HQ (raised to the level that allows it), each finished with
+	// medals, as the server keeps them.
+	static void DevelopCard(BattleCardBase.CardType card) {
+		GVar.Instance.user.coins = GVar.Instance.user.supplies = 100000;
+		GVar.Instance.user.medals = 10000;
+		BuildingBase hq = GVar.Instance.playerBase.GetHQ();
+		while (GVar.Instance.GetBuildingMaxAmountInHqLevel(Base.BuildingType.TechnologyCenter, hq.level) == 0) {
+			Assert.Equal(ActionResult.Ok, hq.Upgrade());
+			Assert.Equal(ActionResult.Ok, hq.FinishUpgradeNow());
+		}
+		BuildBesideTheHq(Base.BuildingType.TechnologyCenter);
+		Assert.Equal(ActionResult.Ok, GVar.Instance.playerBase.GetLatestAddedBuilding().FinishBuildingNow());
+		ControllerHelper.inGameGUIController.ChangeStateTo(InGameGUIController.InGameGUIState.Develop);
+		Host.RunFrames(2);
+		GameObject.Find("TechCenterSubMenu").GetComponent<TechCenterSubMenu>().DoDevelopmentButtonAction(card);
+		Assert.True(GVar.Instance.playerBase.FinishDevelopments());
+		ControllerHelper.inGameGUIController.ChangeStateTo(InGameGUIController.InGameGUIState.Basic);
+		WaitForReceipts();
 	}
 
 	// What the shop does for a new building: placed on the free blocks nearest the HQ, then OK (sent to the server).
@@ -221,6 +233,11 @@ public class BattleTests : IDisposable {
 		Assert.Equal(PlayerMap.MapMode.OurHq, GVar.Instance.playerMap.GetCurrentMapMode());
 		ReplayTests.ShowLog(true);
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.name == "PlayerName" && l.text == "dora");
+		// the card used is gone from the server's save too
+		NetClient.Reset();
+		GVar.Clean();
+		PlayOnServer("abe");
+		Assert.DoesNotContain(GVar.Instance.playerBase.cardSlots, s => s.cardType == BattleCardBase.CardType.EMP);
 	}
 
 	[Fact]
