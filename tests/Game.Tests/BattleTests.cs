@@ -159,7 +159,7 @@ public class BattleTests : IDisposable {
 	}
 
 	// A battle card developed in a technology center beside the HQ (raised to the level that allows it), each finished with
-	// medals, as the server keeps them.
+	// medals, as the server keeps them (its messages come before the battle's).
 	static void DevelopCard(BattleCardBase.CardType card) {
 		GVar.Instance.user.coins = GVar.Instance.user.supplies = 100000;
 		GVar.Instance.user.medals = 10000;
@@ -175,7 +175,6 @@ public class BattleTests : IDisposable {
 		GameObject.Find("TechCenterSubMenu").GetComponent<TechCenterSubMenu>().DoDevelopmentButtonAction(card);
 		Assert.True(GVar.Instance.playerBase.FinishDevelopments());
 		ControllerHelper.inGameGUIController.ChangeStateTo(InGameGUIController.InGameGUIState.Basic);
-		WaitForReceipts();
 	}
 
 	// What the shop does for a new building: placed on the free blocks nearest the HQ, then OK (sent to the server).
