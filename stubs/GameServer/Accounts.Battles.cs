@@ -161,7 +161,8 @@ public static partial class Accounts
 	}
 
 	// The troops sent to the battle are used up, as at the battle's end in the attacker's game (BattleController.EndBattle),
-	// and the battle cards used leave their slots (developed by the battle's start), as in the battle (BattleSubMenu.BattleCardButtonClicked).
+	// and the battle cards used leave their slots (developed by the battle's start), as in the battle
+	// (BattleSubMenu.BattleCardButtonClicked).
 	static void UseDeployedSlots(GVar g, Battle battle)
 	{
 		foreach (int slot in battle.deployedSlots)
