@@ -240,6 +240,7 @@ public class LevelUpSubMenu : SubMenuBase
 			numberx1.spriteName = SpriteNameHelper.GetCasualNumberSprite(newNumber/10);
 			numberx1.MakePixelPerfect();
 			numberx1.transform.localScale = prevScale;
+			numberx1.transform.localPosition = new Vector3(0, numberx1.transform.localPosition.y,0);
 			number1y.spriteName = SpriteNameHelper.GetCasualNumberSprite(newNumber%10);
 			number1y.pivot = UIWidget.Pivot.Left;
 			number1y.transform.localPosition = new Vector3(0, number1y.transform.localPosition.y,0);
