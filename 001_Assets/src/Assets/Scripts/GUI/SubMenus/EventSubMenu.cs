@@ -51,6 +51,7 @@ public class EventSubMenu : SubMenuBase
 
     void Update()
     {
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.V))
         {
             GVar.Instance.user.addBagItem(BagManager.BagItemType.Unit_Jetpack, 2);
@@ -69,6 +70,7 @@ public class EventSubMenu : SubMenuBase
             GVar.Instance.user.addBagItem(BagManager.BagItemType.Card_ArtilleryStrike, 2);
             GVar.Instance.NeedToPopUpBuyChariotGift = true;
         }
+#endif
 
 		//需要保存七日奖励状态
 		if (canSaveSevenState)
@@ -196,7 +198,7 @@ public class EventSubMenu : SubMenuBase
         //活动2.金额翻倍赠送道具
         if (!PaySDK.isPromotionEnable(PaySDK.Promotion.RechargeDouble))
         {
-            targetParent.transform.Find("Panel - EvnetRechage").gameObject.SetActive(false);
+            targetParent.transform.Find("Panel - RechangeDouble").gameObject.SetActive(false);
         }
         else
         {
@@ -917,23 +919,23 @@ public class EventSubMenu : SubMenuBase
                 break;
             case "120元":
                 PaySDK.setRewardState(120);
-                GVar.Instance.user.addBagItem(BagManager.BagItemType.Res_Supplies_2k, 1);
-                GVar.Instance.user.addBagItem(BagManager.BagItemType.Res_Coins_2k, 1);
+                GVar.Instance.user.addBagItem(BagManager.BagItemType.Res_Supplies_10k, 2);
+                GVar.Instance.user.addBagItem(BagManager.BagItemType.Res_Coins_10k, 2);
                 GVar.Instance.user.addBagItem(BagManager.BagItemType.SupplieSpeed_2h_2, 3);
                 GVar.Instance.user.addBagItem(BagManager.BagItemType.CoinsSpeed_2h_2, 3);
                 break;
             case "300元":
                 PaySDK.setRewardState(300);
-                GVar.Instance.user.addBagItem(BagManager.BagItemType.Res_Supplies_2k, 2);
-                GVar.Instance.user.addBagItem(BagManager.BagItemType.Res_Coins_2k, 2);
+                GVar.Instance.user.addBagItem(BagManager.BagItemType.Res_Supplies_20k, 2);
+                GVar.Instance.user.addBagItem(BagManager.BagItemType.Res_Coins_20k, 2);
                 GVar.Instance.user.addBagItem(BagManager.BagItemType.SupplieSpeed_6h_2, 3);
                 GVar.Instance.user.addBagItem(BagManager.BagItemType.CoinsSpeed_6h_2, 3);
                 break;
             case "600元":
                 PaySDK.setRewardState(600);
-                GVar.Instance.user.addBagItem(BagManager.BagItemType.Res_Supplies_5k, 3);
-                GVar.Instance.user.addBagItem(BagManager.BagItemType.Res_Coins_5k, 3);
-                GVar.Instance.user.addBagItem(BagManager.BagItemType.SupplieSpeed_1d_2, 1);
+                GVar.Instance.user.addBagItem(BagManager.BagItemType.Res_Supplies_50k, 3);
+                GVar.Instance.user.addBagItem(BagManager.BagItemType.Res_Coins_50k, 3);
+                GVar.Instance.user.addBagItem(BagManager.BagItemType.SupplieSpeed_1d_2, 3);
                 GVar.Instance.user.addBagItem(BagManager.BagItemType.CoinsSpeed_1d_2, 1);
                 break;
             default:
