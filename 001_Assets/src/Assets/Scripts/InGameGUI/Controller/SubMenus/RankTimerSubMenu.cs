@@ -291,6 +291,33 @@ public class RankTimerSubMenu : SubMenuBase
                     newColor.a = 1;
                     currentLabel.color = newColor;
                 }
+                else
+                {
+                    UITexture currentTexture = currentRankLabel.transform.parent.GetChild(i).GetComponent<UITexture>();
+                    if (currentTexture != null)
+                    {
+                        Destroy(currentRankLabel.transform.parent.GetChild(i).GetComponent<TweenAlpha>());
+                        newColor = currentTexture.color;
+                        newColor.a = 1;
+                        currentTexture.color = newColor;
+                    }
+                }
+            }
+        }
+
+        Transform glowSpriteParent = currentRankLabel.transform.parent.Find("PedalGlow/Part_Glow_Info");
+        if (glowSpriteParent != null)
+        {
+            for (int i = 0; i < glowSpriteParent.childCount; i++)
+            {
+                UISprite glowSprite = glowSpriteParent.GetChild(i).GetComponent<UISprite>();
+                if (glowSprite != null)
+                {
+                    Destroy(glowSpriteParent.GetChild(i).GetComponent<TweenAlpha>());
+                    newColor = glowSprite.color;
+                    newColor.a = 1;
+                    glowSprite.color = newColor;
+                }
             }
         }
 
