@@ -32,7 +32,7 @@ public class HighlightFlasher : MonoBehaviour {
 			}			
 		}
 		
-		if (flashMode == FlashMode.FlashingUp) {
+		if (!dragOut && flashMode == FlashMode.FlashingUp) {
 			sprite.alpha += Time.deltaTime * 15;
 			if (sprite.alpha > 0.3f && !letFinish && Pointer.Count() != 0) {
 				sprite.alpha = 0.3f;
