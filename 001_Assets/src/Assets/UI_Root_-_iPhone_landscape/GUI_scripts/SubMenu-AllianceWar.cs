@@ -165,6 +165,7 @@ public class AllianceWarSubMenu : SubMenuBase
 			{
 				if (ServerGUIBridge.warInfo == null || ServerGUIBridge.warInfo.allianceIds == null || ServerGUIBridge.warInfo.allianceIds.Length <= 0)
 				{
+					doWarInfoChangeUpdate = false;
 					return;
 				}
 				CheckAndUpdateIsWarOn();
@@ -821,6 +822,10 @@ public class AllianceWarSubMenu : SubMenuBase
 			return;
 		}
 		
+		int ourPosition = CalculateOurAlliancePositionInWar(warInfo, GVar.Instance.user.allianceId);
+		warEndPos.spriteName = SpriteNameHelper.GetAllianceRankSmallSpriteName(ourPosition);
+		warEndPosLabel.text = TextManager.GetText("YOUR_ALLIANCE_WAS") + LocalizationHelper.GetAlliancePosition(ourPosition);
+		
 		// Lists possible insufficient data exception is here
 		WarAllianceWithScoreAndLastAttackTime[] tempSortedAllianceScores = GVar.Instance.GenerateWarAllianceWithScoreAndLastAttackTimeFromWarInfo(warInfo);
 		GVar.Instance.SortWarAllianceWithScoreAndLastAttackTime(ref tempSortedAllianceScores);
@@ -1122,6 +1127,11 @@ public class AllianceWarSubMenu : SubMenuBase
 			{
 				break;
 			}
+		}
+		
+		if (i >= csvStrings.Length)
+		{
+			return DateTime.MinValue;
 		}
 		
 		return StringHelper.ParseTicksString(csvStrings[i]);
