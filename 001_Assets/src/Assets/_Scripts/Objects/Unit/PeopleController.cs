@@ -543,7 +543,7 @@ public partial class PeopleController : MonoBehaviour
 
     public bool IsUnitAlive(GameObject unitGameObject)
     {
-        UnitObject unitObject = unitGameObject != null ? unitGameObject.GetComponent<UnitObject>() : null;
+        UnitObject unitObject = unitGameObject != null ? GetUnitObjectOfGameObject(unitGameObject) : null;
         return unitObject != null && unitObject.IsAlive();
     }
 
