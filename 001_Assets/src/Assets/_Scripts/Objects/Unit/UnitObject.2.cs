@@ -261,7 +261,7 @@ public partial class PeopleController : MonoBehaviour
                 for (int i = 0; i < trailNames.Length; i++)
                 {
                     Transform trail = FindOrMakePart("MovingPlane/Wrapper/HoverTrail_" + trailNames[i], wrapper != null ? wrapper : unitTransfom);
-                    hovercraftHoverTrailsSprite3dAnimated[i] = trail.GetComponent<Sprite3dAnimated>() ?? trail.gameObject.AddComponent<Sprite3dAnimated>();
+                    hovercraftHoverTrailsSprite3dAnimated[i] = trail.GetComponent<Sprite3dAnimated>() != null ? trail.GetComponent<Sprite3dAnimated>() : trail.gameObject.AddComponent<Sprite3dAnimated>();
                 }
                 hovercraftHoverTrailsFrontLeftPositions = FindOrMakeDirectionParts("HoverTrailPositions_FrontLeft/Position_");
                 hovercraftHoverTrailsFrontRightPositions = FindOrMakeDirectionParts("HoverTrailPositions_FrontRight/Position_");
