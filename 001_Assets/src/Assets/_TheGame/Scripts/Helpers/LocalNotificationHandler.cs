@@ -78,6 +78,7 @@ public class LocalNotificationHandler : UnityEngine.MonoBehaviour
         }
         // Remove any pending notifications
         xaNotification.clearNotification();
+        lastCallTime = DateTime.MinValue;
     }
 
     /// <summary>
