@@ -108,6 +108,10 @@ public static class CSVParser
 			}
 			localString = reader.ReadLine();
 		} // parsing loop end
+		if (currentBuildingParseState == ParseMode.ValuesRead) {
+			GVar.Instance.InitBuildingProperty (bType, elementArray);
+			currentBuildingParseState = ParseMode.FindingEntry;
+		}
 	} // function end
 
 	public static void ParseUnitCSV(string inputString)
@@ -165,6 +169,10 @@ public static class CSVParser
 			
 			localString = reader.ReadLine();
 		} // parsing loop end
+		if (currentUnitParseState == ParseMode.ValuesRead) {
+			GVar.Instance.InitUnitProperty (uType, elementArray);
+			currentUnitParseState = CSVParser.ParseMode.FindingEntry;
+		}
 	} // function end
 
 	public static void ParseBuildingAmountCSV(string inputString)
