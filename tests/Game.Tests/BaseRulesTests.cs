@@ -142,5 +142,11 @@ public class BaseRulesTests : IDisposable {
 		Assert.Equal(vault.id, map.GetBuildingIdAt(free));
 		Assert.Equal(free.x, vault.GetMapCheck().xPos);
 		Assert.Equal(free.y, vault.GetMapCheck().yPos);
+
+		// a spot refused partway through leaves free the cells that it had taken
+		Vector2i wide = map.FindFirstSuitablePositionForBuilding(2 * size);
+		Assert.True(map.SetBuilding(wide.x + size - 1, wide.y, size, vault.id + 1));
+		Assert.False(map.SetBuilding(wide.x, wide.y, size, vault.id + 2));
+		Assert.True(map.IsEmptyAt(wide.x, wide.y));
 	}
 }

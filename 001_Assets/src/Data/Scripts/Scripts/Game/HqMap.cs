@@ -294,9 +294,11 @@ public class HqMap
                 {
                     this.hqBlocks[i, j].bType = HqMap.BlockType.Empty;
                     this.hqBlocks[i, j].buildingId = 0;
+                    this.pathfindTable[i, j] = 0;
                 }
             }
         }
+        this.UpdateWorld(0, 0, this.pathfindSize);
     }
 
     public static HqMap.Block[,] RemoveBlockageFromEditorMap(int destroyableId, HqMap.Block[,] blocks)
@@ -425,6 +427,16 @@ public class HqMap
                         " block type = ",
                         this.hqBlocks[x + i, y + j].bType
                     }), new object[0]);
+                    for (int a = 0; a <= i; a++)
+                    {
+                        for (int b = 0; b < ((a < i) ? size : j); b++)
+                        {
+                            this.hqBlocks[x + a, y + b].bType = HqMap.BlockType.Empty;
+                            this.hqBlocks[x + a, y + b].buildingId = 0;
+                            this.pathfindTable[x + a, y + b] = 0;
+                        }
+                    }
+                    this.UpdateWorld(x, y, size);
                     return false;
                 }
                 this.hqBlocks[x + i, y + j].bType = HqMap.BlockType.Building;
