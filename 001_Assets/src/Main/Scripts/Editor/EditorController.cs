@@ -811,7 +811,7 @@ public class EditorController : MonoBehaviour
 		Transform toBeModified = null;
 		for (int i = 0; i < clonableBuildingScrollItem.transform.parent.childCount; ++i)
 		{
-			if (clonableBuildingScrollItem.transform.parent.GetChild(i).name.Contains(buildingScrollItemName+buildingId))
+			if (clonableBuildingScrollItem.transform.parent.GetChild(i).name.EndsWith(buildingScrollItemName+buildingId, System.StringComparison.Ordinal))
 			{
 				toBeModified = clonableBuildingScrollItem.transform.parent.GetChild(i);
 				break;
@@ -867,7 +867,7 @@ public class EditorController : MonoBehaviour
 		{
 			foreach (Transform child in buildingScroll.GetComponentsInChildren<Transform>())
 			{
-				if (child.name.Contains(buildingScrollItemName+buildingId))
+				if (child.name.EndsWith(buildingScrollItemName+buildingId, System.StringComparison.Ordinal))
 				{
 					NGUITools.Destroy(child.gameObject);
 					break;
@@ -1343,7 +1343,7 @@ public class EditorController : MonoBehaviour
 		Transform toBeModified = null;
 		for (int i = 0; i < clonableBuildingScrollItem.transform.parent.childCount; ++i)
 		{
-			if (clonableBuildingScrollItem.transform.parent.GetChild(i).name.Contains(buildingScrollItemName+buildingId))
+			if (clonableBuildingScrollItem.transform.parent.GetChild(i).name.EndsWith(buildingScrollItemName+buildingId, System.StringComparison.Ordinal))
 			{
 				toBeModified = clonableBuildingScrollItem.transform.parent.GetChild(i);
 				break;
