@@ -109,7 +109,7 @@ public class SaveSystem
     }
 	
     public void OverWriteSave(byte[] newBytes) {
-        using (FileStream file = File.OpenWrite(platformSavePath + GetCurrentSaveFileName(false))) {
+        using (FileStream file = File.Create(platformSavePath + GetCurrentSaveFileName(false))) {
             BinaryWriter fileWriter = new BinaryWriter(file);
             fileWriter.Write(newBytes);
             file.Close();
