@@ -206,20 +206,31 @@ public static class NetClient
 
                     var msReceived = new MemoryStream(data);
                     var writer = new BinaryWriter(msReceived);
-                    writer.Write(received);
+                    var recvFirst = net.EndRead(ar);
+                    writer.Write(received, 0, recvFirst);
+                    while (recvFirst < sizeof(uint))
+                    {
+                        var recvHeader = net.Read(received, 0, sizeof(uint) - recvFirst);
+                        writer.Write(received, 0, recvHeader);
+                        recvFirst += recvHeader;
+
+                        if (!SocketConnected(client))
+                            return;
+                    }
 
 
 
-                    var length = BitConverter.ToInt32(received, 0);
+                    var length = BitConverter.ToInt32(data, 0);
                     if (length < 0 || length > data.Length - sizeof(uint))
                     {
                         throw new InvalidDataException("Invalid message length: " + length);
                     }
-                    length -= BUFFER_SIZE;
+                    // the server's frame fills whole blocks of BUFFER_SIZE
+                    length = (length + sizeof(uint) + BUFFER_SIZE - 1) / BUFFER_SIZE * BUFFER_SIZE - sizeof(uint) - recvFirst;
                     while (length + sizeof(uint) > 0)
                     {
 
-                        var recv = net.Read(received, 0, received.Length);
+                        var recv = net.Read(received, 0, Math.Min(received.Length, length + sizeof(uint)));
                         length -= recv;
                         writer.Write(received, 0, recv);
 
@@ -228,8 +239,6 @@ public static class NetClient
                     }
                     writer.Close();
                     msReceived.Close();
-
-                    net.EndRead(ar);
 
                     ProcessIncomingData();
 
@@ -452,7 +461,7 @@ public static class NetClient
                     else if (container.name[i].Equals("sync"))
                     {
                         if (!GVar.Instance.isPlaying)
-                            return;
+                            continue;
                         using (var ms2 = new MemoryStream(container.data[i]))
                         {
                             var proto = new SyncConnection();
@@ -2272,6 +2281,7 @@ public static class NetClient
             sendStream = null;
             containerNames = new List<string>();
             containerDatas = new ArrayList();
+            containerOrderNumbers = new List<int>();
             data = new byte[1024 * 1024 - 1];
             outOfSyncMessageReceived = false;
             disconnected = false;
