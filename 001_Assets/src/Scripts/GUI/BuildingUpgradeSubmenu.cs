@@ -745,9 +745,9 @@ public class BuildingUpgradeSubmenu : SubMenuBase
 	private void SetDefenceOrangeStats(Base.BuildingType bt)
 	{
 		defenceParent.transform.Find("Label - RangeValue").GetComponent<UILabel>().text = GVar.Instance.GetBuildingShootingDistance(bt).ToString("0") + TextManager.GetText("WHITESPACE_TILES");
-		defenceParent.transform.Find("Label - DamageValue").GetComponent<UILabel>().text = LocalizationHelper.GetDefenceBuildingDamageType(bt, true);
+		defenceParent.transform.Find("Label - DamageValue").GetComponent<UILabel>().text = LocalizationHelper.GetDefenceBuildingDamageType(bt, bt != Base.BuildingType.Tesla || isSingleModeShowing);
 		defenceParent.transform.Find("Label - TargetsValue").GetComponent<UILabel>().text = LocalizationHelper.GetDefenceBuildingTargets(bt);
-		defenceParent.transform.Find("Label - BestAgainstValue").GetComponent<UILabel>().text = LocalizationHelper.GetDefenceBuildingBestAgainst(bt, true);
+		defenceParent.transform.Find("Label - BestAgainstValue").GetComponent<UILabel>().text = LocalizationHelper.GetDefenceBuildingBestAgainst(bt, bt != Base.BuildingType.Tesla || isSingleModeShowing);
 		
 		defenceParent.transform.Find("Label - RangeText").GetComponent<UILabel>().text = TextManager.GetText("RANGE_COLON");
 		defenceParent.transform.Find("Label - DamageTypeText").GetComponent<UILabel>().text = TextManager.GetText("DAMAGE_TYPE_COLON" );
