@@ -471,7 +471,10 @@ public partial class GVar
 		}
 		
 		float increase = 1f;
-		unitTrainingPriceIncrease.TryGetValue(unitType, out increase);
+		if (!unitTrainingPriceIncrease.TryGetValue(unitType, out increase))
+		{
+			increase = 1f;
+		}
 		return (int)Math.Round(unitProperties[unitType].GetBaseTrainPrice() * Math.Pow(increase, Math.Max(sizeLevel - 1, 0)));
 	}
 	
