@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Timers;
 using System.Text;
+using System.Collections;
 
 public partial class InGameGUIController : MonoBehaviour {
 	
@@ -434,6 +435,7 @@ public partial class InGameGUIController : MonoBehaviour {
 		IAPTimer = new System.Timers.Timer(6000);
 		IAPTimer.Elapsed += new ElapsedEventHandler(OnTimedIAPTimer);
 		IAPTimer.Enabled = true;
+		StartCoroutine(WaitForIAPTimer(IAPTimer));
 
 		if (looneyToonsParent != null) {
 			if (iapShowrotateCircle == null) {
@@ -461,7 +463,12 @@ public partial class InGameGUIController : MonoBehaviour {
 	}
 
 	private void OnTimedIAPTimer(object source, ElapsedEventArgs e) {
-		stopIAPTimer();
+		((System.Timers.Timer)source).Enabled = false;
+	}
+
+	private IEnumerator WaitForIAPTimer(System.Timers.Timer timer) {
+		while (IAPTimer == timer && timer.Enabled) { yield return null; }
+		if (IAPTimer == timer) { stopIAPTimer(); }
 	}
 
 
