@@ -5,6 +5,7 @@ using System.Collections;
 public class ParticleSetInactive : MonoBehaviour {
     private Transform myTransform;
     private ParticleSystem[] particleSystems;
+    private int baseRenderQueue = -1;
 
     private void Awake() {
         myTransform = this.transform;
@@ -55,9 +56,7 @@ public class ParticleSetInactive : MonoBehaviour {
         myTransform.Translate(-ControllerHelper.mainCamera.transform.forward * 4);
 
         // 判斷目標是否為 Aircraft， 是就加入在FXLayer裡
-        if (targetGameObject != null && targetGameObject.name.Contains("Aircraft")) {
-            myTransform.GetComponent<Renderer>().material.renderQueue += 8;
-        }
+        SetFXLayer(targetGameObject != null && targetGameObject.name.Contains("Aircraft"));
 
         // 關閉所有的粒子
         for (int i = 0; i < particleSystems.Length; i++) {
@@ -88,9 +87,7 @@ public class ParticleSetInactive : MonoBehaviour {
         myTransform.Translate(-ControllerHelper.mainCamera.transform.forward * 4);
 
         // 判斷目標是否為 Aircraft 部分 ， 是就加入在FXLayer裡
-        if (targetGameObject.parent != null && targetGameObject.parent.parent != null && targetGameObject.parent.parent.parent != null && targetGameObject.parent.parent.parent.gameObject.name.Contains("Aircraft")) {
-            myTransform.GetComponent<Renderer>().material.renderQueue += 8;
-        }
+        SetFXLayer(targetGameObject.parent != null && targetGameObject.parent.parent != null && targetGameObject.parent.parent.parent != null && targetGameObject.parent.parent.parent.gameObject.name.Contains("Aircraft"));
 
         // 關閉所有的粒子
         for (int i = 0; i < particleSystems.Length; i++) {
@@ -189,6 +186,13 @@ public class ParticleSetInactive : MonoBehaviour {
 
         // 時間到就關閉此物件
         StartCoroutine("WaitToSetInactive", GetComponent<ParticleSystem>().duration);
+    }
+
+    private void SetFXLayer(bool inFXLayer) {
+        if (!inFXLayer && baseRenderQueue < 0) return;
+        Material mat = myTransform.GetComponent<Renderer>().material;
+        if (baseRenderQueue < 0) baseRenderQueue = mat.renderQueue;
+        mat.renderQueue = inFXLayer ? baseRenderQueue + 8 : baseRenderQueue;
     }
 
     IEnumerator WaitToSetInactive(float seconds) {
