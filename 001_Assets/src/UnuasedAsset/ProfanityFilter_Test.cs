@@ -14,8 +14,10 @@ public static class ProfanityFilter {
             (a, b) => {
                 if (a.Length > b.Length) {
                     return -1;
-                } else {
+                } else if (a.Length < b.Length) {
                     return 1;
+                } else {
+                    return 0;
                 }
             });
         for (int i = 0; i < forbiddenWords.Count; i++) {
