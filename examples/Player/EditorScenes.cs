@@ -48,6 +48,7 @@ public static class EditorScenes
 		guiController.tag = "GUIController";
 		EditorController editor = guiController.AddComponent<EditorController>();
 		removeButton.GetComponent<UIButtonMessage>().functionName = "RemoveSelectedDestroyableButtonClicked";
+		removeButton.GetComponent<UIButtonMessage>().target = guiController;
 
 		// bottom: the buildings taken off the map
 		editor.bottomLayoutElement = Frame(prefab, "BottomLayout", root);
