@@ -67,6 +67,7 @@ public static class HudBuilder
 		GameObject visit = scene.Find("visitOtherHud");
 		GameObject returnButton = scene.Make("Button - ReturnToBase", scene.Make("BotLeft", visit));
 		scene.Add<UILabel>("Label", returnButton);
+		returnButton.AddComponent<BoxCollider>();
 		UIButtonMessage back = returnButton.AddComponent<UIButtonMessage>();
 		back.target = gui.gameObject;
 		back.functionName = "BackToBaseButtonClicked";
@@ -89,6 +90,7 @@ public static class HudBuilder
 		// the attack button opens the find-match menu
 		GameObject battleButton = scene.Make("battleButton", botRight);
 		scene.Add<UILabel>("Label", battleButton);
+		battleButton.AddComponent<BoxCollider>();
 		UIButtonMessage attack = battleButton.AddComponent<UIButtonMessage>();
 		attack.target = scene.Find("FindMatchSubMenu");
 		attack.functionName = "AttackButtonClicked";
@@ -101,6 +103,7 @@ public static class HudBuilder
 		// the shop button opens the shop
 		GameObject shopButton = scene.Make("Button - Shop", scene.Find("botLeftCorner"));
 		scene.Add<UILabel>("Label", shopButton);
+		shopButton.AddComponent<BoxCollider>();
 		UIButtonMessage shop = shopButton.AddComponent<UIButtonMessage>();
 		shop.target = gui.gameObject;
 		shop.functionName = "OpenRechageShop";
@@ -171,6 +174,7 @@ public static class HudBuilder
 		{
 			GameObject go = scene.Make(button, okCancel);
 			scene.Add<UISprite>("Background", go);
+			go.AddComponent<BoxCollider>();
 			UIButtonMessage message = go.AddComponent<UIButtonMessage>();
 			message.target = gui.gameObject;
 			message.functionName = button == "Button - Ok" ? "OkButtonClicked" : "CancelButtonClicked";
