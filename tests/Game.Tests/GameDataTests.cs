@@ -84,6 +84,21 @@ public class GameDataTests : IDisposable {
 		Assert.Equal(0, g.GetBuildingMaxLevel(Base.BuildingType.HQ));
 	}
 
+	// A table may end with its last block's level rows; a unit with no price increase trains at its base price at each size.
+	[Fact]
+	public void TheLastBlockIsKeptAtTheTablesEndAndNoPriceIncreaseKeepsTheBasePrice() {
+		GVar g = GVar.Instance;
+		int price = g.GetUnitTrainingPriceAtLevel(UnitBase.UnitType.Rifleman, 1);
+		g.unitTrainingPriceIncrease.Remove(UnitBase.UnitType.Rifleman);
+		Assert.NotEqual(0, price);
+		Assert.Equal(price, g.GetUnitTrainingPriceAtLevel(UnitBase.UnitType.Rifleman, 3));
+
+		CSVParser.ParseBuildingCSV("Name,HQ level,Build time,Price,Currency,Health,XP\nBunker,,,,,,\n#,,,,,,\nLevel,,,,,,\n1,2,5m,300,s,900,8");
+		Assert.Equal(1, g.GetBuildingMaxLevel(Base.BuildingType.Bunker));
+		CSVParser.ParseUnitCSV(string.Join("\n", CSVDefaultValues.unitsCSV.Split('\n').Take(11)));
+		Assert.True(g.unitProperties.ContainsKey(UnitBase.UnitType.Rifleman));
+	}
+
 	[Fact]
 	public void MissingOptionalKeyKeepsItsDefault() {
 		GVar g = GVar.Instance;
