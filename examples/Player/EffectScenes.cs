@@ -1,9 +1,9 @@
 // The sound and the small behaviours of the base and battle scenes, as their scene files and prefabs hold them:
 // MyDeviceOrientation (the HUD's, or its own) with the SoundManager prefab it makes once (tagged "SoundManager", kept
 // over scene loads), the local notifications, the vulture circling over the base, the FPS text, the battle's unit drop grid;
-// the assets the game loads by path (the music, the particles played once that remove themselves, the pooled ones) and,
-// added to the world's prefabs when the scene has them, the swaying sprites of the trees (WorldCreator3) and the crater a
-// mortar bomb leaves (BuildingController).
+// the assets the game loads by path (the music, the particles played once that remove themselves, the pooled ones, the
+// battle target's marker) and, added to the world's prefabs when the scene has them, the swaying sprites of the trees
+// (WorldCreator3) and the crater a mortar bomb leaves (BuildingController).
 using UnityEngine;
 
 public static class EffectScenes
@@ -31,6 +31,13 @@ public static class EffectScenes
 		// played once where the game shows them, then gone
 		Host.RegisterResource(ParticleManager.claimParticle, () => OneShotParticle("ClaimParticle", 0));
 		Host.RegisterResource(ParticleManager.buildingUpgradeArmor, () => OneShotParticle("BuildingUpgradeArmor", 1));
+		// the marker that blinks over the battle's target (AttackIndicator): a blank quad
+		Host.RegisterResource(ParticleManager.attackIndicator, () =>
+		{
+			GameObject go = new GameObject("AttackIndicator");
+			Quad(go);
+			return go;
+		});
 		// pooled by ParticleManager: played where it happens, then back to the pool (ParticleSetInactive)
 		foreach (string path in new string[] { ParticleManager.buildingExplosionSmall, ParticleManager.buildingExplosionLarge, ParticleManager.mineExplosion,
 			ParticleManager.empMineExplosion, ParticleManager.missileExplosion, ParticleManager.collectCoins, ParticleManager.collectSupplies })

@@ -78,7 +78,7 @@ public class BaseSceneTests : IDisposable {
 		return new Vector2i(corner.x + 1, corner.y + 1);
 	}
 
-	static void TapOn(BuildingBase building) {
+	internal static void TapOn(BuildingBase building) {
 		TapOn(MapPosition(building), G.GetBuildingSize(building.buildingType));
 	}
 

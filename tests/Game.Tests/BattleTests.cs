@@ -150,6 +150,10 @@ public class BattleTests : IDisposable {
 		float troopsHealth = ControllerHelper.peopleController.GetPlayerUnitObjects().Sum(u => u.GetHealth());
 		Host.RunSeconds(3f);
 		Assert.Equal(troopsHealth, ControllerHelper.peopleController.GetPlayerUnitObjects().Sum(u => u.GetHealth()));
+		// a tap on the turret keeps the troops on it and marks it: the marker has its art
+		BaseSceneTests.TapOn(turret);
+		AttackIndicator indicator = ControllerHelper.touchClicker.GetBuildingWithId(turret.id).GetComponentInChildren<AttackIndicator>();
+		Assert.Contains(indicator.GetComponentsInChildren<MeshRenderer>(true), r => r.transform.parent == indicator.transform);
 
 		Program.Run("send BattleSubMenu EndBattleButtonClicked");
 		Assert.Equal(BattleController.BattleState.Ended, GVar.Instance.battleController.currentBattleState);

@@ -262,6 +262,9 @@ public class ProgressTests : IDisposable {
 		int supplies = GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Supplies);
 		TutorialStep previous = tutorial.currentStep;
 		bool suppliesGiven = false;
+		Transform medal = new GameObject("medalIcon").transform;
+		medal.parent = ControllerHelper.inGameGUIController.medalsParent.transform;
+		Vector3 medalPosition = medal.localPosition;
 
 		while (tutorial.tutorialStatus == TutorialStatus.Started) {
 			// what the player builds at these steps: the MG tower, then the gold mine whose gold the tutorial ages
@@ -281,6 +284,8 @@ public class ProgressTests : IDisposable {
 		Assert.True(suppliesGiven);
 		Assert.Equal(TutorialStep.Ended, tutorial.currentStep);
 		Assert.Equal(TutorialStatus.Finished, tutorial.tutorialStatus);
+		// the medals go back down once
+		Assert.Equal(medalPosition - new Vector3(0, AspectRatioHelper.IsUIRootIphoneHeight() ? 57 : 115, 0), medal.localPosition);
 		tutorial.JumpBackToStep(TutorialStep.BuildTroops3);
 		supplies = GVar.Instance.user.GetResourceAmount(GameResource.ResourceType.Supplies);
 		tutorial.GoToNextPhase();

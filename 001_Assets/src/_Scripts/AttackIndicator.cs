@@ -16,7 +16,7 @@ public class AttackIndicator : MonoBehaviour
 	{
 		if (indicator == null)
 		{
-			indicator = new GameObject("AttackIndicator");
+			indicator = Instantiate(Resources.Load(ParticleManager.attackIndicator)) as GameObject;
 			indicator.transform.parent = transform;
 			indicator.transform.localPosition = Vector3.zero;
 		}

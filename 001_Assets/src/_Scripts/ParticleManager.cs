@@ -15,6 +15,7 @@ public class ParticleManager : MonoBehaviour
 	public const string battleCardEMPActiveLarge		= "Prefabs/Particles/BattleCardEMPActiveLarge";
 	public const string claimParticle					= "Prefabs/Particles/ClaimParticle";
 	public const string gotoIndicator					= "Prefabs/Particles/GotoIndicator";
+	public const string attackIndicator					= "Prefabs/Particles/AttackIndicator";
 
 	public const string buildingExplosionSmall			= "Prefabs/Particles/BuildingExplosionSmall";
 	public const string buildingExplosionLarge			= "Prefabs/Particles/BuildingExplosionLarge";

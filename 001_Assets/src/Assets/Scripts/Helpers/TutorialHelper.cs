@@ -49,14 +49,6 @@ public class Tutorial
 			tutorialStatus = TutorialStatus.Finished;
 			MoveHUDElementsBackAfterTutorial();
 			
-			for (int i = 0; i < ControllerHelper.inGameGUIController.medalsParent.transform.childCount; i++)
-			{
-				if(AspectRatioHelper.IsUIRootIphoneHeight())
-	            	ControllerHelper.inGameGUIController.medalsParent.transform.GetChild(i).localPosition -= new Vector3(0, 57, 0);
-				else
-  	          		ControllerHelper.inGameGUIController.medalsParent.transform.GetChild(i).localPosition -= new Vector3(0, 115, 0);
-			}
-			
 			for (int i = 0; i < ControllerHelper.inGameGUIController.battleRankParent.transform.childCount; i++)
 			{
 				if(AspectRatioHelper.IsUIRootIphoneHeight())
